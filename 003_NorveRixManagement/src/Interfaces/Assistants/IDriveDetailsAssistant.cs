@@ -1,0 +1,12 @@
+using NorveRix.Models.Enumerations;
+
+namespace NorveRix.Management.Interfaces.Assistants;
+
+public interface IDriveDetailsAssistant
+{
+    (DriveBus, DriveType) GetDriveType(char driveLetter);
+    /// <summary>
+    /// Takes a single drive letter character rather than a root path string.
+    /// </summary>
+    bool IsDriveReady(char driveLetter);
+}

@@ -1,0 +1,10 @@
+using NorveRix.Management.Services;
+using VaraniumSharp.Attributes;
+
+namespace NorveRix.Management.Interfaces.Managers;
+
+[AutomaticConcretionContainerRegistration]
+public interface IBatchSender : IBatchHandlerBase
+{
+    Task DoBatchPushAsync();
+}
