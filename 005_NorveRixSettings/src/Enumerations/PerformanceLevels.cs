@@ -1,14 +1,27 @@
 namespace NorveRix.Settings.Enumerations;
 
 /// <summary>
-///     Defines the level of data provider performance.
+///     Represents different performance levels for application operations.
 /// </summary>
 public enum PerformanceLevels
 {
     /// <summary>
-    /// Declaration order sets the underlying values: Low = 0, Medium = 1, High = 2.
+    ///     Low performance level with limited resource utilization.
     /// </summary>
     Low,
+    
+    /// <summary>
+    ///     Medium performance level offering balanced resource usage.
+    /// </summary>
     Medium,
-    High
+    
+    /// <summary>
+    ///     High performance level with increased resource allocation.
+    /// </summary>
+    High,
+    
+    /// <summary>
+    ///     Extreme performance level for maximum resource utilization operations.
+    /// </summary>
+    Extreme,
 }
