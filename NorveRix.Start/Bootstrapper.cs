@@ -1,0 +1,68 @@
+using System.Reflection;
+using NorveRix.Settings.Interfaces.JsonConfiguration;
+using NorveRix.Settings.Logging;
+using Serilog;
+using Serilog.Events;
+using VaraniumSharp.DependencyInjection;
+
+namespace NorveRix.Start;
+
+/// <summary>
+///     The program's composition root: the desktop app calls <see cref="StartAsync" /> once at launch.
+/// </summary>
+public static class Bootstrapper
+{
+    /// <summary>
+    ///     The assemblies whose registration attributes make up the container.
+    /// </summary>
+    private static readonly Assembly[] NorveRixAssemblies =
+    [
+        typeof(ContainerSetup).Assembly,
+        typeof(IConfigurationManager).Assembly
+    ];
+
+    /// <summary>
+    ///     Builds the container, loads the configuration (which sets the data path and the database options),
+    ///     sets up logging from it, creates the database schema and resolves the classes that start with the program.
+    /// </summary>
+    /// <param name="registerOverrides">Registrations that stand in place of the attribute-registered ones</param>
+    public static async Task<ContainerSetup> StartAsync(Action<ContainerSetup>? registerOverrides = null)
+    {
+        var container = new ContainerSetup();
+        container.RetrieveClassesRequiringRegistration(NorveRixAssemblies);
+        registerOverrides?.Invoke(container);
+
+        await container.Resolve<IConfigurationManager>().LoadConfigurationAsync().ConfigureAwait(false);
+
+        Log.Logger = CreateLogger(container.Resolve<LoggingOptions>());
+        container.RegisterInstance(Log.Logger);
+
+        container.ResolveStartupClasses();
+        return container;
+    }
+
+    private static ILogger CreateLogger(LoggingOptions options)
+    {
+        var configuration = new LoggerConfiguration().MinimumLevel.Is(options.LogLevel switch
+        {
+            "Trace" => LogEventLevel.Verbose,
+            "Debug" => LogEventLevel.Debug,
+            "Warning" => LogEventLevel.Warning,
+            "Error" => LogEventLevel.Error,
+            "Critical" => LogEventLevel.Fatal,
+            _ => LogEventLevel.Information
+        });
+
+        if (options.LogFileEnabled)
+        {
+            configuration.WriteTo.File(options.LogFilePath);
+        }
+
+        if (options.SeqEnabled)
+        {
+            configuration.WriteTo.Seq(options.SeqHost);
+        }
+
+        return configuration.CreateLogger();
+    }
+}
