@@ -26,9 +26,10 @@ public class AutomaticContainerRegistrationAttribute : Attribute
 }
 
 /// <summary>
-///     Registers the class under its own type.
+///     Registers the class under its own type; on an interface, registers every class that implements it under the
+///     interface.
 /// </summary>
-[AttributeUsage(AttributeTargets.Class, Inherited = false)]
+[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, Inherited = false)]
 public class AutomaticConcretionContainerRegistrationAttribute : Attribute
 {
     public AutomaticConcretionContainerRegistrationAttribute(ServiceReuse serviceReuse = ServiceReuse.Default)
@@ -39,12 +40,4 @@ public class AutomaticConcretionContainerRegistrationAttribute : Attribute
     public ServiceReuse Reuse { get; set; }
 
     public bool AutoResolveAtStartup { get; set; }
-}
-
-/// <summary>
-///     Marks a registration whose transient instances are disposed by their owner, not by the container.
-/// </summary>
-[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
-public class DisposableTransientAttribute : Attribute
-{
 }

@@ -39,7 +39,20 @@ namespace VaraniumSharp.DependencyInjection
         /// </summary>
         public void RetrieveClassesRequiringRegistration(params Assembly[] assemblies)
         {
-            foreach (var type in assemblies.SelectMany(x => x.GetTypes()).Where(x => x.IsClass && !x.IsAbstract))
+            var classes = assemblies.SelectMany(x => x.GetTypes())
+                .Where(x => x.IsClass && !x.IsAbstract && !x.IsGenericTypeDefinition).ToList();
+            foreach (var contract in assemblies.SelectMany(x => x.GetTypes()).Where(x => x.IsInterface))
+            {
+                foreach (var attribute in contract.GetCustomAttributes<AutomaticConcretionContainerRegistrationAttribute>())
+                {
+                    foreach (var type in classes.Where(contract.IsAssignableFrom))
+                    {
+                        Register(contract, type, attribute.Reuse, attribute.AutoResolveAtStartup);
+                    }
+                }
+            }
+
+            foreach (var type in classes)
             {
                 foreach (var attribute in type.GetCustomAttributes<AutomaticContainerRegistrationAttribute>())
                 {
@@ -78,9 +91,9 @@ namespace VaraniumSharp.DependencyInjection
         /// </summary>
         public void ResolveStartupClasses()
         {
-            foreach (var type in _startupTypes.ToList())
+            foreach (var type in _startupTypes.Distinct().ToList())
             {
-                Resolve(type);
+                ResolveAll(type);
             }
         }
 
