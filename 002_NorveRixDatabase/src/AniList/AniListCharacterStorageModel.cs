@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NorveRix.Database.Extensions;
 using NorveRix.Database.Interfaces;
 using NorveRix.Database.ProviderBase;
 using NorveRix.Database.User.AniList;

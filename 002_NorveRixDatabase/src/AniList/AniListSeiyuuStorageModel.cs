@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NorveRix.Database.Extensions;
 using NorveRix.Database.Interfaces;
 using NorveRix.Database.ProviderBase;
 using NorveRix.Database.User.AniList;

@@ -18,13 +18,13 @@ namespace NorveRix.Database.Anidb
     /// </summary>
     public sealed class AnidbAnimeStorageModel : AnimeStorageBase, IAnimeStorageModel<DomainAnime>
     {
-        public AnidbAnimeStorageModel() : base(DataProviders.AniDb) { }
+        public AnidbAnimeStorageModel() : base(DataProviders.Anidb) { }
 
-        public AnidbAnimeStorageModel(DomainAnime anime) : base(anime, DataProviders.AniDb) { }
+        public AnidbAnimeStorageModel(DomainAnime anime) : base(anime, DataProviders.Anidb) { }
 
-        public AnidbAnimeStorageModel(DomainOgraphyEntry anime, DateTime lastUpdate) : base(anime, lastUpdate, DataProviders.AniDb) { }
+        public AnidbAnimeStorageModel(DomainOgraphyEntry anime, DateTime lastUpdate) : base(anime, lastUpdate, DataProviders.Anidb) { }
 
-        public AnidbAnimeStorageModel(DomainSeiyuuRole role, DateTime lastUpdate) : base(role, lastUpdate, DataProviders.AniDb) { }
+        public AnidbAnimeStorageModel(DomainSeiyuuRole role, DateTime lastUpdate) : base(role, lastUpdate, DataProviders.Anidb) { }
 
         /// <summary>
         /// Creates a placeholder anime from a title list, holding only the id, main title and

@@ -13,13 +13,13 @@ namespace NorveRix.Database.Anidb
     /// </summary>
     public sealed class AnidbCharacterStorageModel : CharacterStorageBase, IProviderStorageModel<DomainCharacter>
     {
-        public AnidbCharacterStorageModel() : base(DataProviders.AniDb) { }
+        public AnidbCharacterStorageModel() : base(DataProviders.Anidb) { }
 
-        public AnidbCharacterStorageModel(DomainShortCharacterInformation shortCharacter, DateTime lastUpdate) : base(shortCharacter, lastUpdate, DataProviders.AniDb) { }
+        public AnidbCharacterStorageModel(DomainShortCharacterInformation shortCharacter, DateTime lastUpdate) : base(shortCharacter, lastUpdate, DataProviders.Anidb) { }
 
-        public AnidbCharacterStorageModel(DomainSeiyuuRole role, DateTime lastUpdate) : base(role, lastUpdate, DataProviders.AniDb) { }
+        public AnidbCharacterStorageModel(DomainSeiyuuRole role, DateTime lastUpdate) : base(role, lastUpdate, DataProviders.Anidb) { }
 
-        public AnidbCharacterStorageModel(DomainCharacter character) : base(character, DataProviders.AniDb) { }
+        public AnidbCharacterStorageModel(DomainCharacter character) : base(character, DataProviders.Anidb) { }
 
         public ICollection<AnidbAnimeToCharacterJoin>? AnidbAnimeJoins { get; set; }
 

@@ -9,11 +9,11 @@ namespace NorveRix.Database.Anidb
 {
     public sealed class AnidbSeiyuuStorageModel : SeiyuuStorageBase, IProviderStorageModel<DomainSeiyuu>
     {
-        public AnidbSeiyuuStorageModel() : base(DataProviders.AniDb) { }
+        public AnidbSeiyuuStorageModel() : base(DataProviders.Anidb) { }
 
-        public AnidbSeiyuuStorageModel(DomainShortSeiyuuInformation shortSeiyuu, DateTime lastUpdate) : base(shortSeiyuu, lastUpdate, DataProviders.AniDb) { }
+        public AnidbSeiyuuStorageModel(DomainShortSeiyuuInformation shortSeiyuu, DateTime lastUpdate) : base(shortSeiyuu, lastUpdate, DataProviders.Anidb) { }
 
-        public AnidbSeiyuuStorageModel(DomainSeiyuu seiyuu) : base(seiyuu, DataProviders.AniDb) { }
+        public AnidbSeiyuuStorageModel(DomainSeiyuu seiyuu) : base(seiyuu, DataProviders.Anidb) { }
 
         public ICollection<AnidbAnimeToSeiyuuJoin>? AnidbAnimeJoins { get; set; }
 

@@ -36,7 +36,7 @@ public class ImageStorageModel
         // deletion mark always override the stored JSON.
         ImageData? data = string.IsNullOrEmpty(Json)
             ? null
-            : JsonSerializer.Deserialize(Json, JsonContext.ImageDataJsonContext.Default.ImageData);
+            : JsonSerializer.Deserialize(Json, Models.JsonContext.ImageDataJsonContext.Default.ImageData);
         if (data == null)
         {
             data = new ImageData();
@@ -78,7 +78,7 @@ public class ImageStorageModel
         DataType = data.DataType;
 
         // Json keeps the whole readmodel; the columns above duplicate some of its fields.
-        Json = JsonSerializer.Serialize(data, JsonContext.ImageDataJsonContext.Default.ImageData);
+        Json = JsonSerializer.Serialize(data, Models.JsonContext.ImageDataJsonContext.Default.ImageData);
     }
 
     #endregion

@@ -14,13 +14,13 @@ namespace NorveRix.Database.MyAnimeList;
 /// </summary>
 public class MalAnimeStorageModel : AnimeStorageBase, IAnimeStorageModel<DomainAnime>, IProviderStorageModel<DomainAnime>
 {
-    public MalAnimeStorageModel() : base(provider: DataProviders.MyAnimeList) { }
+    public MalAnimeStorageModel() : base(provider: DataProviders.Mal) { }
 
-    public MalAnimeStorageModel(DomainAnime anime) : base(anime, provider: DataProviders.MyAnimeList) { }
+    public MalAnimeStorageModel(DomainAnime anime) : base(anime, provider: DataProviders.Mal) { }
 
-    public MalAnimeStorageModel(DomainOgraphyEntry anime, DateTime lastUpdate) : base(anime, lastUpdate, DataProviders.MyAnimeList) { }
+    public MalAnimeStorageModel(DomainOgraphyEntry anime, DateTime lastUpdate) : base(anime, lastUpdate, DataProviders.Mal) { }
 
-    public MalAnimeStorageModel(DomainSeiyuuRole role, DateTime lastUpdate) : base(role, lastUpdate, DataProviders.MyAnimeList) { }
+    public MalAnimeStorageModel(DomainSeiyuuRole role, DateTime lastUpdate) : base(role, lastUpdate, DataProviders.Mal) { }
 
     /// <summary>
     /// Links to the same anime as listed by the other providers.

@@ -1,0 +1,30 @@
+using NorveRix.Models.Enumerations;
+using NorveRix.Models.Interfaces;
+
+namespace NorveRix.Models.Blacklist;
+
+/// <summary>
+///     A file, by fingerprint, that is kept out of the collection, with the reason.
+/// </summary>
+public sealed class DomainBlacklistModel : IProviderEntity
+{
+    public int? AniDbId { get; set; }
+
+    public string AnimeTitle { get; set; } = string.Empty;
+
+    public int? EpisodeNumber { get; set; }
+
+    public string Fingerprint { get; set; } = string.Empty;
+
+    public int Id { get; set; }
+
+    public DateTime? IsDeleted { get; set; }
+
+    public bool IsPlaceholder { get; set; }
+
+    public DateTime LastUpdate { get; set; }
+
+    public DataProviders Provider { get; set; } = DataProviders.User;
+
+    public string Reason { get; set; } = string.Empty;
+}

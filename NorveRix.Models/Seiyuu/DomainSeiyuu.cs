@@ -1,0 +1,67 @@
+using NorveRix.Models.Enumerations;
+using NorveRix.Models.Interfaces;
+
+namespace NorveRix.Models.Seiyuu;
+
+/// <summary>
+///     Voice actor as read from one data provider.
+/// </summary>
+public sealed class DomainSeiyuu : IProviderEntity
+{
+    public DomainSeiyuu()
+    {
+    }
+
+    /// <summary>
+    ///     Builds a voice actor from the short entry a character lists, with the role for that
+    ///     character in that anime.
+    /// </summary>
+    public DomainSeiyuu(DomainShortSeiyuuInformation seiyuu, int characterId, int animeId, DateTime lastUpdate)
+    {
+        Id = seiyuu.Id;
+        Name = seiyuu.Name;
+        Language = seiyuu.Language;
+        LastUpdate = lastUpdate;
+        Roles.Add(new DomainSeiyuuRole
+        {
+            AnimeId = animeId,
+            CharacterId = characterId
+        });
+    }
+
+    public int Id { get; set; }
+
+    public DateTime? IsDeleted { get; set; }
+
+    public bool IsFavorite
+    {
+        get;
+        set
+        {
+            if (field == value)
+            {
+                return;
+            }
+
+            field = value;
+            FavoriteValueChanged?.Invoke(this, value);
+        }
+    }
+
+    public bool IsPlaceholder { get; set; }
+
+    public string? Language { get; set; }
+
+    public DateTime LastUpdate { get; set; }
+
+    public string Name { get; set; } = string.Empty;
+
+    public DataProviders Provider { get; set; }
+
+    public List<DomainSeiyuuRole> Roles { get; set; } = [];
+
+    /// <summary>
+    ///     Raised with the new value when IsFavorite changes.
+    /// </summary>
+    public event EventHandler<bool>? FavoriteValueChanged;
+}
