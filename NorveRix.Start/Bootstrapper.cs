@@ -1,4 +1,5 @@
 using System.Reflection;
+using NorveRix.Database.Interfaces;
 using NorveRix.Settings.Interfaces.JsonConfiguration;
 using NorveRix.Settings.Logging;
 using Serilog;
@@ -18,6 +19,7 @@ public static class Bootstrapper
     private static readonly Assembly[] NorveRixAssemblies =
     [
         typeof(ContainerSetup).Assembly,
+        typeof(IHyperContextFactory).Assembly,
         typeof(IConfigurationManager).Assembly
     ];
 
@@ -25,7 +27,7 @@ public static class Bootstrapper
     ///     Builds the container, loads the configuration (which sets the data path and the database options),
     ///     sets up logging from it, creates the database schema and resolves the classes that start with the program.
     /// </summary>
-    /// <param name="registerOverrides">Registrations that stand in place of the attribute-registered ones</param>
+    /// <param name="registerOverrides">Registrations that stand in place of the attribute-registered ones, such as a database stand-in</param>
     public static async Task<ContainerSetup> StartAsync(Action<ContainerSetup>? registerOverrides = null)
     {
         var container = new ContainerSetup();
@@ -36,6 +38,11 @@ public static class Bootstrapper
 
         Log.Logger = CreateLogger(container.Resolve<LoggingOptions>());
         container.RegisterInstance(Log.Logger);
+
+        using (var context = container.Resolve<IHyperContextFactory>().CreateHyperContext())
+        {
+            await context.Database.EnsureCreatedAsync().ConfigureAwait(false);
+        }
 
         container.ResolveStartupClasses();
         return container;

@@ -1,12 +1,20 @@
+using Microsoft.EntityFrameworkCore;
+using NorveRix.Database.Interfaces;
 using NorveRix.Settings.DataPaths;
 using NorveRix.Settings.Interfaces.JsonConfiguration;
 using NorveRix.Start;
+using SqlServerStandIn;
+using VaraniumSharp.Enumerations;
 
 // The configuration directory lies under LocalApplicationData, which follows XDG_DATA_HOME here.
-var folder = Path.GetFullPath(args.Length > 0 ? args[0] : "run");
+var folder = Directory.CreateDirectory(Path.GetFullPath(args.Length > 0 ? args[0] : "run")).FullName;
 Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
 
-var container = await Bootstrapper.StartAsync();
+// SQL Server can't run here: the database is served on SQLite instead.
+var container = await Bootstrapper.StartAsync(x => x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton));
 
 Console.WriteLine($"Configuration file: {container.Resolve<IConfigPathBuilder>().ConfigFilePath}");
 Console.WriteLine($"Data path: {container.Resolve<DataPathHelper>().BasePath}");
+using var context = container.Resolve<IHyperContextFactory>().CreateHyperContext();
+var tables = context.Database.SqlQueryRaw<string>("SELECT name AS Value FROM sqlite_master WHERE type = 'table' ORDER BY name").ToList();
+Console.WriteLine($"Database: {context.Database.GetDbConnection().DataSource}, {tables.Count} tables: {string.Join(", ", tables)}");

@@ -1,4 +1,7 @@
+using NorveRix.Database.Interfaces;
 using NorveRix.Start;
+using SqlServerStandIn;
+using VaraniumSharp.Enumerations;
 using VaraniumSharp.DependencyInjection;
 using Xunit;
 
@@ -8,7 +11,7 @@ using Xunit;
 namespace NorveRix.Tests;
 
 /// <summary>
-///     Does what the example does: the start, with its configuration directory in a fresh folder.
+///     Does what the example does: the start on the SQLite stand-in, with its configuration directory in a fresh folder.
 /// </summary>
 internal static class TestStart
 {
@@ -22,6 +25,6 @@ internal static class TestStart
     public static Task<ContainerSetup> StartAsync(string folder)
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
-        return Bootstrapper.StartAsync();
+        return Bootstrapper.StartAsync(x => x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton));
     }
 }
