@@ -117,7 +117,7 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
         }
     }
 
-    public async Task<(bool Success, string FileLocation)> AddFileToCollectionAsync(
+    public async Task<(bool Success, string Message)> AddFileToCollectionAsync(
         IFileAddPayload payload, AnidbImportFileDetails? anidbDetails, TargetDetails targetDetails,
         int providerId)
     {
@@ -457,7 +457,7 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
             // never loads an anime from the repository.
             if (await ContainsKeyAsync(imageData.EntryId))
             {
-                anime = await RetrieveEntryItemAsync(entry.Id).ConfigureAwait(false);
+                anime = await RetrieveEntryItemAsync(imageData.EntryId).ConfigureAwait(false);
             }
 
             // Only display-provider anime images with a cached model are saved with the update
@@ -476,6 +476,11 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
             else
             {
                 await _imageManager.SaveImageInStorageAsync(entry, false, null);
+            }
+
+            if (anime is not null)
+            {
+                base.EntryNoLongerUsed(imageData.EntryId);
             }
         }
 
@@ -628,7 +633,7 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
         _seiyuuCache.EntryNoLongerUsed(seiyuuId);
     }
 
-    public async Task<(bool Success, string FileLocation)> UpdateCollectionFileAsync(string sourcePath,
+    public async Task<(bool Success, string Message)> UpdateCollectionFileAsync(string sourcePath,
         IFileAddPayload payload,
         AnidbImportFileDetails anidbDetails,
         TargetDetails targetDetails, int providerId)

@@ -9,7 +9,6 @@ using NorveRix.Models.Enumerations;
 using NorveRix.Models.ExtensionMethods;
 using NorveRix.Models.Shared;
 using NorveRix.Models.User;
-using DryIoc;
 using Serilog;
 using VaraniumSharp.Attributes;
 using VaraniumSharp.Enumerations;

@@ -88,10 +88,9 @@ public static class UrlPathBuilder
     {
         return provider switch
         {
-            DataProviders.AniDb => $"{SecureDomain}://{AnidbDomain}/{Anime}/{NumberRegex}",
+            DataProviders.Anidb => $"{SecureDomain}://{AnidbDomain}/{Anime}/{NumberRegex}",
             DataProviders.AniList => $"{SecureDomain}://{AniListDomain}/{Anime}/{NumberRegex}{AnimeTitleRegex}",
             DataProviders.Mal => $"{SecureDomain}://{MalDomain}/{Anime}/{NumberRegex}{AnimeTitleRegex}",
-            DataProviders.None => throw new NotSupportedException($"{DataProviders.None} is not supported"),
             _ => throw new ArgumentOutOfRangeException(nameof(provider), provider, null)
         };
     }

@@ -9,7 +9,7 @@ namespace NorveRix.Management.Interfaces.Assistants;
 /// <summary>
 /// Mappings link AniDB ids to another provider's ids, so each int id means something only together
 /// with its provider argument. RetrieveProviderMappingAsync returns a nullable tuple, so callers
-/// must handle null before reading the position or the mapping.
+/// must handle null before reading the provider id or the mapping.
 /// </summary>
 public interface IMappingAssistant
 {
@@ -33,7 +33,7 @@ public interface IMappingAssistant
     /// <param name="anidbId">The AniDB ID of the anime.</param>
     /// <param name="episodeNumber">The episode number.</param>
     /// <param name="episodeType">The episode type.</param>
-    Task<(int position, DomainAnimeMapping mapping)?> RetrieveProviderMappingAsync(int anidbId, int episodeNumber, string episodeType);
+    Task<(int ProviderId, DomainAnimeMapping AniDbMapping)?> RetrieveProviderMappingAsync(int anidbId, int episodeNumber, string episodeType);
 
     /// <summary>
     /// Saves the mapping of an anime and its attached mappings.

@@ -89,7 +89,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         var payload = new AnidbFileAddPayload(ed2K, size, edit, state, watched, watchDate, _anidbUdpAssistant.AddToMyListAsync);
         // Item id 0 marks a ticket that is not tied to one entry, so OpenTicketExistsFor never
         // matches it for a specific entry id.
-        var ticket = new ApiTicket(DataTypes.AnidbFilePush, DataProviders.StandardApi, 0,
+        var ticket = new ApiTicket(DataTypes.File, DataProviders.Anidb, 0,
             ApiToAccess.AnidbUdp, priority, TicketDirection.Push, description, payload);
 
         return await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -116,7 +116,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         // single-mapping variant uses the provider id so that duplicate checks can find it.
         var payload = new MisakaNetworkBatchPushPayload<UnifiedAnimeMapping>(provider, mappingsToPush,
             _misakaNetworkMethods.RetrievePushFunction(MisakaNetworkRequestType.PushProviderAnimeMappings), _dispatcherQueueHelper);
-        var ticket = new ApiTicket(DataTypes.AnimeMapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Push,
+        var ticket = new ApiTicket(DataTypes.Mapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Push,
             description, payload);
 
         return await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -130,19 +130,19 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
             _misakaNetworkMethods.RetrievePushFunction(MisakaNetworkRequestType.PushProviderAnimeMapping), _dispatcherQueueHelper);
         // Using the mapping's provider id as the item id lets OpenTicketExistsFor detect a push
         // that is still pending for this mapping.
-        var ticket = new ApiTicket(DataTypes.AnimeMapping, provider, mappingToPush.ProviderId, ApiToAccess.MisakaNetwork, priority, TicketDirection.Push,
+        var ticket = new ApiTicket(DataTypes.Mapping, provider, mappingToPush.ProviderId, ApiToAccess.MisakaNetwork, priority, TicketDirection.Push,
             description, payload);
 
         return await AddTicketAsync(ticket).ConfigureAwait(false);
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<int> IdsToUpdate)> RetrieveAnidbTitleIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<int>? TitleIds)> RetrieveAnidbTitleIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
         DateTime lastUpdate, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchIdsToUpdatePayload(provider, lastUpdate,
             _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.UpdatedAnidbTitles));
-        var ticket = new ApiTicket(DataTypes.AnidbTitles, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
+        var ticket = new ApiTicket(DataTypes.Titles, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
         // The payload is filled while the ticket runs. Once the await returns, IdsToUpdate holds
@@ -157,19 +157,19 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     {
         // With ignoreCache set, the payload is told to fetch the entry afresh instead of relying
         // on a cached copy.
-        var payload = new MisakaNetworkAnimePayload(provider, animeId, ignoreCache, _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.Anime));
+        var payload = new MisakaNetworkAnimePayload(provider, animeId, ignoreCache, _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetAnimeData));
         var ticket = new ApiTicket(DataTypes.Anime, provider, animeId, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull, description, payload);
 
         return await AddTicketAsync(ticket).ConfigureAwait(false);
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<int> IdsToUpdate)> RetrieveAnimeIdsRequiringMappingUpdateFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<int>? EntryIds)> RetrieveAnimeIdsRequiringMappingUpdateFromMisakaNetworkAsync(DataProviders provider,
         DateTime lastUpdate, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchIdsToUpdatePayload(provider, lastUpdate,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.MappingUpdates));
-        var ticket = new ApiTicket(DataTypes.AnimeMapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetAnimeMappingIds));
+        var ticket = new ApiTicket(DataTypes.Mapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
         var result = await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -177,11 +177,11 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<int> IdsToUpdate)> RetrieveAnimeIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<int>? EntryIds)> RetrieveAnimeIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
         DateTime lastUpdate, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchIdsToUpdatePayload(provider, lastUpdate,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.UpdatedAnimeIds));
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetAnimeBatchIds));
         var ticket = new ApiTicket(DataTypes.Anime, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -190,14 +190,14 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<AnidbAnimeTitles> Entries)> RetrieveBatchAnidbTitlesFromMisakaNetworkAsync(List<int> idsToRequest,
+    public async Task<(bool HasSucceeded, List<AnidbAnimeTitles>? AnimeTitles)> RetrieveBatchAnidbTitlesFromMisakaNetworkAsync(List<int> idsToRequest,
         TicketPriority priority, string description)
     {
-        // Title batches always use StandardApi as the provider, whatever provider the caller works
+        // Title batches always use Anidb as the provider, whatever provider the caller works
         // with.
-        var payload = new MisakaNetworkBatchUpdatePayload<AnidbAnimeTitles>(DataProviders.StandardApi, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchAnidbTitles), _dispatcherQueueHelper);
-        var ticket = new ApiTicket(DataTypes.AnidbTitles, DataProviders.StandardApi, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
+        var payload = new MisakaNetworkBatchUpdatePayload<AnidbAnimeTitles>(DataProviders.Anidb, idsToRequest,
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetAnidbTitleBatch), _dispatcherQueueHelper);
+        var ticket = new ApiTicket(DataTypes.Titles, DataProviders.Anidb, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
         var result = await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -205,7 +205,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<UnifiedAnimeData> Entries)> RetrieveBatchAnimeEntriesFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<UnifiedAnimeData>? AnimeEntries)> RetrieveBatchAnimeEntriesFromMisakaNetworkAsync(DataProviders provider,
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedAnimeData>(provider, idsToRequest,
@@ -218,12 +218,12 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<UnifiedAnimeMapping> Entries)> RetrieveBatchAnimeMappingEntriesFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<UnifiedAnimeMapping>? Mappings)> RetrieveBatchAnimeMappingEntriesFromMisakaNetworkAsync(DataProviders provider,
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedAnimeMapping>(provider, idsToRequest,
             _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchAnimeMappingData), _dispatcherQueueHelper);
-        var ticket = new ApiTicket(DataTypes.AnimeMapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
+        var ticket = new ApiTicket(DataTypes.Mapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
         var result = await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -231,7 +231,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<UnifiedCharacterData> Entries)> RetrieveBatchCharacterEntriesFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<UnifiedCharacterData>? CharacterEntries)> RetrieveBatchCharacterEntriesFromMisakaNetworkAsync(DataProviders provider,
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedCharacterData>(provider, idsToRequest,
@@ -244,7 +244,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<UnifiedImage> Entries)> RetrieveBatchImagesFromMisakaNetworkAsync(DataProviders provider, DataTypes dataType,
+    public async Task<(bool HasSucceeded, List<UnifiedImage>? Images)> RetrieveBatchImagesFromMisakaNetworkAsync(DataProviders provider, DataTypes dataType,
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         // The data type is passed to both the payload and the ticket, so one request type can
@@ -259,7 +259,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<UnifiedSeiyuuData> Entries)> RetrieveBatchSeiyuuEntriesFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<UnifiedSeiyuuData>? SeiyuuEntries)> RetrieveBatchSeiyuuEntriesFromMisakaNetworkAsync(DataProviders provider,
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedSeiyuuData>(provider, idsToRequest,
@@ -272,11 +272,11 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<int> IdsToUpdate)> RetrieveCharacterIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<int>? CharacterIds)> RetrieveCharacterIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
         DateTime lastUpdate, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchIdsToUpdatePayload(provider, lastUpdate,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.UpdatedCharacterIds));
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetCharacterBatchIds));
         var ticket = new ApiTicket(DataTypes.Character, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -285,14 +285,14 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, AnidbEpisode Episode, string ErrorDetails)> RetrieveFileDetailFromAnidbAsync(TicketPriority priority,
+    public async Task<(bool HasSucceeded, AnidbEpisode? Episode, string? Error)> RetrieveFileDetailFromAnidbAsync(TicketPriority priority,
         string ed2K, long size, string description)
     {
         var payload = new AnidbFileRetrievalPayload(ed2K, size, _anidbUdpAssistant.RetrieveFileDetailsAsync);
         // The caller's priority is not used here; file lookups are always queued as Immediate. The
         // UDP queue is first-in-first-out, though, so this affects how the ticket is described,
         // not when it runs.
-        var ticket = new ApiTicket(DataTypes.AnidbFileRetrieval, DataProviders.StandardApi, 0, ApiToAccess.AnidbUdp, TicketPriority.Immediate,
+        var ticket = new ApiTicket(DataTypes.File, DataProviders.Anidb, 0, ApiToAccess.AnidbUdp, TicketPriority.Immediate,
             TicketDirection.Pull, description, payload);
 
         var result = await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -302,11 +302,11 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, UnifiedImage Image)> RetrieveImageFromMisakaNetworkAsync(int entryId, DataProviders provider,
+    public async Task<(bool HasSucceeded, UnifiedImage? ImageData)> RetrieveImageFromMisakaNetworkAsync(int entryId, DataProviders provider,
         DataTypes dataType, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkImagePayload(entryId, provider, dataType,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.Image));
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetImage));
         var ticket = new ApiTicket(dataType, provider, entryId, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -315,11 +315,11 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<int> IdsToUpdate)> RetrieveImageIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<int>? ImageIds)> RetrieveImageIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
         DataTypes dataType, DateTime lastUpdate, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchIdsToUpdatePayload(provider, dataType, lastUpdate,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.UpdatedImageIds));
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetImageBatchIds));
         var ticket = new ApiTicket(dataType, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -328,11 +328,11 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     }
 
     /// <inheritdoc />
-    public async Task<(bool Result, List<int> IdsToUpdate)> RetrieveSeiyuuIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
+    public async Task<(bool HasSucceeded, List<int>? SeiyuuIds)> RetrieveSeiyuuIdsRequiringUpdateFromMisakaNetworkAsync(DataProviders provider,
         DateTime lastUpdate, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchIdsToUpdatePayload(provider, lastUpdate,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.UpdatedSeiyuuIds));
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetSeiyuuBatchIds));
         var ticket = new ApiTicket(DataTypes.Seiyuu, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -345,8 +345,8 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
     {
         var payload = new AnidbVotePayload(entryId, vote, _anidbUdpAssistant.PermaVoteForShowAsync);
         // Votes reuse the file-push data type and carry the entry id, so OpenTicketExistsFor with
-        // AnidbFilePush and that id also matches a pending vote.
-        var ticket = new ApiTicket(DataTypes.AnidbFilePush, DataProviders.StandardApi, entryId, ApiToAccess.AnidbUdp,
+        // File and that id also matches a pending vote.
+        var ticket = new ApiTicket(DataTypes.File, DataProviders.Anidb, entryId, ApiToAccess.AnidbUdp,
             priority, TicketDirection.Push, description, payload);
 
         return await AddTicketAsync(ticket).ConfigureAwait(false);

@@ -194,7 +194,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.GetAnimeBatch, TicketDirection.Pull)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.BatchAnimeData, TicketDirection.Pull)]
     private async Task<bool> GetAnimeBatchAsync(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchUpdatePayload<UnifiedAnimeData> methodPayload)
@@ -290,7 +290,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             var storageTicket = await _storageManager.StoreUnifiedAnimeAsync(retrievedAnime).ConfigureAwait(false);
             if (!storageTicket.Success)
                 methodPayload.ErrorDetails =
-                    storageTicket.StorageTicket.ErrorDetails ?? string.Empty;
+                    storageTicket.Ticket.ErrorDetails ?? string.Empty;
 
             return storageTicket.Success;
         }
@@ -299,7 +299,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.GetAnimeMappingBatch, TicketDirection.Pull)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.BatchAnimeMappingData, TicketDirection.Pull)]
     private async Task<bool> GetAnimeMappingBatchAsync(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchUpdatePayload<UnifiedAnimeMapping> methodPayload)
@@ -341,7 +341,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.GetCharacterBatch, TicketDirection.Pull)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.BatchCharacterData, TicketDirection.Pull)]
     private async Task<bool> GetCharacterBatchAsync(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchUpdatePayload<UnifiedCharacterData> methodPayload)
@@ -424,7 +424,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.GetImageBatch, TicketDirection.Pull)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.BatchImageData, TicketDirection.Pull)]
     private async Task<bool> GetImageBatchAsync(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchUpdatePayload<UnifiedImage> methodPayload)
@@ -496,7 +496,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.GetSeiyuuBatch, TicketDirection.Pull)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.BatchSeiyuuData, TicketDirection.Pull)]
     private async Task<bool> GetSeiyuuBatchAsync(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchUpdatePayload<UnifiedSeiyuuData> methodPayload)
@@ -547,7 +547,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.GetTitleBatchIds, TicketDirection.Pull)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.UpdatedAnidbTitles, TicketDirection.Pull)]
     private async Task<bool> GetTitleBatchIdsAsync(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchIdsToUpdatePayload methodPayload)
@@ -570,7 +570,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
     #region Push Methods
 
     // Push api methods
-    [MisakaNetworkRequest(MisakaNetworkRequestType.PushMappingBatch, TicketDirection.Push)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.PushProviderAnimeMappings, TicketDirection.Push)]
     private async Task<bool> PushMappingBatchToMisakaNetwork(IApiPayload payload)
     {
         // The hub's boolean answer is returned directly; a false reply records no ErrorDetails on
@@ -583,7 +583,7 @@ internal sealed class MisakaNetworkMethods : IMisakaNetworkMethods
             .ConfigureAwait(false);
     }
 
-    [MisakaNetworkRequest(MisakaNetworkRequestType.PushSingleMapping, TicketDirection.Push)]
+    [MisakaNetworkRequest(MisakaNetworkRequestType.PushProviderAnimeMapping, TicketDirection.Push)]
     private async Task<bool> PushMappingToTheMisakaNetwork(IApiPayload payload)
     {
         async Task<bool> Func(MisakaNetworkBatchPushPayload<UnifiedAnimeMapping> methodPayload) =>

@@ -412,7 +412,7 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
             AnidbEpisodeId = file.KnownFile.AnidbEpisodeId,
             EpisodeNumber = file.KnownFile.EpisodeNumber,
             PositionInSeconds = 0,
-            Provider = DataProviders.AniDb
+            Provider = DataProviders.Anidb
         };
 
         await _addFileSemaphore.WaitAsync().ConfigureAwait(false);
@@ -1059,7 +1059,7 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
                     AnidbEpisodeId = file.AttachedFile?.KnownFile?.AnidbEpisodeId ?? 0,
                     EpisodeNumber = file.AttachedFile?.KnownFile?.EpisodeNumber ?? 0,
                     PositionInSeconds = file.LastLocation.PositionInSeconds,
-                    Provider = DataProviders.AniDb,
+                    Provider = DataProviders.Anidb,
                     LastUpdate = DateTime.Now
                 };
 
@@ -1208,7 +1208,7 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
             AnidbEpisodeId = file.AttachedFile?.KnownFile?.AnidbEpisodeId ?? 0,
             EpisodeNumber = file.AttachedFile?.KnownFile?.EpisodeNumber ?? 0,
             PositionInSeconds = file.LastLocation.PositionInSeconds,
-            Provider = DataProviders.AniDb,
+            Provider = DataProviders.Anidb,
             LastUpdate = DateTime.Now
         };
         await _lastKnownPositionCache.SaveReadmodelAsync(file.LastLocation).ConfigureAwait(false);

@@ -14,7 +14,6 @@ using NorveRix.Models.DisplayModels;
 using NorveRix.Models.OpenIn;
 using NorveRix.Settings.Interfaces.AppSettings;
 using NorveRix.Settings.Interfaces.Provider;
-using DryIoc;
 using Serilog;
 using VaraniumSharp.Attributes;
 using VaraniumSharp.Extensions;

@@ -54,7 +54,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
         // Batch tickets carry 0 as their id because they cover many titles, and the handler saves
         // the collection through the anime cache rather than the global cache.
         var ticket = new StorageTicket(0, $"Store batch with {batchToStore.Count}",
-            DataTypes.Anidb, DataProviders.Anidb, new DomainBatchStorageModel(mappedBatch.Select(x => (IEntity)x).ToList()),
+            DataTypes.Titles, DataProviders.Anidb, new DomainBatchStorageModel(mappedBatch.Select(x => (IEntity)x).ToList()),
             (_animeCache as IAnimeCache)!.SaveAnidbTitleBatchCollectionAsync);
 
         bool result = await AddTicketAsync(ticket).ConfigureAwait(false);
@@ -69,7 +69,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
         // The ticket text is built from the main title, so an item with a missing main title still
         // queues but yields a less readable label.
         string ticketId = $"{mappedTitles.GetMainTitle()} - Titles";
-        DataTypes dataType = DataTypes.Anidb;
+        DataTypes dataType = DataTypes.Titles;
         DataProviders dataProvider = mappedTitles.Provider;
         var entityObj = mappedTitles as IEntity;
         var entityHandlerMethod = _globalCache.SaveAnidbTitleCollectionAsync;
@@ -85,7 +85,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
         var mappedAnime = BatMap.Mapper.Map<UnifiedAnimeData, DomainAnime>(animeToStore);
         int animeId = mappedAnime.Id; ;
         string ticketId = $"{mappedAnime.Id} - {mappedAnime.Title}";
-        DataTypes dataType = DataTypes.Readmodel;
+        DataTypes dataType = DataTypes.Anime;
         DataProviders dataProvider = mappedAnime.Provider;
         IEntity entityObj = mappedAnime;
         // The cast selects the read-model save for AnimeDisplayModel on the global cache, so this
@@ -108,7 +108,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
         // from the first element and an empty list throws here. Items from other providers are
         // still saved under that first provider.
         var ticket = new StorageTicket(0, ticketId,
-            DataTypes.Readmodel, batchToStore[0].Provider.MapFromMisakaNetworkProvider(),
+            DataTypes.Anime, batchToStore[0].Provider.MapFromMisakaNetworkProvider(),
             new DomainBatchStorageModel(entities),
             _globalCache.SaveBatchAsync);
 
@@ -153,7 +153,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
         // element. Mappings from other providers in the same batch are still labelled with that
         // first provider on the ticket.
         var ticket = new StorageTicket(0, ticketId,
-            DataTypes.AnimeMappings, batchToStore[0].Provider.MapFromMisakaNetworkProvider(),
+            DataTypes.Mapping, batchToStore[0].Provider.MapFromMisakaNetworkProvider(),
             new DomainBatchStorageModel(entities),
             HandleMappingSave);
 
@@ -171,7 +171,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
     /// </summary>
     private async Task<bool> HandleMappingSave(IEntity batchWrapper)
     {
-        return await _globalCache.SaveMappingBatchAsync(batchWrapper).ConfigureAwait(false);
+        return await _globalCache.SaveMappingBatchAsync(batchWrapper, false).ConfigureAwait(false);
     }
 
     public async Task<(bool Success, StorageTicket Ticket)> StoreUnifiedCharacterAsync(UnifiedCharacterData characterData)
@@ -220,7 +220,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
 
         // Images are queued under the read-model data type rather than a separate image type.
         var ticket = new StorageTicket(0, ticketId,
-            DataTypes.Readmodel, batchToStore[0].Provider.MapFromMisakaNetworkProvider(),
+            DataTypes.Anime, batchToStore[0].Provider.MapFromMisakaNetworkProvider(),
             new DomainBatchStorageModel(entities),
             _globalCache.SaveImageBatchAsync);
 

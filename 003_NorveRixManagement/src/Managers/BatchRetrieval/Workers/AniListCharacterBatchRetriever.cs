@@ -62,7 +62,7 @@ public sealed class AniListCharacterBatchRetriever : BatchRetrieverBase<UnifiedC
             Provider, lastUpdate, TicketPriority.Background, "Requesting Ids requiring batch update"
         ).ConfigureAwait(false);
 
-        return idResponse.ids;
+        return idResponse.CharacterIds;
     }
 
     /// <summary>
@@ -90,6 +90,6 @@ public sealed class AniListCharacterBatchRetriever : BatchRetrieverBase<UnifiedC
     protected override async Task<bool> StoreBatchEntriesAsync(List<UnifiedCharacterData> entriesToStore)
     {
         var result = await _storageManager.StoreUnifiedCharacterBatchAsync(entriesToStore).ConfigureAwait(false);
-        return result.success;
+        return result.Success;
     }
 }

@@ -59,7 +59,7 @@ public class AnidbTitleBatchRetriever
             DataProviders.Anidb, lastUpdate, TicketPriority.Background, "Requesting Ids requiring batch update"
         ).ConfigureAwait(false);
 
-        return idResponse.ids;
+        return idResponse.TitleIds;
     }
 
     /// <summary>
@@ -86,6 +86,6 @@ public class AnidbTitleBatchRetriever
     protected override async Task<bool> StoreBatchEntriesAsync(List<AnidbAnimeTitles> entriesToStore)
     {
         var result = await _storageManager.StoreAnidbTitleBatchAsync(entriesToStore).ConfigureAwait(false);
-        return result.success;
+        return result.Success;
     }
 }

@@ -154,7 +154,7 @@ public class AnidbUdpProcessor : ITicketProcessor
             payload.AnidbFileDetails = new AnidbImportFileDetails(knownFile, episode);
             _logger.Verbose("Retrieved AniDB file details from the database for {ED2K} and {FileSize}",
                 payload.Ed2K, payload.FileSize);
-            ticket.Log.AddEntry(OperationState.OK, ProcessorStep, "AniDB file details retrieved from the database");
+            ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "AniDB file details retrieved from the database");
             return true;
         }
         catch (Exception ex)
@@ -214,7 +214,7 @@ public class AnidbUdpProcessor : ITicketProcessor
         }
 
         payload.AnidbFileDetails = new AnidbImportFileDetails(anidbEpisode, file);
-        ticket.Log.AddEntry(OperationState.OK, ProcessorStep, "Data retrieval from AniDB completed");
+        ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "Data retrieval from AniDB completed");
         _logger.Verbose("UDP data retrieval completed");
         return ProcessingStepStatus.Success;
     }

@@ -91,14 +91,14 @@ public abstract class AnimeProcessorBase
         // an empty title part.
         if (!await _apiManager.RetrieveAnimeFromMisakaNetwork(_provider, providerId,
                 TicketPriority.UserInteraction,
-                $"{providerId} - {payload.ProviderDetails?.Title ?? string.Empty}").ConfigureAwait(false))
+                $"{providerId} - {payload.ProviderDetails?.Title ?? string.Empty}", false).ConfigureAwait(false))
         {
             _logger.Error("An error occured while retrieving updated {Provider} anime from the MisakaNetwork for {AnimeId}", _provider, providerId);
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, $"An error occured while retrieving {_provider} anime data");
             return ProcessingStepStatus.Skip;
         }
 
-        ticket.Log.AddEntry(OperationState.OK, ProcessorStep, $"{_provider} anime data successfully retrieved");
+        ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, $"{_provider} anime data successfully retrieved");
         return ProcessingStepStatus.Success;
     }
 

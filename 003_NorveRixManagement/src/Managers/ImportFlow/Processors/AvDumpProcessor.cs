@@ -96,7 +96,7 @@ public class AvDumpProcessor : ITicketProcessor
 
         if (dumpSuccess)
         {
-            ticket.Log.AddEntry(OperationState.OK, ProcessorStep, "AVDump successfully generated");
+            ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "AVDump successfully generated");
             return ProcessingStepStatus.Success;
         }
 

@@ -46,7 +46,7 @@ public class BlacklistCheckProcessor : ITicketProcessor
             return ProcessingStepStatus.Failed;
         }
 
-        ticket.Log.AddEntry(OperationState.OK, ProcessorStep, "File is not blacklisted");
+        ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "File is not blacklisted");
         _logger.Verbose("File with {Fingerprint} is not blacklisted", filePayload.Fingerprint);
         return ProcessingStepStatus.Success;
     }
