@@ -32,7 +32,7 @@ public sealed class CharacterCache
     public CharacterCache(IRepositoryManager repositoryManager, ILogger logger, IProviderManager providerManager,
                           IPerformanceManager performanceManager, IIndexManager[] indexManagers)
         : base(performanceManager.CacheEvictionDuration.Add(performanceManager.CharacterCacheStaggerTime),
-               repositoryManager, logger, providerManager, performanceManager, indexManagers, DataTypes.Characters) { }
+               repositoryManager, logger, providerManager, performanceManager, indexManagers, DataTypes.Character) { }
 
     /// <inheritdoc />
     public event EventHandler<EvictionDetails>? EntryEvictedFromCache;
@@ -110,7 +110,7 @@ public sealed class CharacterCache
     /// <inheritdoc />
     public async Task<List<int>> GetImageIdsUpdatedAfterDateAsync(DateTime lastUpdate, DataProviders provider) =>
         await RepositoryManager.RetrieveRepository<IImageRepository, ImageData>()
-                               .GetIdsUpdatedAfterDateAsync(lastUpdate, provider, DataTypes.Characters)
+                               .GetIdsUpdatedAfterDateAsync(lastUpdate, provider, DataTypes.Character)
                                .ConfigureAwait(false);
 
     /// <inheritdoc />
@@ -124,7 +124,7 @@ public sealed class CharacterCache
             entry.DomainCharacter.FavoriteValueChanged -= CharacterOnFavoriteValueChanged;
 
             // Notify any subscribers that this item has been removed
-            var eviction = new EvictionDetails(entry.Id, entry.DomainCharacter.Provider, DataTypes.Characters, entry);
+            var eviction = new EvictionDetails(entry.Id, entry.DomainCharacter.Provider, DataTypes.Character, entry);
 
             // Invoke the event
             EntryEvictedFromCache?.Invoke(this, eviction);

@@ -29,7 +29,7 @@ public class SeiyuuCache : SearchableCacheBase<DomainSeiyuu, SeiyuuDisplayModel>
     public SeiyuuCache(IRepositoryManager repositoryManager, ILogger logger, IProviderManager providerManager,
         IPerformanceManager performanceManager, IIndexManager[] indexManagers) : base(
         performanceManager.CacheEvictionDuration.Add(performanceManager.SeiyuuCacheStaggerTime), repositoryManager,
-        logger, providerManager, performanceManager, indexManagers, DataTypes.CastInformation)
+        logger, providerManager, performanceManager, indexManagers, DataTypes.Seiyuu)
     {
     }
 
@@ -57,7 +57,7 @@ public class SeiyuuCache : SearchableCacheBase<DomainSeiyuu, SeiyuuDisplayModel>
     public async Task<List<int>> GetImageIdsUpdatedAfterDateAsync(DateTime lastUpdate, DataProviders provider)
     {
         return await RepositoryManager.RetrieveRepository<IImageRepository, Models.Images.ImageData>()
-            .GetIdsUpdatedAfterDateAsync(lastUpdate, provider, DataTypes.CastInformation).ConfigureAwait(false);
+            .GetIdsUpdatedAfterDateAsync(lastUpdate, provider, DataTypes.Seiyuu).ConfigureAwait(false);
     }
 
     /// <inheritdoc />
@@ -131,7 +131,7 @@ public class SeiyuuCache : SearchableCacheBase<DomainSeiyuu, SeiyuuDisplayModel>
         {
             displayModel.DomainSeiyuu.FavoriteValueChanged -= SeiyuuOnFavoriteValueChanged;
 
-            var details = new EvictionDetails(displayModel.Id, displayModel.DomainSeiyuu.Provider, DataTypes.CastInformation, displayModel);
+            var details = new EvictionDetails(displayModel.Id, displayModel.DomainSeiyuu.Provider, DataTypes.Seiyuu, displayModel);
 
             EntryEvictedFromCache?.Invoke(this, details);
         }

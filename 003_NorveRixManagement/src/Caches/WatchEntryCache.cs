@@ -243,7 +243,7 @@ public sealed class WatchEntryCache : ReferenceCountingCacheBase<WatchEntryDispl
 
         //Retrieve the list of mappings that are attached to the entries
         var animeMapingIds = entryList.Select(x => x.AnidbId).Distinct().ToList();
-        var localMapping = await _animeMappingCache.GetMappingsForMultipleAnimeAsync(animeMapingIds, DataProviders.Local)
+        var localMapping = await _animeMappingCache.GetMappingsForMultipleAnimeAsync(animeMapingIds, DataProviders.Anidb)
             .ConfigureAwait(false);
 
         //Iterate through the entries and add their display models in a dictionary

@@ -45,7 +45,7 @@ public class ContextMenuAssistant : IContextMenuAssistant, IContextMenuMethodWra
     }
 
     /// <summary>
-    /// Every file becomes a blacklist entry tagged with the TVDB provider. Files with no KnownFile
+    /// Every file becomes a blacklist entry tagged with the User provider. Files with no KnownFile
     /// get null episode and AniDB ids and an empty title. The files themselves are moved only
     /// afterwards.
     /// </summary>
@@ -61,7 +61,7 @@ public class ContextMenuAssistant : IContextMenuAssistant, IContextMenuMethodWra
                             EpisodeNumber = userFileModel.KnownFile?.EpisodeNumber,
                             AniDbId       = userFileModel.KnownFile?.AnidbAnimeId,
                             AnimeTitle    = userFileModel.KnownFile?.AnimeTitle ?? string.Empty,
-                            Provider      = DataProviders.TVDB,
+                            Provider      = DataProviders.User,
                             LastUpdate    = DateTime.Now
                         };
 

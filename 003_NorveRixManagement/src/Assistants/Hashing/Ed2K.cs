@@ -71,6 +71,7 @@ internal class Ed2K
         var allBytes = new List<byte>(_overflow.Count + bytes.Length);
         allBytes.AddRange(_overflow);
         allBytes.AddRange(bytes);
+        _overflow = [];
 
         // Process the input bytes in chunks of size Ed2KChunkSize
         foreach (var chunkSizedBytes in allBytes.Chunk(Ed2KChunkSize))

@@ -8,9 +8,9 @@ namespace NorveRix.Management.Interfaces.Assistants;
 public interface IHashAssistant
 {
     /// <summary>
-    /// Read the valid flag before trusting the md5, sha1 or crc32 values.
+    /// Read the valid flag before trusting the crc32, ed2k or xxhash values.
     /// </summary>
-    Task<(bool valid, string md5, string sha1, string crc32)> CalculateHashAsync(string filePath,
+    Task<(bool, string crc32, string ed2k, string xxhash)> CalculateHashAsync(string filePath,
         Action<int> progressUpdateFunc);
 
     Task<string> CalculateXxHashAsync(string filePath);

@@ -13,9 +13,9 @@ public interface IWatchManager : IWatchMethodRelay
     event EventHandler<UserWatchEntryModel> WatchEntryDeleted;
     event EventHandler<UserWatchEntryModel> WatchEntryUpdated;
 
-    (bool Success, int EpisodeNumber, string LookUpName) FindNextEpisodeToWatch(AnimeDisplayModel anime);
+    (bool success, int nextNumber, string message) FindNextEpisodeToWatch(AnimeDisplayModel anime);
 
-    (bool Success, int EpisodeNumber, string LookUpName) FindNextEpisodeToWatch(AnimeDisplayModel anime,
+    (bool success, int nextNumber, string message) FindNextEpisodeToWatch(AnimeDisplayModel anime,
         int episodeNumber);
 
     /// <summary>

@@ -153,9 +153,9 @@ public sealed class MisakaNetworkBatchManager
         foreach (var entry in remainingProviders) await entry.DoBatchRetrievalAsync().ConfigureAwait(false);
 
         // Then do large
-        if (_performanceManager.PerformanceLevel is PerformanceLevels.Moderate or PerformanceLevels.Relentless)
+        if (_performanceManager.PerformanceLevel is PerformanceLevels.High or PerformanceLevels.Extreme)
         {
-            // Large content runs only for the display provider, and only at Moderate or Relentless
+            // Large content runs only for the display provider, and only at High or Extreme
             // performance levels; other providers never fetch large content.
             var toRun = _batchRetrievers.Where(x => x.Provider == _providerManager.DisplayProvider
                                                     && x.ContentType == ContentType.Large)

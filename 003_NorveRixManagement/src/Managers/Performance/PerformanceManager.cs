@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
@@ -42,6 +43,7 @@ public sealed class PerformanceManager : IPerformanceManager
     }
 
     public event EventHandler? EfficientImportChanged;
+    public event PropertyChangedEventHandler? PropertyChanged;
     public event EventHandler? PerformanceLevelChanged;
     public int BatchSize { get; private set; }
     public TimeSpan CacheEvictionDuration { get; private set; }

@@ -32,7 +32,7 @@ public class ProviderManager : IProviderManager, INotifyPropertyChanged
     public ProviderManager(ISettingManager settingManager)
     {
         _settingManager = settingManager;
-        SupportedProviders = [DataProviders.None, DataProviders.MediaInfo];
+        SupportedProviders = [DataProviders.Anidb, DataProviders.AniList];
         // This runs in the constructor, so settings are read once, when the singleton is created.
         LoadProviderDetails();
     }
@@ -120,9 +120,9 @@ public class ProviderManager : IProviderManager, INotifyPropertyChanged
     private void LoadProviderDetails()
     {
         var options = _settingManager.LoadSettings<ProviderOptions>(ProviderOptions.SettingName);
-        // With no stored setting, options is null and MediaInfo is the default rather than None,
-        // even though None is in the supported list.
-        DisplayProvider = options?.DisplayProvider ?? DataProviders.MediaInfo;
+        // With no stored setting, options is null and AniList is the default rather than Anidb,
+        // even though Anidb is in the supported list.
+        DisplayProvider = options?.DisplayProvider ?? DataProviders.AniList;
         // Selection starts equal to the stored value, so EnableSaveButton stays false after
         // loading.
         SelectedProvider = DisplayProvider;

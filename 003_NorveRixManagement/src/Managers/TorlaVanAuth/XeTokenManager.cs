@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
@@ -215,6 +216,7 @@ public class XeTokenManager : IXeTokenManager
                       .ToList();
     }
 
+    public event PropertyChangedEventHandler? PropertyChanged;
     public event EventHandler? TokenAcquired;
     public event EventHandler<TokenData>? TokenRefreshed;
     public event EventHandler? UserLoggedOut;

@@ -181,7 +181,7 @@ public abstract class BatchRetrieverBase<T> where T: class
                     // Copied because the buffer is cleared below while a background store may
                     // still be reading the list.
                     var entriesToProcess = resultEntries.ToList();
-                    if (PerformanceManager.PerformanceLevel == PerformanceLevels.Ultra)
+                    if (PerformanceManager.PerformanceLevel == PerformanceLevels.Extreme)
                     {
                         // Captures the result so far; a background store is skipped if an earlier
                         // batch has already failed.

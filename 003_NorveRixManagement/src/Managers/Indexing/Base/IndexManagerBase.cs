@@ -193,10 +193,10 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
             List<IndexItem>? itemsToIndex = null;
             List<int>? ids = null;
 
-            // Normal and High levels load every item up front and write them through one
+            // High and Extreme levels load every item up front and write them through one
             // IndexWriter. Lower levels carry only IDs and fetch and write each item on its own,
             // keeping fewer items in memory at once.
-            if (_performanceManager.PerformanceLevel is PerformanceLevels.Normal or PerformanceLevels.High)
+            if (_performanceManager.PerformanceLevel is PerformanceLevels.High or PerformanceLevels.Extreme)
             {
                 itemsToIndex = await GetItemsToIndexByIdAsync(animeIds).ConfigureAwait(false);
             }
@@ -312,7 +312,7 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
             List<IndexItem>? itemsToIndex = null;
             List<int>? itemIdsToIndex = null;
 
-            if (_performanceManager.PerformanceLevel is PerformanceLevels.Normal or PerformanceLevels.High)
+            if (_performanceManager.PerformanceLevel is PerformanceLevels.High or PerformanceLevels.Extreme)
             {
                 itemsToIndex = await GetAllItemsToIndexAsync().ConfigureAwait(false);
             }
@@ -555,7 +555,7 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
             return false;
         }
 
-        if (_performanceManager.PerformanceLevel is PerformanceLevels.Normal or PerformanceLevels.High)
+        if (_performanceManager.PerformanceLevel is PerformanceLevels.High or PerformanceLevels.Extreme)
         {
             await AddItemsToIndexWithExceptionHandlingAsync(items ?? [], feedbackControl, 0).ConfigureAwait(false);
         }
