@@ -61,9 +61,6 @@ public abstract class CacheBase<T, TX> : ReferenceCountingCacheBase<TX>
             if (entryToUpdateCache != null)
             {
                 await UpdateEntryAsync(entryToUpdateCache, typedEntry).ConfigureAwait(false);
-                // Releases the reference taken by GetAsync so the cache's reference count stays
-                // balanced.
-                EntryNoLongerUsed(entryToUpdateCache.Id);
             }
             else
             {

@@ -608,7 +608,7 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
 
     private async Task ChangeFileBlacklistStateAsync(List<string> fingerprints, bool isBlacklisted)
     {
-        var relatedIds = _fingerprintCollection.Where(x => x.Value.Exists(z => x.Value.Contains(z))).Select(x => x.Key)
+        var relatedIds = _fingerprintCollection.Where(x => x.Value.Exists(z => fingerprints.Contains(z))).Select(x => x.Key)
             .ToList();
 
         foreach (var rid in relatedIds)

@@ -95,7 +95,7 @@ public sealed class WatchSessionCache : ReferenceCountingCacheBase<WatchSessionD
     /// <inheritdoc />
     public async Task<(WatchSessionDisplayModel? watchSession, int? animeId)> GetWatchSessionByWatchEntryIdAsync(int watchEntryId)
     {
-        var (animeId, watchSessionId) = await _repositoryManager.RetrieveWatchSessionRepository()
+        var (watchSessionId, animeId) = await _repositoryManager.RetrieveWatchSessionRepository()
                                                                 .GetWatchSessionForWatchEntryAsync(watchEntryId)
                                                                 .ConfigureAwait(false);
 

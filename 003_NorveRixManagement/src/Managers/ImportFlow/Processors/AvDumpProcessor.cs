@@ -140,7 +140,7 @@ public class AvDumpProcessor : ITicketProcessor
         // The tool path is quoted so paths with spaces stay one token.
         var process = "\"" + _dataPathHelper.AvDumpPath + "\"";
         var arguments = $"--Exp=\"{dumpPath}\" --Auth={QuoteArgument(authPair)} \"{fileToDump}\"";
-        var processInformation = _processWrapper.Start(process, arguments);
+        var processInformation = _processWrapper.Start(process, arguments, false);
         if (processInformation == null)
         {
             return false;

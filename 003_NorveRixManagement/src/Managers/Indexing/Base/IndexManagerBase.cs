@@ -529,9 +529,9 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
 
             var document = new Document
             {
-                new TextField(FieldNameForId, animeId, Field.Store.NO),
-                new TextField(type, token!.ToString(), Field.Store.NO),
-                new TextField(FieldNameForFullTitle, fullTitle, Field.Store.NO)
+                new TextField(FieldNameForId, animeId, Field.Store.YES),
+                new TextField(type, token!.ToString(), Field.Store.YES),
+                new TextField(FieldNameForFullTitle, fullTitle, Field.Store.YES)
             };
 
             indexer.AddDocument(document);
