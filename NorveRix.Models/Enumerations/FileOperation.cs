@@ -1,0 +1,15 @@
+namespace NorveRix.Models.Enumerations;
+
+/// <summary>
+///     What the import flow is asked to do with a file.
+/// </summary>
+public enum FileOperation
+{
+    RootScan,
+    Add,
+    Rename,
+    Restore,
+    Delete,
+    Blacklist,
+    LookupOnAniDb
+}

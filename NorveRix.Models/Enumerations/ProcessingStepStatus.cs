@@ -1,0 +1,14 @@
+namespace NorveRix.Models.Enumerations;
+
+/// <summary>
+///     Where a step of the import flow stands, and through the current step, where a ticket stands.
+/// </summary>
+public enum ProcessingStepStatus
+{
+    Waiting,
+    Running,
+    Feedback,
+    Error,
+    Complete,
+    WontRun
+}

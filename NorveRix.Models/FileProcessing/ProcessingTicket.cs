@@ -1,0 +1,71 @@
+using System.ComponentModel;
+using NorveRix.Models.Enumerations;
+using NorveRix.Models.FileProcessing.Components;
+using NorveRix.Models.Roots;
+using NorveRix.Models.Tokens;
+
+namespace NorveRix.Models.FileProcessing;
+
+/// <summary>
+///     One file operation going through the import flow: the file, what is done with it, the payload the steps
+///     fill in, where each step stands and what the steps reported.
+/// </summary>
+public sealed class ProcessingTicket : INotifyPropertyChanged
+{
+    public ProcessingTicket(string filePath, FileOperation operation, DomainStorageRoot? root, object payload)
+    {
+        FilePath = filePath;
+        Operation = operation;
+        Root = root;
+        Payload = payload;
+    }
+
+    /// <summary>
+    ///     Cleared while the ticket must not be processed.
+    /// </summary>
+    public bool CanProcess { get; set; } = true;
+
+    public string FilePath { get; }
+
+    public string Filename => Path.GetFileName(FilePath);
+
+    public string Folder => Path.GetDirectoryName(FilePath) ?? string.Empty;
+
+    public Guid Id { get; } = Guid.NewGuid();
+
+    public TicketLog Log { get; } = new();
+
+    public FileOperation Operation { get; }
+
+    public object Payload { get; }
+
+    public ResourceProcessingToken? PrimaryToken { get; set; }
+
+    public TicketPriority Priority { get; set; }
+
+    /// <summary>
+    ///     Set while the ticket is highlighted in the views.
+    /// </summary>
+    public bool ProcessingHighlight { get; private set; }
+
+    /// <summary>
+    ///     The storage root the file is on; null for a path outside every root.
+    /// </summary>
+    public DomainStorageRoot? Root { get; }
+
+    public ResourceProcessingToken? SecondaryToken { get; set; }
+
+    public ProcessingSteps Steps { get; } = new();
+
+    public event PropertyChangedEventHandler? PropertyChanged;
+
+    public void HighlightTicket(bool highlight)
+    {
+        ProcessingHighlight = highlight;
+    }
+
+    public void SetStepStatus(FileProcessingStep step, ProcessingStepStatus status)
+    {
+        Steps.SetStepStatus(step, status);
+    }
+}
