@@ -6,10 +6,10 @@ namespace NorveRix.Models.Enumerations;
 public enum FileOperation
 {
     RootScan,
-    Add,
-    Rename,
+    Import,
+    Update,
     Restore,
     Delete,
     Blacklist,
-    LookupOnAniDb
+    AddOrUpdateForced
 }

@@ -8,14 +8,10 @@ public enum OperationState
     Debug,
     Information,
     Warning,
-    NotStarted,
     InProgress,
-    Running,
     Ok,
     Success,
-    Complete,
     Skip,
     Failed,
-    Error,
-    Faulted
+    Error
 }

@@ -6,9 +6,9 @@ namespace NorveRix.Models.Enumerations;
 public enum ProcessingStepStatus
 {
     Waiting,
-    Running,
+    InProgress,
     Feedback,
-    Error,
-    Complete,
-    WontRun
+    Failed,
+    Success,
+    Skip
 }

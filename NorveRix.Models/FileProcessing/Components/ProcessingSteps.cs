@@ -5,29 +5,29 @@ namespace NorveRix.Models.FileProcessing.Components;
 
 /// <summary>
 ///     Where each step of the import flow stands for one ticket. A step that does not apply to the ticket's operation
-///     stays <see cref="ProcessingStepStatus.WontRun" />.
+///     stays <see cref="ProcessingStepStatus.Skip" />.
 /// </summary>
 public sealed class ProcessingSteps : INotifyPropertyChanged
 {
-    public ProcessingStepStatus AddToBlacklist { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus AddToBlacklist { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus AniDbAnimeData { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus AniDbAnimeData { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus AniDbFileData { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus AniDbFileData { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus AvDump { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus AvDump { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus CalculateHash { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus CalculateHash { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus CalculateHashPostCopy { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus CalculateHashPostCopy { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus CheckBlacklist { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus CheckBlacklist { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus CheckDuplicate { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus CheckDuplicate { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus CopyFile { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus CopyFile { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus CopyPreparation { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus CopyPreparation { get; set; } = ProcessingStepStatus.Skip;
 
     /// <summary>
     ///     The step whose status was set last; null before any was.
@@ -36,23 +36,23 @@ public sealed class ProcessingSteps : INotifyPropertyChanged
 
     public ProcessingStepStatus CurrentStepStatus { get; private set; } = ProcessingStepStatus.Waiting;
 
-    public ProcessingStepStatus DeleteFile { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus DeleteFile { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus Fingerprint { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus Fingerprint { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus GatherMediaInfo { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus GatherMediaInfo { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus MappingLookup { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus MappingLookup { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus ProviderAnimeData { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus ProviderAnimeData { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus RenameFile { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus RenameFile { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus RootScan { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus RootScan { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus SaveAnidbData { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus SaveAnidbData { get; set; } = ProcessingStepStatus.Skip;
 
-    public ProcessingStepStatus UploadUserAnidbData { get; set; } = ProcessingStepStatus.WontRun;
+    public ProcessingStepStatus UploadUserAnidbData { get; set; } = ProcessingStepStatus.Skip;
 
     public event PropertyChangedEventHandler? PropertyChanged;
 
@@ -65,7 +65,7 @@ public sealed class ProcessingSteps : INotifyPropertyChanged
         {
             if (GetStatus(step) == ProcessingStepStatus.Waiting)
             {
-                SetStatus(step, ProcessingStepStatus.WontRun);
+                SetStatus(step, ProcessingStepStatus.Skip);
             }
         }
     }

@@ -1,0 +1,9 @@
+namespace NorveRix.Models.Enumerations;
+
+/// <summary>
+///     The icons a feedback entry can show.
+/// </summary>
+public enum FeedbackIcons
+{
+    Anidb
+}
