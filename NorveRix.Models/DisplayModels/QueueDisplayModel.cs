@@ -1,0 +1,58 @@
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using NorveRix.Models.Enumerations;
+using NorveRix.Models.User;
+
+namespace NorveRix.Models.DisplayModels;
+
+/// <summary>
+///     A watch queue as the views show it; its anime are loaded when the queue is first opened.
+/// </summary>
+public sealed class QueueDisplayModel : INotifyPropertyChanged
+{
+    public QueueDisplayModel(DomainQueueModel domainQueue, DataProviders provider)
+    {
+        DomainQueue = domainQueue;
+        Provider = provider;
+    }
+
+    public DomainQueueModel DomainQueue { get; }
+
+    /// <summary>
+    ///     Set once the queue's anime are loaded.
+    /// </summary>
+    public bool IsPopulated { get; private set; }
+
+    /// <summary>
+    ///     The provider whose anime the queue shows.
+    /// </summary>
+    public DataProviders Provider { get; }
+
+    public ObservableCollection<AnimeDisplayModel> QueueEntries { get; } = [];
+
+    public event PropertyChangedEventHandler? PropertyChanged;
+
+    /// <summary>
+    ///     Puts the anime at the index, or at the end for an index past it.
+    /// </summary>
+    public void InsertQueueEntry(AnimeDisplayModel anime, int index)
+    {
+        QueueEntries.Insert(Math.Min(index, QueueEntries.Count), anime);
+    }
+
+    public void PopulateQueueEntries(List<AnimeDisplayModel> anime)
+    {
+        QueueEntries.Clear();
+        foreach (var entry in anime)
+        {
+            QueueEntries.Add(entry);
+        }
+
+        IsPopulated = true;
+    }
+
+    public void RemoveQueueEntry(AnimeDisplayModel anime)
+    {
+        QueueEntries.Remove(anime);
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.ObjectModel;
+using NorveRix.Models.User.WatchHistory;
+using VaraniumSharp.Interfaces.Caching;
+
+namespace NorveRix.Models.DisplayModels;
+
+/// <summary>
+///     The watch sessions of one anime, under the anime's id.
+/// </summary>
+public sealed class WatchSessionDisplayModel : ICacheEntry
+{
+    public WatchSessionDisplayModel(int animeId, IEnumerable<UserWatchSessionModel> watchSessions)
+    {
+        Id = animeId;
+        WatchSessions = new ObservableCollection<UserWatchSessionModel>(watchSessions);
+    }
+
+    public int Id { get; }
+
+    public ObservableCollection<UserWatchSessionModel> WatchSessions { get; }
+
+    /// <summary>
+    ///     The session the user is in; null when there is none.
+    /// </summary>
+    public UserWatchSessionModel? GetCurrentSession()
+    {
+        return WatchSessions.FirstOrDefault(x => x.IsCurrentSession);
+    }
+}
