@@ -28,6 +28,11 @@ public sealed class QueueDisplayModel : INotifyPropertyChanged
     /// </summary>
     public DataProviders Provider { get; }
 
+    /// <summary>
+    ///     Set while a view shows the queue's anime, so they are kept loaded.
+    /// </summary>
+    public bool QueueBeingViewed { get; set; }
+
     public ObservableCollection<AnimeDisplayModel> QueueEntries { get; } = [];
 
     public event PropertyChangedEventHandler? PropertyChanged;

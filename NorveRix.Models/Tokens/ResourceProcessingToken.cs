@@ -11,7 +11,7 @@ public sealed class ResourceProcessingToken : INotifyPropertyChanged
     /// <summary>
     ///     The drive a drive token is for.
     /// </summary>
-    public char DriveLetter { get; init; }
+    public char? DriveLetter { get; init; }
 
     /// <summary>
     ///     Who holds the token; the token manager while nobody has borrowed it.

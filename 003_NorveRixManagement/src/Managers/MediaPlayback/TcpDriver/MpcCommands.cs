@@ -7,7 +7,11 @@ public static class MpcCommands
 {
     public static string ClearPlaylist => nameof(ClearPlaylist);
 
+    public static string GetApiVersion => nameof(GetApiVersion);
+
     public static string GetCurrentPlaylist => nameof(GetCurrentPlaylist);
+
+    public static string GetPlayerStatus => nameof(GetPlayerStatus);
 
     public static string InsertPlaylistEntry => nameof(InsertPlaylistEntry);
 
