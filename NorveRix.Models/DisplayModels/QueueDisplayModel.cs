@@ -38,6 +38,15 @@ public sealed class QueueDisplayModel : INotifyPropertyChanged
     public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
+    ///     Drops the loaded anime, so they are loaded again when the queue is next opened.
+    /// </summary>
+    public void ClearQueueEntries()
+    {
+        QueueEntries.Clear();
+        IsPopulated = false;
+    }
+
+    /// <summary>
     ///     Puts the anime at the index, or at the end for an index past it.
     /// </summary>
     public void InsertQueueEntry(AnimeDisplayModel anime, int index)
