@@ -8,7 +8,7 @@ namespace NorveRix.Models.Character;
 /// <summary>
 ///     Character as read from one data provider.
 /// </summary>
-public sealed class DomainCharacter : IProviderEntity
+public sealed class DomainCharacter : IProviderEntity, ICharacterStorageEntity
 {
     public DomainCharacter()
     {

@@ -6,7 +6,7 @@ namespace NorveRix.Models.Seiyuu;
 /// <summary>
 ///     Voice actor as read from one data provider.
 /// </summary>
-public sealed class DomainSeiyuu : IProviderEntity
+public sealed class DomainSeiyuu : IProviderEntity, ISeiyuuStorageEntity
 {
     public DomainSeiyuu()
     {

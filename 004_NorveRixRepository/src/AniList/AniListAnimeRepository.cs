@@ -203,27 +203,27 @@ public class AniListAnimeRepository : AnimeRepositoryBase<AniListAnimeStorageMod
         List<int> malIds = models.Select(x => x.Resources.AniListMalId ?? 0).Distinct().ToList();
         IQueryable<MalAnimeStorageModel> malAnimeStorage =
             context.MalAnimeStorage.AsQueryable();
-        await context.GenerateAnimePlaceholdersAsync(
+        await context.GenerateAnimePlaceholdersAsync<MalAnimeStorageModel, DomainAnime>(
                 PerformanceManager,
                 malIds,
                 malAnimeStorage,
-                DataProviders.MyAnimeList,
+                DataProviders.Mal,
                 anime => new MalAnimeStorageModel(anime))
             .ConfigureAwait(false);
 
         IQueryable<AniListCharacterStorageModel> aniListCharacterStorage =
             context.AniListCharacterStorage.AsSplitQuery();
-        await context.GenerateCharacterPlaceholderAsync(
+        await context.GenerateCharacterPlaceholderAsync<AniListCharacterStorageModel, DomainCharacter>(
                 models,
                 aniListCharacterStorage,
                 PerformanceManager,
                 character => new AniListCharacterStorageModel(character),
-                isAniListCharacterPlaceholder: true)
+                isPlaceholder: true)
             .ConfigureAwait(false);
 
         IQueryable<AniListSeiyuuStorageModel> aniListSeiyuuStorage =
             context.AniListSeiyuuStorage.AsSplitQuery();
-        await context.GenerateSeiyuuPlaceholders(
+        await context.GenerateSeiyuuPlaceholders<AniListSeiyuuStorageModel, DomainSeiyuu>(
                 models,
                 aniListSeiyuuStorage,
                 PerformanceManager,
@@ -294,7 +294,7 @@ public class AniListAnimeRepository : AnimeRepositoryBase<AniListAnimeStorageMod
                     {
                         Id = animeId,
                         Title = string.Empty,
-                        Provider = DataProviders.MyAnimeList,
+                        Provider = DataProviders.Mal,
                         LastUpdate = DateTime.Now,
                         IsPlaceholder = true,
                     }))

@@ -115,11 +115,11 @@ public class AniListCharacterRepository : RepositoryFavoriteBase<AniListCharacte
 
         var allAnime = context.AniListAnimeStorage.AsQueryable();
 
-        await context.GenerateAnimePlaceholdersAsync(PerformanceManager, animeIds, allAnime, Provider, anime => new AniListAnimeStorageModel(anime)).ConfigureAwait(false);
+        await context.GenerateAnimePlaceholdersAsync<AniListAnimeStorageModel, DomainAnime>(PerformanceManager, animeIds, allAnime, Provider, anime => new AniListAnimeStorageModel(anime)).ConfigureAwait(false);
 
         var allSeiyuu = context.AniListSeiyuuStorage.AsQueryable();
 
-        await context.GenerateSimpleSeiyuuPlaceholder(models, allSeiyuu, PerformanceManager, (information, lastUpdate) => new AniListSeiyuuStorageModel(information, lastUpdate)).ConfigureAwait(false);
+        await context.GenerateSimpleSeiyuuPlaceholder<AniListSeiyuuStorageModel, DomainSeiyuu>(models, allSeiyuu, PerformanceManager, (information, lastUpdate) => new AniListSeiyuuStorageModel(information, lastUpdate)).ConfigureAwait(false);
     }
 
     protected override AniListCharacterStorageModel CreateNewEntity(DomainCharacter model) => new AniListCharacterStorageModel(model);

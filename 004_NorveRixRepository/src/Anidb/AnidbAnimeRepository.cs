@@ -31,7 +31,7 @@ public sealed class AnidbAnimeRepository : AnimeRepositoryBase<AnidbAnimeStorage
     private List<MalAnimeStorageModel>? _preloadedMalAnime;
     private IList<AnidbSeiyuuStorageModel>? _preloadedSeiyuu;
 
-    public AnidbAnimeRepository(IHyperContextFactory hyperContextFactory, IPerformanceManager performanceManager, ILogger logger) : base(hyperContextFactory, performanceManager, logger.ForContext<AnidbAnimeRepository>(), DataProviders.Anidb, NorveRix.Models.Enumerations.DataTypes.Main) { }
+    public AnidbAnimeRepository(IHyperContextFactory hyperContextFactory, IPerformanceManager performanceManager, ILogger logger) : base(hyperContextFactory, performanceManager, logger.ForContext<AnidbAnimeRepository>(), DataProviders.Anidb, NorveRix.Models.Enumerations.DataTypes.Anime) { }
 
     public async Task<bool> AddOrUpdateTitlesAsync(AnidbTitleCollection titleCollection) {
         try {
@@ -202,18 +202,18 @@ public sealed class AnidbAnimeRepository : AnimeRepositoryBase<AnidbAnimeStorage
         // in bulk.
         var malIds = models.SelectMany(x => x.Resources.MalIds).Distinct().ToList();
         var malAnimeContextQuery = context.MalAnimeStorage.AsQueryable();
-        await context.GenerateAnimePlaceholdersAsync(PerformanceManager, malIds, malAnimeContextQuery,
-                                                     DataProviders.MyAnimeList,
+        await context.GenerateAnimePlaceholdersAsync<MalAnimeStorageModel, DomainAnime>(PerformanceManager, malIds, malAnimeContextQuery,
+                                                     DataProviders.Mal,
                                                      anime =>
                                                          new MalAnimeStorageModel(anime)).ConfigureAwait(false);
 
         var contextQuery = context.AnidbCharacterStorage.AsSplitQuery();
-        await context.GenerateCharacterPlaceholderAsync(models, contextQuery, PerformanceManager,
-                                                        anime => new AnidbCharacterStorageModel(anime)).ConfigureAwait(false);
+        await context.GenerateCharacterPlaceholderAsync<AnidbCharacterStorageModel, DomainCharacter>(models, contextQuery, PerformanceManager,
+                                                        anime => new AnidbCharacterStorageModel(anime), true).ConfigureAwait(false);
 
         var seiyuuQuery = context.AnidbSeiyuuStorage.AsSplitQuery();
-        await context.GenerateSeiyuuPlaceholders(models, seiyuuQuery, PerformanceManager,
-                                                 seiyuu => new AnidbSeiyuuStorageModel(seiyuu)).ConfigureAwait(false);
+        await context.GenerateSeiyuuPlaceholders<AnidbSeiyuuStorageModel, DomainSeiyuu>(models, seiyuuQuery, PerformanceManager,
+                                                 seiyuu => new AnidbSeiyuuStorageModel(seiyuu), true).ConfigureAwait(false);
     }
 
     private static async Task<AnidbAnimeStorageModel> //NOSONAR
@@ -259,7 +259,7 @@ public sealed class AnidbAnimeRepository : AnimeRepositoryBase<AnidbAnimeStorage
                                                                                                                         new DomainAnime {
                                                                                                                             Id             = id,
                                                                                                                             Title          = string.Empty,
-                                                                                                                            Provider       = DataProviders.MyAnimeList,
+                                                                                                                            Provider       = DataProviders.Mal,
                                                                                                                             LastUpdate     = DateTime.Now,
                                                                                                                             IsPlaceholder = true
                                                                                                                         });

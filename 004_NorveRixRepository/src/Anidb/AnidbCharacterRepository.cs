@@ -6,7 +6,6 @@ using NorveRix.Models.Anime;
 using NorveRix.Models.Character;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.ExtensionMethods;
-using NorveRix.Models.Resources.Tag;
 using NorveRix.Models.Seiyuu;
 using NorveRix.Repository.Interfaces.Anidb;
 using NorveRix.Repository.RepositoryBase;
@@ -195,7 +194,7 @@ public sealed class AnidbCharacterRepository : RepositoryFavoriteBase<AnidbChara
             // anime id uses the first entry's data. The new placeholder is stamped with the
             // character's LastUpdate.
             animePlaceholders = await PlaceholderBuilder<AnidbAnimeStorageModel, DomainAnime>.GetOrCreatePlaceholdersAsync(
-                    query: contextQuery,
+                    contextQuery: contextQuery,
                     context.AnidbAnimeStorage,
                     _preloadedAnime,
                     animeIds,
@@ -255,7 +254,7 @@ public sealed class AnidbCharacterRepository : RepositoryFavoriteBase<AnidbChara
             // Same pattern as for anime: the semaphore is held for the lookup and creation, and
             // the factory uses the first Seiyuu entry with a matching id.
             seiyuuPlaceholders = await PlaceholderBuilder<AnidbSeiyuuStorageModel, DomainSeiyuu>.GetOrCreatePlaceholdersAsync(
-                    query: contextQuery,
+                    contextQuery: contextQuery,
                     context.AnidbSeiyuuStorage,
                     _preloadedSeiyuu,
                     seiyuuIds,

@@ -44,7 +44,7 @@ public sealed class AnidbEpisodeRepository : RepositoryBatchBase<AnidbEpisodeSto
         var x = await GetMainStorageTable(context).AsNoTracking()
             .Where(x => x.UserKnownFiles.Count > 1 &&
                         x.UserKnownFiles.Count(z =>
-                            z.UserFiles.Any(q => (!q.IntentionalDuplicate) && (q.Root.Type == FileRootType.RemoteStorage || q.Root.Type == FileRootType.StorageVolume))) >
+                            z.UserFiles.Any(q => (!q.IntentionalDuplicate) && (q.Root.Type == RootType.Primary || q.Root.Type == RootType.CurrentlyCollecting))) >
                         0)
             .SelectMany(x => x.UserKnownFiles)
             .Select(x => new

@@ -20,7 +20,7 @@ namespace NorveRix.Repository.AnimeMapping;
 [AutomaticContainerRegistration(typeof(IAnimeMappingRepository), ServiceReuse.Singleton)]
 public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBase<AnimeMappingStorageModel, DomainAnimeMapping>, IAnimeMappingRepository
 {
-    public AnimeMappingRepository(IHyperContextFactory hyperContextFactory, IPerformanceManager performanceManager, ILogger logger) : base(hyperContextFactory, performanceManager, logger, DataProviders.Anidb, DataTypes.AnimeMapping)
+    public AnimeMappingRepository(IHyperContextFactory hyperContextFactory, IPerformanceManager performanceManager, ILogger logger) : base(hyperContextFactory, performanceManager, logger, DataProviders.Anidb, DataTypes.Mapping)
     {
     }
     /// <summary>
@@ -78,7 +78,7 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
             foreach (var modelGroup in groupedProviderIds)
             {
                 var id = modelGroup.Key;
-                Logger.Verbose("Updating {Provider} {DataType} with Id {ProviderId}", provider, DataTypes.AnimeMapping, id);
+                Logger.Verbose("Updating {Provider} {DataType} with Id {ProviderId}", provider, DataTypes.Mapping, id);
 
                 // This narrows the rows loaded once above to this group's id and provider, so the
                 // database is not queried inside the loop.

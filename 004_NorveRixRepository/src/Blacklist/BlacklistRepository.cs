@@ -29,8 +29,8 @@ namespace NorveRix.Repository.Blacklist
         public BlacklistRepository(
             IHyperContextFactory hyperContextFactory,
             IPerformanceManager performanceManager,
-            ILogger logger) : base(hyperContextFactory, performanceManager, logger, DataProviders.MimetoDatabase,
-            DataTypes.AddToBlacklist)
+            ILogger logger) : base(hyperContextFactory, performanceManager, logger, DataProviders.User,
+            DataTypes.Blacklist)
         {
             // Placeholder generation is switched off so that only real blacklist entries are
             // written by the batch base.

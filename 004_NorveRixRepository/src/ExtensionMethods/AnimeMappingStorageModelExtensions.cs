@@ -21,10 +21,8 @@ public static class AnimeMappingStorageModelExtensions
         this IQueryable<AnimeMappingStorageModel> dbQuery, int providerId, DataProviders provider) =>
         provider switch
         {
-            DataProviders.AniDb => dbQuery.Where(x => x.AniDbId == providerId && x.Provider == provider),
+            DataProviders.Anidb => dbQuery.Where(x => x.AniDbId == providerId && x.Provider == provider),
             DataProviders.AniList => dbQuery.Where(x => x.AniListId == providerId && x.Provider == provider),
-            DataProviders.TheTvDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
-            DataProviders.TheMovieDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
             _ => throw new InvalidOperationException($"{provider} is not supported for mappings")
         };
 
@@ -36,10 +34,8 @@ public static class AnimeMappingStorageModelExtensions
         this IQueryable<AnimeMappingStorageModel> dbQuery, List<int> providerIds, DataProviders provider) =>
         provider switch
         {
-            DataProviders.AniDb => dbQuery.Where(x => providerIds.Contains(x.AniDbId)),
+            DataProviders.Anidb => dbQuery.Where(x => providerIds.Contains(x.AniDbId)),
             DataProviders.AniList => dbQuery.Where(x => providerIds.Contains(x.AniListId) && x.Provider == provider),
-            DataProviders.TheTvDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
-            DataProviders.TheMovieDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
             _ => throw new InvalidOperationException($"{provider} is not supported for mappings")
         };
 
@@ -51,10 +47,8 @@ public static class AnimeMappingStorageModelExtensions
         this IEnumerable<AnimeMappingStorageModel> entries, int providerId, DataProviders provider) =>
         provider switch
         {
-            DataProviders.AniDb => entries.Where(x => x.AniDbId == providerId && x.Provider == provider),
+            DataProviders.Anidb => entries.Where(x => x.AniDbId == providerId && x.Provider == provider),
             DataProviders.AniList => entries.Where(x => x.AniListId == providerId && x.Provider == provider),
-            DataProviders.TheTvDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
-            DataProviders.TheMovieDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
             _ => throw new InvalidOperationException($"{provider} is not supported for mappings")
         };
 
@@ -65,10 +59,8 @@ public static class AnimeMappingStorageModelExtensions
     public static int GetProviderId(this AnimeMappingStorageModel self, DataProviders provider) =>
         provider switch
         {
-            DataProviders.AniDb => self.AniDbId,
+            DataProviders.Anidb => self.AniDbId,
             DataProviders.AniList => self.AniListId,
-            DataProviders.TheTvDb => throw new InvalidOperationException($"{provider} is not supported for mapping"),
-            DataProviders.TheMovieDb => throw new InvalidOperationException($"{provider} is not supported for mapping"),
             _ => throw new ArgumentOutOfRangeException(nameof(provider), provider, null)
         };
 
@@ -79,10 +71,8 @@ public static class AnimeMappingStorageModelExtensions
     public static IQueryable<int> SelectCorrectProviderId(this IQueryable<AnimeMappingStorageModel> dbQuery, DataProviders provider) =>
         provider switch
         {
-            DataProviders.AniDb => dbQuery.Select(x => x.AniDbId),
+            DataProviders.Anidb => dbQuery.Select(x => x.AniDbId),
             DataProviders.AniList => dbQuery.Select(x => x.AniListId),
-            DataProviders.TheTvDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
-            DataProviders.TheMovieDb => throw new InvalidOperationException($"{provider} is not supported for mappings"),
             _ => throw new InvalidOperationException($"{provider} is not supported for mappings")
         };
 }

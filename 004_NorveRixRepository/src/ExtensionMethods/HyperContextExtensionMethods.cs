@@ -64,7 +64,7 @@ public static class HyperContextExtensionMethods
         // Each worker adds to a ConcurrentBag because a plain list cannot take adds from several
         // threads at once.
         Parallel.ForEach(missingIds,
-            performanceManager.GetParallelOptionsForMaxThreads(),
+            performanceManager.GetParallelOptionsForMaxThreads(CancellationToken.None),
             animeId =>
             {
                 // The title is empty and IsPlaceholder is set, so later imports can tell this row
@@ -130,7 +130,7 @@ public static class HyperContextExtensionMethods
         var newModels = new ConcurrentBag<T>();
 
         Parallel.ForEach(characterIds,
-            performanceManager.GetParallelOptionsForMaxThreads(),
+            performanceManager.GetParallelOptionsForMaxThreads(CancellationToken.None),
             id =>
             {
                 var animeForSeiyuu = models.Where(x =>
@@ -273,7 +273,7 @@ public static class HyperContextExtensionMethods
         var newModels = new ConcurrentBag<T>();
 
         Parallel.ForEach(seiyuuIds,
-            performanceManager.GetParallelOptionsForMaxThreads(),
+            performanceManager.GetParallelOptionsForMaxThreads(CancellationToken.None),
             id =>
             {
                 // These are the anime in which this seiyuu voices at least one character. Because
@@ -391,7 +391,7 @@ public static class HyperContextExtensionMethods
 
 
         Parallel.ForEach(missingIds,
-            performanceManager.GetParallelOptionsForMaxThreads(),
+            performanceManager.GetParallelOptionsForMaxThreads(CancellationToken.None),
             id =>
             {
                 var seiyuuModel = seiyuu.First(x => x.Id == id);
@@ -438,7 +438,7 @@ public static class HyperContextExtensionMethods
 
 
         Parallel.ForEach(missingIds,
-            performanceManager.GetParallelOptionsForMaxThreads(),
+            performanceManager.GetParallelOptionsForMaxThreads(CancellationToken.None),
             id =>
             {
                 // Several roles can share a character id, for example the same character voiced in

@@ -25,7 +25,7 @@ public class FileRepository : RepositoryBatchWithoutPlaceholderBase<UserFileStor
 {
     public FileRepository(Database.Interfaces.IHyperContextFactory hyperContextFactory, ILogger logger,
         IPerformanceManager performanceManager)
-        : base(hyperContextFactory, performanceManager, logger.ForContext<FileRepository>(), DataProviders.Postgres, DataTypes.File)
+        : base(hyperContextFactory, performanceManager, logger.ForContext<FileRepository>(), DataProviders.User, DataTypes.File)
     { }
 
     public override async Task<bool> DeleteAsync(int id)

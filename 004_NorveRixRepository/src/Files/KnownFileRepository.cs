@@ -28,7 +28,7 @@ public class KnownFileRepository : RepositoryBase<UserKnownFileStorageModel, Dom
     IKnownFileRepository
 {
     public KnownFileRepository(IHyperContextFactory hyperContextFactory, Serilog.ILogger logger)
-        : base(hyperContextFactory, logger.ForContext<KnownFileRepository>(), DataProviders.None, DataTypes.File)
+        : base(hyperContextFactory, logger.ForContext<KnownFileRepository>(), DataProviders.Anidb, DataTypes.File)
     {
     }
 

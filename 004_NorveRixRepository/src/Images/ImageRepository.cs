@@ -40,8 +40,8 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         : base(hyperContextFactory,
                performanceManager,
                logger.ForContext<ImageRepository>(),
-               DataProviders.Internal,
-               DataTypes.Image)
+               DataProviders.User,
+               DataTypes.File)
     {
     }
 
@@ -66,7 +66,7 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // per matching row; an empty or unmatched id list loads nothing and the save makes no
         // changes.
         var entries = await GetMainStorageTable(context)
-                            .Where(x => x.Provider == (int?)provider && x.DataType == (int)dataType && entryIds.Contains(x.EntryId))
+                            .Where(x => x.Provider == provider && x.DataType == dataType && entryIds.Contains(x.EntryId))
                             .ToListAsync()
                             .ConfigureAwait(false);
         // Deletion is a soft delete that stamps local time into IsDeleted; rows stay in the table
@@ -90,7 +90,7 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // Unlike the batch delete, this filter ignores DataType, so every row of the provider is
         // marked regardless of its kind.
         GetMainStorageTable(context)
-           .Where(x => x.Provider == (int)provider)
+           .Where(x => x.Provider == provider)
            .ToList()
            .ForEach(x => x.IsDeleted = DateTime.Now);
         context.SaveChanges();
@@ -108,7 +108,7 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // Same provider-wide soft delete as the synchronous version, with DataType ignored and
         // each matching row loaded and tracked before the save.
         var entries = await GetMainStorageTable(context)
-                          .Where(x => x.Provider == (int)provider)
+                          .Where(x => x.Provider == provider)
                           .ToListAsync()
                           .ConfigureAwait(false);
         entries.ForEach(x => x.IsDeleted = DateTime.Now);
@@ -139,8 +139,8 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // which one is returned is not fixed; none gives null.
         var                            entry   = await GetMainStorageTable(context)
                                                       .Where(x => x.EntryId == entryId
-                                                               && x.Provider == (int?)provider
-                                                               && x.DataType == (int)dataType)
+                                                               && x.Provider == provider
+                                                               && x.DataType == dataType)
                                                       .FirstOrDefaultAsync()
                                                       .ConfigureAwait(false);
         return entry?.GetReadmodel();
@@ -161,7 +161,7 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // Provider is the only filter here, so rows of every data type and rows already marked
         // deleted are all returned.
         var                    source  = await GetMainStorageTable(context)
-                                              .Where(x => x.Provider == (int?)provider)
+                                              .Where(x => x.Provider == provider)
                                               .ToListAsync()
                                               .ConfigureAwait(false);
         // Conversion to the read model happens after ToListAsync, in memory, so GetReadmodel is
@@ -187,8 +187,8 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // out; passing the latest seen time back in therefore does not return that row again.
         return await GetMainStorageTable(context)
                      .Where(x => x.LastUpdate > lastUpdate
-                              && x.Provider == (int?)provider
-                              && x.DataType == (int)dataType)
+                              && x.Provider == provider
+                              && x.DataType == dataType)
                      .Select(x => x.EntryId)
                      .ToListAsync()
                      .ConfigureAwait(false);
@@ -230,7 +230,7 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
         // The match uses only EntryId and Provider, not DataType, so a model whose id and provider
         // match a stored row of another data type updates that row instead of adding a new one.
         var existing = await GetMainStorageTable(context)
-                             .FirstOrDefaultAsync(x => x.EntryId == model.EntryId && x.Provider == (int?)model.Provider)
+                             .FirstOrDefaultAsync(x => x.EntryId == model.EntryId && x.Provider == model.Provider)
                              .ConfigureAwait(false);
         Microsoft.EntityFrameworkCore.ChangeTracking.EntityEntry<ImageStorageModel>? entry = null;
         if (existing == null)

@@ -5,6 +5,8 @@ using NorveRix.Models.User;
 
 namespace NorveRix.Repository.Interfaces;
 
+using UserData = NorveRix.Models.User.UserData;
+
 public interface IUserDataRepository : IBatchRepository<UserData>
 {
     Task<List<int>> GetAnimeIdsForWatchStateAsync(WatchStatus watchStatus);

@@ -59,8 +59,6 @@ public sealed class RepositoryManager : IRepositoryManager
     {
         DataProviders.AniList => RetrieveRepository<IAniListAnimeRepository, DomainAnime>(),
         DataProviders.Anidb => RetrieveRepository<IAnidbAnimeRepository, DomainAnime>(),
-        DataProviders.Trakt => throw new NotImplementedException("Not yet implemented"),
-        DataProviders.Other => throw new InvalidOperationException(ManagementStaticString.InvalidProvider),
         _ => throw new InvalidOperationException(ManagementStaticString.InvalidProvider)
     };
 
@@ -78,8 +76,6 @@ public sealed class RepositoryManager : IRepositoryManager
     {
         DataProviders.AniList => RetrieveRepository<IAniListCharacterRepository, DomainCharacter>(),
         DataProviders.Anidb => RetrieveRepository<IAnidbCharacterRepository, DomainCharacter>(),
-        DataProviders.Trakt => throw new NotImplementedException("Not yet implemented"),
-        DataProviders.Other => throw new InvalidOperationException(ManagementStaticString.InvalidProvider),
         _ => throw new InvalidOperationException(ManagementStaticString.InvalidProvider)
     };
 
@@ -127,8 +123,6 @@ public sealed class RepositoryManager : IRepositoryManager
     {
         DataProviders.AniList => RetrieveRepository<IAniListSeiyuuRepository, DomainSeiyuu>(),
         DataProviders.Anidb => RetrieveRepository<IAnidbSeiyuuRepository, DomainSeiyuu>(),
-        DataProviders.Trakt => throw new NotImplementedException("Not yet implemented"),
-        DataProviders.Other => throw new InvalidOperationException(ManagementStaticString.InvalidProvider),
         _ => throw new InvalidOperationException(ManagementStaticString.InvalidProvider)
     };
 

@@ -22,7 +22,7 @@ public class RootRepository : RepositoryBase<UserRootStorageModel, DomainStorage
         IHyperContextFactory hyperContextFactory,
         ILogger logger
     )
-        : base(hyperContextFactory, logger.ForContext<RootRepository>(), DataProviders.EF, DataTypes.Support)
+        : base(hyperContextFactory, logger.ForContext<RootRepository>(), DataProviders.User, DataTypes.File)
     {
     }
 

@@ -23,7 +23,7 @@ public class UserSettingRepository : RepositoryBase<UserSettingStorageModel, Dom
         IHyperContextFactory hyperContextFactory,
         ILogger logger
     )
-        : base(hyperContextFactory, logger.ForContext<UserSettingRepository>(), DataProviders.EF, DataTypes.Support)
+        : base(hyperContextFactory, logger.ForContext<UserSettingRepository>(), DataProviders.User, DataTypes.User)
     {
     }
 

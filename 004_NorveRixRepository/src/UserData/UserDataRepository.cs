@@ -21,7 +21,7 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
                               ILogger logger,
                               IPerformanceManager performanceManager)
         : base(hyperContextFactory, performanceManager, logger.ForContext<UserDataRepository>(),
-               DataProviders.Internal, DataTypes.UserData)
+               DataProviders.User, DataTypes.User)
     { }
 
     /// <inheritdoc />
@@ -35,7 +35,7 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
         // returned once.
         var data = await GetMainStorageTable(context)
                       .AsNoTracking()
-                      .Where(x => x.CurrentWatchStatus == (int) watchStatus)
+                      .Where(x => x.CurrentWatchStatus == watchStatus)
                       .Select(x => x.ProviderId)
                       .Distinct()
                       .ToListAsync()
@@ -70,7 +70,7 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
         return await GetMainStorageTable(context)
                     .AsNoTracking()
                     .Where(x => x.EpisodesInCollection > 0 &&
-                                (HaveFilesStatus) x.FileStatus == HaveFilesStatus.HaveNone)
+                                x.FileStatus == FileState.Missing)
                     .Select(x => x.ProviderId)
                     .ToListAsync()
                     .ConfigureAwait(false);
@@ -178,7 +178,7 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
     {
         return await GetMainStorageTable(context)
                     .AsNoTracking()
-                    .FirstOrDefaultAsync(x => x.ProviderId == providerId && x.Provider == (int) provider)
+                    .FirstOrDefaultAsync(x => x.ProviderId == providerId && x.Provider == provider)
                     .ConfigureAwait(false);
     }
 }

@@ -26,7 +26,7 @@ public sealed class UserLastPositionRepository : RepositoryBatchWithoutPlacehold
         IPerformanceManager performanceManager
     )
         : base(hyperContextFactory, performanceManager, logger.ForContext<UserLastPositionRepository>(),
-            DataProviders.EF, DataTypes.Support)
+            DataProviders.User, DataTypes.File)
     {
     }
 

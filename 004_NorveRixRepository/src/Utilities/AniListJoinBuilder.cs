@@ -8,7 +8,7 @@ public static class AniListJoinBuilder
     /// <summary>
     /// Mirrors the AniDB builder: one join, added to both sides, no duplicate check.
     /// </summary>
-    public static void BuildAnimeToCharacterJoin(AniListAnimeStorageModel anime, AniListCharacterStorageModel character,
+    public static void BuildAnimeToCharacterJoin(this AniListAnimeStorageModel anime, AniListCharacterStorageModel character,
         string role)
     {
         var join = new AniListAnimeToCharacterJoin
@@ -30,7 +30,7 @@ public static class AniListJoinBuilder
     /// <summary>
     /// Ties an air date to a show and marks the link as coming from AniList.
     /// </summary>
-    public static void BuildAnimeToScreeningDateBridge(AniListAnimeStorageModel anime, EpisodeScreeningDateStorageModel screeningDate)
+    public static void BuildAnimeToScreeningDateBridge(this AniListAnimeStorageModel anime, EpisodeScreeningDateStorageModel screeningDate)
     {
         var join = new EpisodeToAnimeBridge
         {
@@ -50,7 +50,7 @@ public static class AniListJoinBuilder
     /// <summary>
     /// Links a show to a voice actor from both sides.
     /// </summary>
-    public static void BuildAnimeToSeiyuuJoin(AniListAnimeStorageModel anime, AniListSeiyuuStorageModel seiyuu)
+    public static void BuildAnimeToSeiyuuJoin(this AniListAnimeStorageModel anime, AniListSeiyuuStorageModel seiyuu)
     {
         var join = new AniListAnimeToSeiyuuJoin
         {
@@ -70,7 +70,7 @@ public static class AniListJoinBuilder
     /// <summary>
     /// Links a character to its voice actor from both sides.
     /// </summary>
-    public static void BuildCharacterToSeiyuuJoin(AniListCharacterStorageModel character, AniListSeiyuuStorageModel seiyuu)
+    public static void BuildCharacterToSeiyuuJoin(this AniListCharacterStorageModel character, AniListSeiyuuStorageModel seiyuu)
     {
         var join = new AniListCharacterToSeiyuuJoin
         {

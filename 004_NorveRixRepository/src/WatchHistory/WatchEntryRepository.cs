@@ -20,7 +20,7 @@ namespace NorveRix.Repository.WatchHistory;
 public sealed class WatchEntryRepository : RepositoryBatchWithoutPlaceholderBase<UserWatchEntryStorageModel, UserWatchEntryModel>, IWatchEntryRepository
 {
     /// <inheritdoc />
-    public WatchEntryRepository(IHyperContextFactory hyperContextFactory, ILogger logger, IPerformanceManager performanceManager) : base(hyperContextFactory, performanceManager, logger.ForContext<WatchEntryRepository>(), DataProviders.AzureMysql, DataTypes.Database)
+    public WatchEntryRepository(IHyperContextFactory hyperContextFactory, ILogger logger, IPerformanceManager performanceManager) : base(hyperContextFactory, performanceManager, logger.ForContext<WatchEntryRepository>(), DataProviders.User, DataTypes.WatchSession)
     {
     }
 

@@ -21,7 +21,7 @@ namespace NorveRix.Repository.WatchHistory;
 public class WatchHistoryRepository : RepositoryBatchWithoutPlaceholderBase<UserWeeklyWatchHistoryStorageModel, UserWeeklyWatchHistoryModel>, IWatchHistoryRepository
 {
     /// <inheritdoc />
-    public WatchHistoryRepository(IHyperContextFactory hyperContextFactory, ILogger logger, IPerformanceManager performanceManager) : base(hyperContextFactory, performanceManager, logger.ForContext<WatchHistoryRepository>(), DataProviders.AzureMysql, DataTypes.Database)
+    public WatchHistoryRepository(IHyperContextFactory hyperContextFactory, ILogger logger, IPerformanceManager performanceManager) : base(hyperContextFactory, performanceManager, logger.ForContext<WatchHistoryRepository>(), DataProviders.User, DataTypes.WatchSession)
     {
     }
 

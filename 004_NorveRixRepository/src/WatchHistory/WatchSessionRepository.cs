@@ -22,7 +22,7 @@ public class WatchSessionRepository : RepositoryBatchWithoutPlaceholderBase<User
 {
     public WatchSessionRepository(IHyperContextFactory hyperContextFactory, ILogger logger,
         IPerformanceManager performanceManager) : base(hyperContextFactory, performanceManager,
-        logger.ForContext<WatchSessionRepository>(), DataProviders.AniChartUser, DataTypes.WatchSessions)
+        logger.ForContext<WatchSessionRepository>(), DataProviders.User, DataTypes.WatchSession)
     {
     }
 

@@ -1,6 +1,4 @@
 using NorveRix.Database.Context;
-using NorveRix.Database.Models.User.Anime;
-using NorveRix.Database.User.Anime;
 using NorveRix.Database.User.WatchHistory;
 using NorveRix.Database.Interfaces;
 using NorveRix.Models.ExtensionMethods;
@@ -23,8 +21,8 @@ public class WatchTargetRepository : RepositoryBase<UserWatchTargetStorageModel,
     IWatchTargetRepository
 {
     public WatchTargetRepository(IHyperContextFactory hyperContextFactory, Serilog.ILogger logger) : base(
-        hyperContextFactory, logger.ForContext<WatchTargetRepository>(), Models.Enumerations.DataProviders.Internal,
-        Models.Enumerations.DataTypes.WatchTarget)
+        hyperContextFactory, logger.ForContext<WatchTargetRepository>(), Models.Enumerations.DataProviders.User,
+        Models.Enumerations.DataTypes.WatchSession)
     {
     }
 

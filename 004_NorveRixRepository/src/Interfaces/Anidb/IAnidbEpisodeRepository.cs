@@ -8,7 +8,7 @@ namespace NorveRix.Repository.Interfaces.Anidb;
 public interface IAnidbEpisodeRepository : IBatchRepository<AnidbEpisode>
 {
     /// <summary>
-    /// Each group holds named (EpisodeId, AnimeId) pairs under an int key.
+    /// Each group holds named (AnimeId, EpisodeNumber) pairs under the anime id.
     /// </summary>
-    Task<List<IGrouping<int, (int EpisodeId,int AnimeId)>>> RetrieveAnidbAnimeWithMultiplePrimaryFilesAsync();
+    Task<List<IGrouping<int, (int AnimeId, int EpisodeNumber)>>> RetrieveAnidbAnimeWithMultiplePrimaryFilesAsync();
 }

@@ -10,9 +10,9 @@ namespace NorveRix.Repository.Interfaces.Files;
 public interface IFileRepository : IBatchRepository<DomainUserFileModel>
 {
     /// <summary>
-    /// Unnamed pair of nullable ints; either part may be absent, so check each before use.
+    /// Pair of nullable ints; either part may be absent, so check each before use.
     /// </summary>
-    Task<(int?, int?)> GetAnidbIdByFilePathAsync(string folder, string filename);
+    Task<(int? anidbId, int? fileId)> GetAnidbIdByFilePathAsync(string folder, string filename);
     Task<DomainUserFileModel> GetFileByPathAsync(string folder, string filename);
 
     /// <summary>
@@ -32,7 +32,7 @@ public interface IFileRepository : IBatchRepository<DomainUserFileModel>
     Task<List<DomainUserFileModel>> GetFilesByRootIdAsync(int rootId);
 
     Task<List<DomainUserFileModel>> GetFilesForAnimeAsync(
-        Dictionary<(int, string, bool), List<int>> episodes);
+        Dictionary<(int anidbAnimeId, string episodeType, bool isSpecial), List<int>> episodes);
 
     Task<List<string>> GetFilesInAFolderAsync(string folderPath);
     Task<List<string>> GetFoldersForAnimeAsync(int anidbId);

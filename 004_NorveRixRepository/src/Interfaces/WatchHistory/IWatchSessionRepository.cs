@@ -13,7 +13,7 @@ public interface IWatchSessionRepository : IBatchRepository<UserWatchSessionMode
     /// <summary>
     /// Both named parts are nullable, so a watch entry may map to no session.
     /// </summary>
-    Task<(int? RecId, int? AnimeId)> GetWatchSessionForWatchEntryAsync(int watchEntryId);
+    Task<(int? WatchSessionId, int? ProviderAnimeId)> GetWatchSessionForWatchEntryAsync(int watchEntryId);
 
     Task<List<UserWatchSessionModel>> GetWatchSessionsForAnimeAsync(int animeId, DataProviders provider);
 

@@ -1,0 +1,7 @@
+using NorveRix.Models.Character;
+
+namespace NorveRix.Repository.Interfaces.AniList;
+
+public interface IAniListCharacterRepository : ICharacterRepository<DomainCharacter>
+{
+}

@@ -1,0 +1,7 @@
+using NorveRix.Models.Character;
+
+namespace NorveRix.Repository.Interfaces.Anidb;
+
+public interface IAnidbCharacterRepository : ICharacterRepository<DomainCharacter>
+{
+}

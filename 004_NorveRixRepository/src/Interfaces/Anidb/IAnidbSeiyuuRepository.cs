@@ -1,0 +1,7 @@
+using NorveRix.Models.Seiyuu;
+
+namespace NorveRix.Repository.Interfaces.Anidb;
+
+public interface IAnidbSeiyuuRepository : ISeiyuuRepository<DomainSeiyuu>
+{
+}

@@ -1,0 +1,7 @@
+using NorveRix.Models.User;
+
+namespace NorveRix.Repository.Interfaces;
+
+public interface IQueueRepository : IBatchRepository<DomainQueueModel>
+{
+}
