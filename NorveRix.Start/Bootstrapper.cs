@@ -1,5 +1,6 @@
 using System.Reflection;
 using NorveRix.Database.Interfaces;
+using NorveRix.Repository.Interfaces;
 using NorveRix.Settings.Interfaces.JsonConfiguration;
 using NorveRix.Settings.Logging;
 using Serilog;
@@ -20,6 +21,7 @@ public static class Bootstrapper
     [
         typeof(ContainerSetup).Assembly,
         typeof(IHyperContextFactory).Assembly,
+        typeof(IRepositoryManager).Assembly,
         typeof(IConfigurationManager).Assembly
     ];
 
