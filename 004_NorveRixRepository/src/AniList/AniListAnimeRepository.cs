@@ -119,8 +119,7 @@ public class AniListAnimeRepository : AnimeRepositoryBase<AniListAnimeStorageMod
         await using HyperContext context = HyperContextFactory.CreateHyperContext();
 
         return await context
-            .AniListAnimeStorage.Where(x => string.Equals(x.Title, titleToSearch,
-                StringComparison.InvariantCultureIgnoreCase))
+            .AniListAnimeStorage.Where(x => x.Title.ToLower() == titleToSearch.ToLower())
             .Select(x => x.Id)
             .Distinct()
             .ToListAsync()

@@ -172,9 +172,9 @@ public class AniListCharacterRepository : RepositoryFavoriteBase<AniListCharacte
             var databaseAnime = animeList.First(x => x.Id == anime.Id);
 
             // A join is added only when none of the placeholder's loaded character joins carries
-            // this anime's id, so re-running an update for the same character does not duplicate
+            // this character's id, so re-running an update for the same character does not duplicate
             // the anime link.
-            if (databaseAnime.CharacterJoins is null || databaseAnime.CharacterJoins.All(x => x.AnimeId != anime.Id))
+            if (databaseAnime.CharacterJoins is null || databaseAnime.CharacterJoins.All(x => x.CharacterId != databaseEntity.Id))
                 AniListJoinBuilder.BuildAnimeToCharacterJoin(databaseAnime, databaseEntity, anime.RoleType);
         }
     }
@@ -206,8 +206,8 @@ public class AniListCharacterRepository : RepositoryFavoriteBase<AniListCharacte
             var seiyuu = seiyuuList.First(x => x.Id == seiyuuId);
 
             // A join is added only when none of the seiyuu's loaded character joins carries this
-            // seiyuu's id, which keeps repeated updates from adding a second character link.
-            if (seiyuu.CharacterJoins is null || seiyuu.CharacterJoins.All(x => x.AniListSeiyuuId != seiyuuId))
+            // character's id, which keeps repeated updates from adding a second character link.
+            if (seiyuu.CharacterJoins is null || seiyuu.CharacterJoins.All(x => x.AniListCharacterId != databaseEntity.Id))
                 AniListJoinBuilder.BuildCharacterToSeiyuuJoin(databaseEntity, seiyuu);
         }
     }

@@ -257,7 +257,7 @@ public class AniListSeiyuuRepository : RepositoryFavoriteBase<AniListSeiyuuStora
             var dbAnimeEntity = dbAnime.First(x => x.Id == role.AnimeId);
 
             // A null join collection counts as having no joins, so the join is built.
-            if (dbAnimeEntity.SeiyuuJoins?.All(x => x.AniListAnimeId != role.AnimeId) ?? true)
+            if (dbAnimeEntity.SeiyuuJoins?.All(x => x.AniListSeiyuuId != databaseEntity.Id) ?? true)
             {
                 AniListJoinBuilder.BuildAnimeToSeiyuuJoin(dbAnimeEntity, databaseEntity);
             }

@@ -133,8 +133,7 @@ public sealed class AnidbAnimeRepository : AnimeRepositoryBase<AnidbAnimeStorage
         // The match is on the whole title with case ignored, not on part of it. Distinct collapses
         // several matching titles of the same anime into one id.
         var animeIds = await context.AnidbTitleStorage
-                                    .Where(x => string.Equals(x.Title, titleToSearch,
-                                                              StringComparison.InvariantCultureIgnoreCase))
+                                    .Where(x => x.Title.ToLower() == titleToSearch.ToLower())
                                     .Select(x => x.AnidbAnimeId)
                                     .Distinct()
                                     .ToListAsync().ConfigureAwait(false);

@@ -82,7 +82,7 @@ public sealed class AnidbCharacterRepository : RepositoryFavoriteBase<AnidbChara
                 {
                     Id = x.Id,
                     animeIds = x.AnidbAnimeJoins != null
-                        ? x.AnidbAnimeJoins.Select(z => z.AnimeId).Distinct()
+                        ? x.AnidbAnimeJoins.Select(z => z.AnimeId)
                         : Enumerable.Empty<int>()
                 })
                 .ToListAsync()
@@ -214,7 +214,7 @@ public sealed class AnidbCharacterRepository : RepositoryFavoriteBase<AnidbChara
             var dbMain = animePlaceholders.First(x => x.Id == anime.Id);
             // A join is built only when the anime has no joins yet or none of them match. This
             // keeps a repeated save from adding a duplicate link.
-            if (dbMain.CharacterJoins == null || dbMain.CharacterJoins.All(x => x.AnimeId != anime.Id))
+            if (dbMain.CharacterJoins == null || dbMain.CharacterJoins.All(x => x.CharacterId != databaseEntity.Id))
             {
                 // The anime's RoleType travels on the join, so it is kept per anime for the
                 // character.
@@ -271,9 +271,9 @@ public sealed class AnidbCharacterRepository : RepositoryFavoriteBase<AnidbChara
             // First throws if the builder did not return this seiyuu.
             var dbMain = seiyuuPlaceholders.First(x => x.Id == seiyuuId);
 
-            // A join is built only when no existing join on the seiyuu matches this id, so a
+            // A join is built only when no existing join on the seiyuu matches this character, so a
             // repeated save does not add it twice.
-            if (dbMain.CharacterJoins == null || dbMain.CharacterJoins.All(x => x.AnidbSeiyuuId != seiyuuId))
+            if (dbMain.CharacterJoins == null || dbMain.CharacterJoins.All(x => x.AnidbCharacterId != databaseEntity.Id))
             {
                 AnidbJoinBuilder.BuildCharacterToSeiyuuJoin(databaseEntity, dbMain);
             }

@@ -198,7 +198,7 @@ public sealed class AnidbSeiyuuRepository : RepositoryFavoriteBase<AnidbSeiyuuSt
             AnidbAnimeStorageModel anime = dbAnime.First(x => x.Id == role.AnimeId);
 
             // Join the anime to the seiyuu if needed
-            if (anime.SeiyuuJoins?.All(x => x.AnidbAnimeId != role.AnimeId) != false)
+            if (anime.SeiyuuJoins?.All(x => x.AnidbSeiyuuId != databaseEntity.Id) != false)
             {
                 AnidbJoinBuilder.BuildAnimeToSeiyuuJoin(anime, databaseEntity);
             }
