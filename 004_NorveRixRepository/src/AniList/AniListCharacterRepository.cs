@@ -115,11 +115,11 @@ public class AniListCharacterRepository : RepositoryFavoriteBase<AniListCharacte
 
         var allAnime = context.AniListAnimeStorage.AsQueryable();
 
-        await context.GenerateAnimePlaceholdersAsync(PerformanceManager, animeIds, allAnime, Provider, anime => new AniListAnimeStorageModel(anime)).ConfigureAwait(false);
+        await context.GenerateAnimePlaceholdersAsync<AniListAnimeStorageModel, DomainAnime>(PerformanceManager, animeIds, allAnime, Provider, anime => new AniListAnimeStorageModel(anime)).ConfigureAwait(false);
 
         var allSeiyuu = context.AniListSeiyuuStorage.AsQueryable();
 
-        await context.GenerateSimpleSeiyuuPlaceholder(models, allSeiyuu, PerformanceManager, (information, lastUpdate) => new AniListSeiyuuStorageModel(information, lastUpdate)).ConfigureAwait(false);
+        await context.GenerateSimpleSeiyuuPlaceholder<AniListSeiyuuStorageModel, DomainSeiyuu>(models, allSeiyuu, PerformanceManager, (information, lastUpdate) => new AniListSeiyuuStorageModel(information, lastUpdate)).ConfigureAwait(false);
     }
 
     protected override AniListCharacterStorageModel CreateNewEntity(DomainCharacter model) => new AniListCharacterStorageModel(model);
@@ -172,9 +172,9 @@ public class AniListCharacterRepository : RepositoryFavoriteBase<AniListCharacte
             var databaseAnime = animeList.First(x => x.Id == anime.Id);
 
             // A join is added only when none of the placeholder's loaded character joins carries
-            // this anime's id, so re-running an update for the same character does not duplicate
+            // this character's id, so re-running an update for the same character does not duplicate
             // the anime link.
-            if (databaseAnime.CharacterJoins is null || databaseAnime.CharacterJoins.All(x => x.AnimeId != anime.Id))
+            if (databaseAnime.CharacterJoins is null || databaseAnime.CharacterJoins.All(x => x.CharacterId != databaseEntity.Id))
                 AniListJoinBuilder.BuildAnimeToCharacterJoin(databaseAnime, databaseEntity, anime.RoleType);
         }
     }
@@ -206,8 +206,8 @@ public class AniListCharacterRepository : RepositoryFavoriteBase<AniListCharacte
             var seiyuu = seiyuuList.First(x => x.Id == seiyuuId);
 
             // A join is added only when none of the seiyuu's loaded character joins carries this
-            // seiyuu's id, which keeps repeated updates from adding a second character link.
-            if (seiyuu.CharacterJoins is null || seiyuu.CharacterJoins.All(x => x.AniListSeiyuuId != seiyuuId))
+            // character's id, which keeps repeated updates from adding a second character link.
+            if (seiyuu.CharacterJoins is null || seiyuu.CharacterJoins.All(x => x.AniListCharacterId != databaseEntity.Id))
                 AniListJoinBuilder.BuildCharacterToSeiyuuJoin(databaseEntity, seiyuu);
         }
     }
