@@ -7,6 +7,7 @@ public enum FileOperation
 {
     RootScan,
     Import,
+    Copy,
     Update,
     Restore,
     Delete,

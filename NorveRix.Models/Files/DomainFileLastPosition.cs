@@ -1,3 +1,4 @@
+using VaraniumSharp.Interfaces.Caching;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -6,7 +7,7 @@ namespace NorveRix.Models.Files;
 /// <summary>
 ///     Where playback of an episode last stopped.
 /// </summary>
-public sealed class DomainFileLastPosition : IProviderEntity
+public sealed class DomainFileLastPosition : IProviderEntity, ICacheEntry
 {
     public int AnidbEpisodeId { get; set; }
 

@@ -1,9 +1,11 @@
+using VaraniumSharp.Interfaces.Caching;
+
 namespace NorveRix.Models.Interfaces;
 
 /// <summary>
 ///     An entry that is stored in the database under an Id.
 /// </summary>
-public interface IDatabaseEntity
+public interface IDatabaseEntity : IEntity
 {
-    int Id { get; set; }
+    new int Id { get; set; }
 }

@@ -1,3 +1,4 @@
+using VaraniumSharp.Interfaces.Caching;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -6,7 +7,7 @@ namespace NorveRix.Models.User;
 /// <summary>
 ///     The user's own data for one anime of one provider: watch status, progress and score.
 /// </summary>
-public sealed class UserData : IProviderEntity
+public sealed class UserData : IProviderEntity, ICacheEntry
 {
     public UserData()
     {

@@ -1,3 +1,4 @@
+using VaraniumSharp.Interfaces.Caching;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -6,7 +7,7 @@ namespace NorveRix.Models.User.WatchHistory;
 /// <summary>
 ///     What was watched in one week, per day of the week (Sunday first).
 /// </summary>
-public sealed class UserWeeklyWatchHistoryModel : IProviderEntity
+public sealed class UserWeeklyWatchHistoryModel : IProviderEntity, ICacheEntry
 {
     public long[] DailyDuration { get; set; } = new long[7];
 

@@ -1,4 +1,5 @@
 using NorveRix.Models.Enumerations;
+using DriveType = NorveRix.Models.Enumerations.DriveType;
 
 namespace NorveRix.Management.Interfaces.Assistants;
 

@@ -1,5 +1,4 @@
 using System;
-using NorveRix.Models.Dialogs;
 using NorveRix.Models.Roots;
 
 namespace NorveRix.Management.Interfaces.Assistants;

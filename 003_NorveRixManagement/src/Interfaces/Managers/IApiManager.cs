@@ -1,5 +1,4 @@
 using NorveRix.Management.Interfaces.Caches;
-using NorveRix.Management.Managers.ApiManager;
 using NorveRix.Models.Anidb;
 using NorveRix.Models.ApiRequests;
 using NorveRix.Models.Enumerations;

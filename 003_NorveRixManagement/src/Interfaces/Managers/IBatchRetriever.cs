@@ -1,4 +1,3 @@
-using NorveRix.Management.Services;
 using NorveRix.Settings.BatchRetrieval;
 using VaraniumSharp.Attributes;
 

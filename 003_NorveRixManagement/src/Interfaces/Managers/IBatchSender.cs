@@ -1,4 +1,3 @@
-using NorveRix.Management.Services;
 using VaraniumSharp.Attributes;
 
 namespace NorveRix.Management.Interfaces.Managers;

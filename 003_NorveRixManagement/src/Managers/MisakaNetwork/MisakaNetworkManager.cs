@@ -1,4 +1,3 @@
-using NorveRix.Management.Factories;
 using NorveRix.Management.Interfaces.Factories;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models;

@@ -12,7 +12,6 @@ using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.OpenIn;
-using NorveRix.Settings.Interfaces.AppSettings;
 using NorveRix.Settings.Interfaces.Provider;
 using Serilog;
 using VaraniumSharp.Attributes;

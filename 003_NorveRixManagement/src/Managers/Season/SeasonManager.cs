@@ -15,7 +15,6 @@ using NorveRix.Models.Anime;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.ExtensionMethods;
 using NorveRix.Models.Season;
-using NorveRix.Settings.Models.Settings;
 using Microsoft.UI.Dispatching;
 using Serilog;
 using VaraniumSharp.Attributes;

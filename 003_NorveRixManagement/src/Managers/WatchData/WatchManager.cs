@@ -223,7 +223,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
             // all count as unset.
             if (innerNumber == anime.DomainAnime.Episodes && (anime.UserData.FinishedWatching is null || anime.UserData.FinishedWatching == DateTime.MaxValue || anime.UserData.FinishedWatching.Value.Year == 9999))
             {
-                anime.UserData.CurrentWatchStatus = WatchStatus.Finished;
+                anime.UserData.CurrentWatchStatus = WatchStatus.Completed;
                 anime.UserData.FinishedWatching = DateTime.Now;
                 anime.UserData.TimesWatched++;
             }
@@ -336,7 +336,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
         // decides between Watching and Finished. Only when there is no session does the test
         // Episodes > episodeNumber apply. For example, with no session, episode 12 of 12 is
         // recorded as Finished.
-        var watchStatus = watchSession?.IsCurrentSession ?? anime.DomainAnime.Episodes > episodeNumber ? WatchStatus.Watching : WatchStatus.Finished;
+        var watchStatus = watchSession?.IsCurrentSession ?? anime.DomainAnime.Episodes > episodeNumber ? WatchStatus.Watching : WatchStatus.Completed;
 
         // When the file is not known, the AniDB episode type is derived from the anime's provider
         // type character instead.
@@ -486,7 +486,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
             userData.CurrentWatchStatus = newStatus;
             // TimesWatched and FinishedWatching change for OnHold and Dropped as well as for
             // Finished.
-            if (newStatus is WatchStatus.Finished or WatchStatus.OnHold or WatchStatus.Dropped)
+            if (newStatus is WatchStatus.Completed or WatchStatus.Pause or WatchStatus.Dropped)
             {
                 userData.TimesWatched++;
                 userData.FinishedWatching = DateTime.Now;
@@ -512,7 +512,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
             var needsUpdate = false;
             // Leaving the session closes it. EndEpisode takes the last episode reached, and the
             // session is no longer current.
-            if (newStatus is WatchStatus.Finished or WatchStatus.OnHold or WatchStatus.Dropped)
+            if (newStatus is WatchStatus.Completed or WatchStatus.Pause or WatchStatus.Dropped)
             {
                 _dispatcherQueueHelper.ExecuteOnDispatcherQueueWithWait(() =>
                 {
@@ -526,7 +526,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
             }
 
             // Statuses listed in neither group leave the session unchanged and unsaved.
-            if (newStatus is WatchStatus.Watching or WatchStatus.PlanToWatch or WatchStatus.Rewatching)
+            if (newStatus is WatchStatus.Watching or WatchStatus.Plan_Watching or WatchStatus.Rewatching)
             {
                 _dispatcherQueueHelper.ExecuteOnDispatcherQueueWithWait(() =>
                 {
@@ -603,7 +603,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
                     {
                         // no session exist, create one to have something to attach future watches to!
                         // only do this if no session exist and user is not currently watching the anime!
-                        if (userData.CurrentWatchStatus == WatchStatus.Finished)
+                        if (userData.CurrentWatchStatus == WatchStatus.Completed)
                         {
                             var newSession = CreateNewSession(id, userData, session);
                             episodeBinding.Add(newSession.UniqueCreationIdentifier, mappedWatchedEpisodes);
@@ -752,7 +752,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
             StartEpisode = 1,
             StartDate = userData.StartedWatching,
             EndDate = userData.FinishedWatching,
-            WatchStatus = WatchStatus.Finished,
+            WatchStatus = WatchStatus.Completed,
             LastUpdate = userData.FinishedWatching ?? DateTime.Now,
             IsCurrentSession = false,
             CurrentEpisode = userData.ExpectedEpisodes ?? userData.EpisodesInCollection,
@@ -784,12 +784,12 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
         var lastEpisodeWatchDate = watchEntries.Count == userData.ExpectedEpisodes || !isCurrent ? watchEntries[^1].WatchDate : DateTime.MaxValue;
         // The status is Finished only when the set reaches ExpectedEpisodes. A null
         // ExpectedEpisodes makes the comparison false, which gives Watching.
-        var watchStatus = watchEntries.Count >= userData.ExpectedEpisodes ? WatchStatus.Finished : WatchStatus.Watching;
+        var watchStatus = watchEntries.Count >= userData.ExpectedEpisodes ? WatchStatus.Completed : WatchStatus.Watching;
         // Earlier sets that were never finished are recorded as PlanToWatch rather than Watching,
         // so at most the current set shows as being watched.
-        if (!isCurrent && watchStatus != WatchStatus.Finished)
+        if (!isCurrent && watchStatus != WatchStatus.Completed)
         {
-            watchStatus = WatchStatus.PlanToWatch;
+            watchStatus = WatchStatus.Plan_Watching;
         }
 
         // The number comes from the sessions already in the model when this runs. Sessions are
@@ -891,7 +891,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
                 currentSession.EndDate = DateTime.Now;
                 currentSession.EndEpisode = episodeNumber;
                 currentSession.IsCurrentSession = false;
-                currentSession.WatchStatus = WatchStatus.Finished;
+                currentSession.WatchStatus = WatchStatus.Completed;
             }
 
             await _watchSessionCache.SaveReadmodelAsync(sessions).ConfigureAwait(false);

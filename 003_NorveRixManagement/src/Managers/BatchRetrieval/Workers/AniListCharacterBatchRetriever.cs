@@ -41,7 +41,7 @@ public sealed class AniListCharacterBatchRetriever : BatchRetrieverBase<UnifiedC
         return PerformanceManager.MisakaNetworkBatchSize;
     }
 
-    protected override async Task<(bool success, List<UnifiedCharacterData>? batch)> GetEntriesFromMisakaNetworkAsync(
+    protected override async Task<(bool, List<UnifiedCharacterData>?)> GetEntriesFromMisakaNetworkAsync(
         List<int> entryIds,
         int currentEntries, int totalEntries)
     {

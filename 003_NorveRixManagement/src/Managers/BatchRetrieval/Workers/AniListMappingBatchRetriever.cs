@@ -1,6 +1,5 @@
 using NorveRix.Management.ExtensionMethods;
 using NorveRix.Management.Interfaces.Caches;
-using NorveRix.Management.Interfaces.Consumers.Anime;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Management.Managers.BatchRetrieval.BaseClasses;
 using NorveRix.Models.Enumerations;

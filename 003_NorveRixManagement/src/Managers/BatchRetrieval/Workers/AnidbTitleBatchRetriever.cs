@@ -40,7 +40,7 @@ public class AnidbTitleBatchRetriever
         return PerformanceManager.MisakaNetworkBatchSize;
     }
 
-    protected override async Task<(bool success, List<AnidbAnimeTitles>? batch)> GetEntriesFromMisakaNetworkAsync(
+    protected override async Task<(bool, List<AnidbAnimeTitles>?)> GetEntriesFromMisakaNetworkAsync(
         List<int> entryIds,
         int currentEntries, int totalEntries)
     {

@@ -43,22 +43,22 @@ public class AnidbDataUploadProcessor : ITicketProcessor
         {
             case null:
                 ticket.Log.AddEntry(OperationState.Warning, ProcessorStep, "Not pushing file to AniDB list - AniDB setting not found.");
-                return ProcessingStepStatus.Aborted;
+                return ProcessingStepStatus.Skip;
             case { SyncFiles: false }:
                 ticket.Log.AddEntry(OperationState.Information, ProcessorStep, "Not pushing file to AniDB list - User has sync disabled.");
-                return ProcessingStepStatus.Aborted;
+                return ProcessingStepStatus.Skip;
         }
 
         if (typedPayload.TargetDetails is null)
         {
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "Not pushing file to AniDB list - Target details not found.");
-            return ProcessingStepStatus.Error;
+            return ProcessingStepStatus.Failed;
         }
 
         if (typedPayload.AnidbFileDetails is null)
         {
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "Not pushing file to AniDB list - AniDB file details not found.");
-            return ProcessingStepStatus.Error;
+            return ProcessingStepStatus.Failed;
         }
 
         return await HandleFileUploadAsync(ticket, typedPayload, typedPayload.AnidbFileDetails, typedPayload.TargetDetails).ConfigureAwait(false);
@@ -70,7 +70,7 @@ public class AnidbDataUploadProcessor : ITicketProcessor
         if (targetDetails.RootType == RootType.Secondary)
         {
             ticket.Log.AddEntry(OperationState.Information, ProcessorStep, "Not pushing to AniDB list - File is on a Secondary Root.");
-            return ProcessingStepStatus.Aborted;
+            return ProcessingStepStatus.Skip;
         }
 
         // The file counts as listed if it has a nonzero list id or any list date other than
@@ -79,7 +79,7 @@ public class AnidbDataUploadProcessor : ITicketProcessor
         if (anidbImportFileDetails.MyListId is not null and not 0 || anidbImportFileDetails.MyListDate != System.DateTime.MinValue)
         {
             ticket.Log.AddEntry(OperationState.Information, ProcessorStep, "Not pushing to AniDB list - File is already in AniDB list.");
-            return ProcessingStepStatus.Aborted;
+            return ProcessingStepStatus.Skip;
         }
 
         // Sent at background priority and identified by ED2K hash plus size. A false result means
@@ -87,10 +87,10 @@ public class AnidbDataUploadProcessor : ITicketProcessor
         if (await _apiManager.AddFileToAnidbListAsync(TicketPriority.Background, payload.Ed2K, payload.FileSize, false, AnidbUdpFileState.Normal, false, null, $"Adding AniDB file for {anidbImportFileDetails.AnidbTitle} to user list").ConfigureAwait(false))
         {
             ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "File added to AniDB collection.");
-            return ProcessingStepStatus.CompletedSuccessfully;
+            return ProcessingStepStatus.Success;
         }
 
         ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "An error occured while trying to add file to AniDB collection.");
-        return ProcessingStepStatus.Error;
+        return ProcessingStepStatus.Failed;
     }
 }

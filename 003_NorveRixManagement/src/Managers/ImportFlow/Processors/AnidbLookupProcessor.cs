@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using NorveRix.Management.Interfaces.Caches;
+using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing;
 using NorveRix.Models.FileProcessing.ImportFlow.Payloads;
@@ -41,21 +42,21 @@ public class AnidbLookupProcessor : ITicketProcessor
         {
             _logger.Warning("TargetDetails is empty for {FilePath}", typedPayload.SourceFilePath);
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "TargetDetails for payload is empty");
-            return ProcessingStepStatus.Error;
+            return ProcessingStepStatus.Failed;
         }
 
         if (typedPayload.AnidbFileDetails is null)
         {
             _logger.Warning("AnidbFileDetails is empty for {FilePath}", typedPayload.SourceFilePath);
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "AnidbFileDetails is empty");
-            return ProcessingStepStatus.Error;
+            return ProcessingStepStatus.Failed;
         }
 
         if (typedPayload.ProviderDetails is null)
         {
             _logger.Warning("Provider details is empty for {FilePath}", typedPayload.SourceFilePath);
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "ProviderDetails is empty");
-            return ProcessingStepStatus.Error;
+            return ProcessingStepStatus.Failed;
         }
 
         return await HandleFileUpdateAsync(ticket, typedPayload, typedPayload.AnidbFileDetails, typedPayload.ProviderDetails, typedPayload.TargetDetails).ConfigureAwait(false);
@@ -70,10 +71,10 @@ public class AnidbLookupProcessor : ITicketProcessor
         if (isUpdated)
         {
             ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "AniDB data update completed");
-            return ProcessingStepStatus.CompletedSuccessfully;
+            return ProcessingStepStatus.Success;
         }
 
         ticket.Log.AddEntry(OperationState.Error, ProcessorStep, message);
-        return ProcessingStepStatus.Error;
+        return ProcessingStepStatus.Failed;
     }
 }

@@ -116,7 +116,7 @@ public class AnidbUdpProcessor : ITicketProcessor
                 avSetUp = await SetupAvDumpStepAsync(ticket, payload);
             }
             
-            return avSetUp ? ProcessingStepStatus.AwaitAvDump : ProcessingStepStatus.Skip;
+            return avSetUp ? ProcessingStepStatus.Waiting : ProcessingStepStatus.Skip;
         }
 
         // A file that missed before and is now found has its not-found record marked as a success,
@@ -182,7 +182,7 @@ public class AnidbUdpProcessor : ITicketProcessor
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "AVDump value exists but file could not be found on AniDB. Create AniDB file and try again.");
             return false;
         }
-        ticket.Steps.AvDump = ProcessingStepStatus.AwaitAvDump;
+        ticket.Steps.AvDump = ProcessingStepStatus.Waiting;
         return true;
     }
 

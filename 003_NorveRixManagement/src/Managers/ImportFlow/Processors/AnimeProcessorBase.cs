@@ -68,7 +68,7 @@ public abstract class AnimeProcessorBase
                     _provider, providerId);
                 // A later ticket for the same anime is reported as already done, even when the
                 // first request is still running or failed.
-                return ProcessingStepStatus.AlreadyDone;
+                return ProcessingStepStatus.Success;
             }
         }
 
@@ -81,7 +81,7 @@ public abstract class AnimeProcessorBase
 
         ticket.Log.AddEntry(OperationState.Information, ProcessorStep, $"{_provider} anime retrieval is not required");
         _logger.Verbose("{Provider} anime retrieval is not required for {AnimeId}", _provider, providerId);
-        return ProcessingStepStatus.AlreadyDone;
+        return ProcessingStepStatus.Success;
     }
 
     private async Task<ProcessingStepStatus> RequestProviderAnimeUpdateAsync(ProcessingTicket ticket,

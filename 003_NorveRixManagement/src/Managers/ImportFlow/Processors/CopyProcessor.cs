@@ -212,7 +212,7 @@ public sealed class CopyProcessor : ITicketProcessor
             ticket.Log.AddEntry(OperationState.Failed, ProcessorStep,
                 "File already exists in target location.");
 
-            return ProcessingStepStatus.Found;
+            return ProcessingStepStatus.Feedback;
         }
 
         try
@@ -268,11 +268,11 @@ public sealed class CopyProcessor : ITicketProcessor
         // In every other case it is only tentative.
         if (payload.HashUpdateMethod is "Calculated" || root.RootType == RootType.Secondary)
         {
-            ticket.Steps.CalculateHashPostCopy = ProcessingStepStatus.Required;
+            ticket.Steps.CalculateHashPostCopy = ProcessingStepStatus.Waiting;
         }
         else
         {
-            ticket.Steps.CalculateHashPostCopy = ProcessingStepStatus.Tentative;
+            ticket.Steps.CalculateHashPostCopy = ProcessingStepStatus.Skip;
         }
     }
 

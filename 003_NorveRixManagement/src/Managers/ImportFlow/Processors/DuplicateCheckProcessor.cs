@@ -128,7 +128,7 @@ public sealed class DuplicateCheckProcessor : ITicketProcessor
                 ticket.Log.AddEntry(OperationState.Warning, ProcessorStep, $"Found {duplicates.Count} duplicates");
                 // Found is returned only when at least one duplicate survives filtering. If every
                 // match was filtered out, the result falls through to Success.
-                return ProcessingStepStatus.Found;
+                return ProcessingStepStatus.Feedback;
             }
         }
 

@@ -180,7 +180,7 @@ public sealed class FileRenameProcessor : ITicketProcessor
 
         ticket.Log.AddEntry(OperationState.Ok, ProcessorStep,
             "File renamed to " + targetDetails.TargetFilename);
-        return ProcessingStepStatus.Succeeded;
+        return ProcessingStepStatus.Success;
     }
 
     private async Task<ProcessingStepStatus> UpdateRenamedCollectionFileAsync(ProcessingTicket ticket,
@@ -203,6 +203,6 @@ public sealed class FileRenameProcessor : ITicketProcessor
 
         ticket.Log.AddEntry(OperationState.Ok, ProcessorStep,
             "File entry in the database was updated");
-        return ProcessingStepStatus.Succeeded;
+        return ProcessingStepStatus.Success;
     }
 }

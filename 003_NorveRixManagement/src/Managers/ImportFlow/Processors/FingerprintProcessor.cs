@@ -82,13 +82,13 @@ public sealed class FingerprintProcessor : ITicketProcessor
     private async Task<ProcessingStepStatus> DetermineProcessFlowAsync(ProcessingTicket ticket)
     {
         if (ticket.Payload is not IFileAddPayload addPayload)
-            return ProcessingStepStatus.Succeeded;
+            return ProcessingStepStatus.Success;
 
         var existingFile =
             await _fileCache.GetIncompleteFileAsync(addPayload.Fingerprint, addPayload.FileSize)
                 .ConfigureAwait(false);
         if (existingFile == null)
-            return ProcessingStepStatus.Succeeded;
+            return ProcessingStepStatus.Success;
 
         // With no matching root, the ticket is still fast-tracked but keeps its own target details
         // and no fast copy.
@@ -104,7 +104,7 @@ public sealed class FingerprintProcessor : ITicketProcessor
 
         ticket.Log.AddEntry(OperationState.Skip, ProcessorStep,
             "Fast tracked for copying due to outstanding copy operation");
-        return ProcessingStepStatus.Succeeded;
+        return ProcessingStepStatus.Success;
     }
 
     #endregion

@@ -44,9 +44,9 @@ public sealed class HashProcessor : ITicketProcessor
         using var __ = LogContext.PushProperty("FilePath", payload.SourceFilePath);
 
         if (await RetrieveHashFromMappingTableAsync(payload, ticket).ConfigureAwait(false))
-            return ProcessingStepStatus.Succeeded;
+            return ProcessingStepStatus.Success;
 
-        if (RetrieveHashFromAcmvFile(payload, ticket)) return ProcessingStepStatus.Succeeded;
+        if (RetrieveHashFromAcmvFile(payload, ticket)) return ProcessingStepStatus.Success;
 
         // Progress is written to the payload as the calculation runs, so it can be shown while the
         // file is read.
@@ -75,7 +75,7 @@ public sealed class HashProcessor : ITicketProcessor
         await _acmvAssistant.WriteAcmvFileAsync(payload).ConfigureAwait(false);
 
         ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "Hashes calculated");
-        return ProcessingStepStatus.Succeeded;
+        return ProcessingStepStatus.Success;
     }
 
     #region Helpers

@@ -95,7 +95,7 @@ public sealed class MappingLookupProcessor : ITicketProcessor
         // Only the second item of the returned pair is kept on the payload.
         payload.ProviderDetails = new ProviderAnimeDetails(providerDetails.Value.Item2);
         ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "Mapping found");
-        return ProcessingStepStatus.Succeeded;
+        return ProcessingStepStatus.Success;
     }
 
     #endregion

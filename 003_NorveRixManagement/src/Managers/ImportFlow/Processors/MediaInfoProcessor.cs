@@ -46,7 +46,7 @@ public class MediaInfoProcessor : ITicketProcessor
             payload.MediaInfo = mediaInfo;
             ticket.Log.AddEntry(OperationState.Ok, ProcessorStep,
                 "MediaInfo retrieved from the database");
-            return ProcessingStepStatus.Succeeded;
+            return ProcessingStepStatus.Success;
         }
 
         // The file is scanned at the ticket path, not at the payload source path.
@@ -62,6 +62,6 @@ public class MediaInfoProcessor : ITicketProcessor
         _logger.Verbose("Completed gathering of MediaInfo for {FilePath}", ticket.FilePath);
         payload.MediaInfo = scan;
         ticket.Log.AddEntry(OperationState.Ok, ProcessorStep, "MediaInfo retrieved via FileScan");
-        return ProcessingStepStatus.Succeeded;
+        return ProcessingStepStatus.Success;
     }
 }

@@ -50,7 +50,7 @@ public class PostCopyHashProcessor : ITicketProcessor
             _logger.Error("Target details are missing for the file {FilePath}", typedPayload.SourceFilePath);
             ticket.Log.AddEntry(OperationState.Warning, ProcessorStep,
                 "Target details not found - Cannot calculate post copy hash");
-            return ProcessingStepStatus.Skipped;
+            return ProcessingStepStatus.Skip;
         }
 
         // The progress callback writes straight onto the payload, so observers of the payload see
@@ -62,7 +62,7 @@ public class PostCopyHashProcessor : ITicketProcessor
         if (!success)
         {
             ticket.Log.AddEntry(OperationState.Warning, ProcessorStep, "An error occured while calculating file hashes");
-            return ProcessingStepStatus.Failure;
+            return ProcessingStepStatus.Failed;
         }
 
         _logger.Verbose("Calculated hashes for file with {Fingerprint} and {FileSize}", typedPayload.Fingerprint,

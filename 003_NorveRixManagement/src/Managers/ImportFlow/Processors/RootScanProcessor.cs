@@ -50,7 +50,7 @@ public sealed class RootScanProcessor : ITicketProcessor
             ticket.Log.AddEntry(OperationState.Debug, ProcessorStep, "Root is offline");
             _logger.Warning("Root {RootPath} is offline, cannot run RootScan",
                 root?.Directory ?? StaticStrings.Unknown);
-            return ProcessingStepStatus.Failure;
+            return ProcessingStepStatus.Failed;
         }
 
         var rootToken = root.CancellationToken;
@@ -59,7 +59,7 @@ public sealed class RootScanProcessor : ITicketProcessor
         {
             ticket.Log.AddEntry(OperationState.Debug, ProcessorStep, "Root is disabled");
             _logger.Information("Root {RootPath} is disabled", root.Directory);
-            return ProcessingStepStatus.Failure;
+            return ProcessingStepStatus.Failed;
         }
 
         if (ticket.Payload is not RootScanPayload rootPayload)
@@ -74,7 +74,7 @@ public sealed class RootScanProcessor : ITicketProcessor
         bool success;
         // Dropzone roots have no database comparison: every file found is either new or
         // blacklisted.
-        if (root.RootType == RootType.Dropzone)
+        if (root.RootType == RootType.DropZone)
         {
             success = ScanDropZone(ticket, rootPayload, root);
         }
@@ -84,7 +84,7 @@ public sealed class RootScanProcessor : ITicketProcessor
         }
 
         root.ScanInProgress = false;
-        return success ? ProcessingStepStatus.Success : ProcessingStepStatus.Failure;
+        return success ? ProcessingStepStatus.Success : ProcessingStepStatus.Failed;
     }
 
 
