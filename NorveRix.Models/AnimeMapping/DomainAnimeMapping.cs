@@ -1,3 +1,4 @@
+using System.Text.Json.Serialization;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -18,6 +19,16 @@ public sealed class DomainAnimeMapping : IProviderEntity
         Provider = provider;
     }
 
+    public DomainAnimeMapping(int providerId, DataProviders provider, EditState editState) : this(providerId, provider)
+    {
+        EditState = editState;
+    }
+
+    /// <summary>
+    ///     Version of the auto-mapper that generated the mapping.
+    /// </summary>
+    public string? AlgorithmVersion { get; set; }
+
     public string AnidbEpisodes { get; set; } = string.Empty;
 
     public string? AnidbEpisodeType { get; set; }
@@ -25,6 +36,29 @@ public sealed class DomainAnimeMapping : IProviderEntity
     public int? AnidbId { get; set; }
 
     public string AnidbTitle { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     The program the mapping was made with.
+    /// </summary>
+    public string? Client { get; set; }
+
+    /// <summary>
+    ///     The user who made the mapping.
+    /// </summary>
+    public string? Creator { get; set; }
+
+    /// <summary>
+    ///     Where the mapping stands against its stored version; not stored itself.
+    /// </summary>
+    [JsonIgnore]
+    public EditState EditState { get; set; }
+
+    /// <summary>
+    ///     The episodes of <see cref="AnidbEpisodes" /> paired with those of <see cref="ProviderEpisodes" />, as
+    ///     <see cref="ExpandEpisodesIntoEpisodeMappings" /> last built them. A side whose count is unknown adds none.
+    /// </summary>
+    [JsonIgnore]
+    public List<EpisodeMapping> EpisodeMappings { get; private set; } = [];
 
     public int Id { get; set; }
 
@@ -45,6 +79,8 @@ public sealed class DomainAnimeMapping : IProviderEntity
 
     public Guid MappingGuid { get; set; } = Guid.NewGuid();
 
+    public MappingTypes MappingType { get; set; }
+
     public bool Ongoing { get; set; }
 
     public bool PrimaryMapping { get; set; }
@@ -58,4 +94,90 @@ public sealed class DomainAnimeMapping : IProviderEntity
     public int ProviderId { get; set; }
 
     public string ProviderTitle { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     Rebuilds <see cref="EpisodeMappings" /> from the two episode strings. Each string is one episode ("5"), a
+    ///     range ("1-12") or an open range whose end is not known yet, marked by a closing '&amp;' ("1-&amp;", "1&amp;").
+    ///     The n-th episode of one side pairs with the n-th of the other, so "13-24" and "1-12" map AniDB 13 onto
+    ///     provider 1, up to the shorter side's end. An open range lists no episodes: its count is not known.
+    /// </summary>
+    public void ExpandEpisodesIntoEpisodeMappings()
+    {
+        var anidbRange = ParseEpisodeRange(AnidbEpisodes);
+        var providerRange = ParseEpisodeRange(ProviderEpisodes);
+        var episodeMappings = new List<EpisodeMapping>();
+        if (anidbRange is { } anidb && providerRange is { } provider)
+        {
+            for (var i = 0; i < Math.Min(anidb.Count, provider.Count); i++)
+            {
+                episodeMappings.Add(new EpisodeMapping(anidb.Start + i, provider.Start + i));
+            }
+        }
+
+        EpisodeMappings = episodeMappings;
+    }
+
+    /// <summary>
+    ///     Marks the mapping as stored once its save succeeded; a failed save leaves its state as it is.
+    /// </summary>
+    public void SetStateOnSave(bool saved)
+    {
+        if (!saved)
+        {
+            return;
+        }
+
+        InitialSetup = false;
+        IsNew = false;
+        EditState = EditState.NoChange;
+    }
+
+    /// <summary>
+    ///     Takes over the values of another version of the mapping, keeping its own id and edit state.
+    /// </summary>
+    public void Update(DomainAnimeMapping other)
+    {
+        AlgorithmVersion = other.AlgorithmVersion;
+        AnidbEpisodes = other.AnidbEpisodes;
+        AnidbEpisodeType = other.AnidbEpisodeType;
+        AnidbId = other.AnidbId;
+        AnidbTitle = other.AnidbTitle;
+        Client = other.Client;
+        Creator = other.Creator;
+        IsDeleted = other.IsDeleted;
+        IsPlaceholder = other.IsPlaceholder;
+        IsSynchronized = other.IsSynchronized;
+        LastUpdate = other.LastUpdate;
+        MappingGuid = other.MappingGuid;
+        MappingType = other.MappingType;
+        Ongoing = other.Ongoing;
+        PrimaryMapping = other.PrimaryMapping;
+        Provider = other.Provider;
+        ProviderEpisodes = other.ProviderEpisodes;
+        ProviderEpisodeType = other.ProviderEpisodeType;
+        ProviderId = other.ProviderId;
+        ProviderTitle = other.ProviderTitle;
+        ExpandEpisodesIntoEpisodeMappings();
+    }
+
+    /// <summary>
+    ///     The first episode of an episode string and how many it holds; null for an open range, whose count is not
+    ///     known, and for a string that can't be read.
+    /// </summary>
+    private static (int Start, int Count)? ParseEpisodeRange(string episodes)
+    {
+        var parts = episodes.Trim().Split('-', StringSplitOptions.TrimEntries);
+        if (episodes.Trim().EndsWith('&') || parts.Length > 2 || !int.TryParse(parts[0], out var start))
+        {
+            return null;
+        }
+
+        var end = start;
+        if (parts.Length == 2 && !int.TryParse(parts[1], out end))
+        {
+            return null;
+        }
+
+        return end >= start ? (start, end - start + 1) : null;
+    }
 }

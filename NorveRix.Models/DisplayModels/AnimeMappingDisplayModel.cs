@@ -5,7 +5,8 @@ using VaraniumSharp.Interfaces.Caching;
 namespace NorveRix.Models.DisplayModels;
 
 /// <summary>
-///     An anime mapping as the views show it, under the AniDB title it maps from.
+///     An anime mapping as the views show it, under the AniDB title it maps from; its episode mappings are expanded
+///     when it is made.
 /// </summary>
 public sealed class AnimeMappingDisplayModel : ICacheEntry, INotifyPropertyChanged
 {
@@ -13,6 +14,7 @@ public sealed class AnimeMappingDisplayModel : ICacheEntry, INotifyPropertyChang
     {
         DomainAnimeMapping = domainAnimeMapping;
         DisplayTitle = domainAnimeMapping.AnidbTitle;
+        domainAnimeMapping.ExpandEpisodesIntoEpisodeMappings();
     }
 
     public string DisplayTitle { get; set; }

@@ -438,7 +438,7 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
         return true;
     }
 
-    public async Task<List<IGrouping<int, (int anidbAnimeId, int fileCount)>>>
+    public async Task<List<IGrouping<int, (int anidbAnimeId, int EpisodeNumber)>>>
         RetrieveAnidbAnimeWithMultiplePrimaryFilesAsync()
     {
         return await _repositoryManager.RetrieveRepository<IAnidbEpisodeRepository, AnidbEpisode>()
