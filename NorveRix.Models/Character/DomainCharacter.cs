@@ -67,4 +67,18 @@ public sealed class DomainCharacter : IProviderEntity, ICharacterStorageEntity
     ///     Raised with the new value when IsFavorite changes.
     /// </summary>
     public event EventHandler<bool>? FavoriteValueChanged;
+
+    /// <summary>
+    ///     Takes the provider data of a newer read of the same character. IsFavorite is the user's and is kept.
+    /// </summary>
+    public void Update(DomainCharacter data)
+    {
+        Animeography = data.Animeography;
+        AnimeRoles = data.AnimeRoles;
+        IsDeleted = data.IsDeleted;
+        IsPlaceholder = data.IsPlaceholder;
+        LastUpdate = data.LastUpdate;
+        Name = data.Name;
+        Seiyuu = data.Seiyuu;
+    }
 }

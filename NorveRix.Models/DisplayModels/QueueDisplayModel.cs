@@ -47,11 +47,21 @@ public sealed class QueueDisplayModel : INotifyPropertyChanged
     }
 
     /// <summary>
-    ///     Puts the anime at the index, or at the end for an index past it.
+    ///     Puts the anime at the index, or at the end for an index past it, in the shown and in the stored queue.
     /// </summary>
     public void InsertQueueEntry(AnimeDisplayModel anime, int index)
     {
         QueueEntries.Insert(Math.Min(index, QueueEntries.Count), anime);
+        var entry = new DomainQueueEntry();
+        entry.ProviderContainer[anime.DomainAnime.Provider] = new DomainQueueEntryDetails
+        {
+            EpisodeDurationInSeconds = (anime.DomainAnime.DurationInMinutes ?? 0) * 60L,
+            Episodes = anime.DomainAnime.Episodes ?? 0,
+            ProviderId = anime.Id
+        };
+        entry.UpdateEntry(anime.UserData, anime.DomainAnime.Provider);
+        DomainQueue.QueueEntries.Insert(Math.Min(index, DomainQueue.QueueEntries.Count), entry);
+        DomainQueue.CalculateQueueStats(Provider);
     }
 
     public void PopulateQueueEntries(List<AnimeDisplayModel> anime)
@@ -68,5 +78,8 @@ public sealed class QueueDisplayModel : INotifyPropertyChanged
     public void RemoveQueueEntry(AnimeDisplayModel anime)
     {
         QueueEntries.Remove(anime);
+        DomainQueue.QueueEntries.RemoveAll(x =>
+            x.ProviderContainer.TryGetValue(anime.DomainAnime.Provider, out var details) && details.ProviderId == anime.Id);
+        DomainQueue.CalculateQueueStats(Provider);
     }
 }

@@ -17,6 +17,11 @@ public sealed class WatchTargetDisplayModel : INotifyPropertyChanged
     public WatchTargetDisplayModel(UserWatchTargetModel watchTarget)
     {
         StartDate = watchTarget.StartDate;
+        for (var day = 0; day < DaysInWeek; day++)
+        {
+            DurationPerDay[day].Value = watchTarget.DurationPerDay[day];
+            EpisodesPerDay[day].Value = watchTarget.EpisodesPerDay[day];
+        }
     }
 
     public List<WatchTargetValue> DurationPerDay { get; } =

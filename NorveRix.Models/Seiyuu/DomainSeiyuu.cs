@@ -64,4 +64,17 @@ public sealed class DomainSeiyuu : IProviderEntity, ISeiyuuStorageEntity
     ///     Raised with the new value when IsFavorite changes.
     /// </summary>
     public event EventHandler<bool>? FavoriteValueChanged;
+
+    /// <summary>
+    ///     Takes the provider data of a newer read of the same voice actor. IsFavorite is the user's and is kept.
+    /// </summary>
+    public void Update(DomainSeiyuu data)
+    {
+        IsDeleted = data.IsDeleted;
+        IsPlaceholder = data.IsPlaceholder;
+        Language = data.Language;
+        LastUpdate = data.LastUpdate;
+        Name = data.Name;
+        Roles = data.Roles;
+    }
 }

@@ -16,6 +16,11 @@ public sealed class DomainQueueModel : IProviderEntity
 
     public DataProviders Provider => DataProviders.User;
 
+    /// <summary>
+    ///     The queued anime in queue order.
+    /// </summary>
+    public List<DomainQueueEntry> QueueEntries { get; set; } = [];
+
     public long TotalDurationInSeconds { get; set; }
 
     public int TotalEpisodes { get; set; }
@@ -23,4 +28,27 @@ public sealed class DomainQueueModel : IProviderEntity
     public long WatchDurationInSeconds { get; set; }
 
     public int WatchedEpisodes { get; set; }
+
+    /// <summary>
+    ///     Works the totals out again from the entries, with the provider's episode counts and durations.
+    /// </summary>
+    public void CalculateQueueStats(DataProviders provider)
+    {
+        var details = QueueEntries.Where(x => x.ProviderContainer.ContainsKey(provider))
+            .Select(x => x.ProviderContainer[provider]).ToList();
+        ItemsInQueue = QueueEntries.Count;
+        TotalEpisodes = details.Sum(x => x.Episodes);
+        WatchedEpisodes = details.Sum(x => x.EpisodesWatched);
+        TotalDurationInSeconds = details.Sum(x => x.Episodes * x.EpisodeDurationInSeconds);
+        WatchDurationInSeconds = details.Sum(x => x.EpisodesWatched * x.EpisodeDurationInSeconds);
+    }
+
+    /// <summary>
+    ///     The provider's ids of the queued anime, in queue order; entries the provider does not know are left out.
+    /// </summary>
+    public List<int> GetAnimeIdsInQueue(DataProviders provider)
+    {
+        return QueueEntries.Where(x => x.ProviderContainer.ContainsKey(provider))
+            .Select(x => x.ProviderContainer[provider].ProviderId).ToList();
+    }
 }

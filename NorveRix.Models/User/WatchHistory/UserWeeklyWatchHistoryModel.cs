@@ -1,4 +1,5 @@
 using VaraniumSharp.Interfaces.Caching;
+using NorveRix.Models.DisplayModels;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -13,6 +14,16 @@ public sealed class UserWeeklyWatchHistoryModel : IProviderEntity, ICacheEntry
 
     public int[] DailyEpisodes { get; set; } = new int[7];
 
+    /// <summary>
+    ///     The watch time target per day, 0 for a day without one.
+    /// </summary>
+    public decimal[] DurationTarget { get; set; } = new decimal[7];
+
+    /// <summary>
+    ///     The episode target per day, 0 for a day without one.
+    /// </summary>
+    public decimal[] EpisodeTarget { get; set; } = new decimal[7];
+
     public int Id { get; set; }
 
     public bool IsPlaceholder { get; set; }
@@ -24,4 +35,21 @@ public sealed class UserWeeklyWatchHistoryModel : IProviderEntity, ICacheEntry
     public int Week { get; set; }
 
     public int Year { get; set; }
+
+    /// <summary>
+    ///     Takes the week's counts from the full history (none when it holds no such week) and the target for the week.
+    /// </summary>
+    public void RebuildModel(int year, int week, UserFullHistoryModel fullHistory, WatchTargetDisplayModel target)
+    {
+        Year = year;
+        Week = week;
+        var key = $"{year}_{week:00}";
+        DailyEpisodes = fullHistory.WatchHistoryEpisodes.TryGetValue(key, out var episodes) ? [.. episodes] : new int[7];
+        DailyDuration = fullHistory.WatchHistoryDuration.TryGetValue(key, out var duration) ? [.. duration] : new long[7];
+        for (var day = 0; day < 7; day++)
+        {
+            EpisodeTarget[day] = (decimal)(target.EpisodesPerDay[day].Value ?? 0);
+            DurationTarget[day] = (decimal)(target.DurationPerDay[day].Value ?? 0);
+        }
+    }
 }

@@ -115,7 +115,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         // A batch push is not tied to one entry, so it is queued with item id 0 below. The
         // single-mapping variant uses the provider id so that duplicate checks can find it.
         var payload = new MisakaNetworkBatchPushPayload<UnifiedAnimeMapping>(provider, mappingsToPush,
-            _misakaNetworkMethods.RetrievePushFunction(MisakaNetworkRequestType.PushProviderAnimeMappings), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePushFunction(MisakaNetworkRequestType.PushProviderAnimeMappings));
         var ticket = new ApiTicket(DataTypes.Mapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Push,
             description, payload);
 
@@ -127,7 +127,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchPushPayload<UnifiedAnimeMapping>(provider, [mappingToPush],
-            _misakaNetworkMethods.RetrievePushFunction(MisakaNetworkRequestType.PushProviderAnimeMapping), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePushFunction(MisakaNetworkRequestType.PushProviderAnimeMapping));
         // Using the mapping's provider id as the item id lets OpenTicketExistsFor detect a push
         // that is still pending for this mapping.
         var ticket = new ApiTicket(DataTypes.Mapping, provider, mappingToPush.ProviderId, ApiToAccess.MisakaNetwork, priority, TicketDirection.Push,
@@ -196,7 +196,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         // Title batches always use Anidb as the provider, whatever provider the caller works
         // with.
         var payload = new MisakaNetworkBatchUpdatePayload<AnidbAnimeTitles>(DataProviders.Anidb, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetAnidbTitleBatch), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.GetAnidbTitleBatch));
         var ticket = new ApiTicket(DataTypes.Titles, DataProviders.Anidb, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -209,7 +209,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedAnimeData>(provider, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchAnimeData), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchAnimeData));
         var ticket = new ApiTicket(DataTypes.Anime, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -222,7 +222,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedAnimeMapping>(provider, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchAnimeMappingData), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchAnimeMappingData));
         var ticket = new ApiTicket(DataTypes.Mapping, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -235,7 +235,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedCharacterData>(provider, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchCharacterData), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchCharacterData));
         var ticket = new ApiTicket(DataTypes.Character, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -250,7 +250,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         // The data type is passed to both the payload and the ticket, so one request type can
         // serve images for anime, characters or seiyuu.
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedImage>(provider, dataType, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchImageData), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchImageData));
         var ticket = new ApiTicket(dataType, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 
@@ -263,7 +263,7 @@ public sealed class ApiManager : TicketProcessingBase<ApiTicket>, IApiManager
         List<int> idsToRequest, TicketPriority priority, string description)
     {
         var payload = new MisakaNetworkBatchUpdatePayload<UnifiedSeiyuuData>(provider, idsToRequest,
-            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchSeiyuuData), _dispatcherQueueHelper);
+            _misakaNetworkMethods.RetrievePullFunction(MisakaNetworkRequestType.BatchSeiyuuData));
         var ticket = new ApiTicket(DataTypes.Seiyuu, provider, 0, ApiToAccess.MisakaNetwork, priority, TicketDirection.Pull,
             description, payload);
 

@@ -400,10 +400,10 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
         try
         {
 
-            // The ?? binds before >=, so the limit is ExpectedEpisodes, or EpisodesInCollection
+            // The limit is ExpectedEpisodes, or EpisodesInCollection
             // when that is unknown. For example, with 12 expected and 12 watched there is no next
             // episode. With the count unknown, 5 files and 5 watched, there is also nothing left.
-            if (episodeNumber >= userData.ExpectedEpisodes ?? userData.EpisodesInCollection)
+            if (episodeNumber >= (userData.ExpectedEpisodes ?? userData.EpisodesInCollection))
             {
                 if (userData.ExpectedEpisodes is null)
                 {
