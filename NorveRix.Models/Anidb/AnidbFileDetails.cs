@@ -7,7 +7,14 @@ public sealed class AnidbFileDetails
 {
     public string AudioLanguage { get; set; } = string.Empty;
 
+    public string Crc { get; set; } = string.Empty;
+
     public string Ed2K { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     The file's type as AniDB names it (mkv, mp4, ...), used as its extension.
+    /// </summary>
+    public string Extension { get; set; } = string.Empty;
 
     /// <summary>
     ///     Length of the file in seconds.
@@ -15,6 +22,11 @@ public sealed class AnidbFileDetails
     public int FileLength { get; set; }
 
     public string FileSource { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     The release version of the file (v1 to v5).
+    /// </summary>
+    public string FileVersion { get; set; } = string.Empty;
 
     public DateTime MyListDate { get; set; }
 

@@ -10,6 +10,18 @@ namespace NorveRix.Models.Files;
 /// </summary>
 public sealed class DomainKnownFileModel : IProviderEntity
 {
+    public DomainKnownFileModel()
+    {
+    }
+
+    /// <summary>
+    ///     The known file for one of the files AniDB lists for an episode.
+    /// </summary>
+    public DomainKnownFileModel(AnidbEpisode episode, AnidbFileDetails file)
+    {
+        Update(episode, file);
+    }
+
     public int AnidbAnimeId { get; set; }
 
     public int AnidbEpisodeId { get; set; }
@@ -49,4 +61,29 @@ public sealed class DomainKnownFileModel : IProviderEntity
     public long Size { get; set; }
 
     public string SubGroup { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     Takes the episode's and the file's details as AniDB gives them.
+    /// </summary>
+    public void Update(AnidbEpisode episode, AnidbFileDetails file)
+    {
+        var episodeNumber = new AnidbEpisodeNumber(episode.EpisodeNumber);
+        AnidbAnimeId = episode.AnidbId;
+        AnidbEpisodeId = episode.Id;
+        AnimeTitle = episode.AnimeTitle;
+        Crc = file.Crc;
+        Ed2K = file.Ed2K;
+        EpisodeNumber = episodeNumber.EpisodeNumber;
+        EpisodeTitle = episode.EpisodeTitle;
+        EpisodeType = episodeNumber.EpisodeType;
+        Extension = file.Extension;
+        FileDetails = file;
+        FileSource = file.FileSource;
+        FileVersion = file.FileVersion;
+        IsPlaceholder = false;
+        LastUpdate = DateTime.Now;
+        Provider = DataProviders.Anidb;
+        Size = file.Size;
+        SubGroup = file.SubgroupName;
+    }
 }

@@ -1,4 +1,5 @@
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.FileProcessing.Payloads.Components;
 using NorveRix.Models.Interfaces;
 using NorveRix.Models.Roots;
 
@@ -9,6 +10,20 @@ namespace NorveRix.Models.Files;
 /// </summary>
 public sealed class DomainUserFileModel : IProviderEntity
 {
+    public DomainUserFileModel()
+    {
+    }
+
+    /// <summary>
+    ///     The collection file an import puts at its target, once its transfer is done.
+    /// </summary>
+    public DomainUserFileModel(IFileAddPayload payload, AnidbImportFileDetails anidbDetails,
+        TargetDetails targetDetails, DomainKnownFileModel knownFile)
+    {
+        UpdateFromPayload(payload, anidbDetails, targetDetails, knownFile);
+        ImportCompleted = DateTime.Now;
+    }
+
     public bool CrcVerified { get; set; }
 
     public string Ed2K { get; set; } = string.Empty;
@@ -60,4 +75,38 @@ public sealed class DomainUserFileModel : IProviderEntity
     public string UpdateMethod { get; set; } = string.Empty;
 
     public string XxHash { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     Takes the file's hashes, target and known file from an import of it.
+    /// </summary>
+    public void UpdateFromPayload(IFileAddPayload payload, AnidbImportFileDetails anidbDetails,
+        TargetDetails targetDetails, DomainKnownFileModel knownFile)
+    {
+        Filename = targetDetails.TargetFilename;
+        Fingerprint = payload.Fingerprint;
+        Folder = targetDetails.TargetFolder;
+        IsBlacklisted = payload.IsBlacklisted;
+        KnownFile = knownFile;
+        KnownFileId = knownFile.Id;
+        Provider = DataProviders.User;
+        ProviderEpisodeType = payload.ProviderDetails?.Mapping.ProviderEpisodeType ?? "TV";
+        RootId = targetDetails.RootId;
+        Size = payload.FileSize;
+        UpdateHashes(payload);
+    }
+
+    /// <summary>
+    ///     Takes the payload's hashes; the CRC counts as verified when it is the one AniDB lists for the file.
+    /// </summary>
+    public void UpdateHashes(IFileAddPayload payload)
+    {
+        Ed2K = payload.Ed2K;
+        FileCrc = payload.Crc;
+        XxHash = payload.XxHash;
+        HashCalculationDate = payload.HashLastUpdate;
+        UpdateMethod = payload.HashUpdateMethod;
+        CrcVerified = FileCrc.Length > 0 &&
+                      FileCrc.Equals(KnownFile?.Crc, StringComparison.OrdinalIgnoreCase);
+        LastUpdate = DateTime.Now;
+    }
 }

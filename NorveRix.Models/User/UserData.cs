@@ -1,5 +1,8 @@
 using VaraniumSharp.Interfaces.Caching;
+using NorveRix.Models.Anime;
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.ExtensionMethods;
+using NorveRix.Models.Files;
 using NorveRix.Models.Interfaces;
 
 namespace NorveRix.Models.User;
@@ -19,15 +22,38 @@ public sealed class UserData : IProviderEntity, ICacheEntry
         Provider = provider;
     }
 
+    /// <summary>
+    ///     The anime's airing status at the provider.
+    /// </summary>
+    public string AiringStatus { get; set; } = string.Empty;
+
+    public CollectionFileDetails CollectionFileDetails { get; set; } = new(null, string.Empty);
+
     public WatchStatus CurrentWatchStatus { get; set; }
 
-    public int EpisodesInCollection { get; set; }
+    /// <summary>
+    ///     The distinct episodes the collection holds on any root.
+    /// </summary>
+    public int EpisodesInCollection => CollectionFileDetails.RootFileDetails
+        .SelectMany(x => x.FileDetails)
+        .Select(x => x.EpisodeNumber)
+        .Distinct()
+        .Count();
 
     public int EpisodesWatched { get; set; }
 
     public int? ExpectedEpisodes { get; set; }
 
-    public FileState FileState { get; set; }
+    /// <summary>
+    ///     Complete once the collection holds the expected episodes. Short of that, an anime that still airs or
+    ///     whose episode count is unknown is incomplete, and any other is missing episodes.
+    /// </summary>
+    public FileState FileState =>
+        EpisodesInCollection >= (ExpectedEpisodes ?? CollectionFileDetails.ExpectedEpisodes)
+            ? FileState.Complete
+            : AiringStatus.IsOngoing() || (ExpectedEpisodes ?? CollectionFileDetails.ExpectedEpisodes) is null
+                ? FileState.Incomplete
+                : FileState.Missing;
 
     public DateTime? FinishedWatching { get; set; }
 
@@ -41,9 +67,68 @@ public sealed class UserData : IProviderEntity, ICacheEntry
 
     public int ProviderId { get; set; }
 
+    /// <summary>
+    ///     The anime's type at the provider (TV, MOVIE, ...).
+    /// </summary>
+    public string ProviderType { get; set; } = string.Empty;
+
     public DateTime? StartedWatching { get; set; }
 
     public int TimesWatched { get; set; }
 
     public double UserScore { get; set; }
+
+    /// <summary>
+    ///     Counts a file of the episode on the root.
+    /// </summary>
+    public void AddRootFile(int episodeNumber, string source, int rootId, string episodeType)
+    {
+        var rootFiles = CollectionFileDetails.RootFileDetails.Find(x => x.RootId == rootId);
+        if (rootFiles == null)
+        {
+            rootFiles = new FilesPerRoot(rootId, [], CollectionFileDetails.ExpectedEpisodes);
+            CollectionFileDetails.RootFileDetails.Add(rootFiles);
+        }
+
+        rootFiles.FileDetails.Add(new EpisodeHelper(episodeNumber, source, episodeType));
+        LastUpdate = DateTime.Now;
+    }
+
+    /// <summary>
+    ///     Stops counting one file of the episode on the root; a root left without files is dropped.
+    /// </summary>
+    public void RemoveRootFile(int episodeNumber, int rootId)
+    {
+        var rootFiles = CollectionFileDetails.RootFileDetails.Find(x => x.RootId == rootId);
+        var file = rootFiles?.FileDetails.Find(x => x.EpisodeNumber == episodeNumber);
+        if (rootFiles == null || file == null)
+        {
+            return;
+        }
+
+        rootFiles.FileDetails.Remove(file);
+        if (rootFiles.FileDetails.Count == 0)
+        {
+            CollectionFileDetails.RootFileDetails.Remove(rootFiles);
+        }
+
+        LastUpdate = DateTime.Now;
+    }
+
+    /// <summary>
+    ///     Takes the anime's episode count, type and airing status; true when any of them changed.
+    /// </summary>
+    public bool UpdateFromAnime(DomainAnime anime)
+    {
+        if (ExpectedEpisodes == anime.Episodes && ProviderType == anime.Type && AiringStatus == anime.Status)
+        {
+            return false;
+        }
+
+        ExpectedEpisodes = anime.Episodes;
+        ProviderType = anime.Type;
+        AiringStatus = anime.Status;
+        LastUpdate = DateTime.Now;
+        return true;
+    }
 }

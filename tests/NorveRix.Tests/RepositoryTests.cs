@@ -245,8 +245,14 @@ public class RepositoryTests
 
         var first = created.Single(x => x.ProviderId == 1);
         first.CurrentWatchStatus = WatchStatus.Watching;
-        first.EpisodesInCollection = 4;
-        first.FileState = FileState.Missing;
+        // Four of twelve episodes of an anime that no longer airs: episodes are missing.
+        first.ExpectedEpisodes = 12;
+        foreach (var episode in Enumerable.Range(1, 4))
+        {
+            first.AddRootFile(episode, "www", 1, "TV");
+        }
+
+        Assert.Equal(FileState.Missing, first.FileState);
         Assert.True(await userData.BatchAddOrUpdateAsync([first]));
 
         Assert.Equal([1], await userData.GetAnimeIdsForWatchStateAsync(WatchStatus.Watching));

@@ -131,6 +131,14 @@ public abstract class ReferenceCountingCacheBase<T> : IReferenceCountingCache<T>
     public abstract Task<Dictionary<int, bool>> SaveReadmodelsAsync(List<IEntity> entries);
 
     /// <summary>
+    ///     Whether the cache holds the entry with the id now; takes no reference and loads nothing.
+    /// </summary>
+    protected Task<bool> ContainsKeyAsync(int id)
+    {
+        return EntryCache.ContainsKeyAsync(ToKey(id));
+    }
+
+    /// <summary>
     ///     Called for every entry the eviction removed.
     /// </summary>
     protected abstract void CacheItemRemoved(CacheEntryRemovedArguments removedEntryDetails);

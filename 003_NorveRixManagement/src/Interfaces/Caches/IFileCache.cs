@@ -39,7 +39,7 @@ public interface IFileCache : IReferenceCountingCache<FileCollection>
     Task PopulatePlaceholderAsync(FileCollection collection);
     Task<(bool Success, int? ProviderId, int EpisodeNumber, int RootId)> RemoveFileFromCollectionAsync(IFileDeletedPayload payload, Func<DomainKnownFileModel?, Task<int>> providerIdLookup);
     Task<bool> RenameExistingFileAsync(string fingerprint, long fileSize, string folder, string newName, Func<DomainKnownFileModel?, Task<int>> providerIdLookup);
-    Task<List<IGrouping<int, (int anidbAnimeId, int fileCount)>>> RetrieveAnidbAnimeWithMultiplePrimaryFilesAsync();
+    Task<List<IGrouping<int, (int AnimeId, int EpisodeNumber)>>> RetrieveAnidbAnimeWithMultiplePrimaryFilesAsync();
     Task<(bool, string)> UpdateCollectionFileAsync(string sourcePath, IFileAddPayload payload, AnidbImportFileDetails anidbDetails, TargetDetails targetDetails, int providerId);
     Task<(bool, string)> UpdateCollectionFileHashesAsync(IFileAddPayload payload, TargetDetails targetDetails);
 }
