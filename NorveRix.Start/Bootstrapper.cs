@@ -6,6 +6,9 @@ using NorveRix.Settings.Logging;
 using Serilog;
 using Serilog.Events;
 using VaraniumSharp.DependencyInjection;
+using VaraniumSharp.FileTransferManager.Interfaces;
+using VaraniumSharp.Oidc.Interfaces;
+using VaraniumSharp.WinUI;
 
 namespace NorveRix.Start;
 
@@ -20,6 +23,9 @@ public static class Bootstrapper
     private static readonly Assembly[] NorveRixAssemblies =
     [
         typeof(ContainerSetup).Assembly,
+        typeof(DispatcherQueueHelper).Assembly,
+        typeof(ITokenManager).Assembly,
+        typeof(IFileTransferManager).Assembly,
         typeof(IHyperContextFactory).Assembly,
         typeof(IRepositoryManager).Assembly,
         typeof(IConfigurationManager).Assembly

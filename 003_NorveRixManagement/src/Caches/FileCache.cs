@@ -85,7 +85,7 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
 
         var fileRepo = _repositoryManager.RetrieveFileRepository();
         var existingFile = await fileRepo
-            .GetFileByPathAsync(targetDetails.TargetFolder, anidbDetails.TargetFilename).ConfigureAwait(false);
+            .GetFileByPathAsync(targetDetails.TargetFolder, targetDetails.TargetFilename).ConfigureAwait(false);
         // A path holds only one user file, so an existing path is rejected before anything is
         // written.
         if (existingFile != null)
