@@ -80,7 +80,7 @@ public sealed class ProcessingSteps : INotifyPropertyChanged
         CurrentStepStatus = status;
     }
 
-    private ProcessingStepStatus GetStatus(FileProcessingStep step)
+    public ProcessingStepStatus GetStatus(FileProcessingStep step)
     {
         return step switch
         {
@@ -104,7 +104,10 @@ public sealed class ProcessingSteps : INotifyPropertyChanged
         };
     }
 
-    private void SetStatus(FileProcessingStep step, ProcessingStepStatus status)
+    /// <summary>
+    ///     Sets the status of the step without making it the current step.
+    /// </summary>
+    public void SetStatus(FileProcessingStep step, ProcessingStepStatus status)
     {
         switch (step)
         {
