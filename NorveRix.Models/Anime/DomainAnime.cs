@@ -45,4 +45,26 @@ public sealed class DomainAnime : IProviderEntity, INotifyPropertyChanged
     public string Type { get; set; } = string.Empty;
 
     public event PropertyChangedEventHandler? PropertyChanged;
+
+    /// <summary>
+    ///     Takes the values of a newer copy of the same anime, so models holding this instance see them.
+    /// </summary>
+    public void Update(DomainAnime data)
+    {
+        Characters = data.Characters;
+        DurationInMinutes = data.DurationInMinutes;
+        EndDate = data.EndDate;
+        Episodes = data.Episodes;
+        Genres = data.Genres;
+        IsDeleted = data.IsDeleted;
+        IsPlaceholder = data.IsPlaceholder;
+        LastUpdate = data.LastUpdate;
+        OtherTitles = data.OtherTitles;
+        Resources = data.Resources;
+        ScreeningDates = data.ScreeningDates;
+        Season = data.Season;
+        Status = data.Status;
+        Title = data.Title;
+        Type = data.Type;
+    }
 }

@@ -14,7 +14,7 @@ namespace NorveRix.Management.Managers.Indexing;
 /// <summary>
 /// Index over AniList anime; DataType and Provider decide whether the factory returns it.
 /// </summary>
-public class AniListAnimeIndexManager : IndexManagerBase
+public class AniListAnimeIndexManager : IndexManagerBase, IIndexManager
 {
     private readonly IAniListAnimeRepository _aniListAnimeRepository;
 

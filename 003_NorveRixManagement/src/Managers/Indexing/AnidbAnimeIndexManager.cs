@@ -15,7 +15,7 @@ namespace NorveRix.Management.Managers.Indexing;
 /// Index over AniDB anime; DataType and Provider are the keys the factory uses to find this
 /// manager.
 /// </summary>
-public sealed class AnidbAnimeIndexManager : IndexManagerBase
+public sealed class AnidbAnimeIndexManager : IndexManagerBase, IIndexManager
 {
     private readonly IAnidbAnimeRepository _anidbAnimeRepository;
 

@@ -10,7 +10,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// <summary>
 /// AniList anime keeps its own update date, separate from the AniDB anime date.
 /// </summary>
-public sealed class AniListAnimeBatchRetriever : AnimeRetrieverBase
+public sealed class AniListAnimeBatchRetriever : AnimeRetrieverBase, IBatchRetriever
 {
     public AniListAnimeBatchRetriever(IApiManager apiManager, ILogger logger,
         IPerformanceManager performanceManager, IAnimeCache animeCache,

@@ -13,7 +13,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// touched here.
 /// </summary>
 [ExcludeFromCodeCoverage(Justification = "Base class is covered in the anime image batch retriever")]
-public class AniListAnimeImageRetriever : ImageRetrieverBase
+public class AniListAnimeImageRetriever : ImageRetrieverBase, IBatchRetriever
 {
     public AniListAnimeImageRetriever(IApiManager apiManager, ILogger logger, IPerformanceManager performanceManager,
         IGlobalCache globalCache, IStorageManager storageManager) : base(apiManager,

@@ -12,7 +12,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// Characters are retrieved in unified form, with Provider passed to the service calls as the
 /// source.
 /// </summary>
-public sealed class AniListCharacterBatchRetriever : BatchRetrieverBase<UnifiedCharacterData>
+public sealed class AniListCharacterBatchRetriever : BatchRetrieverBase<UnifiedCharacterData>, IBatchRetriever
 {
     private readonly ICharacterCache _characterCache;
     private readonly IStorageManager _storageManager;

@@ -12,7 +12,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// Tracks AniList character images with its own date, separate from the AniDB character image date.
 /// </summary>
 [ExcludeFromCodeCoverage(Justification = "Base class is covered in the anime image batch retriever")]
-public sealed class AniListCharacterImageRetriever : ImageRetrieverBase
+public sealed class AniListCharacterImageRetriever : ImageRetrieverBase, IBatchRetriever
 {
     public AniListCharacterImageRetriever(IApiManager apiManager, ILogger logger, IPerformanceManager performanceManager,
         IGlobalCache globalCache, IStorageManager storageManager) : base(apiManager,

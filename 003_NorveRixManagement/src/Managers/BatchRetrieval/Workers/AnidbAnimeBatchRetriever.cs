@@ -11,7 +11,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// Tagged content type places this in the first retrieval pass whenever AniDB is the display
 /// provider.
 /// </summary>
-public sealed class AnidbAnimeBatchRetriever : AnimeRetrieverBase
+public sealed class AnidbAnimeBatchRetriever : AnimeRetrieverBase, IBatchRetriever
 {
     public AnidbAnimeBatchRetriever(IApiManager apiManager, ILogger logger, IAnimeCache animeCache,
         IPerformanceManager performanceManager, IStorageManager storageManager) : base(apiManager,

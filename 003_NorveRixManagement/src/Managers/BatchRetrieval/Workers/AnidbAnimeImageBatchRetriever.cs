@@ -11,7 +11,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// Content type is not set here, so sorting and filtering use whatever value the base class gives
 /// it.
 /// </summary>
-public sealed class AnidbAnimeImageBatchRetriever : ImageRetrieverBase
+public sealed class AnidbAnimeImageBatchRetriever : ImageRetrieverBase, IBatchRetriever
 {
     public AnidbAnimeImageBatchRetriever(IApiManager apiManager, ILogger logger, IPerformanceManager performanceManager,
         IGlobalCache globalCache, IStorageManager storageManager) : base(apiManager,

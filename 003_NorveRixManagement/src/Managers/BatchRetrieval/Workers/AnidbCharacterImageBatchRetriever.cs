@@ -9,7 +9,7 @@ using Serilog;
 namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 
 [ExcludeFromCodeCoverage(Justification = "Base class is covered in the anime image batch retriever")]
-public sealed class AnidbCharacterImageBatchRetriever : ImageRetrieverBase
+public sealed class AnidbCharacterImageBatchRetriever : ImageRetrieverBase, IBatchRetriever
 {
     public AnidbCharacterImageBatchRetriever(IApiManager apiManager, ILogger logger, IPerformanceManager performanceManager,
         IGlobalCache globalCache, IStorageManager storageManager) : base(apiManager,

@@ -12,7 +12,7 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// AniDB titles always run in the first retrieval pass, whichever provider is on display.
 /// </summary>
 public class AnidbTitleBatchRetriever
-    : BatchRetrieverBase<AnidbAnimeTitles>
+    : BatchRetrieverBase<AnidbAnimeTitles>, IBatchRetriever
 {
     private readonly IAnimeCache _animeCache;
     private readonly IStorageManager _storageManager;
