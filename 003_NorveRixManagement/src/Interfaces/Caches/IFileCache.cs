@@ -15,9 +15,14 @@ namespace NorveRix.Management.Interfaces.Caches;
 public interface IFileCache : IReferenceCountingCache<FileCollection>
 {
     Task<(bool Success, string Message)> AddFileToCollectionAsync(IFileAddPayload payload, AnidbImportFileDetails anidbDetails, TargetDetails targetDetails, int providerId);
+    Task<bool> AddMyListIdToEpisodeFileAsync(string ed2K, long size, int listId);
     Task<(bool exists, int checkCount, DateTime? lastChecked)> AnidbFileNotFoundCheckAttemptsAsync(string fingerprint, long size);
     Task AnidbFileNotFoundIncreaseFailedAttemptsAsync(string fingerprint, long size);
     Task AnidbFileNotFoundMarkAsSuccessAsync(string fingerprint, long size);
+    /// <summary>
+    /// Takes the data line of an AniDB FILE reply, split at '|', into its episode and the episode's known files.
+    /// </summary>
+    Task<AnidbEpisode> ConvertAndSaveAnidbEpisodeAsync(int anidbId, string[] fileDetails);
     Task<List<DomainUserFileModel>> GetAllFilesOnRootAsync(DomainStorageRoot root);
     Task<AnidbEpisode> GetAnidbEpisodeAsync(int episodeId);
     Task<(FileCollection?, DomainUserFileModel?)> GetFileByPathAsync(string folder, string filename);

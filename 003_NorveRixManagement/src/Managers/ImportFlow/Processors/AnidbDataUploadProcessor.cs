@@ -39,7 +39,7 @@ public class AnidbDataUploadProcessor : ITicketProcessor
 
         // Settings are checked before payload data, so with sync off a ticket missing details
         // still ends as Aborted, not Error.
-        switch (await _settingManager.LoadSettingsAsync<AnidbSecureOptions>(AnidbSecureOptions.SettingName).ConfigureAwait(false))
+        switch (await _settingManager.LoadComputerSpecificSettingAsync<AnidbSecureOptions>(AnidbSecureOptions.SettingName).ConfigureAwait(false))
         {
             case null:
                 ticket.Log.AddEntry(OperationState.Warning, ProcessorStep, "Not pushing file to AniDB list - AniDB setting not found.");
