@@ -8,6 +8,11 @@ namespace NorveRix.Models.Images;
 /// </summary>
 public sealed class ImageData : IProviderEntity
 {
+    /// <summary>
+    ///     The image file's bytes as the Misaka Network sends them; the image manager keeps them in its container file.
+    /// </summary>
+    public byte[]? Data { get; set; }
+
     public DataTypes DataType { get; set; }
 
     /// <summary>

@@ -227,10 +227,9 @@ public sealed class ImageRepository : RepositoryBatchWithoutPlaceholderBase<Imag
     protected override async Task<ImageStorageModel?> HandleAddOrUpdateAsync(HyperContext context,
                                                                              ImageData   model)
     {
-        // The match uses only EntryId and Provider, not DataType, so a model whose id and provider
-        // match a stored row of another data type updates that row instead of adding a new one.
+        // An image is one entry's of one provider and data type, as the reads above look it up.
         var existing = await GetMainStorageTable(context)
-                             .FirstOrDefaultAsync(x => x.EntryId == model.EntryId && x.Provider == model.Provider)
+                             .FirstOrDefaultAsync(x => x.EntryId == model.EntryId && x.Provider == model.Provider && x.DataType == model.DataType)
                              .ConfigureAwait(false);
         Microsoft.EntityFrameworkCore.ChangeTracking.EntityEntry<ImageStorageModel>? entry = null;
         if (existing == null)

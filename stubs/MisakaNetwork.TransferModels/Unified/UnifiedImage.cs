@@ -5,6 +5,11 @@ namespace MisakaNetwork.TransferModels.Unified;
 
 public class UnifiedImage
 {
+    /// <summary>
+    ///     The image file's bytes, sent when the request includes the data.
+    /// </summary>
+    public byte[]? Data { get; set; }
+
     public UnifiedType DataType { get; set; }
 
     /// <summary>
