@@ -1,5 +1,6 @@
 using System.Reflection;
 using NorveRix.Database.Interfaces;
+using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Repository.Interfaces;
 using NorveRix.Settings.Interfaces.JsonConfiguration;
 using NorveRix.Settings.Logging;
@@ -28,6 +29,7 @@ public static class Bootstrapper
         typeof(IFileTransferManager).Assembly,
         typeof(IHyperContextFactory).Assembly,
         typeof(IRepositoryManager).Assembly,
+        typeof(IApiManager).Assembly,
         typeof(IConfigurationManager).Assembly
     ];
 

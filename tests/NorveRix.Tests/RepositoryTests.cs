@@ -20,7 +20,6 @@ using NorveRix.Repository.Interfaces.Images;
 using NorveRix.Repository.Interfaces.Settings;
 using NorveRix.Settings.Enumerations;
 using NorveRix.Settings.ExtensionMethods;
-using NorveRix.Settings.Interfaces.Performance;
 using NorveRix.Settings.Performance;
 using System.ComponentModel;
 using Xunit;
@@ -336,7 +335,6 @@ public class RepositoryTests
     private static async Task<IRepositoryManager> StartAsync()
     {
         var container = await TestStart.StartAsync(TestStart.NewFolder());
-        container.RegisterInstance<IPerformanceManager>(new MediumPerformanceManager());
         return container.Resolve<IRepositoryManager>();
     }
 
@@ -393,32 +391,4 @@ public class RepositoryTests
     {
         EntryId = entryId, DataType = dataType, Provider = DataProviders.AniList, LastUpdate = DateTime.Now
     };
-
-    /// <summary>
-    ///     The repositories ask for the performance manager of Management (003), which the start doesn't hold yet:
-    ///     this one gives the Medium level's batch size and threads.
-    /// </summary>
-    private sealed class MediumPerformanceManager : IPerformanceManager
-    {
-        public event EventHandler? EfficientImportChanged { add { } remove { } }
-        public event EventHandler? PerformanceLevelChanged { add { } remove { } }
-        public event PropertyChangedEventHandler? PropertyChanged { add { } remove { } }
-        public int BatchSize => PerformanceLevel.GetBatchSizeForLevel();
-        public int MaximumThreads => PerformanceLevel.GetThreadCountsForLevel();
-        public PerformanceLevels PerformanceLevel => PerformanceLevels.Medium;
-        public TimeSpan CacheEvictionDuration => throw new NotSupportedException();
-        public TimeSpan CharacterCacheStaggerTime => throw new NotSupportedException();
-        public int FocusHistorySize => throw new NotSupportedException();
-        public int MisakaNetworkBatchSize => throw new NotSupportedException();
-        public int MisakaNetworkImageBatchSize => throw new NotSupportedException();
-        public TimeSpan ReconnectionCheckTime => throw new NotSupportedException();
-        public int RetrievedImageStorageSize => throw new NotSupportedException();
-        public TimeSpan SeiyuuCacheStaggerTime => throw new NotSupportedException();
-        public bool UseEfficientImport { get; set; }
-
-        public ParallelOptions GetParallelOptionsForMaxThreads(CancellationToken cancellationToken) =>
-            new() { CancellationToken = cancellationToken, MaxDegreeOfParallelism = MaximumThreads };
-
-        public void Update(PerformanceOptions performanceOptions) => throw new NotSupportedException();
-    }
 }
