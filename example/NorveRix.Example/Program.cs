@@ -1,5 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using NorveRix.Database.Interfaces;
+using NorveRix.Management.Assistants.Anidb;
+using NorveRix.Management.Assistants.PathBuilder;
 using NorveRix.Settings.DataPaths;
 using NorveRix.Settings.Interfaces.JsonConfiguration;
 using NorveRix.Start;
@@ -9,6 +11,11 @@ using VaraniumSharp.Enumerations;
 // The configuration directory lies under LocalApplicationData, which follows XDG_DATA_HOME here.
 var folder = Directory.CreateDirectory(Path.GetFullPath(args.Length > 0 ? args[0] : "run")).FullName;
 Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+
+// The outside servers are reached at this machine, where their stand-ins under stubs/ run.
+UrlPathBuilder.MisakaNetworkUrl = "http://127.0.0.1:5000";
+UrlPathBuilder.AuthenticationAuthorityUrl = "http://127.0.0.1:5000/";
+AnidbSettings.AnidbServer = "127.0.0.1";
 
 // SQL Server can't run here: the database is served on SQLite instead.
 var container = await Bootstrapper.StartAsync(x => x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton));

@@ -1,4 +1,6 @@
 using NorveRix.Database.Interfaces;
+using NorveRix.Management.Assistants.Anidb;
+using NorveRix.Management.Assistants.PathBuilder;
 using NorveRix.Start;
 using SqlServerStandIn;
 using VaraniumSharp.Enumerations;
@@ -25,6 +27,12 @@ internal static class TestStart
     public static Task<ContainerSetup> StartAsync(string folder)
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+        // No outside server is called: tests that need one start its stand-in and point these at it.
+        UrlPathBuilder.MisakaNetworkUrl = "http://127.0.0.1:9";
+        UrlPathBuilder.AuthenticationAuthorityUrl = "http://127.0.0.1:9/";
+        AnidbSettings.AnidbServer = "127.0.0.1";
+        AnidbSettings.AnidbPort = 9;
+        AnidbSettings.LocalPort = 0;
         return Bootstrapper.StartAsync(x => x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton));
     }
 }

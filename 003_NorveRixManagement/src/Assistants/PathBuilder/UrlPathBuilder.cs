@@ -95,9 +95,19 @@ public static class UrlPathBuilder
         };
     }
     
+    /// <summary>
+    /// The sign-in authority; a run or a test may point it at another server.
+    /// </summary>
+    public static string AuthenticationAuthorityUrl { get; set; } = $"https://{TorlaVan}.eu.{Auth0}/";
+
+    /// <summary>
+    /// The Misaka Network's base address; a run or a test may point it at another server.
+    /// </summary>
+    public static string MisakaNetworkUrl { get; set; } = $"{SecureDomain}://{MisakaNetwork}.{TorlaVanComDomain}";
+
     public static string GetAuthenticationAuthorityUrl()
     {
-        return $"https://{TorlaVan}.eu.{Auth0}/";
+        return AuthenticationAuthorityUrl;
     }
 
     /// <summary>
@@ -126,7 +136,7 @@ public static class UrlPathBuilder
 
     public static string GetMisakaNetworkUrl()
     {
-        return $"{SecureDomain}://{MisakaNetwork}.{TorlaVanComDomain}";
+        return MisakaNetworkUrl;
     }
 
     public static string GetNyaaSearchUrl(string searchString)
