@@ -1,5 +1,8 @@
 using System.Reflection;
 using NorveRix.Database.Interfaces;
+using NorveRix.Management.Assistants.DatabaseMigrations;
+using NorveRix.Management.Interfaces.Assistants;
+using NorveRix.Management.Interfaces.Caches;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Repository.Interfaces;
 using NorveRix.Settings.Interfaces.JsonConfiguration;
@@ -30,12 +33,14 @@ public static class Bootstrapper
         typeof(IHyperContextFactory).Assembly,
         typeof(IRepositoryManager).Assembly,
         typeof(IApiManager).Assembly,
-        typeof(IConfigurationManager).Assembly
+        typeof(IConfigurationManager).Assembly,
+        typeof(Bootstrapper).Assembly
     ];
 
     /// <summary>
     ///     Builds the container, loads the configuration (which sets the data path and the database options),
-    ///     sets up logging from it, creates the database schema and resolves the classes that start with the program.
+    ///     sets up logging from it, creates the database schema, resolves the classes that start with the program, then
+    ///     hands the parts what they take from each other, loads what the start owns and starts the import queue.
     /// </summary>
     /// <param name="registerOverrides">Registrations that stand in place of the attribute-registered ones, such as a database stand-in</param>
     public static async Task<ContainerSetup> StartAsync(Action<ContainerSetup>? registerOverrides = null)
@@ -55,6 +60,34 @@ public static class Bootstrapper
         }
 
         container.ResolveStartupClasses();
+
+        var apiManager = container.Resolve<IApiManager>();
+        container.Resolve<IImageManager>().InjectMethods(apiManager.RetrieveImageFromMisakaNetworkAsync,
+            container.Resolve<IStorageManager>().AddTicketAsync);
+        var watchManager = container.Resolve<IWatchManager>();
+        container.Resolve<IWatchEntryCache>().InjectEntries(watchManager);
+        container.Resolve<IAnimeCache>().InjectEntries(watchManager);
+        var importFlowManager = container.Resolve<IImportFlowManager>();
+        container.Resolve<IContextMenuAssistant>().InjectMethods(container.Resolve<IGlobalCache>(), importFlowManager);
+
+        await container.Resolve<DataMigrationAssistant>().HandleMigrationAsync().ConfigureAwait(false);
+        // Reads the stored sign-in only; signing in through the browser waits for the user to ask. The sign-in is a
+        // computer-specific setting, keyed by the computer id that WMI gives on Windows alone.
+        if (OperatingSystem.IsWindows())
+        {
+            await container.Resolve<IXeTokenManager>().PopulateDataAsync().ConfigureAwait(false);
+        }
+
+        await container.Resolve<IQueueManager>().InitializeAsync().ConfigureAwait(false);
+        await container.Resolve<ISeasonManager>().LoadSeasonDetailsAsync().ConfigureAwait(false);
+        // A full history that was never rebuilt holds none of the watch entries stored before it.
+        if ((await container.Resolve<IWatchHistoryCache>().GetFullHistoryAsync().ConfigureAwait(false)).LastRebuild is null)
+        {
+            await watchManager.RebuildHistoryAsync().ConfigureAwait(false);
+        }
+
+        await container.Resolve<IRootManager>().InitializeAsync().ConfigureAwait(false);
+        importFlowManager.StartQueueProcessing(TimeSpan.Zero);
         return container;
     }
 
