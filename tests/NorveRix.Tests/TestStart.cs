@@ -27,6 +27,10 @@ internal static class TestStart
     public static Task<ContainerSetup> StartAsync(string folder)
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+        // Each start leaves its queue consumers (index managers, the AniDB UDP queue) holding a pool thread for the
+        // life of the process: the program starts once, the tests many times, so the pool gets room for them.
+        ThreadPool.GetMinThreads(out var workerThreads, out var completionPortThreads);
+        ThreadPool.SetMinThreads(workerThreads + 8, completionPortThreads);
         // No outside server is called: tests that need one start its stand-in and point these at it.
         UrlPathBuilder.MisakaNetworkUrl = "http://127.0.0.1:9";
         UrlPathBuilder.AuthenticationAuthorityUrl = "http://127.0.0.1:9/";
