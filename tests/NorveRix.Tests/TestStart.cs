@@ -24,7 +24,7 @@ internal static class TestStart
         return folder;
     }
 
-    public static Task<ContainerSetup> StartAsync(string folder)
+    public static Task<ContainerSetup> StartAsync(string folder, Action<ContainerSetup>? registerOverrides = null)
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
         // Each start leaves its queue consumers (index managers, the AniDB UDP queue) holding a pool thread for the
@@ -37,6 +37,10 @@ internal static class TestStart
         AnidbSettings.AnidbServer = "127.0.0.1";
         AnidbSettings.AnidbPort = 9;
         AnidbSettings.LocalPort = 0;
-        return Bootstrapper.StartAsync(x => x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton));
+        return Bootstrapper.StartAsync(x =>
+        {
+            x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton);
+            registerOverrides?.Invoke(x);
+        });
     }
 }

@@ -880,6 +880,7 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
                 currentSession.Provider = anime.DomainAnime.Provider;
                 currentSession.WatchStatus = WatchStatus.Watching;
                 sessions.WatchSessions.Add(currentSession);
+                currentSession.IsNewSession = false;
             }
 
             currentSession.CurrentEpisode = episodeNumber;
