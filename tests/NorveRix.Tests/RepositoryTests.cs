@@ -307,7 +307,10 @@ public class RepositoryTests
         Assert.Equal(week.DailyEpisodes, (await history.GetByIdAsync(weekId.Value)).DailyEpisodes);
         Assert.Null(await history.GetIdForWeekAsync(2024, 16));
 
-        var full = new UserFullHistoryModel { WatchHistoryEpisodes = { ["2024-14"] = [0, 2, 0, 0, 0, 0, 1] } };
+        // The start stored the full history (rebuilt from no entries); it stays the one record.
+        var full = await history.GetFullModelAsync((await history.GetFirstFullHistoryIdAsync())!.Value);
+        Assert.Empty(full!.WatchHistoryEpisodes);
+        full.WatchHistoryEpisodes["2024-14"] = [0, 2, 0, 0, 0, 0, 1];
         Assert.True(await history.AddOrUpdateFullModelAsync(full));
         full.WatchHistoryEpisodes["2024-15"] = [1, 0, 0, 0, 0, 0, 0];
         Assert.True(await history.AddOrUpdateFullModelAsync(full));
