@@ -24,7 +24,8 @@ internal static class TestStart
         return folder;
     }
 
-    public static Task<ContainerSetup> StartAsync(string folder)
+    /// <param name="registerOverrides">Runs after the settings above are set and before anything is resolved</param>
+    public static Task<ContainerSetup> StartAsync(string folder, Action<ContainerSetup>? registerOverrides = null)
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
         // No outside server is called: tests that need one start its stand-in and point these at it.
@@ -33,6 +34,10 @@ internal static class TestStart
         AnidbSettings.AnidbServer = "127.0.0.1";
         AnidbSettings.AnidbPort = 9;
         AnidbSettings.LocalPort = 0;
-        return Bootstrapper.StartAsync(x => x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton));
+        return Bootstrapper.StartAsync(x =>
+        {
+            x.Register(typeof(IHyperContextFactory), typeof(SqliteHyperContextFactory), ServiceReuse.Singleton);
+            registerOverrides?.Invoke(x);
+        });
     }
 }

@@ -168,13 +168,16 @@ public class XeTokenManager : IXeTokenManager
                 RequiresAuthentication = true;
                 CanLogOut = false;
             }
-            // A token equal to the current one leaves the claims and flags unchanged.
+            else
+            {
+                CanLogOut = true;
+            }
+            // A token equal to the current one leaves the claims unchanged.
             if (token is not null && token != _currentToken)
             {
                 ExtractDataFromToken(token);
                 
                 _currentToken = token;
-                CanLogOut = true;
                 
                 if (broadcastRetrieval)
                 {
