@@ -1,6 +1,8 @@
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using AnidbUdpServer;
+using MisakaNetwork.TransferModels.Anidb;
+using MisakaNetwork.TransferModels.Enumerations;
 using MisakaNetwork.TransferModels.Unified;
 using MisakaNetworkServer;
 using NorveRix.Management.Assistants.Anidb;
@@ -8,9 +10,18 @@ using NorveRix.Management.Assistants.PathBuilder;
 using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Management.Managers.MisakaNetwork;
+using NorveRix.Management.Interfaces.Settings;
+using NorveRix.Models.AnimeMapping;
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.Images;
+using NorveRix.Repository.Interfaces;
+using NorveRix.Repository.Interfaces.Anidb;
+using NorveRix.Repository.Interfaces.Images;
+using NorveRix.Settings.BatchRetrieval;
 using VaraniumSharp.DependencyInjection;
 using Xunit;
+using DataProviders = NorveRix.Models.Enumerations.DataProviders;
+using MisakaProvider = MisakaNetwork.TransferModels.Enumerations.DataProviders;
 
 namespace NorveRix.Tests;
 
@@ -46,6 +57,82 @@ public class StandInTests
         Assert.False(tokens.CanLogOut);
         Assert.Equal(NetworkStatus.NoToken, container.Resolve<NetworkConnectionMonitor>().Status);
     }
+
+    [Fact]
+    public async Task StartUpSyncStoresWhatWasUpdatedSinceTheLastSync()
+    {
+        var updated = new DateTime(2024, 4, 1, 0, 0, 0, DateTimeKind.Utc);
+        var data = new MisakaNetworkData
+        {
+            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", updated), Anime(22, MisakaProvider.AniList, "Before the first sync", new DateTime(2011, 1, 1)),
+                Anime(1, MisakaProvider.Anidb, "Arufa", updated)],
+            Characters = [new UnifiedCharacterData { Id = 31, Provider = MisakaProvider.AniList, Name = "Kuroko", LastUpdate = updated }],
+            Seiyuu = [new UnifiedSeiyuuData { Id = 41, Provider = MisakaProvider.AniList, Name = "Satou", LastUpdate = updated }],
+            Titles = [new AnidbAnimeTitles { Id = 1, LastUpdate = updated, Titles = [new AnidbAnimeTitle { Title = "Arufa", Type = "main", Language = "x-jat" }] }],
+            Mappings = [Mapping(21, 1, "Alpha", updated)],
+            Images = [Image(21, MisakaProvider.AniList, UnifiedType.Anime, updated), Image(31, MisakaProvider.AniList, UnifiedType.Character, updated),
+                Image(41, MisakaProvider.AniList, UnifiedType.Seiyuu, updated), Image(1, MisakaProvider.Anidb, UnifiedType.Anime, updated)]
+        };
+        await using var misaka = await MisakaNetworkHost.StartAsync(data);
+        var container = await StartAsync(misaka);
+        var repositories = container.Resolve<IRepositoryManager>();
+        var images = repositories.RetrieveRepository<IImageRepository, ImageData>();
+
+        // The sync starts once the hub connection is up.
+        await SignInAsync(container);
+        await WaitForAsync(async () =>
+            await repositories.RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21) is { Title: "Alpha" } &&
+            await repositories.RetrieveAnimeRepository(DataProviders.Anidb).GetByIdAsync(1) is { Title: "Arufa" } &&
+            await repositories.RetrieveCharacterRepository(DataProviders.AniList).GetByIdAsync(31) is { Name: "Kuroko" } &&
+            await repositories.RetrieveSeiyuuRepository(DataProviders.AniList).GetByIdAsync(41) is { Name: "Satou" } &&
+            (await ((IAnidbAnimeRepository)repositories.RetrieveAnimeRepository(DataProviders.Anidb)).GetTitlesByIdAsync(1))?.Titles.Count == 1 &&
+            (await repositories.RetrieveAnimeMappingRepository().GetMappingsForMultipleAnidbIdsAsync([1])).GetValueOrDefault(1)?.Count == 1 &&
+            (await images.GetIdsUpdatedAfterDateAsync(DateTime.MinValue, DataProviders.AniList, DataTypes.Anime)).Count == 1 &&
+            (await images.GetIdsUpdatedAfterDateAsync(DateTime.MinValue, DataProviders.AniList, DataTypes.Character)).Count == 1 &&
+            (await images.GetIdsUpdatedAfterDateAsync(DateTime.MinValue, DataProviders.AniList, DataTypes.Seiyuu)).Count == 1 &&
+            (await images.GetIdsUpdatedAfterDateAsync(DateTime.MinValue, DataProviders.Anidb, DataTypes.Anime)).Count == 1);
+
+        Assert.Null(await repositories.RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(22));
+        var mapping = (await repositories.RetrieveAnimeMappingRepository().GetMappingsForMultipleAnidbIdsAsync([1]))[1][0];
+        Assert.Equal((21, "1-12", true), (mapping.ProviderId, mapping.AnidbEpisodes, mapping.IsSynchronized));
+        // The next sync asks for what changed after this one.
+        var options = container.Resolve<ISettingManager>().LoadSettings<BatchRetrievalOptions>(BatchRetrievalOptions.SettingName);
+        Assert.True(options.AniListAnimeLastUpdate > updated && options.AnidbTitlesLastUpdate > updated && options.AniListMappingLastUpdate > updated);
+    }
+
+    [Fact]
+    public async Task LocalMappingsArePushed()
+    {
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData());
+        var container = await StartAsync(misaka);
+        var mappings = container.Resolve<IRepositoryManager>().RetrieveAnimeMappingRepository();
+        var local = new DomainAnimeMapping(25, DataProviders.AniList, EditState.Changed)
+        {
+            AnidbId = 5, AnidbEpisodes = "1-3", ProviderEpisodes = "1-3", AnidbEpisodeType = "Normal", ProviderEpisodeType = "TV", MappingType = MappingTypes.Manual
+        };
+        Assert.True(await mappings.BatchAddOrUpdateAsync([local]));
+        Assert.Equal([25], await mappings.GetMappingsThatHaveNotBeenSynchronizedAsync(DataProviders.AniList));
+
+        // The push follows the start-up sync once the hub connection is up.
+        await SignInAsync(container);
+        await WaitForAsync(() => Task.FromResult(misaka.Data.Mappings.Count == 1));
+        var pushed = misaka.Data.Mappings[0];
+        Assert.Equal((MisakaProvider.AniList, 25, 5, "1-3"), (pushed.Provider, pushed.ProviderId, pushed.MappingDetails[0].AnidbId, pushed.MappingDetails[0].AnidbEpisodes));
+        await WaitForAsync(async () => (await mappings.GetMappingsThatHaveNotBeenSynchronizedAsync(DataProviders.AniList)).Count == 0);
+    }
+
+    private static UnifiedAnimeData Anime(int id, MisakaProvider provider, string title, DateTime updated) =>
+        new() { Id = id, Provider = provider, Title = title, Episodes = 12, LastUpdate = updated, RetrievalStrategy = RetrievalStrategy.Fresh };
+
+    private static UnifiedImage Image(int entryId, MisakaProvider provider, UnifiedType type, DateTime updated) =>
+        new() { Id = entryId, EntryId = entryId, Provider = provider, DataType = type, ImageFound = true, LastUpdate = updated, Data = [0xFF, 0xD8, 0xFF, (byte)entryId] };
+
+    private static UnifiedAnimeMapping Mapping(int aniListId, int anidbId, string title, DateTime updated) => new()
+    {
+        Provider = MisakaProvider.AniList, ProviderId = aniListId, UpdateDate = updated,
+        MappingDetails = [new UnifiedMappingDetail { AnidbId = anidbId, AnidbEpisodeType = "Normal", AnidbEpisodes = "1-12", ProviderEpisodes = "1-12",
+            ProviderEpisodeType = "TV", AnidbTitle = title, ProviderTitle = title, MappingGuid = Guid.NewGuid(), UpdateDate = updated }]
+    };
 
     /// <summary>
     ///     Signs in as the desktop app does: through the browser (the stand-in below), then connects to the hub.
@@ -102,10 +189,12 @@ public class StandInTests
             container.RegisterInstance<IEncryptionAssistant>(new PlainEncryption());
         });
 
-    private static async Task WaitForAsync(Func<bool> condition, int seconds = 20)
+    private static Task WaitForAsync(Func<bool> condition) => WaitForAsync(() => Task.FromResult(condition()));
+
+    private static async Task WaitForAsync(Func<Task<bool>> condition, int seconds = 30)
     {
         var watch = Stopwatch.StartNew();
-        while (!condition())
+        while (!await condition())
         {
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(seconds), "Timed out");
             await Task.Delay(100);
