@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.IO.Hashing;
+using System.Text.Json;
 using System.Runtime.CompilerServices;
 using AnidbUdpServer;
 using MisakaNetwork.TransferModels.Anidb;
@@ -8,16 +10,20 @@ using MisakaNetworkServer;
 using NorveRix.Management.Assistants.Anidb;
 using NorveRix.Management.Assistants.PathBuilder;
 using NorveRix.Management.Interfaces.Assistants;
+using NorveRix.Management.Interfaces.Caches;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Management.Managers.MisakaNetwork;
 using NorveRix.Management.Interfaces.Settings;
 using NorveRix.Models.AnimeMapping;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Images;
+using NorveRix.Models.Roots;
 using NorveRix.Repository.Interfaces;
 using NorveRix.Repository.Interfaces.Anidb;
 using NorveRix.Repository.Interfaces.Images;
 using NorveRix.Settings.BatchRetrieval;
+using NorveRix.Settings.DataPaths;
+using SharpHash.Base;
 using VaraniumSharp.DependencyInjection;
 using Xunit;
 using DataProviders = NorveRix.Models.Enumerations.DataProviders;
@@ -120,6 +126,108 @@ public class StandInTests
         Assert.Equal((MisakaProvider.AniList, 25, 5, "1-3"), (pushed.Provider, pushed.ProviderId, pushed.MappingDetails[0].AnidbId, pushed.MappingDetails[0].AnidbEpisodes));
         await WaitForAsync(async () => (await mappings.GetMappingsThatHaveNotBeenSynchronizedAsync(DataProviders.AniList)).Count == 0);
     }
+
+    [Fact]
+    public async Task ImportedFolderEndsInTheLibraryAndAnUnknownFileGoesToAvDump()
+    {
+        var folder = TestStart.NewFolder();
+        var dropZone = Directory.CreateDirectory(Path.Combine(folder, "DropZone")).FullName + Path.DirectorySeparatorChar;
+        var library = Directory.CreateDirectory(Path.Combine(folder, "Library")).FullName + Path.DirectorySeparatorChar;
+        var known = new[] { Video(dropZone, "[Group] Alpha - 01.mkv", 1), Video(dropZone, "[Group] Alpha - 02.mkv", 2) };
+        var unknown = Video(dropZone, "Unknown.mkv", 3);
+        using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [AnidbFile(known[0], 1), AnidbFile(known[1], 2)] });
+        // The anime is older than the first sync, so the import fetches it; the mapping comes with the sync.
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
+        {
+            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", new DateTime(2011, 1, 1))],
+            Mappings = [Mapping(21, 1, "Alpha", new DateTime(2024, 4, 1))]
+        });
+        var container = await StartAsync(misaka, anidb);
+        InstallAvDump(container.Resolve<DataPathHelper>());
+        var udp = container.Resolve<IAnidbUdpAssistant>();
+        udp.RequestWaitTimeInMilliseconds = 50;
+        await udp.SetupCredentialsAsync("user", "password");
+        await udp.SetupAvDumpCredentialsAsync("user", "avdump-key", true);
+        await udp.SaveConfigurationAsync(false, true);
+        var repositories = container.Resolve<IRepositoryManager>();
+        await SignInAsync(container);
+        await WaitForAsync(async () => (await repositories.RetrieveAnimeMappingRepository().GetMappingsForMultipleAnidbIdsAsync([1])).Count == 1);
+
+        // The start joins these once J's part is in; calling them again does nothing.
+        var roots = container.Resolve<IRootManager>();
+        await roots.InitializeAsync();
+        var drive = await roots.GetOrAddDomainDriveAsync('/');
+        await SetRootTypeAsync(repositories, await roots.GetOrAddDomainStorageRootAsync(library, 0, drive), RootType.Primary);
+        await SetRootTypeAsync(repositories, await roots.GetOrAddDomainStorageRootAsync(dropZone, 1, drive), RootType.DropZone);
+        var importFlow = container.Resolve<IImportFlowManager>();
+        importFlow.StartQueueProcessing(TimeSpan.Zero);
+
+        var files = container.Resolve<IFileCache>();
+        var names = new[] { "Arufa - 1 - Episode 1 [Group][", "Arufa - 2 - Episode 2 [Group][" };
+        await WaitForAsync(() => Task.FromResult(Directory.GetFiles(library, "*.mkv").Length == 2 && anidb.MyList.Count == 2), 45);
+        foreach (var file in Directory.GetFiles(library, "*.mkv").Order())
+        {
+            var (collection, entry) = await files.GetFileByPathAsync(library, Path.GetFileName(file));
+            Assert.Equal(21, collection?.Id);
+            Assert.Equal(1, entry?.KnownFile?.AnidbAnimeId);
+        }
+
+        Assert.All(names.Zip(Directory.GetFiles(library, "*.mkv").Order()), x => Assert.StartsWith(x.First, Path.GetFileName(x.Second)));
+        Assert.False(File.Exists(known[0].Path) || File.Exists(known[1].Path));
+        Assert.Equal("Alpha", (await repositories.RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21))?.Title);
+
+        // AniDB does not know the third file: AVDump dumps it and the file waits in the drop zone.
+        var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
+        await WaitForAsync(() => Task.FromResult(File.Exists(dump)));
+        Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
+        var ticket = importFlow.ExecuteLockedQuery(x => x.First(z => z.FilePath == unknown.Path));
+        await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed);
+        Assert.Equal(ProcessingStepStatus.Success, ticket.Steps.GetStatus(FileProcessingStep.AvDump));
+        Assert.True(File.Exists(unknown.Path));
+    }
+
+    private static async Task SetRootTypeAsync(IRepositoryManager repositories, DomainStorageRoot root, RootType type)
+    {
+        root.RootType = type;
+        Assert.True(await repositories.RetrieveRootRepository().AddOrUpdateAsync(root));
+    }
+
+    /// <summary>
+    ///     Puts the AVDump stand-in, built with the tests, where the import step runs it.
+    /// </summary>
+    private static void InstallAvDump(DataPathHelper paths)
+    {
+        var folder = Directory.CreateDirectory(Path.GetDirectoryName(paths.AvDumpPath)!).FullName;
+        foreach (var file in new[] { "AVDump2CL.dll", "AVDump2CL.runtimeconfig.json", "AVDump2CL.deps.json", "SharpHash.dll" })
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, file), Path.Combine(folder, file));
+        }
+
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "AVDump2CL"), paths.AvDumpPath);
+    }
+
+    /// <summary>
+    ///     A video file large enough for the MediaInfo step, starting with the Matroska header.
+    /// </summary>
+    private static (string Path, byte[] Content) Video(string folder, string name, int seed)
+    {
+        var content = new byte[300 * 1024];
+        new Random(seed).NextBytes(content);
+        new byte[] { 0x1A, 0x45, 0xDF, 0xA3 }.CopyTo(content, 0);
+        var path = Path.Combine(folder, name);
+        File.WriteAllBytes(path, content);
+        return (path, content);
+    }
+
+    private static string Ed2K(byte[] content) =>
+        Convert.ToHexString(HashFactory.Crypto.CreateMD4().ComputeBytes(content).GetBytes()).ToLowerInvariant();
+
+    private static Dictionary<string, JsonElement> AnidbFile((string Path, byte[] Content) file, int episode) => new Dictionary<string, object>
+    {
+        ["fid"] = 100 + episode, ["aid"] = 1, ["eid"] = 1000 + episode, ["gid"] = 7, ["size"] = file.Content.Length, ["ed2k"] = Ed2K(file.Content),
+        ["crc32"] = Crc32.HashToUInt32(file.Content).ToString("x8"), ["fileType"] = "mkv", ["length"] = 1440, ["episodeNumber"] = episode.ToString(),
+        ["romajiName"] = "Arufa", ["episodeName"] = $"Episode {episode}", ["groupName"] = "Group"
+    }.ToDictionary(x => x.Key, x => JsonSerializer.SerializeToElement(x.Value));
 
     private static UnifiedAnimeData Anime(int id, MisakaProvider provider, string title, DateTime updated) =>
         new() { Id = id, Provider = provider, Title = title, Episodes = 12, LastUpdate = updated, RetrievalStrategy = RetrievalStrategy.Fresh };

@@ -1,4 +1,5 @@
 using NorveRix.Management.Interfaces.Factories;
+using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing;
 using NorveRix.Models.FileProcessing.ImportFlow.Payloads;
@@ -7,6 +8,7 @@ using NorveRix.Models.FileProcessing.Payloads.Components;
 using NorveRix.Models.Roots;
 using VaraniumSharp.Attributes;
 using VaraniumSharp.Enumerations;
+using VaraniumSharp.Interfaces.DependencyInjection;
 using VaraniumSharp.Interfaces.Wrappers;
 
 namespace NorveRix.Management.Managers.ImportFlow;
@@ -38,6 +40,12 @@ public sealed class ProcessingTicketFactory : IProcessingTicketFactory
         FileProcessingStep.RenameFile, FileProcessingStep.AnidbDataUpload, FileProcessingStep.AnidbLookup
     ];
 
+    /// <summary>
+    /// The root manager is built after this factory (it hands the factory its root lookup), so it is
+    /// resolved when a ticket is made.
+    /// </summary>
+    private readonly IContainerFactoryWrapper _container;
+
     private readonly IFileWrapper _fileWrapper;
 
     /// <summary>
@@ -45,9 +53,10 @@ public sealed class ProcessingTicketFactory : IProcessingTicketFactory
     /// </summary>
     private Func<string, DomainStorageRoot?>? _getRootForPathFunc;
 
-    public ProcessingTicketFactory(IFileWrapper fileWrapper)
+    public ProcessingTicketFactory(IFileWrapper fileWrapper, IContainerFactoryWrapper container)
     {
         _fileWrapper = fileWrapper;
+        _container = container;
     }
 
     public ProcessingTicket CreateProcessingTicket(string filePath, FileOperation fileOperation)
@@ -58,11 +67,11 @@ public sealed class ProcessingTicketFactory : IProcessingTicketFactory
         {
             FileOperation.RootScan => (new RootScanPayload(), [FileProcessingStep.RootScan]),
             FileOperation.Import or FileOperation.Copy or FileOperation.Restore =>
-                (new FileAddPayload(filePath) { TargetDetails = GetTargetInPlace(filePath, root) }, ImportSteps),
+                (new FileAddPayload(filePath) { TargetDetails = GetTarget(filePath, root) }, ImportSteps),
             FileOperation.AddOrUpdateForced =>
                 (new FileAddPayload(filePath)
                 {
-                    ForceUdpRetrieval = true, TargetDetails = GetTargetInPlace(filePath, root)
+                    ForceUdpRetrieval = true, TargetDetails = GetTarget(filePath, root)
                 }, ForcedUpdateSteps),
             FileOperation.Update => (new RenamedFilePayload(),
                 [FileProcessingStep.Fingerprint, FileProcessingStep.RenameFile]),
@@ -95,11 +104,19 @@ public sealed class ProcessingTicketFactory : IProcessingTicketFactory
 
     /// <summary>
     /// A file on a collection root stays where it lies, so its target is its own folder on that
-    /// root. Drop zone files and files outside every root get no target here.
+    /// root. A drop zone file goes to the folder of the first Primary root in root order. Files
+    /// outside every root get no target here.
     /// </summary>
-    private static TargetDetails? GetTargetInPlace(string filePath, DomainStorageRoot? root)
+    private TargetDetails? GetTarget(string filePath, DomainStorageRoot? root)
     {
-        if (root is null || root.RootType == RootType.DropZone)
+        if (root?.RootType == RootType.DropZone)
+        {
+            var primary = _container.Resolve<IRootManager>().Roots.Where(x => x.RootType == RootType.Primary)
+                .MinBy(x => x.RootOrder);
+            return primary is null ? null : new TargetDetails(primary.RootType, primary.Id, primary.Directory);
+        }
+
+        if (root is null)
         {
             return null;
         }

@@ -137,8 +137,8 @@ public class AvDumpProcessor : ITicketProcessor
 
     private async Task<bool> RunAvDumpAsync(string fileToDump, string dumpPath, string authPair)
     {
-        // The tool path is quoted so paths with spaces stay one token.
-        var process = "\"" + _dataPathHelper.AvDumpPath + "\"";
+        // The path is passed as the program to start, which keeps a path with spaces whole.
+        var process = _dataPathHelper.AvDumpPath;
         var arguments = $"--Exp=\"{dumpPath}\" --Auth={QuoteArgument(authPair)} \"{fileToDump}\"";
         var processInformation = _processWrapper.Start(process, arguments, false);
         if (processInformation == null)
