@@ -1,8 +1,11 @@
 using System.Diagnostics;
 using System.IO.Hashing;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.Json;
 using System.Runtime.CompilerServices;
 using AnidbUdpServer;
+using Microsoft.UI.Xaml;
 using MisakaNetwork.TransferModels.Anidb;
 using MisakaNetwork.TransferModels.Enumerations;
 using MisakaNetwork.TransferModels.Unified;
@@ -11,20 +14,26 @@ using NorveRix.Management.Assistants.Anidb;
 using NorveRix.Management.Assistants.PathBuilder;
 using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Interfaces.Caches;
+using NorveRix.Management.Interfaces.Dialog;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Management.Managers.MisakaNetwork;
 using NorveRix.Management.Interfaces.Settings;
 using NorveRix.Models.AnimeMapping;
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.Files;
 using NorveRix.Models.Images;
+using NorveRix.Models.MediaPlayback;
 using NorveRix.Models.Roots;
 using NorveRix.Repository.Interfaces;
 using NorveRix.Repository.Interfaces.Anidb;
 using NorveRix.Repository.Interfaces.Images;
 using NorveRix.Settings.BatchRetrieval;
 using NorveRix.Settings.DataPaths;
+using NorveRix.Settings.MediaPlayback;
 using SharpHash.Base;
 using VaraniumSharp.DependencyInjection;
+using VaraniumSharp.WinUI.Dialog;
+using VaraniumSharp.WinUI.Interfaces.Dialogs;
 using Xunit;
 using DataProviders = NorveRix.Models.Enumerations.DataProviders;
 using MisakaProvider = MisakaNetwork.TransferModels.Enumerations.DataProviders;
@@ -130,18 +139,119 @@ public class StandInTests
     [Fact]
     public async Task ImportedFolderEndsInTheLibraryAndAnUnknownFileGoesToAvDump()
     {
-        var folder = TestStart.NewFolder();
-        var dropZone = Directory.CreateDirectory(Path.Combine(folder, "DropZone")).FullName + Path.DirectorySeparatorChar;
-        var library = Directory.CreateDirectory(Path.Combine(folder, "Library")).FullName + Path.DirectorySeparatorChar;
+        var (dropZone, library) = Folders();
         var known = new[] { Video(dropZone, "[Group] Alpha - 01.mkv", 1), Video(dropZone, "[Group] Alpha - 02.mkv", 2) };
         var unknown = Video(dropZone, "Unknown.mkv", 3);
         using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [AnidbFile(known[0], 1), AnidbFile(known[1], 2)] });
         // The anime is older than the first sync, so the import fetches it; the mapping comes with the sync.
         await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
         {
-            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", new DateTime(2011, 1, 1))],
-            Mappings = [Mapping(21, 1, "Alpha", new DateTime(2024, 4, 1))]
+            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", new DateTime(2011, 1, 1))], Mappings = [Mapping(21, 1, "Alpha", new DateTime(2024, 4, 1))]
         });
+        var container = await StartImportAsync(misaka, anidb, dropZone, library);
+
+        var files = container.Resolve<IFileCache>();
+        await WaitForAsync(() => Directory.GetFiles(library, "*.mkv").Length == 2 && anidb.MyList.Count == 2);
+        var imported = Directory.GetFiles(library, "*.mkv").Order().Select(Path.GetFileName).ToList();
+        Assert.StartsWith("Arufa - 1 - Episode 1 [Group][", imported[0]);
+        Assert.StartsWith("Arufa - 2 - Episode 2 [Group][", imported[1]);
+        foreach (var name in imported)
+        {
+            var (collection, entry) = await files.GetFileByPathAsync(library, name!);
+            Assert.Equal((21, 1), (collection?.Id, entry?.KnownFile?.AnidbAnimeId));
+        }
+
+        Assert.False(File.Exists(known[0].Path) || File.Exists(known[1].Path));
+        Assert.Equal("Alpha", (await container.Resolve<IRepositoryManager>().RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21))?.Title);
+
+        // AniDB does not know the third file: AVDump dumps it and the file waits in the drop zone.
+        var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
+        await WaitForAsync(() => File.Exists(dump));
+        Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
+        var ticket = container.Resolve<IImportFlowManager>().ExecuteLockedQuery(x => x.First(z => z.FilePath == unknown.Path));
+        await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed);
+        Assert.Equal(ProcessingStepStatus.Success, ticket.Steps.GetStatus(FileProcessingStep.AvDump));
+        Assert.True(File.Exists(unknown.Path));
+    }
+
+    [Fact]
+    public async Task FileIsPlayedInMpcHcResumedFromItsLastPositionAndRecordedAsWatched()
+    {
+        var (dropZone, library) = Folders();
+        var episode = Video(dropZone, "[Group] Alpha - 01.mkv", 1);
+        using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [AnidbFile(episode, 1)] });
+        var updated = new DateTime(2024, 4, 1);
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
+        {
+            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", updated)], Mappings = [Mapping(21, 1, "Alpha", updated)]
+        });
+        var container = await StartImportAsync(misaka, anidb, dropZone, library);
+        DomainUserFileModel? file = null;
+        await WaitForAsync(async () => Directory.GetFiles(library, "*.mkv") is [var path] &&
+                                       (file = (await container.Resolve<IFileCache>().GetFileByPathAsync(library, Path.GetFileName(path))).Item2) is not null);
+        Assert.NotNull(file?.KnownFile);
+        Assert.Equal((1, "Normal", 1), (file.KnownFile.EpisodeNumber, file.KnownFile.EpisodeType, file.ProviderEpisodeNumber));
+
+        // An earlier session stopped at ten minutes; asked whether to resume from there, the user says yes.
+        await container.Resolve<ILastKnownPositionCache>().SaveReadmodelAsync(new DomainFileLastPosition
+        {
+            AnidbEpisodeId = file.KnownFile.AnidbEpisodeId, EpisodeNumber = 1, PositionInSeconds = 600, Provider = DataProviders.Anidb
+        });
+        ((Dialogs)container.Resolve<IDialogs>()).ConfirmationAnswerWithoutUi = true;
+        var playback = container.Resolve<IMediaPlayerManager>();
+        Assert.True(await playback.InsertFileIntoThePlaylistAsync(file.Id, 21, "Alpha", "TV", 0));
+
+        // The driver starts the MPC-HC stand-in, built with the tests, which plays the 24 minutes a hundred times as fast.
+        var port = FreePort();
+        var settings = new MediaPlayerDriverSettings
+        {
+            DriverId = new Guid("5609a49b-2de3-41a8-bfdd-3db8e3464add"), ExecutablePath = Path.Combine(AppContext.BaseDirectory, "mpc-hc64"), Port = port
+        };
+        foreach (var (name, value) in new[] { ("MPCHC_PORT", port.ToString()), ("MPCHC_RATE", "100"), ("MPCHC_EXIT_ON_DISCONNECT", "1") })
+        {
+            Environment.SetEnvironmentVariable(name, value);
+        }
+
+        var running = Process.GetProcessesByName("mpc-hc64").Select(x => x.Id).ToHashSet();
+        var positions = new List<double>();
+        try
+        {
+            await playback.PlayPausePlaybackAsync(settings, true);
+            var player = playback.MediaPlayer!;
+            player.PropertyChanged += (_, e) =>
+            {
+                if (e.PropertyName == nameof(IMediaPlayerDriver.PlaybackPosition))
+                {
+                    lock (positions) positions.Add(player.PlaybackPosition.TotalSeconds);
+                }
+            };
+            var userData = container.Resolve<IRepositoryManager>().RetrieveUserDataRepository();
+            await WaitForAsync(async () => (await userData.GetUserDataForAnimeAsync(21, DataProviders.AniList))?.EpisodesWatched == 1);
+            lock (positions)
+            {
+                // Playback went on from ten minutes, not from the start.
+                Assert.Contains(positions, x => x >= 600);
+                Assert.DoesNotContain(positions, x => x is > 60 and < 600);
+            }
+
+            Assert.True(playback.CurrentFile?.Watched);
+        }
+        finally
+        {
+            playback.MediaPlayer?.Disconnect();
+            foreach (var process in Process.GetProcessesByName("mpc-hc64").Where(x => !running.Contains(x.Id)))
+            {
+                process.Kill();
+            }
+        }
+    }
+
+    /// <summary>
+    ///     The start with the AniDB and Misaka stand-ins: signs in, waits for the start-up sync's mappings, then adds
+    ///     the library and the drop zone as roots, which queues their scans, and starts the import queue.
+    /// </summary>
+    private static async Task<ContainerSetup> StartImportAsync(MisakaNetworkHost misaka, AnidbUdpHost anidb, string dropZone, string library)
+    {
         var container = await StartAsync(misaka, anidb);
         InstallAvDump(container.Resolve<DataPathHelper>());
         var udp = container.Resolve<IAnidbUdpAssistant>();
@@ -153,37 +263,28 @@ public class StandInTests
         await SignInAsync(container);
         await WaitForAsync(async () => (await repositories.RetrieveAnimeMappingRepository().GetMappingsForMultipleAnidbIdsAsync([1])).Count == 1);
 
-        // The start joins these once J's part is in; calling them again does nothing.
+        // The desktop app starts these at launch; calling them again does nothing.
         var roots = container.Resolve<IRootManager>();
         await roots.InitializeAsync();
         var drive = await roots.GetOrAddDomainDriveAsync('/');
         await SetRootTypeAsync(repositories, await roots.GetOrAddDomainStorageRootAsync(library, 0, drive), RootType.Primary);
         await SetRootTypeAsync(repositories, await roots.GetOrAddDomainStorageRootAsync(dropZone, 1, drive), RootType.DropZone);
-        var importFlow = container.Resolve<IImportFlowManager>();
-        importFlow.StartQueueProcessing(TimeSpan.Zero);
+        container.Resolve<IImportFlowManager>().StartQueueProcessing(TimeSpan.Zero);
+        return container;
+    }
 
-        var files = container.Resolve<IFileCache>();
-        var names = new[] { "Arufa - 1 - Episode 1 [Group][", "Arufa - 2 - Episode 2 [Group][" };
-        await WaitForAsync(() => Task.FromResult(Directory.GetFiles(library, "*.mkv").Length == 2 && anidb.MyList.Count == 2), 45);
-        foreach (var file in Directory.GetFiles(library, "*.mkv").Order())
-        {
-            var (collection, entry) = await files.GetFileByPathAsync(library, Path.GetFileName(file));
-            Assert.Equal(21, collection?.Id);
-            Assert.Equal(1, entry?.KnownFile?.AnidbAnimeId);
-        }
+    private static (string DropZone, string Library) Folders()
+    {
+        var folder = TestStart.NewFolder();
+        return (Directory.CreateDirectory(Path.Combine(folder, "DropZone")).FullName + Path.DirectorySeparatorChar,
+            Directory.CreateDirectory(Path.Combine(folder, "Library")).FullName + Path.DirectorySeparatorChar);
+    }
 
-        Assert.All(names.Zip(Directory.GetFiles(library, "*.mkv").Order()), x => Assert.StartsWith(x.First, Path.GetFileName(x.Second)));
-        Assert.False(File.Exists(known[0].Path) || File.Exists(known[1].Path));
-        Assert.Equal("Alpha", (await repositories.RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21))?.Title);
-
-        // AniDB does not know the third file: AVDump dumps it and the file waits in the drop zone.
-        var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
-        await WaitForAsync(() => Task.FromResult(File.Exists(dump)));
-        Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
-        var ticket = importFlow.ExecuteLockedQuery(x => x.First(z => z.FilePath == unknown.Path));
-        await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed);
-        Assert.Equal(ProcessingStepStatus.Success, ticket.Steps.GetStatus(FileProcessingStep.AvDump));
-        Assert.True(File.Exists(unknown.Path));
+    private static int FreePort()
+    {
+        using var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
     private static async Task SetRootTypeAsync(IRepositoryManager repositories, DomainStorageRoot root, RootType type)
@@ -295,11 +396,12 @@ public class StandInTests
 
             container.RegisterInstance<IComputerIdAssistant>(new FixedComputerId());
             container.RegisterInstance<IEncryptionAssistant>(new PlainEncryption());
+            container.RegisterInstance<IExtendedDialogs>(new DialogsWithoutDatePicker());
         });
 
     private static Task WaitForAsync(Func<bool> condition) => WaitForAsync(() => Task.FromResult(condition()));
 
-    private static async Task WaitForAsync(Func<Task<bool>> condition, int seconds = 30)
+    private static async Task WaitForAsync(Func<Task<bool>> condition, int seconds = 40)
     {
         var watch = Stopwatch.StartNew();
         while (!await condition())
@@ -315,6 +417,15 @@ public class StandInTests
     private sealed class FixedComputerId : IComputerIdAssistant
     {
         public string GetFingerprint => "TESTHOST";
+    }
+
+    /// <summary>
+    ///     In place of the desktop app's dialogs (001, WinUI): the date picker is cancelled.
+    /// </summary>
+    private sealed class DialogsWithoutDatePicker : Dialogs, IExtendedDialogs
+    {
+        public Task<DateTime?> ShowDatePickerDialogAsync(string title, string message, DateTime currentDate, bool noFutureDates, XamlRoot xamlRoot) =>
+            Task.FromResult<DateTime?>(null);
     }
 
     /// <summary>

@@ -808,6 +808,7 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
             AddOrUpdateFingerprintDictionary(entry.Key, files);
 
             var collection = new FileCollection(entry.Key, files);
+            await PopulateProviderDetailsAsync(collection).ConfigureAwait(false);
             result.Add(entry.Key.ToString(), collection);
         }
 
@@ -862,6 +863,9 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
         GetRootsForFiles(files);
         await CheckFilesForBlacklistingAsync(files).ConfigureAwait(false);
         AddOrUpdateFingerprintDictionary(intKey, files);
-        return new FileCollection(intKey, files);
+        var collection = new FileCollection(intKey, files);
+        // The provider episode of a file is not stored; it comes from the anime's mappings.
+        await PopulateProviderDetailsAsync(collection).ConfigureAwait(false);
+        return collection;
     }
 }
