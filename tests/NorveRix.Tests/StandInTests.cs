@@ -130,7 +130,7 @@ public class StandInTests
 
         // The push follows the start-up sync once the hub connection is up.
         await SignInAsync(container);
-        await WaitForAsync(() => Task.FromResult(misaka.Data.Mappings.Count == 1));
+        await WaitForAsync(() => misaka.Data.Mappings.Count == 1);
         var pushed = misaka.Data.Mappings[0];
         Assert.Equal((MisakaProvider.AniList, 25, 5, "1-3"), (pushed.Provider, pushed.ProviderId, pushed.MappingDetails[0].AnidbId, pushed.MappingDetails[0].AnidbEpisodes));
         await WaitForAsync(async () => (await mappings.GetMappingsThatHaveNotBeenSynchronizedAsync(DataProviders.AniList)).Count == 0);
@@ -207,7 +207,8 @@ public class StandInTests
         {
             DriverId = new Guid("5609a49b-2de3-41a8-bfdd-3db8e3464add"), ExecutablePath = Path.Combine(AppContext.BaseDirectory, "mpc-hc64"), Port = port
         };
-        foreach (var (name, value) in new[] { ("MPCHC_PORT", port.ToString()), ("MPCHC_RATE", "100"), ("MPCHC_EXIT_ON_DISCONNECT", "1") })
+        var environment = new Dictionary<string, string> { ["MPCHC_PORT"] = port.ToString(), ["MPCHC_RATE"] = "100", ["MPCHC_EXIT_ON_DISCONNECT"] = "1" };
+        foreach (var (name, value) in environment)
         {
             Environment.SetEnvironmentVariable(name, value);
         }
@@ -238,10 +239,16 @@ public class StandInTests
         }
         finally
         {
+            // The stand-in ends when the driver disconnects; one still running is ended here.
             playback.MediaPlayer?.Disconnect();
             foreach (var process in Process.GetProcessesByName("mpc-hc64").Where(x => !running.Contains(x.Id)))
             {
                 process.Kill();
+            }
+
+            foreach (var name in environment.Keys)
+            {
+                Environment.SetEnvironmentVariable(name, null);
             }
         }
     }
@@ -299,7 +306,7 @@ public class StandInTests
     private static void InstallAvDump(DataPathHelper paths)
     {
         var folder = Directory.CreateDirectory(Path.GetDirectoryName(paths.AvDumpPath)!).FullName;
-        foreach (var file in new[] { "AVDump2CL.dll", "AVDump2CL.runtimeconfig.json", "AVDump2CL.deps.json", "SharpHash.dll" })
+        foreach (var file in new[] { "AVDump2CL.dll", "AVDump2CL.runtimeconfig.json", "AVDump2CL.deps.json", "SharpHash.dll", "System.IO.Hashing.dll" })
         {
             File.Copy(Path.Combine(AppContext.BaseDirectory, file), Path.Combine(folder, file));
         }
