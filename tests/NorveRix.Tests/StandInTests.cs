@@ -139,9 +139,9 @@ public class StandInTests
     [Fact]
     public async Task ImportedFolderEndsInTheLibraryAndAnUnknownFileGoesToAvDump()
     {
-        var (dropZone, library) = Folders();
-        var known = new[] { Video(dropZone, "[Group] Alpha - 01.mkv", 1), Video(dropZone, "[Group] Alpha - 02.mkv", 2) };
-        var unknown = Video(dropZone, "Unknown.mkv", 3);
+        var (series, dropZone, library) = Folders();
+        var known = new[] { Video(series, "[Group] Alpha - 01.mkv", 1), Video(series, "[Group] Alpha - 02.mkv", 2) };
+        var unknown = Video(series, "Unknown.mkv", 3);
         using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [AnidbFile(known[0], 1), AnidbFile(known[1], 2)] });
         // The anime is older than the first sync, so the import fetches it; the mapping comes with the sync.
         await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
@@ -149,6 +149,8 @@ public class StandInTests
             Anime = [Anime(21, MisakaProvider.AniList, "Alpha", new DateTime(2011, 1, 1))], Mappings = [Mapping(21, 1, "Alpha", new DateTime(2024, 4, 1))]
         });
         var container = await StartImportAsync(misaka, anidb, dropZone, library);
+        var dropped = Path.Combine(dropZone, "Alpha");
+        Directory.Move(series, dropped);
 
         var files = container.Resolve<IFileCache>();
         await WaitForAsync(() => Directory.GetFiles(library, "*.mkv").Length == 2 && anidb.MyList.Count == 2);
@@ -161,24 +163,23 @@ public class StandInTests
             Assert.Equal((21, 1), (collection?.Id, entry?.KnownFile?.AnidbAnimeId));
         }
 
-        Assert.False(File.Exists(known[0].Path) || File.Exists(known[1].Path));
+        Assert.Equal(["Unknown.mkv"], Directory.GetFiles(dropped, "*.mkv").Select(Path.GetFileName));
         Assert.Equal("Alpha", (await container.Resolve<IRepositoryManager>().RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21))?.Title);
 
         // AniDB does not know the third file: AVDump dumps it and the file waits in the drop zone.
         var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
         await WaitForAsync(() => File.Exists(dump));
         Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
-        var ticket = container.Resolve<IImportFlowManager>().ExecuteLockedQuery(x => x.First(z => z.FilePath == unknown.Path));
+        var ticket = container.Resolve<IImportFlowManager>().ExecuteLockedQuery(x => x.First(z => z.FilePath == Path.Combine(dropped, "Unknown.mkv")));
         await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed);
         Assert.Equal(ProcessingStepStatus.Success, ticket.Steps.GetStatus(FileProcessingStep.AvDump));
-        Assert.True(File.Exists(unknown.Path));
     }
 
     [Fact]
     public async Task FileIsPlayedInMpcHcResumedFromItsLastPositionAndRecordedAsWatched()
     {
-        var (dropZone, library) = Folders();
-        var episode = Video(dropZone, "[Group] Alpha - 01.mkv", 1);
+        var (series, dropZone, library) = Folders();
+        var episode = Video(series, "[Group] Alpha - 01.mkv", 1);
         using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [AnidbFile(episode, 1)] });
         var updated = new DateTime(2024, 4, 1);
         await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
@@ -186,6 +187,7 @@ public class StandInTests
             Anime = [Anime(21, MisakaProvider.AniList, "Alpha", updated)], Mappings = [Mapping(21, 1, "Alpha", updated)]
         });
         var container = await StartImportAsync(misaka, anidb, dropZone, library);
+        Directory.Move(series, Path.Combine(dropZone, "Alpha"));
         DomainUserFileModel? file = null;
         await WaitForAsync(async () => Directory.GetFiles(library, "*.mkv") is [var path] &&
                                        (file = (await container.Resolve<IFileCache>().GetFileByPathAsync(library, Path.GetFileName(path))).Item2) is not null);
@@ -255,7 +257,8 @@ public class StandInTests
 
     /// <summary>
     ///     The start with the AniDB and Misaka stand-ins: signs in, waits for the start-up sync's mappings, then adds
-    ///     the library and the drop zone as roots, which queues their scans, and starts the import queue.
+    ///     the library and the empty drop zone as roots and waits for their first scans. A folder dropped into the drop
+    ///     zone after that is imported.
     /// </summary>
     private static async Task<ContainerSetup> StartImportAsync(MisakaNetworkHost misaka, AnidbUdpHost anidb, string dropZone, string library)
     {
@@ -270,20 +273,26 @@ public class StandInTests
         await SignInAsync(container);
         await WaitForAsync(async () => (await repositories.RetrieveAnimeMappingRepository().GetMappingsForMultipleAnidbIdsAsync([1])).Count == 1);
 
-        // The desktop app starts these at launch; calling them again does nothing.
+        // The desktop app's start loads the roots and starts the import queue; calling them again does nothing.
         var roots = container.Resolve<IRootManager>();
         await roots.InitializeAsync();
         var drive = await roots.GetOrAddDomainDriveAsync('/');
         await SetRootTypeAsync(repositories, await roots.GetOrAddDomainStorageRootAsync(library, 0, drive), RootType.Primary);
         await SetRootTypeAsync(repositories, await roots.GetOrAddDomainStorageRootAsync(dropZone, 1, drive), RootType.DropZone);
-        container.Resolve<IImportFlowManager>().StartQueueProcessing(TimeSpan.Zero);
+        var importFlow = container.Resolve<IImportFlowManager>();
+        importFlow.StartQueueProcessing(TimeSpan.Zero);
+        await WaitForAsync(() => importFlow.ExecuteLockedQuery(x => x.Count(z => z.Steps.GetStatus(FileProcessingStep.RootScan) == ProcessingStepStatus.Success)) == 2);
         return container;
     }
 
-    private static (string DropZone, string Library) Folders()
+    /// <summary>
+    ///     A series folder to drop, the drop zone and the library, on one file system.
+    /// </summary>
+    private static (string Series, string DropZone, string Library) Folders()
     {
         var folder = TestStart.NewFolder();
-        return (Directory.CreateDirectory(Path.Combine(folder, "DropZone")).FullName + Path.DirectorySeparatorChar,
+        return (Directory.CreateDirectory(Path.Combine(folder, "Alpha")).FullName,
+            Directory.CreateDirectory(Path.Combine(folder, "DropZone")).FullName + Path.DirectorySeparatorChar,
             Directory.CreateDirectory(Path.Combine(folder, "Library")).FullName + Path.DirectorySeparatorChar);
     }
 
