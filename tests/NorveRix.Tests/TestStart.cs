@@ -24,7 +24,6 @@ internal static class TestStart
         return folder;
     }
 
-    /// <param name="registerOverrides">Runs after the settings above are set and before anything is resolved</param>
     public static Task<ContainerSetup> StartAsync(string folder, Action<ContainerSetup>? registerOverrides = null)
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
