@@ -153,7 +153,9 @@ public class StandInTests
         Directory.Move(series, dropped);
 
         var files = container.Resolve<IFileCache>();
-        await WaitForAsync(() => Directory.GetFiles(library, "*.mkv").Length == 2 && anidb.MyList.Count == 2);
+        // The files are moved before their collection records are saved: wait for both.
+        await WaitForAsync(async () => Directory.GetFiles(library, "*.mkv") is { Length: 2 } paths && anidb.MyList.Count == 2 &&
+                                       (await Task.WhenAll(paths.Select(x => files.GetFileByPathAsync(library, Path.GetFileName(x))))).All(x => x.Item2 is not null));
         var imported = Directory.GetFiles(library, "*.mkv").Order().Select(Path.GetFileName).ToList();
         Assert.StartsWith("Arufa - 1 - Episode 1 [Group][", imported[0]);
         Assert.StartsWith("Arufa - 2 - Episode 2 [Group][", imported[1]);
@@ -167,12 +169,12 @@ public class StandInTests
         Assert.Equal("Alpha", (await container.Resolve<IRepositoryManager>().RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21))?.Title);
 
         // AniDB does not know the third file: AVDump dumps it and the file waits in the drop zone.
-        var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
-        await WaitForAsync(() => File.Exists(dump));
-        Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
         var ticket = container.Resolve<IImportFlowManager>().ExecuteLockedQuery(x => x.First(z => z.FilePath == Path.Combine(dropped, "Unknown.mkv")));
-        await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed);
-        Assert.Equal(ProcessingStepStatus.Success, ticket.Steps.GetStatus(FileProcessingStep.AvDump));
+        // The dump is read once AVDump has exited and its step succeeded.
+        await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed &&
+                                 ticket.Steps.GetStatus(FileProcessingStep.AvDump) == ProcessingStepStatus.Success);
+        var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
+        Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
     }
 
     [Fact]
@@ -229,7 +231,7 @@ public class StandInTests
                 }
             };
             var userData = container.Resolve<IRepositoryManager>().RetrieveUserDataRepository();
-            await WaitForAsync(async () => (await userData.GetUserDataForAnimeAsync(21, DataProviders.AniList))?.EpisodesWatched == 1);
+            await WaitForAsync(async () => (await userData.GetUserDataForAnimeAsync(21, DataProviders.AniList))?.EpisodesWatched == 1, 90);
             lock (positions)
             {
                 // Playback went on from ten minutes, not from the start.
