@@ -140,7 +140,7 @@ public class ManagementJobTests
     public async Task WatchingRecordsEntriesSessionsWeeklyHistoryAndTarget()
     {
         // Watching reads the AniDB options, a computer-specific setting keyed by the id WMI gives on Windows alone.
-        var container = await TestStart.StartAsync(TestStart.NewFolder(), x => x.RegisterInstance<IComputerIdAssistant>(new ThisComputer()));
+        var container = await TestStart.StartAsync(TestStart.NewFolder(), x => x.RegisterInstance<IComputerIdAssistant>(new FixedComputerId()));
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha")]));
         Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500, "1-12", "1-12")]));
@@ -322,11 +322,6 @@ public class ManagementJobTests
         AnidbId = anidbId, AnidbEpisodes = anidbEpisodes, AnidbEpisodeType = "Normal", ProviderEpisodes = providerEpisodes,
         ProviderEpisodeType = "TV", LastUpdate = DateTime.Now
     };
-
-    private sealed class ThisComputer : IComputerIdAssistant
-    {
-        public string GetFingerprint => Environment.MachineName;
-    }
 
     /// <summary>
     ///     The start's performance manager with a cache retention of one second, so an eviction is seen at once.

@@ -430,14 +430,6 @@ public class StandInTests
     }
 
     /// <summary>
-    ///     In place of the WMI fingerprint (Windows only).
-    /// </summary>
-    private sealed class FixedComputerId : IComputerIdAssistant
-    {
-        public string GetFingerprint => "TESTHOST";
-    }
-
-    /// <summary>
     ///     In place of the desktop app's dialogs (001, WinUI): the date picker is cancelled.
     /// </summary>
     private sealed class DialogsWithoutDatePicker : Dialogs, IExtendedDialogs

@@ -1,4 +1,5 @@
 using NorveRix.Database.Interfaces;
+using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Assistants.Anidb;
 using NorveRix.Management.Assistants.PathBuilder;
 using NorveRix.Start;
@@ -43,4 +44,12 @@ internal static class TestStart
             registerOverrides?.Invoke(x);
         });
     }
+}
+
+/// <summary>
+///     In place of the WMI fingerprint (Windows only), for the computer-specific settings.
+/// </summary>
+internal sealed class FixedComputerId : IComputerIdAssistant
+{
+    public string GetFingerprint => "TESTHOST";
 }
