@@ -1,4 +1,3 @@
-using NorveRix.Controls.Shared.Selectors;
 using NorveRix.Controls.Shared.UiBases;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models;

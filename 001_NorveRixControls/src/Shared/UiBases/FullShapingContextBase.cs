@@ -1,4 +1,3 @@
-using NorveRix.Controls.Shared.Models;
 using NorveRix.Controls.Interfaces.Context;
 using NorveRix.Models.Interfaces;
 using Microsoft.UI.Xaml.Controls;
