@@ -1,4 +1,5 @@
 using System.Reflection;
+using NorveRix.Controls;
 using NorveRix.Database.Interfaces;
 using NorveRix.Management.Assistants.DatabaseMigrations;
 using NorveRix.Management.Interfaces.Assistants;
@@ -34,6 +35,7 @@ public static class Bootstrapper
         typeof(IRepositoryManager).Assembly,
         typeof(IApiManager).Assembly,
         typeof(IConfigurationManager).Assembly,
+        typeof(PropertyChangedNotificationInterceptor).Assembly,
         typeof(Bootstrapper).Assembly
     ];
 
