@@ -10,5 +10,6 @@ public enum ProcessingStepStatus
     Feedback,
     Failed,
     Success,
-    Skip
+    Skip,
+    Superseded
 }

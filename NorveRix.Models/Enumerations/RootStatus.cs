@@ -10,5 +10,6 @@ public enum RootStatus
     Offline,
     Local,
     Protected,
-    Ok
+    Ok,
+    Empty
 }

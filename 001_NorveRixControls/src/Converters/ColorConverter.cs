@@ -89,11 +89,11 @@ public static class ColorConverter
     {
         return status switch
         {
-            ProcessingStepStatus.NoInformation => GetStatusBrush(WatchStatus.Watching, brushType),
+            ProcessingStepStatus.Waiting => GetStatusBrush(WatchStatus.Watching, brushType),
             ProcessingStepStatus.InProgress => GetStatusBrush(WatchStatus.Watch_Later, brushType),
-            ProcessingStepStatus.Finished => GetStatusBrush(WatchStatus.Dropped, brushType),
+            ProcessingStepStatus.Success => GetStatusBrush(WatchStatus.Dropped, brushType),
             ProcessingStepStatus.Failed => GetStatusBrush(WatchStatus.Unknown, brushType),
-            ProcessingStepStatus.Canceled => GetStatusBrush(WatchStatus.Completed, brushType),
+            ProcessingStepStatus.Skip => GetStatusBrush(WatchStatus.Completed, brushType),
             ProcessingStepStatus.Superseded => GetStatusBrush(WatchStatus.Unknown, brushType),
             _ => GetStatusBrush(WatchStatus.Unknown, brushType)
         };
@@ -110,59 +110,59 @@ public static class ColorConverter
 
         return status switch
         {
-            ProcessingStepStatus.NoInformation => GetStatusBrush(WatchStatus.Watching, brushType),
+            ProcessingStepStatus.Waiting => GetStatusBrush(WatchStatus.Watching, brushType),
             ProcessingStepStatus.InProgress => GetStatusBrush(WatchStatus.Watch_Later, brushType),
-            ProcessingStepStatus.Finished => GetStatusBrush(WatchStatus.Dropped, brushType),
+            ProcessingStepStatus.Success => GetStatusBrush(WatchStatus.Dropped, brushType),
             ProcessingStepStatus.Failed => GetStatusBrush(WatchStatus.Unknown, brushType),
-            ProcessingStepStatus.Canceled => GetStatusBrush(WatchStatus.Completed, brushType),
+            ProcessingStepStatus.Skip => GetStatusBrush(WatchStatus.Completed, brushType),
             ProcessingStepStatus.Superseded => GetStatusBrush(WatchStatus.Unknown, brushType),
             _ => GetStatusBrush(WatchStatus.Unknown, brushType)
         };
     }
 
     /// <summary>
-    /// None maps to Completed; any status not listed, including values added later, gets Dropped
+    /// Unknown maps to Completed; any status not listed, including values added later, gets Dropped
     /// rather than the default colour.
     /// </summary>
     public static Brush ConvertRootStatus(RootStatus status, BrushType brushType)
     {
         return status switch
         {
-            RootStatus.None => GetStatusBrush(WatchStatus.Completed, brushType),
+            RootStatus.Unknown => GetStatusBrush(WatchStatus.Completed, brushType),
             RootStatus.Empty => GetStatusBrush(WatchStatus.Unknown, brushType),
-            RootStatus.Warning => GetStatusBrush(WatchStatus.Watching, brushType),
+            RootStatus.Offline => GetStatusBrush(WatchStatus.Watching, brushType),
             _ => GetStatusBrush(WatchStatus.Dropped, brushType)
         };
     }
 
     /// <summary>
-    /// Each operation state maps to a palette entry of a different name, so Running shows the
-    /// Completed colour and Completed shows Watch_Later.
+    /// Each operation state maps to a palette entry of a different name, so InProgress shows the
+    /// Completed colour and Success shows Watch_Later.
     /// </summary>
     public static Brush ConvertTicketLogStatus(OperationState executionState, BrushType brushType)
     {
         return executionState switch
         {
-            OperationState.Running => GetStatusBrush(WatchStatus.Completed, brushType),
-            OperationState.Completed => GetStatusBrush(WatchStatus.Watch_Later, brushType),
-            OperationState.Warnings => GetStatusBrush(WatchStatus.Unknown, brushType),
+            OperationState.InProgress => GetStatusBrush(WatchStatus.Completed, brushType),
+            OperationState.Success => GetStatusBrush(WatchStatus.Watch_Later, brushType),
+            OperationState.Warning => GetStatusBrush(WatchStatus.Unknown, brushType),
             OperationState.Error => GetStatusBrush(WatchStatus.Dropped, brushType),
             _ => GetStatusBrush(WatchStatus.Unknown, brushType)
         };
     }
 
     /// <summary>
-    /// Submitted, Unsubmitted and unlisted states all share the Unknown colour.
+    /// Queued, Created and unlisted states all share the Unknown colour.
     /// </summary>
     public static Brush ConvertTicketState(TicketState ticketState, BrushType brushType)
     {
         return ticketState switch
         {
-            TicketState.Reserved => GetStatusBrush(WatchStatus.Watching, brushType),
-            TicketState.Denied => GetStatusBrush(WatchStatus.Dropped, brushType),
-            TicketState.Passed => GetStatusBrush(WatchStatus.Completed, brushType),
-            TicketState.Submitted => GetStatusBrush(WatchStatus.Unknown, brushType),
-            TicketState.Unsubmitted => GetStatusBrush(WatchStatus.Unknown, brushType),
+            TicketState.Processing => GetStatusBrush(WatchStatus.Watching, brushType),
+            TicketState.Failed => GetStatusBrush(WatchStatus.Dropped, brushType),
+            TicketState.Completed => GetStatusBrush(WatchStatus.Completed, brushType),
+            TicketState.Queued => GetStatusBrush(WatchStatus.Unknown, brushType),
+            TicketState.Created => GetStatusBrush(WatchStatus.Unknown, brushType),
             _ => GetStatusBrush(WatchStatus.Unknown, brushType)
         };
     }

@@ -8,6 +8,7 @@ using Microsoft.UI.Xaml.Media.Imaging;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using DataProviders = NorveRix.Models.Enumerations.DataProviders;
+using DriveType = NorveRix.Models.Enumerations.DriveType;
 
 namespace NorveRix.Controls.Converters;
 
@@ -50,7 +51,7 @@ public static class EnumConverter
     /// <returns>An ImageSource that provides the URI of an image.</returns>
     public static ImageSource ConvertPlayerStateToPlayPauseIcon(PlayerStateEnums? state)
     {
-        return GetImageSourceForUri(state == PlayerStateEnums.PlayerIsPlaying
+        return GetImageSourceForUri(state == PlayerStateEnums.Playing
             ? ResourcePathBuilder.GetMediaPlaybackIconPath(ResourceNames.Pause)
             : ResourcePathBuilder.GetMediaPlaybackIconPath(ResourceNames.Play));
     }
@@ -80,7 +81,7 @@ public static class EnumConverter
             case DataTypes.User:
                 imagePath = ResourcePathBuilder.GetDataTypeIconPath(ResourceNames.User);
                 break;
-            case DataTypes.Title:
+            case DataTypes.Titles:
                 imagePath = ResourcePathBuilder.GetDataTypeIconPath(ResourceNames.Title);
                 break;
             case DataTypes.Mapping:
@@ -101,9 +102,9 @@ public static class EnumConverter
     {
         return busType switch
         {
-            DriveBus.Fibre => "Fibre Channel",
-            DriveBus.File_Backed_Virtual => "File Backed Virtual",
-            DriveBus.Storage_Spaces => "Storage Spaces",
+            DriveBus.FibreChannel => "Fibre Channel",
+            DriveBus.FileBackedVirtualDrive => "File Backed Virtual",
+            DriveBus.Spaces => "Storage Spaces",
             DriveBus.Ieee1394 => "1394",
             _ => busType.ToString()
         };
@@ -117,9 +118,9 @@ public static class EnumConverter
     {
         return driveType switch
         {
-            DriveType.HDD => driveType.ToString().ToUpperInvariant(),
-            DriveType.SSD => driveType.ToString().ToUpperInvariant(),
-            DriveType.Nvme_Ssd => "NVMe SSD",
+            DriveType.Spinning => "HDD",
+            DriveType.SolidState => "SSD",
+            DriveType.Nvme => "NVMe SSD",
             DriveType.Storage_Space => "Storage Space",
             _ => driveType.ToString()
         };
@@ -135,19 +136,19 @@ public static class EnumConverter
         string imagePath;
         switch (typeToConvert)
         {
-            case DriveType.HDD:
+            case DriveType.Spinning:
                 imagePath = ResourcePathBuilder.GetDriveTypeIconPath(ResourceNames.HardDiskDrive);
                 break;
-            case DriveType.SSD:
+            case DriveType.SolidState:
                 imagePath = ResourcePathBuilder.GetDriveTypeIconPath(ResourceNames.SolidStateDrive);
                 break;
-            case DriveType.Other:
+            case DriveType.Unspecified:
                 imagePath = ResourcePathBuilder.GetDriveTypeIconPath(ResourceNames.OtherDrive);
                 break;
             case DriveType.Unknown:
                 imagePath = ResourcePathBuilder.GetDriveTypeIconPath(ResourceNames.UnknownDrive);
                 break;
-            case DriveType.Nvme_Ssd:
+            case DriveType.Nvme:
                 imagePath = ResourcePathBuilder.GetDriveTypeIconPath(ResourceNames.NvmeSsd);
                 break;
             case DriveType.Storage_Space:
@@ -173,10 +174,10 @@ public static class EnumConverter
             case FileOperation.RootScan:
                 imagePath = ResourcePathBuilder.GetImportFlowOperationIconPath(ResourceNames.RootScan);
                 break;
-            case FileOperation.Add:
+            case FileOperation.Import:
                 imagePath = ResourcePathBuilder.GetImportFlowOperationIconPath(ResourceNames.Add);
                 break;
-            case FileOperation.Rename:
+            case FileOperation.Update:
                 imagePath = ResourcePathBuilder.GetImportFlowOperationIconPath(ResourceNames.Rename);
                 break;
             case FileOperation.Restore:
@@ -188,7 +189,7 @@ public static class EnumConverter
             case FileOperation.Blacklist:
                 imagePath = ResourcePathBuilder.GetImportFlowOperationIconPath(ResourceNames.Blacklist);
                 break;
-            case FileOperation.LookupOnAniDb:
+            case FileOperation.AddOrUpdateForced:
                 imagePath = ResourcePathBuilder.GetImportFlowOperationIconPath(ResourceNames.LookupOnAnidb);
                 break;
             default:
@@ -275,7 +276,7 @@ public static class EnumConverter
             case NetworkStatus.Connecting:
                 imagePath = ResourcePathBuilder.GetNetworkIconPath(ResourceNames.Connecting);
                 break;
-            case NetworkStatus.NotAuthorized:
+            case NetworkStatus.NoToken:
                 imagePath = ResourcePathBuilder.GetNetworkIconPath(ResourceNames.NotAuthorized);
                 break;
             default:
@@ -322,22 +323,22 @@ public static class EnumConverter
         string imagePath;
         switch (statusToConvert)
         {
-            case ProcessingStepStatus.Running:
+            case ProcessingStepStatus.InProgress:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusRunning);
                 break;
             case ProcessingStepStatus.Feedback:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusFeedback);
                 break;
-            case ProcessingStepStatus.Error:
+            case ProcessingStepStatus.Failed:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusError);
                 break;
             case ProcessingStepStatus.Waiting:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusWaiting);
                 break;
-            case ProcessingStepStatus.Complete:
+            case ProcessingStepStatus.Success:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusComplete);
                 break;
-            case ProcessingStepStatus.WontRun:
+            case ProcessingStepStatus.Skip:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusWontRun);
                 break;
             default:
@@ -529,10 +530,10 @@ public static class EnumConverter
         string imagePath;
         switch (directionToConvert)
         {
-            case TicketDirection.Outgoing:
+            case TicketDirection.Push:
                 imagePath = ResourcePathBuilder.GetDirectionIconPath(ResourceNames.Upload);
                 break;
-            case TicketDirection.Incoming:
+            case TicketDirection.Pull:
                 imagePath = ResourcePathBuilder.GetDirectionIconPath(ResourceNames.Download);
                 break;
             default:
@@ -552,16 +553,16 @@ public static class EnumConverter
         string imagePath;
         switch (executionState)
         {
-            case OperationState.Complete:
+            case OperationState.Success:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusComplete);
                 break;
             case OperationState.InProgress:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusWaiting);
                 break;
-            case OperationState.NotStarted:
+            case OperationState.Skip:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusWontRun);
                 break;
-            case OperationState.Faulted:
+            case OperationState.Failed:
                 imagePath = ResourcePathBuilder.GetImportFlowStatusIconPath(ResourceNames.StatusError);
                 break;
             default:
@@ -582,17 +583,17 @@ public static class EnumConverter
         string imagePath;
         switch (statusToConvert)
         {
-            case TicketState.Waiting:
-            case TicketState.RequeueSoon:
+            case TicketState.Queued:
+            case TicketState.Created:
                 imagePath = ResourcePathBuilder.GetTicketStatusIconPath(ResourceNames.Waiting);
                 break;
-            case TicketState.InFlight:
+            case TicketState.Processing:
                 imagePath = ResourcePathBuilder.GetTicketStatusIconPath(ResourceNames.InFlight);
                 break;
-            case TicketState.Errored:
+            case TicketState.Failed:
                 imagePath = ResourcePathBuilder.GetTicketStatusIconPath(ResourceNames.Error);
                 break;
-            case TicketState.Complete:
+            case TicketState.Completed:
                 imagePath = ResourcePathBuilder.GetTicketStatusIconPath(ResourceNames.Success);
                 break;
             default:

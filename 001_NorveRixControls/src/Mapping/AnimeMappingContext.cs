@@ -75,10 +75,10 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
 
         // The header texts are chosen once at construction and do not follow later changes of the
         // display provider.
-        IdText = providerManager.DisplayProvider == DataProviders.Provider
+        IdText = providerManager.DisplayProvider == DataProviders.AniList
             ? StaticStrings.ProviderId
             : StaticStrings.AnidbId;
-        TitleText = providerManager.DisplayProvider == DataProviders.Provider
+        TitleText = providerManager.DisplayProvider == DataProviders.AniList
             ? StaticStrings.ProviderTitle
             : StaticStrings.AnidbTitle;
     }
@@ -231,8 +231,8 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
             if (_autoMapEnabled == value)
                 return;
             // Same masking as ButtonsEnabled: auto-mapping can only be enabled while the displayed
-            // provider is not DataProviders.Provider.
-            _autoMapEnabled = _providerManager.DisplayProvider != DataProviders.Provider && value;
+            // provider is not DataProviders.AniList.
+            _autoMapEnabled = _providerManager.DisplayProvider != DataProviders.AniList && value;
             OnPropertyChanged(nameof(AutoMapEnabled));
         }
     }
@@ -247,10 +247,10 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
         {
             if (_buttonsEnabled == value)
                 return;
-            // When the displayed provider is DataProviders.Provider, the stored value is always
+            // When the displayed provider is DataProviders.AniList, the stored value is always
             // false, so these buttons stay disabled whatever is passed in. The early return
             // compares against the incoming value, not the masked one.
-            _buttonsEnabled = _providerManager.DisplayProvider != DataProviders.Provider && value;
+            _buttonsEnabled = _providerManager.DisplayProvider != DataProviders.AniList && value;
             OnPropertyChanged(nameof(ButtonsEnabled));
         }
     }

@@ -60,7 +60,7 @@ public class PerformanceSettingsContext
 	/// </summary>
 	public string LowSettingText { get; } = $"Lowest performance mode aimed to match MIMETO-NG while using the least amount of resources possible.\r\n\r\n{GetLevelDetails(PerformanceLevels.Low)}";
 
-	public string MidSettingText { get; } = $"Slightly higher performance while still using as few resources as possible.\r\n\r\n\r\n{GetLevelDetails(PerformanceLevels.Mid)}";
+	public string MidSettingText { get; } = $"Slightly higher performance while still using as few resources as possible.\r\n\r\n\r\n{GetLevelDetails(PerformanceLevels.Medium)}";
 	public int SelectedEntry { get; set; }
 	# endregion
 
@@ -79,7 +79,7 @@ public class PerformanceSettingsContext
 	/// <summary>
 	/// This relies on enum order: Low and Mid show "No", and higher levels show "Yes".
 	/// </summary>
-	private static string GetBatchRebuildString(PerformanceLevels level) => level <= PerformanceLevels.Mid ? "No" : "Yes";
+	private static string GetBatchRebuildString(PerformanceLevels level) => level <= PerformanceLevels.Medium ? "No" : "Yes";
 
 	private static string GetLevelDetails(PerformanceLevels level) => $"- TotalItems threads: {level.GetThreadCountsForLevel()}\r\n- Cache eviction checks: {level.GetTimespanForCacheEviction()}\r\n- Batch size: {level.GetBatchSizeForLevel()}\r\n- Focus history: {level.GetMaximumSizeOfFocusHistory()}\r\n- Index batch rebuild: {GetBatchRebuildString(level)}";
 

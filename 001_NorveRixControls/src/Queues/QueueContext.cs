@@ -7,7 +7,6 @@ using NorveRix.Controls.Shared.DragAndDrop;
 using NorveRix.Management.Interfaces;
 using NorveRix.Management.Interfaces.Caches;
 using NorveRix.Management.Interfaces.Managers;
-using NorveRix.Models.Domain;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FocusEngine;
@@ -78,7 +77,7 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
         _queueIds = new List<int>();
 
         // A focus id of 0 means no entry of that type is focused.
-        var entryFocusQueue = _focusManager.GetCurrentlyFocusedEntry(DataTypes.DomainQueue)?.Id ?? 0;
+        var entryFocusQueue = _focusManager.GetCurrentlyFocusedEntry(DataTypes.Queue)?.Id ?? 0;
         if (entryFocusQueue != 0)
             SetFocusedQueueAsync(entryFocusQueue).ConfigureAwait(false);
 
@@ -212,7 +211,7 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
     private async void FocusManagerOnFocusItemChanged(object? sender, FocusEntry e)
     {
         // Focus changes for any other data type are ignored.
-        if (e.FocusType != DataTypes.DomainQueue &&
+        if (e.FocusType != DataTypes.Queue &&
             e.FocusType != DataTypes.Anime)
             return;
 

@@ -55,7 +55,7 @@ public sealed class SourceLinkContext : INotifyPropertyChanged, IDisposableConte
         AnimeDetails =
         [
             // Ensure count is set, otherwise [x] will be out of bounds.
-            new SourceLinkDetails(clipboardWrapper, openInAssistant, apiManager, DataProviders.AniDB),
+            new SourceLinkDetails(clipboardWrapper, openInAssistant, apiManager, DataProviders.Anidb),
             new SourceLinkDetails(clipboardWrapper, openInAssistant, apiManager, DataProviders.AniList)
         ];
 
@@ -157,7 +157,7 @@ public sealed class SourceLinkContext : INotifyPropertyChanged, IDisposableConte
             // When AniDB is the display provider, the primary mapping points at the other source
             // and fills that row. Otherwise the focused show comes from another provider, and the
             // AniDB row is filled from the AniDB fields of the mapping.
-            if (_providerManager.DisplayProvider == DataProviders.AniDB)
+            if (_providerManager.DisplayProvider == DataProviders.Anidb)
             {
                 var lastUpdate = await _globalCache.GetLastUpdateForShowAsync(
                         primaryMapping.ProviderId, primaryMapping.Provider)
@@ -176,27 +176,27 @@ public sealed class SourceLinkContext : INotifyPropertyChanged, IDisposableConte
                 // the nullable id is passed through.
                 var lastUpdate = await _globalCache.GetLastUpdateForShowAsync(
                         primaryMapping.AnidbId.GetValueOrDefault(),
-                        DataProviders.AniDB)
+                        DataProviders.Anidb)
                     .ConfigureAwait(false);
 
                 SetupDetails(
                     primaryMapping.AnidbId,
                     lastUpdate,
                     primaryMapping.AnidbTitle,
-                    DataProviders.AniDB,
+                    DataProviders.Anidb,
                     true);
             }
         }
-        else if (_providerManager.DisplayProvider == DataProviders.AniDB)
+        else if (_providerManager.DisplayProvider == DataProviders.Anidb)
         {
-            foreach (var providerDetails in AnimeDetails.Where(x => x.Provider is not DataProviders.AniDB))
+            foreach (var providerDetails in AnimeDetails.Where(x => x.Provider is not DataProviders.Anidb))
             {
                 SetupDetails(null, null, StaticStrings.Unknown, providerDetails.Provider, false);
             }
         }
         else
         {
-            SetupDetails(null, null, StaticStrings.Unknown, DataProviders.AniDB, false);
+            SetupDetails(null, null, StaticStrings.Unknown, DataProviders.Anidb, false);
         }
     }
 

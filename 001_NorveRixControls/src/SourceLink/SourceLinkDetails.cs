@@ -104,9 +104,9 @@ public sealed class SourceLinkDetails(
         // listed here throw before any lookup.
         var header = Provider switch
         {
-            DataProviders.AniDB => "AniDB",
+            DataProviders.Anidb => "AniDB",
             DataProviders.AniList => "AniList",
-            DataProviders.MyAnimeList => "MyAnimeList",
+            DataProviders.Mal => "MyAnimeList",
             var _ => throw new ArgumentOutOfRangeException($"{Provider} is not supported.")
         };
 

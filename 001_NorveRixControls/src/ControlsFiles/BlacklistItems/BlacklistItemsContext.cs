@@ -47,7 +47,7 @@ public sealed partial class BlacklistItemsContext : FullShapingContextBase
     {
         // Only files whose root was found are queued; entries with a null Root or another status
         // stay listed.
-        var filesToDelete = _collection.Where(x => x.Root?.Status == RootStatus.RootFound).ToList();
+        var filesToDelete = _collection.Where(x => x.Root?.Status == RootStatus.Online).ToList();
         await HandleFileDeleteAsync(filesToDelete).ConfigureAwait(false);
     }
 

@@ -188,12 +188,12 @@ public sealed class ImportTicketViewerContext : FullShapingContextBase
             TotalItems = counts.Sum(x => x.Value);
             // Statuses absent from the dictionary read as zero, so an empty ticket list shows all
             // counts as zero.
-            RunningItems = counts.GetValueOrDefault(ProcessingStepStatus.Running, 0);
-            WaitingForFeedbackItems = counts.GetValueOrDefault(ProcessingStepStatus.WaitingForFeedback, 0);
-            ErrorItems = counts.GetValueOrDefault(ProcessingStepStatus.Error, 0);
-            WaitingItems = counts.GetValueOrDefault(ProcessingStepStatus.WaitingForRun, 0);
-            FlowCompletedItems = counts.GetValueOrDefault(ProcessingStepStatus.FlowCompleted, 0);
-            WontProcessItems = counts.GetValueOrDefault(ProcessingStepStatus.WontProcessInCurrentFlow, 0);
+            RunningItems = counts.GetValueOrDefault(ProcessingStepStatus.InProgress, 0);
+            WaitingForFeedbackItems = counts.GetValueOrDefault(ProcessingStepStatus.Feedback, 0);
+            ErrorItems = counts.GetValueOrDefault(ProcessingStepStatus.Failed, 0);
+            WaitingItems = counts.GetValueOrDefault(ProcessingStepStatus.Waiting, 0);
+            FlowCompletedItems = counts.GetValueOrDefault(ProcessingStepStatus.Success, 0);
+            WontProcessItems = counts.GetValueOrDefault(ProcessingStepStatus.Skip, 0);
         }
     }
 

@@ -53,7 +53,7 @@ public sealed class WatchSessionContext : INotifyPropertyChanged, IDisposableCon
             // Only a non-null selection moves focus. Clearing the selection leaves focus where it
             // is.
             if (value is not null)
-                _focusManager.SetFocusAsync(value.Id, DataTypes.UserWatchSession, "WatchSessionContext");
+                _focusManager.SetFocusAsync(value.Id, DataTypes.WatchSession, "WatchSessionContext");
         }
     }
 
@@ -137,7 +137,7 @@ public sealed class WatchSessionContext : INotifyPropertyChanged, IDisposableCon
     {
         if (DisplayModel is null)
             return;
-            var focused = _focusManager.GetCurrentlyFocusedEntry(DataTypes.UserWatchSession);
+            var focused = _focusManager.GetCurrentlyFocusedEntry(DataTypes.WatchSession);
             if (focused is not null)
             {
                 // Matched by Id. A focused session from another title leaves the selection as it

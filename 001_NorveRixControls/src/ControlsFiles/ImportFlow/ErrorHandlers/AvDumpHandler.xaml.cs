@@ -219,7 +219,7 @@ public sealed partial class AvDumpHandler : DisplayComponentBase, IAsyncDisposab
     /// </summary>
     private List<ProcessingTicket> GetTicketsToProcess()
         => _importFlowManager.SelectedItems
-            .Where(x => x is { CanProcess: true, Steps.AniDbFileData: ProcessingStepStatus.Skipped or ProcessingStepStatus.Failed }
+            .Where(x => x is { CanProcess: true, Steps.AniDbFileData: ProcessingStepStatus.Skip or ProcessingStepStatus.Failed }
                         && !string.IsNullOrEmpty((x.Payload as IFileAddPayload)?.AvDumpValue ?? string.Empty)
                         && x.Payload is IFileAddPayload)
             .ToList();
@@ -231,7 +231,7 @@ public sealed partial class AvDumpHandler : DisplayComponentBase, IAsyncDisposab
         KeyValuePair<FileProcessingStep, ProcessingStepStatus> e)
     {
         // Only changes to the AniDB file data step can change which tickets are eligible.
-        if (e.Key is not FileProcessingStep.AniDbFileData)
+        if (e.Key is not FileProcessingStep.Udp)
         {
             return;
         }
@@ -297,7 +297,7 @@ public sealed partial class AvDumpHandler : DisplayComponentBase, IAsyncDisposab
         {
             if (ticket.Payload is not IFileAddPayload payload) // Error state, no useful payload attached.
             {
-                ticket.Log.AddEntry(OperationState.Error, FileProcessingStep.AniDbFileData, "Payload is not compatible with AVDump");
+                ticket.Log.AddEntry(OperationState.Error, FileProcessingStep.Udp, "Payload is not compatible with AVDump");
                 continue;
             }
 
@@ -324,7 +324,7 @@ public sealed partial class AvDumpHandler : DisplayComponentBase, IAsyncDisposab
             // The status is reset before the ticket goes back into the flow. Once it is Pending,
             // the ticket no longer matches the filter in GetTicketsToProcess, so the pointer-exit
             // handler would never clear its highlight; it is cleared here instead.
-            ticket.SetStepStatus(FileProcessingStep.AniDbFileData, ProcessingStepStatus.Pending);
+            ticket.SetStepStatus(FileProcessingStep.Udp, ProcessingStepStatus.Waiting);
             ticket.HighlightTicket(false);
             _importFlowManager.AddTicketBackToFlow(ticket);
         }
