@@ -87,7 +87,7 @@ public sealed class PlaylistContext : ContextBase
                 }
 
                 if (MediaPlayerManager.Playlist.Any(x => x.ProviderId == entry.Id &&
-                                                         x.AnimeType == entry.DomainAnime.Type &&
+                                                         x.FileType == entry.DomainAnime.Type &&
                                                          x.EpisodeNumber == episodeToCheck))
                 {
                     // An episode already in the playlist is skipped without counting toward

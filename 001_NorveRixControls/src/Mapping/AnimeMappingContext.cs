@@ -423,11 +423,18 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
         _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() =>
         {
             AnimeMappings.Clear(UnhookAction);
-            anime.Mappings.ForEach(mapping => AnimeMappings.Add(new AnimeMappingDisplayModel(mapping)));
-            // Auto-mapping is allowed only when no mapping is UserGenerated. An empty list counts
+            // The anime's mappings are display models already; each is hooked so its edits reach this context.
+            anime.Mappings.ForEach(mapping =>
+            {
+                AnimeMappings.Add(mapping);
+                mapping.DomainAnimeMapping.RemoveFromCollectionEvent += DomainModelOnRemoveFromCollectionEvent;
+                mapping.DomainAnimeMapping.RequestSave += DomainModelOnRequestSave;
+                mapping.DomainAnimeMapping.ValueHasChanged += DomainModelOnValueHasChanged;
+            });
+            // Auto-mapping is allowed only when no mapping is UserCreated. An empty list counts
             // as allowed because All is true on no items.
             AutoMapEnabled =
-                AnimeMappings.Select(x => x.DomainAnimeMapping).All(x => x.MappingType != MappingType.UserGenerated);
+                AnimeMappings.Select(x => x.DomainAnimeMapping).All(x => x.MappingType != MappingTypes.UserCreated);
         });
     }
 

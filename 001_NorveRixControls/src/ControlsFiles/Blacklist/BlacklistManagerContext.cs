@@ -271,7 +271,7 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
         bool success = false;
         var feedbackControl =
             _feedbackManager.CreateIndeterminateProgressFeedbackEntry("Importing Blacklist entries",
-                "Importing Blacklist entries", ResourcePathBuilder.StaticIconPaths.BlacklistImportIcon);
+                "Importing Blacklist entries", Shared.ResourcePathBuilder.StaticIconPaths.BlacklistImportIcon);
 
         // If the path matches neither extension, success stays false and the failure dialog is
         // shown.

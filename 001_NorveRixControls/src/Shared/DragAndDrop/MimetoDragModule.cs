@@ -419,7 +419,7 @@ public sealed class MimetoDragModule
 
         try
         {
-            var text = await e.DataView.GetTextAsync()
+            var text = await e.DataView.GetTextAsync().AsTask()
                               .ConfigureAwait(true);
             var dragData = JsonSerializer.Deserialize(text, DragDataCollectionJsonContext.Default.DragDataCollection);
 
@@ -486,7 +486,7 @@ public sealed class MimetoDragModule
 
         try
         {
-            var text = await e.DataView.GetTextAsync()
+            var text = await e.DataView.GetTextAsync().AsTask()
                               .ConfigureAwait(true);
 
             var dragData =
@@ -526,7 +526,7 @@ public sealed class MimetoDragModule
             StorageItemDropHandler != null   &&
             dragArgs.DataView.Contains(StandardDataFormats.StorageItems))
         {
-            var storageItems = await dragArgs.DataView.GetStorageItemsAsync()
+            var storageItems = await dragArgs.DataView.GetStorageItemsAsync().AsTask()
                                              .ConfigureAwait(true);
 
             var filteredItems = storageItems.Where(x => ExtensionsToHandle.Exists(ext => x.Name.EndsWith(ext)))
@@ -547,7 +547,7 @@ public sealed class MimetoDragModule
             return;
         }
         
-        var folderStorageItems = await dragArgs.DataView.GetStorageItemsAsync()
+        var folderStorageItems = await dragArgs.DataView.GetStorageItemsAsync().AsTask()
             .ConfigureAwait(true);
                 
         var folderItems = folderStorageItems.Where(x => x.IsOfType(StorageItemTypes.Folder))
@@ -567,7 +567,7 @@ public sealed class MimetoDragModule
             return;
         }
 
-        var text = await dragArgs.DataView.GetTextAsync()
+        var text = await dragArgs.DataView.GetTextAsync().AsTask()
                                  .ConfigureAwait(true);
 
         if (text.StartsWith('{') &&
@@ -602,7 +602,7 @@ public sealed class MimetoDragModule
             return;
         }
 
-        var address = await dragArgs.DataView.GetWebLinkAsync()
+        var address = await dragArgs.DataView.GetWebLinkAsync().AsTask()
                                     .ConfigureAwait(true);
 
         if (address != null)
