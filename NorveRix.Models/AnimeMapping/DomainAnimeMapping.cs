@@ -96,6 +96,21 @@ public sealed class DomainAnimeMapping : IProviderEntity
     public string ProviderTitle { get; set; } = string.Empty;
 
     /// <summary>
+    ///     Raised when the user removes the mapping from the list being edited.
+    /// </summary>
+    public event EventHandler? RemoveFromCollectionEvent;
+
+    /// <summary>
+    ///     Raised when the mapping is ready to be saved.
+    /// </summary>
+    public event EventHandler? RequestSave;
+
+    /// <summary>
+    ///     Raised when the user changes a value of the mapping.
+    /// </summary>
+    public event EventHandler? ValueHasChanged;
+
+    /// <summary>
     ///     Rebuilds <see cref="EpisodeMappings" /> from the two episode strings. Each string is one episode ("5"), a
     ///     range ("1-12") or an open range whose end is not known yet, marked by a closing '&amp;' ("1-&amp;", "1&amp;").
     ///     The n-th episode of one side pairs with the n-th of the other, so "13-24" and "1-12" map AniDB 13 onto

@@ -27,4 +27,17 @@ public sealed class DomainBlacklistModel : IProviderEntity
     public DataProviders Provider { get; set; } = DataProviders.User;
 
     public string Reason { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     Takes the details of another entry for the same fingerprint, keeping its own id.
+    /// </summary>
+    public void Update(DomainBlacklistModel other)
+    {
+        AniDbId = other.AniDbId;
+        AnimeTitle = other.AnimeTitle;
+        EpisodeNumber = other.EpisodeNumber;
+        IsDeleted = other.IsDeleted;
+        LastUpdate = other.LastUpdate;
+        Reason = other.Reason;
+    }
 }

@@ -2,6 +2,8 @@ using System.ComponentModel;
 using Microsoft.UI.Xaml.Media;
 using NorveRix.Models.Anime;
 using NorveRix.Models.AnimeMapping;
+using NorveRix.Models.DragAndDrop;
+using NorveRix.Models.Enumerations;
 using NorveRix.Models.Files;
 using NorveRix.Models.User;
 using VaraniumSharp.Interfaces.Caching;
@@ -12,7 +14,7 @@ namespace NorveRix.Models.DisplayModels;
 ///     An anime as the views show it: its data, the user's data, mappings, characters, files, watch sessions and
 ///     image, the parts beyond the anime loaded when first needed.
 /// </summary>
-public sealed class AnimeDisplayModel : ICacheEntry, INotifyPropertyChanged
+public sealed class AnimeDisplayModel : ICacheEntry, INotifyPropertyChanged, IIntegerDragItem
 {
     public AnimeDisplayModel(DomainAnime domainAnime)
     {
@@ -26,9 +28,13 @@ public sealed class AnimeDisplayModel : ICacheEntry, INotifyPropertyChanged
 
     public DomainAnime DomainAnime { get; }
 
+    public string EntryType => nameof(DataTypes.Anime);
+
     public FileCollection? FileCollection { get; set; }
 
     public int Id => DomainAnime.Id;
+
+    public int Identifier => Id;
 
     public ImageSource? ImageData { get; set; }
 

@@ -1,12 +1,13 @@
 using System.ComponentModel;
 using NorveRix.Models.Blacklist;
+using VaraniumSharp.Interfaces.Caching;
 
 namespace NorveRix.Models.DisplayModels;
 
 /// <summary>
 ///     A blacklist entry as the views show it.
 /// </summary>
-public sealed class BlacklistDisplayModel : INotifyPropertyChanged
+public sealed class BlacklistDisplayModel : INotifyPropertyChanged, ICacheEntry
 {
     public BlacklistDisplayModel(DomainBlacklistModel domainBlacklistModel)
     {
@@ -14,6 +15,8 @@ public sealed class BlacklistDisplayModel : INotifyPropertyChanged
     }
 
     public DomainBlacklistModel DomainBlacklistModel { get; }
+
+    public int Id => DomainBlacklistModel.Id;
 
     public event PropertyChangedEventHandler? PropertyChanged;
 }

@@ -18,6 +18,13 @@ public sealed class QueueDisplayModel : INotifyPropertyChanged
 
     public DomainQueueModel DomainQueue { get; }
 
+    public int Id => DomainQueue.Id;
+
+    /// <summary>
+    ///     Set while something is dragged over the queue.
+    /// </summary>
+    public bool IsHovered { get; set; }
+
     /// <summary>
     ///     Set once the queue's anime are loaded.
     /// </summary>
@@ -62,6 +69,19 @@ public sealed class QueueDisplayModel : INotifyPropertyChanged
         entry.UpdateEntry(anime.UserData, anime.DomainAnime.Provider);
         DomainQueue.QueueEntries.Insert(Math.Min(index, DomainQueue.QueueEntries.Count), entry);
         DomainQueue.CalculateQueueStats(Provider);
+    }
+
+    /// <summary>
+    ///     Puts the stored queue's entries in the order of the shown ones; entries not shown keep their order at the end.
+    /// </summary>
+    public void MatchDomainQueueWithDisplayQueue()
+    {
+        var shownIds = QueueEntries.Select(x => x.Id).ToList();
+        DomainQueue.QueueEntries = DomainQueue.QueueEntries
+            .OrderBy(x => x.ProviderContainer.TryGetValue(Provider, out var details) && shownIds.Contains(details.ProviderId)
+                ? shownIds.IndexOf(details.ProviderId)
+                : int.MaxValue)
+            .ToList();
     }
 
     public void PopulateQueueEntries(List<AnimeDisplayModel> anime)

@@ -20,6 +20,11 @@ public sealed class WatchSessionDisplayModel : ICacheEntry
     public ObservableCollection<UserWatchSessionModel> WatchSessions { get; }
 
     /// <summary>
+    ///     Raised with the session the user asks to rename.
+    /// </summary>
+    public event EventHandler<UserWatchSessionModel>? SessionRenameRequest;
+
+    /// <summary>
     ///     The session the user is in; null when there is none.
     /// </summary>
     public UserWatchSessionModel? GetCurrentSession()

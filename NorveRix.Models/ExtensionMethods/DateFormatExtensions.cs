@@ -1,4 +1,5 @@
 using System.Globalization;
+using NorveRix.Models.Enumerations;
 
 namespace NorveRix.Models.ExtensionMethods;
 
@@ -10,6 +11,14 @@ public static class DateFormatExtensions
     public static string ToMimetoStandardDate(this DateTime date)
     {
         return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    ///     A missing date reads as unknown.
+    /// </summary>
+    public static string ToMimetoStandardDate(this DateTime? date)
+    {
+        return date?.ToMimetoStandardDate() ?? StaticStrings.Unknown;
     }
 
     public static string ToMimetoStandardDateTime(this DateTime date)

@@ -3,6 +3,7 @@ using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing.Components;
 using NorveRix.Models.Roots;
 using NorveRix.Models.Tokens;
+using VaraniumSharp.Interfaces.Caching;
 
 namespace NorveRix.Models.FileProcessing;
 
@@ -10,8 +11,15 @@ namespace NorveRix.Models.FileProcessing;
 ///     One file operation going through the import flow: the file, what is done with it, the payload the steps
 ///     fill in, where each step stands and what the steps reported.
 /// </summary>
-public sealed class ProcessingTicket : INotifyPropertyChanged
+public sealed class ProcessingTicket : INotifyPropertyChanged, ICacheEntry
 {
+    private static int _lastEntityId;
+
+    /// <summary>
+    ///     A number of the ticket's own for the views, given in the order the tickets are made.
+    /// </summary>
+    private readonly int _entityId = Interlocked.Increment(ref _lastEntityId);
+
     public ProcessingTicket(string filePath, FileOperation operation, DomainStorageRoot? root, object payload)
     {
         FilePath = filePath;
@@ -32,6 +40,8 @@ public sealed class ProcessingTicket : INotifyPropertyChanged
     public string Folder => Path.GetDirectoryName(FilePath) ?? string.Empty;
 
     public Guid Id { get; } = Guid.NewGuid();
+
+    int IEntity.Id => _entityId;
 
     public TicketLog Log { get; } = new();
 

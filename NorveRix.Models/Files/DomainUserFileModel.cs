@@ -1,15 +1,21 @@
+using Microsoft.UI.Xaml.Controls;
+using NorveRix.Models.ContextMenu;
+using NorveRix.Models.DragAndDrop;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing.Payloads.Components;
 using NorveRix.Models.Interfaces;
 using NorveRix.Models.Roots;
+using VaraniumSharp.Interfaces.Caching;
 
 namespace NorveRix.Models.Files;
 
 /// <summary>
 ///     A file of the user's collection, in a folder under a storage root.
 /// </summary>
-public sealed class DomainUserFileModel : IProviderEntity
+public sealed class DomainUserFileModel : IProviderEntity, ICacheEntry, IIntegerDragItem
 {
+    private Func<CollectionFileContextMenu>? _contextMenuFactory;
+
     public DomainUserFileModel()
     {
     }
@@ -24,9 +30,16 @@ public sealed class DomainUserFileModel : IProviderEntity
         ImportCompleted = DateTime.Now;
     }
 
+    /// <summary>
+    ///     Why the file is blacklisted, while it is shown as a blacklisted file.
+    /// </summary>
+    public string BlacklistReason { get; set; } = string.Empty;
+
     public bool CrcVerified { get; set; }
 
     public string Ed2K { get; set; } = string.Empty;
+
+    public string EntryType => nameof(DataTypes.File);
 
     public string FileCrc { get; set; } = string.Empty;
 
@@ -41,6 +54,8 @@ public sealed class DomainUserFileModel : IProviderEntity
     public DateTime HashCalculationDate { get; set; }
 
     public int Id { get; set; }
+
+    public int Identifier => Id;
 
     public DateTime? ImportCompleted { get; set; }
 
@@ -75,6 +90,19 @@ public sealed class DomainUserFileModel : IProviderEntity
     public string UpdateMethod { get; set; } = string.Empty;
 
     public string XxHash { get; set; } = string.Empty;
+
+    /// <summary>
+    ///     The context menu for the files selected when it opens; null until a view set how menus are made.
+    /// </summary>
+    public MenuFlyout? GetContextMenu()
+    {
+        return _contextMenuFactory?.Invoke().GetFileMenu();
+    }
+
+    public void SetContextMenu(Func<CollectionFileContextMenu> contextMenuFactory)
+    {
+        _contextMenuFactory = contextMenuFactory;
+    }
 
     /// <summary>
     ///     Takes the file's hashes, target and known file from an import of it.

@@ -29,6 +29,11 @@ public sealed class UserData : IProviderEntity, ICacheEntry
 
     public CollectionFileDetails CollectionFileDetails { get; set; } = new(null, string.Empty);
 
+    /// <summary>
+    ///     The kind of file collection the user set for the anime, one of <see cref="FileCollectionTypeEnum" />.
+    /// </summary>
+    public string? CollectionFileType { get; set; } = FileCollectionTypeEnum.Normal;
+
     public WatchStatus CurrentWatchStatus { get; set; }
 
     /// <summary>

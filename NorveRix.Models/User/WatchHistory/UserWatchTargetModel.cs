@@ -20,14 +20,20 @@ public sealed class UserWatchTargetModel : IDatabaseEntity
 
     public int Id { get; set; }
 
+    public double SingleDurationInSeconds { get; set; }
+
     public DateTime StartDate { get; set; }
 
+    public bool UseSingleTarget { get; set; }
+
     /// <summary>
-    ///     Takes the start date and the per-day targets the settings show.
+    ///     Takes the start date, the mode and the targets the settings show.
     /// </summary>
     public void UpdateModel(WatchTargetDisplayModel watchTarget)
     {
         StartDate = watchTarget.StartDate;
+        SingleDurationInSeconds = watchTarget.SingleDurationInSeconds;
+        UseSingleTarget = watchTarget.UseSingleTarget;
         DurationPerDay = watchTarget.DurationPerDay.Select(x => x.Value).ToArray();
         EpisodesPerDay = watchTarget.EpisodesPerDay.Select(x => x.Value).ToArray();
     }
