@@ -30,13 +30,3 @@ public sealed class DragDataCollection(List<DragData> collection)
 
 [JsonSerializable(typeof(DragDataCollection))]
 public sealed partial class DragDataCollectionJsonContext : JsonSerializerContext;
-
-/// <summary>
-///     A list item that can be dragged as its data type and integer identifier.
-/// </summary>
-public interface IIntegerDragItem
-{
-    string EntryType { get; }
-
-    int Identifier { get; }
-}
