@@ -7,7 +7,7 @@ namespace NorveRix.Tests;
 /// <summary>
 ///     001's jobs through the contexts its panes bind to, as the start's container builds them.
 /// </summary>
-public class ControlsTests
+public partial class ControlsTests
 {
     [Fact]
     public async Task EveryContextResolvesFromTheStart()
