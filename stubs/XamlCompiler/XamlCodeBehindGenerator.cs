@@ -3,7 +3,8 @@
 // the class's other partial as the compiler's .g.cs/.g.i.cs do: the root element's type as base class,
 // InitializeComponent loading the page, one field per x:Name and the hookup of the XAML's event handlers;
 // and, as the compiler's binding code does, typed access of every {x:Bind} path, so that a missing member
-// fails the build here as on Windows (MSBuild property XamlCheckBindings=false leaves the bindings out).
+// fails the build here as on Windows (MSBuild property XamlCheckBindings=false leaves the bindings out);
+// an element whose type does not exist fails it too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,9 @@ public sealed class XamlCodeBehindGenerator : IIncrementalGenerator
 
     private static readonly DiagnosticDescriptor MissingType = new("XAMLGEN002", "x:Bind names a missing type",
         "x:Bind path '{0}' names type '{1}', which does not exist", "XamlCompiler", DiagnosticSeverity.Error, true);
+
+    private static readonly DiagnosticDescriptor MissingElement = new("XAMLGEN003", "XAML element names a missing type",
+        "XAML element '{0}' names type '{1}', which does not exist", "XamlCompiler", DiagnosticSeverity.Error, true);
 
     /// <summary>The handler shapes WinUI takes for an {x:Bind} event binding: no parameters or the event's.</summary>
     private const string HandlerShapes = """
@@ -197,6 +201,12 @@ public sealed class XamlCodeBehindGenerator : IIncrementalGenerator
             }
 
             var (symbol, typeName) = ResolveType(element.Name);
+            if (symbol is null && element.Name.Namespace != X && (typeName is not null || element.Name.NamespaceName == Presentation))
+            {
+                Diagnostics.Add(Diagnostic.Create(MissingElement, XamlLocation(element), element.Name.LocalName,
+                    typeName?.Replace("global::", "")));
+            }
+
             if ((string?)element.Attribute(X + "DataType") is { } dataType)
             {
                 var (prefix, local) = SplitPrefix(dataType);
