@@ -6,5 +6,6 @@ namespace NorveRix.Models.Enumerations;
 public enum DriveStatus
 {
     Error,
-    Empty
+    Empty,
+    Ready
 }

@@ -13,6 +13,15 @@ public sealed class DomainDrive
 
     public int DriveTokens { get; set; }
 
+    /// <summary>
+    ///     Error while the drive's bus and type could not be read, Empty while it has no tokens to work with.
+    /// </summary>
+    public DriveStatus DriveStatus => BusType == DriveBus.Unknown && DriveType == Enumerations.DriveType.Unknown
+        ? DriveStatus.Error
+        : DriveTokens == 0
+            ? DriveStatus.Empty
+            : DriveStatus.Ready;
+
     public Enumerations.DriveType DriveType { get; set; }
 
     public int Id { get; set; }

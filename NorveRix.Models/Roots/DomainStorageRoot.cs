@@ -1,3 +1,5 @@
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Controls;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -43,4 +45,39 @@ public sealed class DomainStorageRoot : IDatabaseEntity
     ///     Whether the root can be reached now.
     /// </summary>
     public RootStatus Status { get; set; }
+
+    /// <summary>
+    ///     Raised when the user asks to remove the root; its owner removes it.
+    /// </summary>
+    public event EventHandler? DeleteRequested;
+
+    /// <summary>
+    ///     Raised when the user changed the root's type or lock state; its owner saves it.
+    /// </summary>
+    public event EventHandler? SaveRequested;
+
+    /// <summary>
+    ///     Sets the type named by the menu item clicked ("Currently collecting" is CurrentlyCollecting).
+    /// </summary>
+    public void ChangeRootType(object sender, RoutedEventArgs e)
+    {
+        if (sender is MenuFlyoutItem item &&
+            Enum.TryParse<RootType>(item.Text.Replace(" ", string.Empty), true, out var rootType) &&
+            rootType != RootType)
+        {
+            RootType = rootType;
+            SaveRequested?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public void RequestDelete()
+    {
+        DeleteRequested?.Invoke(this, EventArgs.Empty);
+    }
+
+    public void UpdateLockState()
+    {
+        IsLocked = !IsLocked;
+        SaveRequested?.Invoke(this, EventArgs.Empty);
+    }
 }

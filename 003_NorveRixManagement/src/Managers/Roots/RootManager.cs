@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Interfaces.Caches;
 using NorveRix.Management.Interfaces.Factories;
@@ -53,6 +54,7 @@ public sealed class RootManager : IRootManager
         _dispatcherQueueHelper = dispatcherQueueHelper;
         Roots = [];
         Drives = [];
+        Roots.CollectionChanged += RootsOnCollectionChanged;
 
         importFlowManager.InjectMethods(GetRootForPath);
         fileCache.InjectMethods(GetRootById);
@@ -268,6 +270,68 @@ public sealed class RootManager : IRootManager
                 change();
             }
         });
+    }
+
+    /// <summary>
+    /// The roots listed take their requests here: a changed root is saved, a removed one is marked deleted,
+    /// saved, dropped from the list and no longer watched.
+    /// </summary>
+    private void RootsOnCollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
+    {
+        foreach (var root in e.OldItems?.OfType<DomainStorageRoot>() ?? [])
+        {
+            root.SaveRequested -= RootOnSaveRequested;
+            root.DeleteRequested -= RootOnDeleteRequested;
+        }
+
+        foreach (var root in e.NewItems?.OfType<DomainStorageRoot>() ?? [])
+        {
+            root.SaveRequested += RootOnSaveRequested;
+            root.DeleteRequested += RootOnDeleteRequested;
+        }
+    }
+
+    private async void RootOnDeleteRequested(object? sender, EventArgs e)
+    {
+        var root = (DomainStorageRoot)sender!;
+        try
+        {
+            root.IsDeleted = DateTime.Now;
+            ChangeRoots(() => Roots.Remove(root));
+            IRootMonitoringAssistant? monitor;
+            lock (_rootLock)
+            {
+                _monitors.Remove(root.Id, out monitor);
+            }
+
+            if (monitor is not null)
+            {
+                await monitor.DisposeAsync().ConfigureAwait(false);
+            }
+
+            await _repositoryManager.RetrieveRootRepository().AddOrUpdateAsync(root).ConfigureAwait(false);
+            _logger.Information("Removed Root {RootPath}", root.Directory);
+        }
+        catch (Exception exception)
+        {
+            _logger.Error(exception, "Root {RootPath} could not be removed", root.Directory);
+        }
+    }
+
+    private async void RootOnSaveRequested(object? sender, EventArgs e)
+    {
+        var root = (DomainStorageRoot)sender!;
+        try
+        {
+            if (!await _repositoryManager.RetrieveRootRepository().AddOrUpdateAsync(root).ConfigureAwait(false))
+            {
+                _logger.Error("Root {RootPath} could not be saved", root.Directory);
+            }
+        }
+        catch (Exception exception)
+        {
+            _logger.Error(exception, "Root {RootPath} could not be saved", root.Directory);
+        }
     }
 
     /// <summary>
