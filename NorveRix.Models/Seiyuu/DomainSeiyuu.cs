@@ -56,9 +56,19 @@ public sealed class DomainSeiyuu : IProviderEntity, ISeiyuuStorageEntity
 
     public string Name { get; set; } = string.Empty;
 
+    /// <summary>
+    ///     How many anime the voice actor has roles in.
+    /// </summary>
+    public int NumberOfAppearances => Roles.Select(x => x.AnimeId).Distinct().Count();
+
     public DataProviders Provider { get; set; }
 
     public List<DomainSeiyuuRole> Roles { get; set; } = [];
+
+    /// <summary>
+    ///     The user's watch status of what the voice actor is shown for, set by the view showing them; Unknown until then.
+    /// </summary>
+    public WatchStatus TopWatchStatus { get; set; }
 
     /// <summary>
     ///     Raised with the new value when IsFavorite changes.

@@ -173,6 +173,7 @@ public sealed class CharacterViewContext : FullShapingContextBase, ICustomShapin
                 _collection.Clear();
                 foreach (var character in anime?.Characters ?? seiyuuCharacters)
                 {
+                    character.DomainCharacter.ShowForAnime(anime?.Id ?? 0, anime?.UserData.CurrentWatchStatus ?? WatchStatus.Unknown);
                     _collection.Add(character);
                 }
 

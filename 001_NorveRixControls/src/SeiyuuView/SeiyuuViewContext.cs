@@ -134,6 +134,7 @@ public sealed class SeiyuuViewContext : FullShapingContextBase, ICustomShapingCo
             if (anime is not null)
             {
                 var seiyuu = await _globalCache.GetSeiyuuForAnimeAsync(anime.Id).ConfigureAwait(false);
+                seiyuu.ForEach(x => x.DomainSeiyuu.TopWatchStatus = anime.UserData.CurrentWatchStatus);
                 _globalCache.EntryNoLongerUsed(anime.Id);
                 await ShowAsync(seiyuu, null, anime.DomainAnime.Title).ConfigureAwait(false);
             }
@@ -144,6 +145,7 @@ public sealed class SeiyuuViewContext : FullShapingContextBase, ICustomShapingCo
             if (character is not null)
             {
                 await _globalCache.LoadSeiyuuForCharacterAsync(character).ConfigureAwait(false);
+                character.Seiyuu.ForEach(x => x.DomainSeiyuu.TopWatchStatus = character.DomainCharacter.WatchStatus);
                 await ShowAsync([], character, character.DomainCharacter.Name).ConfigureAwait(false);
             }
         }
