@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Globalization;
 using NorveRix.Models.ContextMenu;
 using NorveRix.Models.User.WatchHistory;
 using VaraniumSharp.Interfaces.Caching;
@@ -23,6 +24,12 @@ public sealed class WatchEntryDisplayModel : ICacheEntry, INotifyPropertyChanged
 
     public string AnimeTitle { get; }
 
+    /// <summary>
+    ///     How long the episode watched runs, as hours:minutes:seconds.
+    /// </summary>
+    public string Duration =>
+        $"{WatchEntry.DurationInSeconds / 3600:00}:{WatchEntry.DurationInSeconds % 3600 / 60:00}:{WatchEntry.DurationInSeconds % 60:00}";
+
     public WatchHistoryContextMenu ContextMenu { get; }
 
     public int Episode { get; }
@@ -38,7 +45,11 @@ public sealed class WatchEntryDisplayModel : ICacheEntry, INotifyPropertyChanged
 
     public DateTime WatchDate { get; set; }
 
+    public string WatchDay => WatchDate.DayOfWeek.ToString();
+
     public UserWatchEntryModel WatchEntry { get; }
+
+    public string WatchTime => WatchDate.ToString("HH:mm", CultureInfo.InvariantCulture);
 
     public event PropertyChangedEventHandler? PropertyChanged;
 }

@@ -13,6 +13,8 @@ public sealed class WatchSessionDisplayModel : ICacheEntry
     {
         Id = animeId;
         WatchSessions = new ObservableCollection<UserWatchSessionModel>(watchSessions);
+        WatchSessions.CollectionChanged += (_, e) => RelayRenameRequests(e.NewItems?.OfType<UserWatchSessionModel>() ?? []);
+        RelayRenameRequests(WatchSessions);
     }
 
     public int Id { get; }
@@ -30,5 +32,19 @@ public sealed class WatchSessionDisplayModel : ICacheEntry
     public UserWatchSessionModel? GetCurrentSession()
     {
         return WatchSessions.FirstOrDefault(x => x.IsCurrentSession);
+    }
+
+    private void RelayRenameRequests(IEnumerable<UserWatchSessionModel> sessions)
+    {
+        foreach (var session in sessions)
+        {
+            session.RenameRequested -= SessionOnRenameRequested;
+            session.RenameRequested += SessionOnRenameRequested;
+        }
+    }
+
+    private void SessionOnRenameRequested(object? sender, EventArgs e)
+    {
+        SessionRenameRequest?.Invoke(this, (UserWatchSessionModel)sender!);
     }
 }

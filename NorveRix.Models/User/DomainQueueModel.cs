@@ -21,9 +21,25 @@ public sealed class DomainQueueModel : IProviderEntity
     /// </summary>
     public List<DomainQueueEntry> QueueEntries { get; set; } = [];
 
+    /// <summary>
+    ///     Completed once every episode is watched, Watching once some are, planned while none are; Unknown for a queue
+    ///     without episodes.
+    /// </summary>
+    public WatchStatus QueueWatchStatus => TotalEpisodes == 0
+        ? WatchStatus.Unknown
+        : WatchedEpisodes >= TotalEpisodes
+            ? WatchStatus.Completed
+            : WatchedEpisodes > 0
+                ? WatchStatus.Watching
+                : WatchStatus.Plan_Watching;
+
+    public long RemainingDurationInSeconds => TotalDurationInSeconds - WatchDurationInSeconds;
+
     public long TotalDurationInSeconds { get; set; }
 
     public int TotalEpisodes { get; set; }
+
+    public int UnwatchedEpisodes => TotalEpisodes - WatchedEpisodes;
 
     public long WatchDurationInSeconds { get; set; }
 

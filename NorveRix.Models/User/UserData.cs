@@ -45,6 +45,12 @@ public sealed class UserData : IProviderEntity, ICacheEntry
         .Distinct()
         .Count();
 
+    /// <summary>
+    ///     The episodes the collection holds against those expected, e.g. "10/12"; "?" while the count is unknown.
+    /// </summary>
+    public string EpisodeDetails =>
+        $"{EpisodesInCollection}/{(ExpectedEpisodes ?? CollectionFileDetails.ExpectedEpisodes)?.ToString() ?? "?"}";
+
     public int EpisodesWatched { get; set; }
 
     public int? ExpectedEpisodes { get; set; }
@@ -80,6 +86,26 @@ public sealed class UserData : IProviderEntity, ICacheEntry
     public DateTime? StartedWatching { get; set; }
 
     public int TimesWatched { get; set; }
+
+    /// <summary>
+    ///     Where the collection's files come from: NoFiles without files, Multi for several sources, Unknown for a
+    ///     source no member names ("Blu-ray" reads as BluRay).
+    /// </summary>
+    public Sources Source
+    {
+        get
+        {
+            var sources = CollectionFileDetails.RootFileDetails.SelectMany(x => x.FileDetails)
+                .Select(x => x.FileSource.Replace("-", string.Empty).Replace(" ", string.Empty))
+                .Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            return sources.Count switch
+            {
+                0 => Sources.NoFiles,
+                1 => Enum.TryParse<Sources>(sources[0], true, out var source) ? source : Sources.Unknown,
+                _ => Sources.Multi
+            };
+        }
+    }
 
     public double UserScore { get; set; }
 

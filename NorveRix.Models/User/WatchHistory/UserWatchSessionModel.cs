@@ -1,4 +1,5 @@
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.ExtensionMethods;
 using NorveRix.Models.Interfaces;
 
 namespace NorveRix.Models.User.WatchHistory;
@@ -9,6 +10,11 @@ namespace NorveRix.Models.User.WatchHistory;
 public sealed class UserWatchSessionModel : IProviderEntity
 {
     public int? CurrentEpisode { get; set; }
+
+    /// <summary>
+    ///     The session's episodes, e.g. "1 - 12"; "?" for an end not known yet.
+    /// </summary>
+    public string DisplayEpisodes => $"{StartEpisode?.ToString() ?? "?"} - {EndEpisode?.ToString() ?? "?"}";
 
     public DateTime? EndDate { get; set; }
 
@@ -29,6 +35,8 @@ public sealed class UserWatchSessionModel : IProviderEntity
 
     public DateTime LastUpdate { get; set; }
 
+    public string LastUpdateDisplay => LastUpdate.ToMimetoStandardDateTime();
+
     public DataProviders Provider { get; set; }
 
     public string ProviderEpisodeType { get; set; } = string.Empty;
@@ -46,5 +54,17 @@ public sealed class UserWatchSessionModel : IProviderEntity
 
     public int UserDataId { get; set; }
 
+    public string WatchDates => $"{StartDate.ToMimetoStandardDate()} - {EndDate.ToMimetoStandardDate()}";
+
     public WatchStatus WatchStatus { get; set; }
+
+    /// <summary>
+    ///     Raised when the user asks to rename the session.
+    /// </summary>
+    public event EventHandler? RenameRequested;
+
+    public void RequestRename()
+    {
+        RenameRequested?.Invoke(this, EventArgs.Empty);
+    }
 }
