@@ -2,6 +2,7 @@ using System.ComponentModel;
 using Microsoft.UI.Xaml.Media;
 using NorveRix.Models.Anime;
 using NorveRix.Models.AnimeMapping;
+using NorveRix.Models.ContextMenu;
 using NorveRix.Models.DragAndDrop;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Files;
@@ -25,6 +26,11 @@ public sealed class AnimeDisplayModel : ICacheEntry, INotifyPropertyChanged, IIn
     public List<CharacterDisplayModel> Characters { get; private set; } = [];
 
     public bool CharactersLoaded { get; private set; }
+
+    /// <summary>
+    ///     The anime's poster menu; null where no context menu methods were at hand.
+    /// </summary>
+    public AnimeContextMenu? ContextMenu { get; set; }
 
     public DomainAnime DomainAnime { get; }
 

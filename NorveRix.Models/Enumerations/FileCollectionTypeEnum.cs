@@ -6,4 +6,6 @@ namespace NorveRix.Models.Enumerations;
 public static class FileCollectionTypeEnum
 {
     public const string Normal = "Normal";
+
+    public static readonly List<string> FileCollectionTypes = [Normal];
 }

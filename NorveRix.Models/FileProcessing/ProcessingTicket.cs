@@ -45,6 +45,14 @@ public sealed class ProcessingTicket : INotifyPropertyChanged, ICacheEntry
 
     public TicketLog Log { get; } = new();
 
+    /// <summary>
+    ///     The first step, in flow order, that still waits to run; null when none does.
+    /// </summary>
+    public FileProcessingStep? NextStep => Enum.GetValues<FileProcessingStep>()
+        .Where(x => Steps.GetStatus(x) == ProcessingStepStatus.Waiting)
+        .Select(x => (FileProcessingStep?)x)
+        .FirstOrDefault();
+
     public FileOperation Operation { get; }
 
     public object Payload { get; }

@@ -87,6 +87,18 @@ public sealed class DomainUserFileModel : IProviderEntity, ICacheEntry, IInteger
 
     public long Size { get; set; }
 
+    /// <summary>
+    ///     Excluded while blacklisted, Queued while waiting for an AniDB update, NotAssigned while no known file is
+    ///     matched to it; any other file is Pending, the state the colours show as plain.
+    /// </summary>
+    public FileStatus Status => IsBlacklisted
+        ? FileStatus.Excluded
+        : QueuedForAnidbUpdate
+            ? FileStatus.Queued
+            : KnownFile is null && KnownFileId == 0
+                ? FileStatus.NotAssigned
+                : FileStatus.Pending;
+
     public string UpdateMethod { get; set; } = string.Empty;
 
     public string XxHash { get; set; } = string.Empty;

@@ -1,12 +1,14 @@
 using System.ComponentModel;
 using System.Runtime.Caching;
 using NorveRix.Management.CacheBase;
+using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Interfaces.Caches;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models.Anidb;
 using NorveRix.Models.Anime;
 using NorveRix.Models.AnimeMapping;
 using NorveRix.Models.Cache;
+using NorveRix.Models.ContextMenu;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Images;
@@ -31,14 +33,19 @@ namespace NorveRix.Management.Caches;
 [AutomaticContainerRegistration(typeof(IAnimeCache), ServiceReuse.Singleton)]
 public sealed class AnimeCache : SearchableCacheBase<DomainAnime, AnimeDisplayModel>, IAnimeCache, ICacheInformation
 {
+    private readonly IContextMenuAssistant? _contextMenuAssistant;
     private IWatchManager? _watchManager;
 
-    /// <inheritdoc />
+    /// <summary>
+    ///     Without a context menu assistant the anime get no poster menu.
+    /// </summary>
     public AnimeCache(IRepositoryManager repositoryManager, ILogger logger, IProviderManager providerManager,
-        IPerformanceManager performanceManager, IIndexManager[] indexManagers)
+        IPerformanceManager performanceManager, IIndexManager[] indexManagers,
+        IContextMenuAssistant? contextMenuAssistant = null)
         : base(performanceManager.CacheEvictionDuration, repositoryManager, logger.ForContext<AnimeCache>(),
             providerManager, performanceManager, indexManagers, DataTypes.Anime)
     {
+        _contextMenuAssistant = contextMenuAssistant;
     }
 
     /// <inheritdoc />
@@ -182,7 +189,10 @@ public sealed class AnimeCache : SearchableCacheBase<DomainAnime, AnimeDisplayMo
     }
 
     /// <inheritdoc />
-    protected override AnimeDisplayModel CreateNewModel(DomainAnime entry) => new(entry);
+    protected override AnimeDisplayModel CreateNewModel(DomainAnime entry) => new(entry)
+    {
+        ContextMenu = _contextMenuAssistant is null ? null : new AnimeContextMenu(_contextMenuAssistant, entry.Id)
+    };
 
     /// <inheritdoc />
     protected override IBatchRepository<DomainAnime> GetRepository(DataProviders provider) =>
