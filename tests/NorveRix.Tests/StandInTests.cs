@@ -178,6 +178,33 @@ public class StandInTests
     }
 
     [Fact]
+    public async Task ImportLeavesOneTicketPerFileAndNoneForItsOwnRenamesAndMoves()
+    {
+        var (series, dropZone, library) = Folders();
+        var known = new[] { Video(series, "[Group] Alpha - 01.mkv", 1), Video(series, "[Group] Alpha - 02.mkv", 2) };
+        using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [AnidbFile(known[0], 1), AnidbFile(known[1], 2)] });
+        var updated = new DateTime(2024, 4, 1);
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
+        {
+            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", updated)], Mappings = [Mapping(21, 1, "Alpha", updated)]
+        });
+        var container = await StartImportAsync(misaka, anidb, dropZone, library);
+        // AniDB's requests seconds apart, as AniDB asks: the upload after the move outlasts the watcher's one-second wait.
+        container.Resolve<IAnidbUdpAssistant>().RequestWaitTimeInMilliseconds = 2000;
+        Directory.Move(series, Path.Combine(dropZone, "Alpha"));
+
+        var flow = container.Resolve<IImportFlowManager>();
+        var files = container.Resolve<IFileCache>();
+        await WaitForAsync(async () => Directory.GetFiles(library, "*.mkv") is { Length: 2 } paths &&
+                                       (await Task.WhenAll(paths.Select(x => files.GetFileByPathAsync(library, Path.GetFileName(x))))).All(x => x.Item2 is not null));
+        // The watchers report a created file once it has stood closed for a second.
+        await Task.Delay(3000);
+        var tickets = flow.ExecuteLockedQuery(x => x.Where(z => z.Operation != FileOperation.RootScan).ToList());
+        Assert.Equal(known.Select(x => Path.Combine(dropZone, "Alpha", Path.GetFileName(x.Path))).Order(), tickets.Select(x => x.FilePath).Order());
+        Assert.All(tickets, x => Assert.DoesNotContain(Enum.GetValues<FileProcessingStep>(), z => x.Steps.GetStatus(z) is ProcessingStepStatus.Failed or ProcessingStepStatus.Feedback));
+    }
+
+    [Fact]
     public async Task FileIsPlayedInMpcHcResumedFromItsLastPositionAndRecordedAsWatched()
     {
         var (series, dropZone, library) = Folders();

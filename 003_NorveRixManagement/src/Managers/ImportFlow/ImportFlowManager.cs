@@ -6,6 +6,7 @@ using NorveRix.Management.Managers.ImportFlow.Processors;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing;
 using NorveRix.Models.FileProcessing.Payloads;
+using NorveRix.Models.Interfaces;
 using NorveRix.Models.Roots;
 using Serilog;
 using VaraniumSharp.Attributes;
@@ -51,12 +52,20 @@ public sealed class ImportFlowManager : IImportFlowManager
     public ObservableCollection<ProcessingTicket> SelectedItems { get; }
 
     /// <summary>
-    /// The result tells whether the ticket was accepted into the queue, not how it was processed.
+    /// The result tells whether the ticket was accepted into the queue, not how it was processed. A
+    /// path a live ticket works on (its source, renamed source or target) is refused, as the root
+    /// watchers report the flow's own renames and moves.
     /// </summary>
     public Task<bool> AddFileForProcessingAsync(string filePath, FileOperation fileOperation)
     {
         try
         {
+            if (ExecuteLockedQuery(x => x.Any(z => IsLive(z) && IsWorkedOn(z, filePath))))
+            {
+                _logger.Debug("{FilePath} is worked on by a ticket - {FileOperation} is not queued", filePath, fileOperation);
+                return Task.FromResult(false);
+            }
+
             var ticket = _processingTicketFactory.CreateProcessingTicket(filePath, fileOperation);
             // The lock is taken on the UI thread, so a UI reader holding it never waits on a
             // worker that waits on the UI thread.
@@ -270,6 +279,22 @@ public sealed class ImportFlowManager : IImportFlowManager
 
         ticket.Log.AddEntry(OperationState.Ok, FileProcessingStep.RootScan,
             $"Queued {payload.FilesToAdd.Count} new, {payload.FilesToRename.Count} renamed, {payload.FilesToRemove.Count} removed and {payload.FilesToBlacklist.Count} blacklisted files");
+    }
+
+    /// <summary>
+    /// A ticket is live until it has no step left to run or stopped at a Failed or Feedback step.
+    /// </summary>
+    private static bool IsLive(ProcessingTicket ticket)
+    {
+        return ticket.Steps.CurrentStepStatus is not (ProcessingStepStatus.Failed or ProcessingStepStatus.Feedback) &&
+               Enum.GetValues<FileProcessingStep>().Any(x =>
+                   ticket.Steps.GetStatus(x) is ProcessingStepStatus.Waiting or ProcessingStepStatus.InProgress);
+    }
+
+    private static bool IsWorkedOn(ProcessingTicket ticket, string filePath)
+    {
+        return ticket.FilePath == filePath || ticket.Payload is IFileAddPayload payload &&
+            (payload.SourceFilePath == filePath || payload.TargetDetails is { WasRenamed: true } target && target.GetTargetPath() == filePath);
     }
 
     private void ReturnTokens(ProcessingTicket ticket)
