@@ -89,6 +89,12 @@ public class ManagementJobTests
         Assert.Equal([2], await index.SearchForItemsByTitleAsync("Champloo"));
         Assert.Equal("Samurai Champloo", Assert.Single(await animeCache.SearchForEntriesAsync("samurai")).DomainAnime.Title);
         Assert.Empty(await index.SearchForItemsByTitleAsync("Trigun"));
+
+        // The search manager's list fills where no UI dispatcher runs.
+        var search = container.Resolve<ISearchManager>();
+        search.SearchQuery = "bebop";
+        await search.SearchForTextAsync();
+        Assert.Equal("Cowboy Bebop", Assert.Single(search.Collection).DomainAnime.Title);
     }
 
     [Fact]
@@ -104,6 +110,13 @@ public class ManagementJobTests
         var seasons = (await TestStart.StartAsync(folder)).Resolve<ISeasonManager>();
         Assert.Equal(["Fall 2023", "Spring 2024"], seasons.SeasonData.Select(x => x.Season).Order());
         Assert.Equal([2], await first.Resolve<IGlobalCache>().RetrieveAnimeForSeasonAsync("Fall 2023").ContinueWith(x => x.Result.Select(z => z.Id)));
+
+        // A selected season lists its anime, and so does the next one selected.
+        seasons.SelectedSeason = seasons.SeasonData.Single(x => x.Season == "Spring 2024");
+        await Until(() => seasons.AnimeForSelectedSeason.Count == 2);
+        seasons.SelectedSeason = seasons.SeasonData.Single(x => x.Season == "Fall 2023");
+        await Until(() => seasons.AnimeForSelectedSeason.Count == 1 && seasons.IsEnabled);
+        Assert.Equal("Beta", seasons.AnimeForSelectedSeason[0].DomainAnime.Title);
     }
 
     [Fact]

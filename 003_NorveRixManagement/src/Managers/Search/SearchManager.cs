@@ -187,7 +187,7 @@ public sealed class SearchManager : ISearchManager
             if (cleanColdSearch)
                 _coldSearchResults.Clear();
 
-            _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() => { Collection.Clear(UnhookAction); });
+            _dispatcherQueueHelper.ExecuteOnDispatcherQueue(() => { Collection.Clear(UnhookAction); });
 
             ResultEntries = 0;
         }
@@ -275,7 +275,7 @@ public sealed class SearchManager : ISearchManager
             await _searchSemaphore.WaitAsync().ConfigureAwait(false);
             var results = await _globalCache.RetrieveEntryItemsAsync(_coldSearchResults);
             
-            _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() =>
+            _dispatcherQueueHelper.ExecuteOnDispatcherQueue(() =>
                                                              {
                                                                  foreach (var item in results)
                                                                  {
@@ -354,7 +354,7 @@ public sealed class SearchManager : ISearchManager
             var results = await searchFunc.Invoke(SearchQuery).ConfigureAwait(false);
 
             // Clear the lists
-            _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() =>
+            _dispatcherQueueHelper.ExecuteOnDispatcherQueue(() =>
                                                              {
                                                                  Collection.Clear(UnhookAction);
                                                                  _coldSearchResults.Clear();

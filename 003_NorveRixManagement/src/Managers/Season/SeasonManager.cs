@@ -213,7 +213,7 @@ public sealed class SeasonManager : ISeasonManager
             var animeForSeason = await _globalCache.RetrieveAnimeForSeasonAsync(seasonToLoad.Season).ConfigureAwait(false);
             // Set before the items are added on the dispatcher, so the count is available early.
             EntriesForSeason = animeForSeason.Count;
-            _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(Run);
+            _dispatcherQueueHelper.ExecuteOnDispatcherQueue(Run);
 
             return;
 
