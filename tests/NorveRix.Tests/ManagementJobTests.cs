@@ -171,7 +171,8 @@ public class ManagementJobTests
 
         var watchManager = container.Resolve<IWatchManager>();
         await watchManager.MarkEpisodeAsWatchedAsync(1, 1);
-        await watchManager.MarkEpisodeAsWatchedAsync(1, 2);
+        // "Watch next episode" on the anime as the watch manager loads it.
+        await watchManager.MarkNextEpisodeAsWatchedAsync(1);
 
         var entries = await container.Resolve<IWatchEntryCache>().GetWatchEntriesForCurrentWeekAsync();
         Assert.Equal([1, 2], entries.Select(x => x.WatchEntry!.Episode).Order());

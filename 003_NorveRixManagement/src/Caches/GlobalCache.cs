@@ -999,8 +999,8 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
     {
         var userData = await _userDataCache.RetrieveEntryItemAsync(anime.Id).ConfigureAwait(false);
 
-        // Only a placeholder on the model is replaced. AiringStatus and ProviderType are set after
-        // PopulateInitialUserDataAsync has saved, so this call does not persist them.
+        // Only a placeholder on the model is replaced. AiringStatus, ProviderType and ExpectedEpisodes
+        // are set after PopulateInitialUserDataAsync has saved, so this call does not persist them.
         if (anime.UserData.IsPlaceholder && userData is not null)
         {
             await PopulateInitialUserDataAsync(anime.Id, anime.DomainAnime.Episodes, userData)
@@ -1008,6 +1008,7 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
 
             userData.AiringStatus = anime.DomainAnime.Status;
             userData.ProviderType = anime.DomainAnime.Type;
+            userData.ExpectedEpisodes = anime.DomainAnime.Episodes;
 
             anime.UserData = userData;
         }
