@@ -11,6 +11,7 @@ using NorveRix.Models.FocusEngine;
 using NorveRix.Models.SettingPersistence;
 using NorveRix.Settings.Enumerations;
 using NorveRix.Settings.Interfaces.Performance;
+using NorveRix.Settings.Interfaces.Provider;
 using NorveRix.Settings.Performance;
 using Xunit;
 
@@ -122,6 +123,18 @@ public class ManagementTests
         Assert.Equal(["/anime", "/films"], await reopened.LoadSettingsAsync<List<string>>("Roots"));
         Assert.Null(reopened.LoadSettings<List<string>>("Missing"));
         Assert.Null(await reopened.LoadSettingsAsync<List<string>>("Missing"));
+    }
+
+    [Fact]
+    public async Task SavedProviderBecomesTheDisplayProvider()
+    {
+        var providers = (await TestStart.StartAsync(TestStart.NewFolder())).Resolve<IProviderManager>();
+        providers.SelectedProvider = DataProviders.Anidb;
+        await providers.SaveProviderDetailsAsync();
+        Assert.Equal(DataProviders.Anidb, providers.DisplayProvider);
+        // Going back to the former provider can be saved in turn.
+        providers.SelectedProvider = DataProviders.AniList;
+        Assert.True(providers.EnableSaveButton);
     }
 
     [Fact]

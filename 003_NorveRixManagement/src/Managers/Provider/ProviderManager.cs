@@ -111,7 +111,10 @@ public class ProviderManager : IProviderManager, INotifyPropertyChanged
         };
         var providerSetting = new DomainSettingModel(ProviderOptions.SettingName);
         providerSetting.SetValue(options);
-        await _settingManager.SaveSettingsAsync(providerSetting).ConfigureAwait(false);
+        if (await _settingManager.SaveSettingsAsync(providerSetting).ConfigureAwait(false))
+        {
+            DisplayProvider = options.DisplayProvider;
+        }
     }
 
     /// <summary>
