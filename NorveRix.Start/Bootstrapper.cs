@@ -17,7 +17,8 @@ using VaraniumSharp.WinUI;
 namespace NorveRix.Start;
 
 /// <summary>
-///     The program's composition root: the desktop app calls <see cref="StartAsync" /> once at launch.
+///     The program's composition root: the desktop app calls <see cref="StartAsync" /> once at launch and
+///     <see cref="Shutdown" /> once as it closes.
 /// </summary>
 public static class Bootstrapper
 {
@@ -89,6 +90,15 @@ public static class Bootstrapper
         await container.Resolve<IRootManager>().InitializeAsync().ConfigureAwait(false);
         importFlowManager.StartQueueProcessing(TimeSpan.Zero);
         return container;
+    }
+
+    /// <summary>
+    ///     The desktop app calls this once as it closes: the image storage saves its statistics and closes its containers.
+    /// </summary>
+    /// <param name="container">The container <see cref="StartAsync" /> built</param>
+    public static void Shutdown(ContainerSetup container)
+    {
+        container.Resolve<IImageManager>().RequestShutdown();
     }
 
     private static ILogger CreateLogger(LoggingOptions options)

@@ -25,3 +25,6 @@ Console.WriteLine($"Data path: {container.Resolve<DataPathHelper>().BasePath}");
 using var context = container.Resolve<IHyperContextFactory>().CreateHyperContext();
 var tables = context.Database.SqlQueryRaw<string>("SELECT name AS Value FROM sqlite_master WHERE type = 'table' ORDER BY name").ToList();
 Console.WriteLine($"Database: {context.Database.GetDbConnection().DataSource}, {tables.Count} tables: {string.Join(", ", tables)}");
+
+// As the desktop app does when it closes.
+Bootstrapper.Shutdown(container);

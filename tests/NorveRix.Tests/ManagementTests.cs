@@ -8,11 +8,13 @@ using NorveRix.Models.Blacklist;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing.ImportFlow.Payloads;
 using NorveRix.Models.FocusEngine;
+using NorveRix.Models.Images;
 using NorveRix.Models.SettingPersistence;
 using NorveRix.Settings.Enumerations;
 using NorveRix.Settings.Interfaces.Performance;
 using NorveRix.Settings.Interfaces.Provider;
 using NorveRix.Settings.Performance;
+using NorveRix.Start;
 using Xunit;
 
 namespace NorveRix.Tests;
@@ -123,6 +125,19 @@ public class ManagementTests
         Assert.Equal(["/anime", "/films"], await reopened.LoadSettingsAsync<List<string>>("Roots"));
         Assert.Null(reopened.LoadSettings<List<string>>("Missing"));
         Assert.Null(await reopened.LoadSettingsAsync<List<string>>("Missing"));
+    }
+
+    [Fact]
+    public async Task ImageStorageStatisticsAreSavedWhenTheProgramCloses()
+    {
+        var folder = TestStart.NewFolder();
+        var first = await TestStart.StartAsync(folder);
+        var image = new ImageData { Provider = DataProviders.AniList, DataType = DataTypes.Anime, EntryId = 7, Data = [1, 2, 3] };
+        Assert.True((await first.Resolve<IImageManager>().SaveImageInStorageAsync(image, false, null)).success);
+        Bootstrapper.Shutdown(first);
+
+        var options = (await TestStart.StartAsync(folder)).Resolve<IImageManager>().ImageStorageOptions[DataProviders.AniList];
+        Assert.Equal(new KeyValuePair<DataTypes?, int?>(DataTypes.Anime, 7), options.LastItemStored);
     }
 
     [Fact]
