@@ -3,6 +3,7 @@ using System.IO.Hashing;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Runtime.CompilerServices;
 using AnidbUdpServer;
 using Microsoft.UI.Xaml;
@@ -77,12 +78,28 @@ public class StandInTests
     public async Task StartUpSyncStoresWhatWasUpdatedSinceTheLastSync()
     {
         var updated = new DateTime(2024, 4, 1, 0, 0, 0, DateTimeKind.Utc);
+        var alpha = Anime(21, MisakaProvider.AniList, "Alpha", updated);
+        (alpha.Type, alpha.Status, alpha.DurationInMinutes, alpha.Season, alpha.EndDate) = ("TV", "Finished", 24, "Spring 2024", updated.AddDays(77));
+        alpha.Genres = ["Action", "Comedy"];
+        alpha.OtherTitles = new UnifiedAnimeTitles { English = ["Alpha!"], Japanese = ["アルファ"], Synonyms = ["A"] };
+        alpha.Resources = new UnifiedAnimeResources { AniListMalId = 121, MalIds = [121] };
+        alpha.ScreeningDates = [new UnifiedAiringSchedule { EpisodeNumber = 1, TimeStamp = updated }];
+        alpha.Characters = [new UnifiedShortCharacterInformation { Id = 31, CharacterName = "Kuroko", CharacterType = "Main", Seiyuu = [Satou()] }];
+        var kuroko = new UnifiedCharacterData
+        {
+            Id = 31, Provider = MisakaProvider.AniList, Name = "Kuroko", LastUpdate = updated, AnimeRoles = new() { [21] = "Main" }, Seiyuu = [Satou()],
+            Animeography = [new UnifiedOgraphyEntry { Id = 21, Name = "Alpha", Provider = MisakaProvider.AniList, RoleType = "Main" }]
+        };
+        var satou = new UnifiedSeiyuuData
+        {
+            Id = 41, Provider = MisakaProvider.AniList, Name = "Satou", Language = "Japanese", LastUpdate = updated,
+            Roles = [new UnifiedSeiyuuRole { AnimeId = 21, AnimeTitle = "Alpha", CharacterId = 31, CharacterName = "Kuroko", RoleType = "Main" }]
+        };
         var data = new MisakaNetworkData
         {
-            Anime = [Anime(21, MisakaProvider.AniList, "Alpha", updated), Anime(22, MisakaProvider.AniList, "Before the first sync", new DateTime(2011, 1, 1)),
-                Anime(1, MisakaProvider.Anidb, "Arufa", updated)],
-            Characters = [new UnifiedCharacterData { Id = 31, Provider = MisakaProvider.AniList, Name = "Kuroko", LastUpdate = updated }],
-            Seiyuu = [new UnifiedSeiyuuData { Id = 41, Provider = MisakaProvider.AniList, Name = "Satou", LastUpdate = updated }],
+            Anime = [alpha, Anime(22, MisakaProvider.AniList, "Before the first sync", new DateTime(2011, 1, 1)), Anime(1, MisakaProvider.Anidb, "Arufa", updated)],
+            Characters = [kuroko],
+            Seiyuu = [satou],
             Titles = [new AnidbAnimeTitles { Id = 1, LastUpdate = updated, Titles = [new AnidbAnimeTitle { Title = "Arufa", Type = "main", Language = "x-jat" }] }],
             Mappings = [Mapping(21, 1, "Alpha", updated)],
             Images = [Image(21, MisakaProvider.AniList, UnifiedType.Anime, updated), Image(31, MisakaProvider.AniList, UnifiedType.Character, updated),
@@ -108,6 +125,10 @@ public class StandInTests
             (await images.GetIdsUpdatedAfterDateAsync(DateTime.MinValue, DataProviders.Anidb, DataTypes.Anime)).Count == 1);
 
         Assert.Null(await repositories.RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(22));
+        // Each arrives with every field the data set gave it.
+        AssertCarried(alpha, await repositories.RetrieveAnimeRepository(DataProviders.AniList).GetByIdAsync(21));
+        AssertCarried(kuroko, await repositories.RetrieveCharacterRepository(DataProviders.AniList).GetByIdAsync(31));
+        AssertCarried(satou, await repositories.RetrieveSeiyuuRepository(DataProviders.AniList).GetByIdAsync(41));
         var mapping = (await repositories.RetrieveAnimeMappingRepository().GetMappingsForMultipleAnidbIdsAsync([1]))[1][0];
         Assert.Equal((21, "1-12", true), (mapping.ProviderId, mapping.AnidbEpisodes, mapping.IsSynchronized));
         // The next sync asks for what changed after this one.
@@ -377,6 +398,44 @@ public class StandInTests
 
     private static UnifiedAnimeData Anime(int id, MisakaProvider provider, string title, DateTime updated) =>
         new() { Id = id, Provider = provider, Title = title, Episodes = 12, LastUpdate = updated, RetrievalStrategy = RetrievalStrategy.Fresh };
+
+    private static UnifiedShortSeiyuuInformation Satou() => new() { Id = 41, Name = "Satou", Language = "Japanese" };
+
+    /// <summary>
+    ///     Every field sent that the stored entry has a field of the same name for holds the same value there.
+    /// </summary>
+    private static void AssertCarried(object sent, object? stored)
+    {
+        var options = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } };
+        AssertCarried(JsonSerializer.SerializeToElement(sent, options), JsonSerializer.SerializeToElement(stored, options), sent.GetType().Name);
+    }
+
+    private static void AssertCarried(JsonElement sent, JsonElement stored, string path)
+    {
+        if (sent.ValueKind == JsonValueKind.Object && stored.ValueKind == JsonValueKind.Object)
+        {
+            foreach (var field in sent.EnumerateObject().Where(x => stored.TryGetProperty(x.Name, out _)))
+            {
+                AssertCarried(field.Value, stored.GetProperty(field.Name), $"{path}.{field.Name}");
+            }
+        }
+        else if (sent.ValueKind == JsonValueKind.Array && stored.ValueKind == JsonValueKind.Array)
+        {
+            Assert.Equal((path, sent.GetArrayLength()), (path, stored.GetArrayLength()));
+            foreach (var (item, index) in sent.EnumerateArray().Select((x, i) => (x, i)))
+            {
+                AssertCarried(item, stored[index], $"{path}[{index}]");
+            }
+        }
+        else if (sent.ValueKind == JsonValueKind.String && sent.TryGetDateTime(out var date) && stored.ValueKind == JsonValueKind.String && stored.TryGetDateTime(out var storedDate))
+        {
+            Assert.Equal((path, date), (path, storedDate));
+        }
+        else
+        {
+            Assert.Equal((path, sent.ToString()), (path, stored.ToString()));
+        }
+    }
 
     private static UnifiedImage Image(int entryId, MisakaProvider provider, UnifiedType type, DateTime updated) =>
         new() { Id = entryId, EntryId = entryId, Provider = provider, DataType = type, ImageFound = true, LastUpdate = updated, Data = [0xFF, 0xD8, 0xFF, (byte)entryId] };

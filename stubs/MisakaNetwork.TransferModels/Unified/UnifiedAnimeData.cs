@@ -5,9 +5,15 @@ namespace MisakaNetwork.TransferModels.Unified;
 
 public class UnifiedAnimeData
 {
+    public List<UnifiedShortCharacterInformation> Characters { get; set; } = [];
+
+    public int? DurationInMinutes { get; set; }
+
     public DateTime? EndDate { get; set; }
 
     public int? Episodes { get; set; }
+
+    public List<string> Genres { get; set; } = [];
 
     public int Id { get; set; }
 
@@ -22,11 +28,21 @@ public class UnifiedAnimeData
     /// </summary>
     public string Notes { get; set; } = string.Empty;
 
+    public UnifiedAnimeTitles OtherTitles { get; set; } = new();
+
     public DataProviders Provider { get; set; }
+
+    public UnifiedAnimeResources Resources { get; set; } = new();
 
     public RetrievalStrategy RetrievalStrategy { get; set; }
 
+    public List<UnifiedAiringSchedule> ScreeningDates { get; set; } = [];
+
     public string Season { get; set; } = string.Empty;
 
+    public string Status { get; set; } = string.Empty;
+
     public string Title { get; set; } = string.Empty;
+
+    public string Type { get; set; } = string.Empty;
 }

@@ -5,6 +5,13 @@ namespace MisakaNetwork.TransferModels.Unified;
 
 public class UnifiedCharacterData
 {
+    public List<UnifiedOgraphyEntry> Animeography { get; set; } = [];
+
+    /// <summary>
+    ///     The character's role in each anime, by anime id.
+    /// </summary>
+    public Dictionary<int, string> AnimeRoles { get; set; } = [];
+
     public int Id { get; set; }
 
     public DateTime? IsDeleted { get; set; }
@@ -18,4 +25,6 @@ public class UnifiedCharacterData
     public DataProviders Provider { get; set; }
 
     public RetrievalStrategy RetrievalStrategy { get; set; }
+
+    public List<UnifiedShortSeiyuuInformation> Seiyuu { get; set; } = [];
 }

@@ -20,4 +20,6 @@ public class UnifiedSeiyuuData
     public DataProviders Provider { get; set; }
 
     public RetrievalStrategy RetrievalStrategy { get; set; }
+
+    public List<UnifiedSeiyuuRole> Roles { get; set; } = [];
 }
