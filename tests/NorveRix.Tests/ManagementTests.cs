@@ -8,10 +8,13 @@ using NorveRix.Models.Blacklist;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing.ImportFlow.Payloads;
 using NorveRix.Models.FocusEngine;
+using NorveRix.Models.Images;
 using NorveRix.Models.SettingPersistence;
 using NorveRix.Settings.Enumerations;
 using NorveRix.Settings.Interfaces.Performance;
+using NorveRix.Settings.Interfaces.Provider;
 using NorveRix.Settings.Performance;
+using NorveRix.Start;
 using Xunit;
 
 namespace NorveRix.Tests;
@@ -122,6 +125,31 @@ public class ManagementTests
         Assert.Equal(["/anime", "/films"], await reopened.LoadSettingsAsync<List<string>>("Roots"));
         Assert.Null(reopened.LoadSettings<List<string>>("Missing"));
         Assert.Null(await reopened.LoadSettingsAsync<List<string>>("Missing"));
+    }
+
+    [Fact]
+    public async Task ImageStorageStatisticsAreSavedWhenTheProgramCloses()
+    {
+        var folder = TestStart.NewFolder();
+        var first = await TestStart.StartAsync(folder);
+        var image = new ImageData { Provider = DataProviders.AniList, DataType = DataTypes.Anime, EntryId = 7, Data = [1, 2, 3] };
+        Assert.True((await first.Resolve<IImageManager>().SaveImageInStorageAsync(image, false, null)).success);
+        Bootstrapper.Shutdown(first);
+
+        var options = (await TestStart.StartAsync(folder)).Resolve<IImageManager>().ImageStorageOptions[DataProviders.AniList];
+        Assert.Equal(new KeyValuePair<DataTypes?, int?>(DataTypes.Anime, 7), options.LastItemStored);
+    }
+
+    [Fact]
+    public async Task SavedProviderBecomesTheDisplayProvider()
+    {
+        var providers = (await TestStart.StartAsync(TestStart.NewFolder())).Resolve<IProviderManager>();
+        providers.SelectedProvider = DataProviders.Anidb;
+        await providers.SaveProviderDetailsAsync();
+        Assert.Equal(DataProviders.Anidb, providers.DisplayProvider);
+        // Going back to the former provider can be saved in turn.
+        providers.SelectedProvider = DataProviders.AniList;
+        Assert.True(providers.EnableSaveButton);
     }
 
     [Fact]
