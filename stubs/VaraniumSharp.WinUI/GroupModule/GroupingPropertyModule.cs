@@ -26,12 +26,15 @@ public sealed class GroupEntryStorageModel
 /// </summary>
 public sealed class GroupingPropertyModule : ShapingPropertyModuleBase<GroupingPropertyAttribute>
 {
-    private readonly GridView _gridView;
+    private readonly GridView? _gridView;
 
-    public GroupingPropertyModule(GroupingAdvancedCollectionView collectionView, GridView gridView) : base(collectionView)
+    /// <summary>
+    ///     Without a grid (no UI runs) only the collection view is shaped.
+    /// </summary>
+    public GroupingPropertyModule(GroupingAdvancedCollectionView collectionView, GridView? gridView) : base(collectionView)
     {
         _gridView = gridView;
-        _gridView.ItemsSource = collectionView.View;
+        _gridView?.ItemsSource = collectionView.View;
     }
 
     /// <summary>
@@ -40,6 +43,11 @@ public sealed class GroupingPropertyModule : ShapingPropertyModuleBase<GroupingP
     public void ShapeByMultipleProperties(List<string> propertyNames)
     {
         CollectionView.GroupBy(propertyNames);
+        if (_gridView is null)
+        {
+            return;
+        }
+
         if (propertyNames.Count == 0)
         {
             _gridView.ItemsSource = CollectionView.View;

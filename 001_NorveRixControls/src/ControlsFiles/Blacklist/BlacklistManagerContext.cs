@@ -217,24 +217,33 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
             return;
         }
 
+        await ExportBlacklistToFileAsync(file.Path)
+            .ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// Exports to the file the caller chose: text for a .txt path, JSON for a .json path.
+    /// </summary>
+    public async Task ExportBlacklistToFileAsync(string filePath)
+    {
         SetButtonState(false);
         bool successfulExport = false;
 
         // The extension is compared in lower case, so "LIST.TXT" is exported as text. A path with
         // neither extension writes nothing and no dialog is shown.
-        if (file.Path.ToLowerInvariant()
+        if (filePath.ToLowerInvariant()
             .EndsWith(StaticStrings.TextExtension))
         {
-            await HandleNextGenBlacklistExportAsync(file.Path)
+            await HandleNextGenBlacklistExportAsync(filePath)
                 .ConfigureAwait(false);
 
             successfulExport = true;
         }
 
-        if (file.Path.ToLowerInvariant()
+        if (filePath.ToLowerInvariant()
             .EndsWith(StaticStrings.JsonExtension))
         {
-            await HandleModernBlacklistExportAsync(file.Path)
+            await HandleModernBlacklistExportAsync(filePath)
                 .ConfigureAwait(false);
 
             successfulExport = true;
@@ -266,6 +275,15 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
             return;
         }
 
+        await ImportBlacklistFromFileAsync(file.Path)
+            .ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// Imports the file the caller chose: text for a .txt path, JSON for a .json path.
+    /// </summary>
+    public async Task ImportBlacklistFromFileAsync(string filePath)
+    {
         SetButtonState(false);
 
         bool success = false;
@@ -275,17 +293,17 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
 
         // If the path matches neither extension, success stays false and the failure dialog is
         // shown.
-        if (file.Path.ToLowerInvariant()
+        if (filePath.ToLowerInvariant()
             .EndsWith(StaticStrings.TextExtension))
         {
-            success = await HandleNextGenBlacklistImportAsync(file.Path)
+            success = await HandleNextGenBlacklistImportAsync(filePath)
                 .ConfigureAwait(false);
         }
 
-        if (file.Path.ToLowerInvariant()
+        if (filePath.ToLowerInvariant()
             .EndsWith(StaticStrings.JsonExtension))
         {
-            success = await HandleBlacklistImportAsync(file.Path)
+            success = await HandleBlacklistImportAsync(filePath)
                 .ConfigureAwait(false);
         }
 
@@ -412,6 +430,8 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
 
             if (blacklistData != null)
             {
+                // Entries are matched by fingerprint: the ids of the exporting database mean nothing here.
+                blacklistData.BlacklistEntries.ForEach(x => x.Id = 0);
                 return await _blacklistManager.ImportBlacklistItemsAsync(blacklistData.BlacklistEntries)
                     .ConfigureAwait(false);
             }
@@ -467,10 +487,9 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
 
         foreach (var entry in entries)
         {
-            // Writes one "Fingerprint|Reason" line per entry, the format the text import reads.
-            // AppendLine uses Environment.NewLine, which is CRLF on Windows and matches the import
-            // split.
-            builder.AppendLine($"{entry.Fingerprint}|{entry.Reason}");
+            // Writes one "Fingerprint|Reason" line per entry, ended by CRLF on every system, the
+            // format the text import reads.
+            builder.Append($"{entry.Fingerprint}|{entry.Reason}\r\n");
         }
 
         await _fileWrapper.WriteAllTextAsync(filePath, builder.ToString())
