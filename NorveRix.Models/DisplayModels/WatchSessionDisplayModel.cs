@@ -13,6 +13,9 @@ public sealed class WatchSessionDisplayModel : ICacheEntry
     {
         Id = animeId;
         WatchSessions = new ObservableCollection<UserWatchSessionModel>(watchSessions);
+        // A session's rename request is raised here, for the sessions listed now and those added later.
+        WatchSessions.ToList().ForEach(x => x.RenameRequested += OnRenameRequested);
+        WatchSessions.CollectionChanged += (_, e) => e.NewItems?.Cast<UserWatchSessionModel>().ToList().ForEach(x => x.RenameRequested += OnRenameRequested);
     }
 
     public int Id { get; }
@@ -23,6 +26,8 @@ public sealed class WatchSessionDisplayModel : ICacheEntry
     ///     Raised with the session the user asks to rename.
     /// </summary>
     public event EventHandler<UserWatchSessionModel>? SessionRenameRequest;
+
+    private void OnRenameRequested(object? sender, EventArgs e) => SessionRenameRequest?.Invoke(this, (UserWatchSessionModel)sender!);
 
     /// <summary>
     ///     The session the user is in; null when there is none.

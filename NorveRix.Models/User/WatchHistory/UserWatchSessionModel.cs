@@ -47,4 +47,14 @@ public sealed class UserWatchSessionModel : IProviderEntity
     public int UserDataId { get; set; }
 
     public WatchStatus WatchStatus { get; set; }
+
+    /// <summary>
+    ///     Raised when the user asks to rename the session.
+    /// </summary>
+    public event EventHandler? RenameRequested;
+
+    /// <summary>
+    ///     Asks for the session to be renamed (the rename button of the session's view).
+    /// </summary>
+    public void RequestRename() => RenameRequested?.Invoke(this, EventArgs.Empty);
 }

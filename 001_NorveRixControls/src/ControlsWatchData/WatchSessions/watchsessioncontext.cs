@@ -115,11 +115,7 @@ public sealed class WatchSessionContext : INotifyPropertyChanged, IDisposableCon
 
     private async void ItemOnRenameRequested(object? sender, UserWatchSessionModel session)
     {
-        if (_xamlRootHelper.XamlRoot is null)
-        {
-            _logger.Error("XamlRoot isn't set, cannot show dialog for rename");
-            return;
-        }
+        // Without a XamlRoot (no UI runs) the dialogs answer without showing one.
         // Resumes on the captured context, so the name is assigned on the thread that showed the
         // dialog.
         var dialog = await _dialogs.ShowTextInputDialogAsync("Rename Session", session.SessionName, _xamlRootHelper.XamlRoot).ConfigureAwait(true);
