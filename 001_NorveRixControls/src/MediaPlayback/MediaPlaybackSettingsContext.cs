@@ -236,6 +236,8 @@ public sealed class MediaPlaybackSettingsContext : INotifyPropertyChanged
         _playbackOptions ??= new SharedPlaybackOptions();
         _playbackOptions.WatchThreshold = WatchThreshold;
         var settingBase = new DomainSettingModel(SharedPlaybackOptions.SettingName);
+        // Configurations removed from the list leave the stored options too.
+        _playbackOptions.AvailableSettings.RemoveAll(x => DriverConfigurations.All(z => z.ConfigurationGuid != x.ConfigurationGuid));
 
         foreach (var entry in DriverConfigurations)
         {
