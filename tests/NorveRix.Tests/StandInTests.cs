@@ -264,7 +264,7 @@ public class StandInTests
     /// </summary>
     private static async Task<ContainerSetup> StartImportAsync(MisakaNetworkHost misaka, AnidbUdpHost anidb, string dropZone, string library)
     {
-        var container = await StartAsync(misaka, anidb);
+        var container = await StartAsync(misaka, anidb: anidb);
         InstallAvDump(container.Resolve<DataPathHelper>());
         var udp = container.Resolve<IAnidbUdpAssistant>();
         udp.RequestWaitTimeInMilliseconds = 50;
@@ -364,7 +364,7 @@ public class StandInTests
     /// <summary>
     ///     Signs in as the desktop app does: through the browser (the stand-in below), then connects to the hub.
     /// </summary>
-    private static async Task<VaraniumSharp.Oidc.Models.TokenData?> SignInAsync(ContainerSetup container)
+    internal static async Task<VaraniumSharp.Oidc.Models.TokenData?> SignInAsync(ContainerSetup container)
     {
         var tokens = container.Resolve<IXeTokenManager>();
         await tokens.PopulateDataAsync();
@@ -398,7 +398,7 @@ public class StandInTests
         return folder;
     }
 
-    private static Task<ContainerSetup> StartAsync(MisakaNetworkHost? misaka = null, AnidbUdpHost? anidb = null) =>
+    internal static Task<ContainerSetup> StartAsync(MisakaNetworkHost? misaka = null, Action<ContainerSetup>? register = null, AnidbUdpHost? anidb = null) =>
         TestStart.StartAsync(TestStart.NewFolder(), container =>
         {
             if (misaka is not null)
@@ -415,6 +415,7 @@ public class StandInTests
             container.RegisterInstance<IComputerIdAssistant>(new FixedComputerId());
             container.RegisterInstance<IEncryptionAssistant>(new PlainEncryption());
             container.RegisterInstance<IExtendedDialogs>(new DialogsWithoutDatePicker());
+            register?.Invoke(container);
         });
 
     private static Task WaitForAsync(Func<bool> condition) => WaitForAsync(() => Task.FromResult(condition()));
