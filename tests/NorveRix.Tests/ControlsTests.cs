@@ -1,6 +1,16 @@
 using System.Text.Json.Serialization;
 using NorveRix.Controls;
+using NorveRix.Controls.Queues;
+using NorveRix.Management.Interfaces.Managers;
+using NorveRix.Models.Anime;
+using NorveRix.Models.Enumerations;
+using NorveRix.Repository.Interfaces;
+using VaraniumSharp.DependencyInjection;
+using VaraniumSharp.WinUI.Dialog;
+using VaraniumSharp.WinUI.DragAndDrop;
+using VaraniumSharp.WinUI.Interfaces.Dialogs;
 using Xunit;
+using static NorveRix.Tests.ManagementJobTests;
 
 namespace NorveRix.Tests;
 
@@ -20,4 +30,59 @@ public partial class ControlsTests
         Assert.True(contexts.Count > 15);
         Assert.All(contexts, x => Assert.IsType(x, container.Resolve(x)));
     }
+
+    [Fact]
+    public async Task QueuesAreListedRenamedFilledReorderedAndDeleted()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha"), Anime(2, "Beta"), Anime(3, "Gamma"));
+        var queues = container.Resolve<IQueueManager>();
+        await queues.AddNewNamedQueueAsync("Later");
+        await queues.AddNewNamedQueueAsync("Soon");
+        var list = container.Resolve<QueueListContext>();
+        var view = container.Resolve<QueueContext>();
+        var dialogs = (Dialogs)container.Resolve<IDialogs>();
+        Assert.Equal(["Later", "Soon"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+
+        // Renamed through the dialog's answer; an empty name is refused.
+        list.SelectedItem = list.QueueManager.Queues[1];
+        dialogs.TextInputAnswerWithoutUi = "";
+        await list.RenameSelectedQueueAsync();
+        dialogs.TextInputAnswerWithoutUi = "Asap";
+        await list.RenameSelectedQueueAsync();
+        Assert.Equal(["Asap", "Later"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+        Assert.Equal("Asap", list.SelectedItem?.DomainQueue.Name);
+
+        // Anime dropped on a queue; what isn't anime is left out.
+        await list.DragModule.InternalDataDropFunc!([Drag(1), Drag(2), Drag(3), new DragData { DataType = nameof(DataTypes.Character), IntegerIdentifier = 1 }], 0);
+        await Until(() => view.Queue?.QueueEntries.Count == 3);
+        Assert.Equal(["Alpha", "Beta", "Gamma"], view.Queue!.QueueEntries.Select(x => x.DomainAnime.Title));
+        Assert.Equal((3, 36, 36 * 24 * 60L), (view.Queue.DomainQueue.ItemsInQueue, view.Queue.DomainQueue.TotalEpisodes, view.Queue.DomainQueue.TotalDurationInSeconds));
+
+        // An entry deleted, then the order changed as the list does it: removed and put back elsewhere.
+        view.SelectedItem = view.Queue.QueueEntries[1];
+        Assert.True(view.EnableDeleteButton);
+        await view.DeleteSelectedEntryAsync();
+        var gamma = view.Queue.QueueEntries[1];
+        view.Queue.QueueEntries.RemoveAt(1);
+        view.Queue.QueueEntries.Insert(0, gamma);
+        var repository = container.Resolve<IRepositoryManager>().RetrieveQueueRepository();
+        await Until(async () => (await repository.GetByIdAsync(view.Queue.Id))?.GetAnimeIdsInQueue(DataProviders.AniList) is [3, 1]);
+        Assert.Equal(2, view.Queue.DomainQueue.ItemsInQueue);
+
+        // Deleted once the user confirms.
+        await list.DeleteSelectedQueueAsync();
+        Assert.Equal(2, list.QueueManager.Queues.Count);
+        dialogs.ConfirmationAnswerWithoutUi = true;
+        await list.DeleteSelectedQueueAsync();
+        Assert.Equal(["Later"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+    }
+
+    private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)
+    {
+        var container = await TestStart.StartAsync(TestStart.NewFolder());
+        Assert.True(await container.Resolve<IRepositoryManager>().RetrieveAnimeRepository(DataProviders.AniList).BatchAddOrUpdateAsync([.. anime]));
+        return container;
+    }
+
+    private static DragData Drag(int animeId) => new() { DataType = nameof(DataTypes.Anime), IntegerIdentifier = animeId };
 }

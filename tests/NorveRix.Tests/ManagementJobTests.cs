@@ -260,7 +260,7 @@ public class ManagementJobTests
         Assert.Contains(ed2K, record);
     }
 
-    private static async Task<(NorveRix.Models.Roots.DomainStorageRoot Root, IImportFlowManager Flow)> AddRootAsync(ContainerSetup container, string directory)
+    internal static async Task<(NorveRix.Models.Roots.DomainStorageRoot Root, IImportFlowManager Flow)> AddRootAsync(ContainerSetup container, string directory)
     {
         Directory.CreateDirectory(directory);
         var roots = container.Resolve<IRootManager>();
@@ -269,12 +269,12 @@ public class ManagementJobTests
         return (await roots.GetOrAddDomainStorageRootAsync(directory, 0, drive), container.Resolve<IImportFlowManager>());
     }
 
-    private static ProcessingTicket? Ticket(IImportFlowManager flow, string path) =>
+    internal static ProcessingTicket? Ticket(IImportFlowManager flow, string path) =>
         flow.ExecuteLockedQuery(x => x.LastOrDefault(z => z.FilePath == path));
 
-    private static async Task Until(Func<bool> condition) => await Until(() => Task.FromResult(condition()));
+    internal static async Task Until(Func<bool> condition) => await Until(() => Task.FromResult(condition()));
 
-    private static async Task Until(Func<Task<bool>> condition)
+    internal static async Task Until(Func<Task<bool>> condition)
     {
         var timeout = DateTime.Now.AddSeconds(60);
         while (!await condition())
@@ -287,14 +287,14 @@ public class ManagementJobTests
     /// <summary>
     ///     A file of 300 KB (the fingerprint reads the first 256 KB) whose bytes differ by the seed.
     /// </summary>
-    private static byte[] Video(int seed)
+    internal static byte[] Video(int seed)
     {
         var bytes = new byte[300 * 1024];
         new Random(seed).NextBytes(bytes);
         return bytes;
     }
 
-    private static DomainAnime Anime(int id, string title, string season = "Spring 2024", params (int Character, int Seiyuu)[] cast) => new()
+    internal static DomainAnime Anime(int id, string title, string season = "Spring 2024", params (int Character, int Seiyuu)[] cast) => new()
     {
         Id = id, Provider = AniList, Title = title, Season = season, Type = "TV", Episodes = 12, DurationInMinutes = 24, LastUpdate = DateTime.Now,
         Characters = cast.Select(x => new DomainShortCharacterInformation
@@ -304,20 +304,20 @@ public class ManagementJobTests
         }).ToList()
     };
 
-    private static DomainCharacter Character(int id, int animeId, int seiyuuId) => new()
+    internal static DomainCharacter Character(int id, int animeId, int seiyuuId) => new()
     {
         Id = id, Provider = AniList, Name = $"Character {id}", LastUpdate = DateTime.Now,
         Animeography = [new DomainOgraphyEntry { Id = animeId, Provider = AniList, RoleType = "Main" }],
         Seiyuu = [new DomainShortSeiyuuInformation { Id = seiyuuId, Name = $"Seiyuu {seiyuuId}", Language = "Japanese" }]
     };
 
-    private static DomainSeiyuu Seiyuu(int id, int animeId, int characterId) => new()
+    internal static DomainSeiyuu Seiyuu(int id, int animeId, int characterId) => new()
     {
         Id = id, Provider = AniList, Name = $"Seiyuu {id}", LastUpdate = DateTime.Now,
         Roles = [new DomainSeiyuuRole { AnimeId = animeId, CharacterId = characterId, CharacterName = $"Character {characterId}", RoleType = "Main" }]
     };
 
-    private static DomainAnimeMapping Mapping(int providerId, int anidbId, string anidbEpisodes, string providerEpisodes) => new(providerId, AniList)
+    internal static DomainAnimeMapping Mapping(int providerId, int anidbId, string anidbEpisodes, string providerEpisodes) => new(providerId, AniList)
     {
         AnidbId = anidbId, AnidbEpisodes = anidbEpisodes, AnidbEpisodeType = "Normal", ProviderEpisodes = providerEpisodes,
         ProviderEpisodeType = "TV", LastUpdate = DateTime.Now
