@@ -1,6 +1,7 @@
 using System.Text.Json.Serialization;
 using NorveRix.Controls;
 using NorveRix.Controls.Queues;
+using NorveRix.Controls.SharedContext;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models.Anime;
 using NorveRix.Models.Enumerations;
@@ -75,6 +76,33 @@ public partial class ControlsTests
         dialogs.ConfirmationAnswerWithoutUi = true;
         await list.DeleteSelectedQueueAsync();
         Assert.Equal(["Later"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+    }
+
+    [Fact]
+    public async Task TitlesFollowTheFocusedAnime()
+    {
+        var alpha = Anime(1, "Alpha");
+        alpha.OtherTitles = new DomainAnimeTitles { English = ["Alpha EN"], Synonyms = ["Arufa", "A"] };
+        var container = await StartWithAnimeAsync(alpha, Anime(2, "Beta"));
+        var focus = container.Resolve<IFocusManager>();
+        var context = container.Resolve<AnimeDisplayModelContext>();
+        var changes = new List<string?>();
+        context.PropertyChanged += (_, e) => changes.Add(e.PropertyName);
+
+        await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.CurrentDisplayModel?.Id == 1);
+        var titles = context.CurrentDisplayModel!.DomainAnime.OtherTitles;
+        Assert.Equal(("Alpha", true, false), (context.CurrentDisplayModel.DomainAnime.Title, titles.HasEnglish, titles.HasJapanese));
+        Assert.Equal(["Alpha EN", "Arufa", "A"], titles.GetAllTitles());
+        Assert.Contains(nameof(AnimeDisplayModelContext.CurrentDisplayModel), changes);
+
+        // A focused character leaves the anime shown; an unknown anime shows none.
+        await focus.SetFocusAsync(5, DataTypes.Character, nameof(ControlsTests));
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.CurrentDisplayModel?.Id == 2);
+        Assert.False(context.CurrentDisplayModel!.DomainAnime.OtherTitles.HasEnglish);
+        await focus.SetFocusAsync(99, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.CurrentDisplayModel is null);
     }
 
     private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)
