@@ -1,15 +1,24 @@
+using System.ComponentModel;
 using System.Text.Json.Serialization;
 using NorveRix.Controls;
+using NorveRix.Controls.CharacterView;
 using NorveRix.Controls.Queues;
+using NorveRix.Controls.SeiyuuView;
+using NorveRix.Controls.Shared.ShapingHelper;
 using NorveRix.Controls.SharedContext;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models.Anime;
+using NorveRix.Models.DisplayModels;
 using NorveRix.Models.Enumerations;
 using NorveRix.Repository.Interfaces;
 using VaraniumSharp.DependencyInjection;
 using VaraniumSharp.WinUI.Dialog;
+using VaraniumSharp.Interfaces.Caching;
 using VaraniumSharp.WinUI.DragAndDrop;
+using VaraniumSharp.WinUI.FilterModule;
+using VaraniumSharp.WinUI.GroupModule;
 using VaraniumSharp.WinUI.Interfaces.Dialogs;
+using VaraniumSharp.WinUI.SortModule;
 using Xunit;
 using static NorveRix.Tests.ManagementJobTests;
 
@@ -105,12 +114,62 @@ public partial class ControlsTests
         await Until(() => context.CurrentDisplayModel is null);
     }
 
+    [Fact]
+    public async Task CharactersAndSeiyuuOfTheFocusedAnimeAreShownAndShaped()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha", cast: [(10, 100), (11, 101)]), Anime(2, "Beta", cast: (12, 100)));
+        var repositories = container.Resolve<IRepositoryManager>();
+        Assert.True(await repositories.RetrieveCharacterRepository(DataProviders.AniList).BatchAddOrUpdateAsync([Character(10, 1, 100), Character(11, 1, 101), Character(12, 2, 100)]));
+        Assert.True(await repositories.RetrieveSeiyuuRepository(DataProviders.AniList).BatchAddOrUpdateAsync([Seiyuu(100, 1, 10), Seiyuu(101, 1, 11)]));
+        var focus = container.Resolve<IFocusManager>();
+        var characters = container.Resolve<CharacterViewContext>();
+        var seiyuu = container.Resolve<SeiyuuViewContext>();
+        // No grid here: the modules shape the collection view alone.
+        await characters.InitAsync(null!);
+        await seiyuu.InitAsync(null!);
+
+        await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => characters.CharacterCount == 2 && seiyuu.SeiyuuCount == 2);
+        Assert.Equal(("Alpha", "Alpha"), (characters.DisplayInfo, seiyuu.DisplayInfo));
+        Assert.Equal([10, 11], Ids(characters.CollectionView.View));
+
+        // The models carry no shaping attributes, so the sort module offers no entry to keep a stored direction: one is
+        // put in its place.
+        characters.SortablePropertyModule.AvailableShapingEntries.Add(new SortableShapingEntry { PropertyName = "Id" });
+        ShapingHelper.InitSortOrder(characters.SortablePropertyModule, [new SortEntryStorageModel { PropertyName = "Id", SortDirection = ListSortDirection.Descending }]);
+        Assert.Equal([11, 10], Ids(characters.CollectionView.View));
+        ShapingHelper.InitGroupOrder(seiyuu.GroupingPropertyModule, [new GroupEntryStorageModel { PropertyName = "Id" }]);
+        Assert.Equal(["100", "101"], seiyuu.CollectionView.Groups.Select(x => x.Key));
+        ShapingHelper.InitFilters(characters.FilterablePropertyModule, [new FilterEntryStorageModel { PropertyName = "Id", FilterValue = "11" }]);
+        Assert.Equal([11], Ids(characters.CollectionView.View));
+        ShapingHelper.InitFilters(characters.FilterablePropertyModule, []);
+
+        // A character chosen shows its seiyuu; with anime turned off the characters stay when another anime is focused.
+        characters.AnimeAllowed = false;
+        characters.SelectedItem = characters.CollectionView.View.Cast<CharacterDisplayModel>().Single(x => x.Id == 11);
+        await Until(() => seiyuu.DisplayInfo == "Character 11");
+        Assert.Equal([101], Ids(seiyuu.CollectionView.View));
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => seiyuu.DisplayInfo == "Beta");
+        Assert.Equal(("Alpha", 2), (characters.DisplayInfo, characters.CharacterCount));
+
+        // A seiyuu chosen shows its characters; an unknown seiyuu changes nothing.
+        seiyuu.SelectedItem = seiyuu.CollectionView.View.Cast<SeiyuuDisplayModel>().Single();
+        await Until(() => characters.DisplayInfo == "Seiyuu 100");
+        Assert.Equal([10, 12], Ids(characters.CollectionView.View).Order());
+        await focus.SetFocusAsync(999, DataTypes.Seiyuu, nameof(ControlsTests));
+        await Task.Delay(200);
+        Assert.Equal("Seiyuu 100", characters.DisplayInfo);
+    }
+
     private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)
     {
         var container = await TestStart.StartAsync(TestStart.NewFolder());
         Assert.True(await container.Resolve<IRepositoryManager>().RetrieveAnimeRepository(DataProviders.AniList).BatchAddOrUpdateAsync([.. anime]));
         return container;
     }
+
+    private static List<int> Ids(IEnumerable<object> items) => items.Cast<ICacheEntry>().Select(x => x.Id).ToList();
 
     private static DragData Drag(int animeId) => new() { DataType = nameof(DataTypes.Anime), IntegerIdentifier = animeId };
 }

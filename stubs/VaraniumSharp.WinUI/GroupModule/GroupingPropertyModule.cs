@@ -22,16 +22,17 @@ public sealed class GroupEntryStorageModel
 
 /// <summary>
 ///     Groups the collection view by properties marked <see cref="GroupingPropertyAttribute" /> and shows the view in
-///     the grid: its items, or its groups under their keys once grouped.
+///     the grid: its items, or its groups under their keys once grouped. Without a grid (no UI runs) only the view is
+///     grouped.
 /// </summary>
 public sealed class GroupingPropertyModule : ShapingPropertyModuleBase<GroupingPropertyAttribute>
 {
-    private readonly GridView _gridView;
+    private readonly GridView? _gridView;
 
-    public GroupingPropertyModule(GroupingAdvancedCollectionView collectionView, GridView gridView) : base(collectionView)
+    public GroupingPropertyModule(GroupingAdvancedCollectionView collectionView, GridView? gridView) : base(collectionView)
     {
         _gridView = gridView;
-        _gridView.ItemsSource = collectionView.View;
+        _gridView?.ItemsSource = collectionView.View;
     }
 
     /// <summary>
@@ -40,6 +41,11 @@ public sealed class GroupingPropertyModule : ShapingPropertyModuleBase<GroupingP
     public void ShapeByMultipleProperties(List<string> propertyNames)
     {
         CollectionView.GroupBy(propertyNames);
+        if (_gridView is null)
+        {
+            return;
+        }
+
         if (propertyNames.Count == 0)
         {
             _gridView.ItemsSource = CollectionView.View;
