@@ -9,6 +9,8 @@ namespace NorveRix.Models.AnimeMapping;
 /// </summary>
 public sealed class DomainAnimeMapping : IProviderEntity
 {
+    private Func<int, Task<string>>? _titleLookup;
+
     public DomainAnimeMapping()
     {
     }
@@ -38,6 +40,12 @@ public sealed class DomainAnimeMapping : IProviderEntity
     public string AnidbTitle { get; set; } = string.Empty;
 
     /// <summary>
+    ///     The AniDB side can be chosen while the mapping is set up, before it is first stored.
+    /// </summary>
+    [JsonIgnore]
+    public bool AnidbTitleInputEnabled => IsNew || InitialSetup;
+
+    /// <summary>
     ///     The program the mapping was made with.
     /// </summary>
     public string? Client { get; set; }
@@ -46,6 +54,9 @@ public sealed class DomainAnimeMapping : IProviderEntity
     ///     The user who made the mapping.
     /// </summary>
     public string? Creator { get; set; }
+
+    [JsonIgnore]
+    public bool DeleteButtonEnabled => EditState != EditState.Delete;
 
     /// <summary>
     ///     Where the mapping stands against its stored version; not stored itself.
@@ -59,6 +70,12 @@ public sealed class DomainAnimeMapping : IProviderEntity
     /// </summary>
     [JsonIgnore]
     public List<EpisodeMapping> EpisodeMappings { get; private set; } = [];
+
+    /// <summary>
+    ///     The episodes can be set once the AniDB anime is chosen, until the mapping is deleted.
+    /// </summary>
+    [JsonIgnore]
+    public bool EpisodeInputsEnabled => AnidbId is not null && EditState != EditState.Delete;
 
     public int Id { get; set; }
 
@@ -95,6 +112,9 @@ public sealed class DomainAnimeMapping : IProviderEntity
 
     public string ProviderTitle { get; set; } = string.Empty;
 
+    [JsonIgnore]
+    public bool SaveButtonEnabled => EpisodeInputsEnabled;
+
     /// <summary>
     ///     Raised when the user removes the mapping from the list being edited.
     /// </summary>
@@ -130,6 +150,39 @@ public sealed class DomainAnimeMapping : IProviderEntity
         }
 
         EpisodeMappings = episodeMappings;
+    }
+
+    /// <summary>
+    ///     Asks the list being edited to drop the mapping.
+    /// </summary>
+    public void Remove()
+    {
+        RemoveFromCollectionEvent?.Invoke(this, EventArgs.Empty);
+    }
+
+    /// <summary>
+    ///     Takes the AniDB title of <see cref="AnidbId" /> from the lookup the list being edited set; a new title
+    ///     changes the mapping.
+    /// </summary>
+    public async Task SearchForAnidbTitleAsync()
+    {
+        if (AnidbId is not { } anidbId || _titleLookup is null)
+        {
+            return;
+        }
+
+        var title = await _titleLookup(anidbId).ConfigureAwait(true);
+        if (title != AnidbTitle)
+        {
+            AnidbTitle = title;
+            EditState = EditState.Changed;
+            ValueHasChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public void SetTitleLookup(Func<int, Task<string>> titleLookup)
+    {
+        _titleLookup = titleLookup;
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
 using System.ComponentModel;
+using System.Globalization;
 using NorveRix.Models.AnimeMapping;
+using NorveRix.Models.Enumerations;
 using VaraniumSharp.Interfaces.Caching;
 
 namespace NorveRix.Models.DisplayModels;
@@ -17,11 +19,30 @@ public sealed class AnimeMappingDisplayModel : ICacheEntry, INotifyPropertyChang
         domainAnimeMapping.ExpandEpisodesIntoEpisodeMappings();
     }
 
+    /// <summary>
+    ///     The AniDB id the mapping maps from, as the user types it; text that is no number clears it.
+    /// </summary>
+    public string DisplayId
+    {
+        get => DomainAnimeMapping.AnidbId?.ToString(CultureInfo.InvariantCulture) ?? string.Empty;
+        set => DomainAnimeMapping.AnidbId = int.TryParse(value, out var anidbId) ? anidbId : null;
+    }
+
+    /// <summary>
+    ///     The provider of the id and title shown: AniDB's, the side the mapping maps from.
+    /// </summary>
+    public DataProviders DisplayProvider => DataProviders.Anidb;
+
     public string DisplayTitle { get; set; }
 
     public DomainAnimeMapping DomainAnimeMapping { get; set; }
 
     public int Id => DomainAnimeMapping.Id;
+
+    /// <summary>
+    ///     Synchronized once the Misaka Network has the mapping, Local before.
+    /// </summary>
+    public MappingLocation Location => DomainAnimeMapping.IsSynchronized ? MappingLocation.Synchronized : MappingLocation.Local;
 
     public event PropertyChangedEventHandler? PropertyChanged;
 }

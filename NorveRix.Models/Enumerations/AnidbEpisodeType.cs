@@ -32,4 +32,9 @@ public static class AnidbEpisodeType
         ["P"] = "Parody",
         ["O"] = "Other"
     };
+
+    /// <summary>
+    ///     The AniDB episode types a mapping can be set to.
+    /// </summary>
+    public static readonly List<string> AnidbTypeList = [.. EpisodeCharacterToType.Values];
 }

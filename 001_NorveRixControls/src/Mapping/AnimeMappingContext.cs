@@ -11,6 +11,7 @@ using NorveRix.Models.AnimeMapping;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FocusEngine;
+using NorveRix.Repository.ExtensionMethods;
 using NorveRix.Repository.Interfaces;
 using NorveRix.Settings.Interfaces.Provider;
 using VaraniumSharp.Attributes;
@@ -430,6 +431,8 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
                 mapping.DomainAnimeMapping.RemoveFromCollectionEvent += DomainModelOnRemoveFromCollectionEvent;
                 mapping.DomainAnimeMapping.RequestSave += DomainModelOnRequestSave;
                 mapping.DomainAnimeMapping.ValueHasChanged += DomainModelOnValueHasChanged;
+                mapping.DomainAnimeMapping.SetTitleLookup(async anidbId =>
+                    mapping.DisplayTitle = await _repositoryManager.RetrieveAnidbTitleForIdAsync(anidbId).ConfigureAwait(true));
             });
             // Auto-mapping is allowed only when no mapping is UserCreated. An empty list counts
             // as allowed because All is true on no items.
