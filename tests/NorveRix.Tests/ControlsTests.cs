@@ -1,7 +1,9 @@
 using System.ComponentModel;
 using System.Text.Json.Serialization;
 using NorveRix.Controls;
+using MisakaNetworkServer;
 using NorveRix.Controls.CharacterView;
+using NorveRix.Controls.Mapping;
 using NorveRix.Controls.Queues;
 using NorveRix.Controls.SeiyuuView;
 using NorveRix.Controls.Shared.ShapingHelper;
@@ -160,6 +162,71 @@ public partial class ControlsTests
         await focus.SetFocusAsync(999, DataTypes.Seiyuu, nameof(ControlsTests));
         await Task.Delay(200);
         Assert.Equal("Seiyuu 100", characters.DisplayInfo);
+    }
+
+    [Fact]
+    public async Task MappingsOfTheFocusedAnimeAreAddedEditedSavedCancelledRemovedAndAutoMapped()
+    {
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData());
+        var container = await StandInTests.StartAsync(misaka);
+        await StandInTests.SignInAsync(container);
+        var repositories = container.Resolve<IRepositoryManager>();
+        var beta = Anime(2, "Beta");
+        beta.Resources.AniListMalId = 77;
+        var anidbBeta = Anime(600, "Beta", "Spring 2024");
+        (anidbBeta.Provider, anidbBeta.Resources.MalIds) = (DataProviders.Anidb, [77]);
+        Assert.True(await repositories.RetrieveAnimeRepository(DataProviders.AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha"), beta]));
+        Assert.True(await repositories.RetrieveAnimeRepository(DataProviders.Anidb).BatchAddOrUpdateAsync([anidbBeta]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500, "1-12", "1-12"), Mapping(1, 501, "13-24", "1-12")]));
+        var focus = container.Resolve<IFocusManager>();
+        var dialogs = (Dialogs)container.Resolve<IDialogs>();
+        var context = container.Resolve<AnimeMappingContext>();
+
+        await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.AnimeMappings.Count == 2);
+
+        // One added and edited as the row's inputs do, then cancelled once the user confirms.
+        context.AddNewMapping();
+        var added = context.AnimeMappings[2];
+        Assert.True(context.CollectionHasChanges);
+        await CancelAsync(false);
+        Assert.Equal(3, context.AnimeMappings.Count);
+        await CancelAsync(true);
+        Assert.Equal(2, context.AnimeMappings.Count);
+
+        // Added again, edited and saved: the Misaka Network has the three; an id that is no number chooses nothing.
+        context.AddNewMapping();
+        added = context.AnimeMappings[2];
+        added.DisplayId = "x";
+        await added.DomainAnimeMapping.SearchForAnidbTitleAsync();
+        Assert.Equal(EditState.New, added.DomainAnimeMapping.EditState);
+        added.DisplayId = "502";
+        (added.DomainAnimeMapping.AnidbEpisodes, added.DomainAnimeMapping.ProviderEpisodes) = ("1-3", "13-15");
+        await added.DomainAnimeMapping.SearchForAnidbTitleAsync();
+        context.SaveAnimeMappings();
+        await Until(() => misaka.Data.Mappings.SingleOrDefault(x => x.ProviderId == 1)?.MappingDetails.Count == 3);
+        Assert.Contains(misaka.Data.Mappings.Single().MappingDetails, x => x is { AnidbId: 502, AnidbEpisodes: "1-3" });
+
+        // One removed and the rest saved.
+        await Until(() => context.AnimeMappings.Count == 3 && context.GridEnabled);
+        context.AnimeMappings.Single(x => x.DomainAnimeMapping.AnidbId == 500).DomainAnimeMapping.Remove();
+        Assert.True(context.SaveButtonEnabled);
+        context.SaveAnimeMappings();
+        await Until(() => misaka.Data.Mappings.Single(x => x.ProviderId == 1).MappingDetails.Select(x => x.AnidbId).Order().SequenceEqual([501, 502]));
+
+        // The automatic mapping maps the second anime by its MAL id.
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.AnimeMappings.Count == 0);
+        await context.RunAutoMappingAsync();
+        await Until(() => context.AnimeMappings.Count == 1);
+        Assert.Equal((600, "1-12"), (context.AnimeMappings[0].DomainAnimeMapping.AnidbId, context.AnimeMappings[0].DomainAnimeMapping.AnidbEpisodes));
+        await Until(() => misaka.Data.Mappings.Any(x => x.ProviderId == 2));
+
+        async Task CancelAsync(bool answer)
+        {
+            dialogs.ConfirmationAnswerWithoutUi = answer;
+            await context.CancelChanges();
+        }
     }
 
     private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)

@@ -364,7 +364,7 @@ public class StandInTests
     /// <summary>
     ///     Signs in as the desktop app does: through the browser (the stand-in below), then connects to the hub.
     /// </summary>
-    private static async Task<VaraniumSharp.Oidc.Models.TokenData?> SignInAsync(ContainerSetup container)
+    internal static async Task<VaraniumSharp.Oidc.Models.TokenData?> SignInAsync(ContainerSetup container)
     {
         var tokens = container.Resolve<IXeTokenManager>();
         await tokens.PopulateDataAsync();
@@ -398,7 +398,7 @@ public class StandInTests
         return folder;
     }
 
-    private static Task<ContainerSetup> StartAsync(MisakaNetworkHost? misaka = null, AnidbUdpHost? anidb = null) =>
+    internal static Task<ContainerSetup> StartAsync(MisakaNetworkHost? misaka = null, AnidbUdpHost? anidb = null) =>
         TestStart.StartAsync(TestStart.NewFolder(), container =>
         {
             if (misaka is not null)

@@ -96,28 +96,46 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
     #region Control Methods
 
     /// <summary>
+    ///     Called when add button is pressed: adds a new mapping for the focused anime
+    /// </summary>
+    public void AddNewMapping()
+    {
+        if (_focusedAnime is null)
+            return;
+        var mapping = new AnimeMappingDisplayModel(new DomainAnimeMapping(_focusedAnime.Id, _focusedAnime.DomainAnime.Provider, EditState.New)
+        {
+            IsNew = true, InitialSetup = true, MappingType = MappingTypes.UserCreated, ProviderTitle = _focusedAnime.DomainAnime.Title
+        });
+        AnimeMappings.Add(mapping);
+        mapping.DomainAnimeMapping.RemoveFromCollectionEvent += DomainModelOnRemoveFromCollectionEvent;
+        mapping.DomainAnimeMapping.RequestSave += DomainModelOnRequestSave;
+        mapping.DomainAnimeMapping.ValueHasChanged += DomainModelOnValueHasChanged;
+        mapping.DomainAnimeMapping.SetTitleLookup(async anidbId =>
+            mapping.DisplayTitle = await _repositoryManager.RetrieveAnidbTitleForIdAsync(anidbId).ConfigureAwait(true));
+        CollectionHasChanges = true;
+        SaveButtonEnabled = false;
+        AutoMapEnabled = false;
+    }
+
+    /// <summary>
     ///     Called when cancel button is pressed
     /// </summary>
     public async Task CancelChanges()
     {
-        // Without a XamlRoot the confirmation dialog has nowhere to show, so cancel does nothing.
-        if (_xamlRootHelper.XamlRoot is not null)
-        {
-            var result = await _dialogs
-                .ShowConfirmationDialog("Are you sure?"
-                    , "This will undo all your changes, are you sure?"
-                    , _xamlRootHelper.XamlRoot)
-                .ConfigureAwait(false);
-            if (!result)
-                return;
-            // Rebuilds from the in-memory focused anime, discarding local edits to the list.
-            if (_focusedAnime is not null)
-                SetupMappings(_focusedAnime);
-            ButtonsEnabled = _focusedAnime is not null;
-            AutoMapEnabled = _focusedAnime is not null;
-            CollectionHasChanges = false;
-            SaveButtonEnabled = false;
-        }
+        var result = await _dialogs
+            .ShowConfirmationDialog("Are you sure?"
+                , "This will undo all your changes, are you sure?"
+                , _xamlRootHelper.XamlRoot)
+            .ConfigureAwait(false);
+        if (!result)
+            return;
+        // Rebuilds from the in-memory focused anime, discarding local edits to the list.
+        if (_focusedAnime is not null)
+            SetupMappings(_focusedAnime);
+        ButtonsEnabled = _focusedAnime is not null;
+        AutoMapEnabled = _focusedAnime is not null;
+        CollectionHasChanges = false;
+        SaveButtonEnabled = false;
     }
 
     #endregion
@@ -379,7 +397,7 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
         if (_focusedAnime is not null)
             SetupMappings(_focusedAnime);
         else
-            _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() => AnimeMappings.Clear(UnhookAction));
+            _dispatcherQueueHelper.ExecuteOnDispatcherQueue(() => AnimeMappings.Clear(UnhookAction));
         ButtonsEnabled = _focusedAnime is not null;
         CollectionHasChanges = false;
     }
@@ -419,9 +437,9 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
     /// <param name="anime">The anime to map</param>
     private void SetupMappings(AnimeDisplayModel anime)
     {
-        // This work is queued, not run inline, so AnimeMappings is not yet repopulated when this
-        // method returns.
-        _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() =>
+        // On the UI thread this runs inline; from another thread it is queued, so AnimeMappings is
+        // not yet repopulated when this method returns.
+        _dispatcherQueueHelper.ExecuteOnDispatcherQueue(() =>
         {
             AnimeMappings.Clear(UnhookAction);
             // The anime's mappings are display models already; each is hooked so its edits reach this context.

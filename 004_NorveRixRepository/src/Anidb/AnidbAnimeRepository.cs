@@ -236,11 +236,9 @@ public sealed class AnidbAnimeRepository : AnimeRepositoryBase<AnidbAnimeStorage
         _preloadedMalAnime ??= [];
 
         // NOTE: This should trim itself when a MAL anime is linked since it won't be an Initial ID anymore then.
-        var initialIds  = model.Resources.MalIds.Except(storageEntity.MalAnime?.Select(x => x.Id) ?? []).ToList();
-        // Ids already linked to this entity were removed above, and this step also drops ids
-        // already in the database, so only ids with no row at all get placeholders.
-        var existingIds = await context.MalAnimeStorage.Where(x => initialIds.Contains(x.Id)).Select(x => x.Id).ToListAsync().ConfigureAwait(false);
-        var newIds      = initialIds.Except(existingIds).ToList();
+        // Ids already linked to this entity are left out; the others are linked to their rows, and
+        // ids with no row at all get placeholders.
+        var newIds  = model.Resources.MalIds.Except(storageEntity.MalAnime?.Select(x => x.Id) ?? []).ToList();
 
         if (newIds.Count == 0)
             return;
