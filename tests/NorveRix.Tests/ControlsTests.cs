@@ -1,17 +1,25 @@
 using System.ComponentModel;
+using System.Text.Json;
 using System.Text.Json.Serialization;
 using NorveRix.Controls;
+using AnidbUdpServer;
 using MisakaNetworkServer;
 using NorveRix.Controls.CharacterView;
+using NorveRix.Controls.ControlsMediaPlayback;
 using NorveRix.Controls.Mapping;
 using NorveRix.Controls.Queues;
 using NorveRix.Controls.SeiyuuView;
 using NorveRix.Controls.Shared.ShapingHelper;
 using NorveRix.Controls.SharedContext;
+using NorveRix.Management.Interfaces.Caches;
 using NorveRix.Management.Interfaces.Managers;
+using NorveRix.Management.Interfaces.Settings;
 using NorveRix.Models.Anime;
 using NorveRix.Models.DisplayModels;
+using NorveRix.Models.DragAndDrop;
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.SettingPersistence;
+using NorveRix.Settings.MediaPlayback;
 using NorveRix.Repository.Interfaces;
 using VaraniumSharp.DependencyInjection;
 using VaraniumSharp.WinUI.Dialog;
@@ -226,6 +234,84 @@ public partial class ControlsTests
         {
             dialogs.ConfirmationAnswerWithoutUi = answer;
             await context.CancelChanges();
+        }
+    }
+
+    [Fact]
+    public async Task ThePlaylistIsFilledFromDropsAndPlayedInTheConfiguredPlayer()
+    {
+        var (series, dropZone, library) = StandInTests.Folders();
+        var episodes = new[] { StandInTests.Video(series, "[Group] Alpha - 01.mkv", 1), StandInTests.Video(series, "[Group] Alpha - 02.mkv", 2) };
+        using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [StandInTests.AnidbFile(episodes[0], 1), StandInTests.AnidbFile(episodes[1], 2)] });
+        var updated = new DateTime(2024, 4, 1);
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
+        {
+            Anime = [StandInTests.Anime(21, MisakaNetwork.TransferModels.Enumerations.DataProviders.AniList, "Alpha", updated)],
+            Mappings = [StandInTests.Mapping(21, 1, "Alpha", updated)]
+        });
+        var container = await StandInTests.StartImportAsync(misaka, anidb, dropZone, library);
+        Directory.Move(series, Path.Combine(dropZone, "Alpha"));
+        var files = container.Resolve<IFileCache>();
+        await Until(async () => (await files.RetrieveEntryItemAsync(21))?.Files.Count(x => x.KnownFile is not null) == 2);
+        var second = (await files.RetrieveEntryItemAsync(21))!.Files.Single(x => x.KnownFile!.EpisodeNumber == 2);
+        // The stand-in's anime carry no type; the mapping's episodes are TV. Held, the anime stays in the cache as set.
+        (await container.Resolve<IGlobalCache>().RetrieveEntryItemAsync(21))!.DomainAnime.Type = "TV";
+
+        // The player configured as the default one is the one the controls connect to.
+        var port = StandInTests.FreePort();
+        var driver = new MediaPlayerDriverSettings
+        {
+            ConfigurationGuid = Guid.NewGuid(), ConfigurationName = "MPC-HC", DriverId = new Guid("5609a49b-2de3-41a8-bfdd-3db8e3464add"),
+            ExecutablePath = Path.Combine(AppContext.BaseDirectory, "mpc-hc64"), Port = port
+        };
+        var options = new SharedPlaybackOptions { AvailableSettings = [new MediaPlayerDriverSettings(), driver], DefaultSettingId = driver.ConfigurationGuid };
+        Assert.True(await container.Resolve<ISettingManager>().SaveSettingsAsync(new DomainSettingModel(SharedPlaybackOptions.SettingName) { Value = JsonSerializer.Serialize(options) }));
+        var controls = container.Resolve<MediaPlayerControlContext>();
+        var playlist = container.Resolve<PlaylistContext>();
+        Assert.Equal(("MPC-HC", true), (controls.SelectedDriver?.ConfigurationName, controls.ConnectButtonEnabled));
+
+        // The anime dropped gives its next episode; a file dropped gives itself; anime and files together give nothing.
+        var fileDrag = new DragData
+        {
+            DataType = nameof(DataTypes.File), IntegerIdentifier = second.Id,
+            StringIdentifier = JsonSerializer.Serialize(new FileAnimeDragData { AnimeId = 21, AnimeTitle = "Alpha", AnimeType = "TV" })
+        };
+        Assert.False(playlist.DragModule.InternalDragOverFunc!(0, [Drag(21), fileDrag]));
+        await playlist.DragModule.InternalDataDropFunc!([Drag(21), fileDrag], 0);
+        Assert.Empty(playlist.MediaPlayerManager.Playlist);
+        await playlist.DragModule.InternalDataDropFunc!([Drag(21)], 0);
+        // A file dragged from the files pane while no anime is shown there carries no anime: it is left out.
+        var first = (await files.RetrieveEntryItemAsync(21))!.Files.Single(x => x.KnownFile!.EpisodeNumber == 1);
+        await playlist.DragModule.InternalDataDropFunc!([new DragData { DataType = nameof(DataTypes.File), IntegerIdentifier = first.Id, StringIdentifier = "" }, fileDrag], 1);
+        Assert.Equal([1, 2], playlist.MediaPlayerManager.Playlist.Select(x => x.AttachedFile!.KnownFile!.EpisodeNumber));
+
+        var environment = new Dictionary<string, string> { ["MPCHC_PORT"] = port.ToString(), ["MPCHC_EXIT_ON_DISCONNECT"] = "1" };
+        foreach (var (name, value) in environment)
+        {
+            Environment.SetEnvironmentVariable(name, value);
+        }
+
+        try
+        {
+            // Play connects to the player first and plays the first episode; the connect button then disconnects.
+            await controls.PlayPauseAsync();
+            Assert.True(controls.MediaPlayerManager.IsConnected);
+            var player = controls.MediaPlayerManager.MediaPlayer!;
+            await Until(() => player.IsPlaying && Path.GetFileName(player.CurrentFile) == Path.GetFileName(playlist.MediaPlayerManager.Playlist[0].AttachedFile!.FilePath));
+            await controls.PlayPauseAsync();
+            await Until(() => player.IsPaused);
+            await controls.MediaPlayerManager.StopPlaybackAsync();
+            await Until(() => player.IsStopped);
+            await controls.ConnectToMediaPlayerAsync();
+            await Until(() => !controls.MediaPlayerManager.IsConnected);
+        }
+        finally
+        {
+            controls.MediaPlayerManager.MediaPlayer?.Disconnect();
+            foreach (var name in environment.Keys)
+            {
+                Environment.SetEnvironmentVariable(name, null);
+            }
         }
     }
 

@@ -262,7 +262,7 @@ public class StandInTests
     ///     the library and the empty drop zone as roots and waits for their first scans. A folder dropped into the drop
     ///     zone after that is imported.
     /// </summary>
-    private static async Task<ContainerSetup> StartImportAsync(MisakaNetworkHost misaka, AnidbUdpHost anidb, string dropZone, string library)
+    internal static async Task<ContainerSetup> StartImportAsync(MisakaNetworkHost misaka, AnidbUdpHost anidb, string dropZone, string library)
     {
         var container = await StartAsync(misaka, anidb);
         InstallAvDump(container.Resolve<DataPathHelper>());
@@ -290,7 +290,7 @@ public class StandInTests
     /// <summary>
     ///     A series folder to drop, the drop zone and the library, on one file system.
     /// </summary>
-    private static (string Series, string DropZone, string Library) Folders()
+    internal static (string Series, string DropZone, string Library) Folders()
     {
         var folder = TestStart.NewFolder();
         return (Directory.CreateDirectory(Path.Combine(folder, "Alpha")).FullName,
@@ -298,7 +298,7 @@ public class StandInTests
             Directory.CreateDirectory(Path.Combine(folder, "Library")).FullName + Path.DirectorySeparatorChar);
     }
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         using var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -328,7 +328,7 @@ public class StandInTests
     /// <summary>
     ///     A video file large enough for the MediaInfo step, starting with the Matroska header.
     /// </summary>
-    private static (string Path, byte[] Content) Video(string folder, string name, int seed)
+    internal static (string Path, byte[] Content) Video(string folder, string name, int seed)
     {
         var content = new byte[300 * 1024];
         new Random(seed).NextBytes(content);
@@ -341,20 +341,20 @@ public class StandInTests
     private static string Ed2K(byte[] content) =>
         Convert.ToHexString(HashFactory.Crypto.CreateMD4().ComputeBytes(content).GetBytes()).ToLowerInvariant();
 
-    private static Dictionary<string, JsonElement> AnidbFile((string Path, byte[] Content) file, int episode) => new Dictionary<string, object>
+    internal static Dictionary<string, JsonElement> AnidbFile((string Path, byte[] Content) file, int episode) => new Dictionary<string, object>
     {
         ["fid"] = 100 + episode, ["aid"] = 1, ["eid"] = 1000 + episode, ["gid"] = 7, ["size"] = file.Content.Length, ["ed2k"] = Ed2K(file.Content),
         ["crc32"] = Crc32.HashToUInt32(file.Content).ToString("x8"), ["fileType"] = "mkv", ["length"] = 1440, ["episodeNumber"] = episode.ToString(),
         ["romajiName"] = "Arufa", ["episodeName"] = $"Episode {episode}", ["groupName"] = "Group"
     }.ToDictionary(x => x.Key, x => JsonSerializer.SerializeToElement(x.Value));
 
-    private static UnifiedAnimeData Anime(int id, MisakaProvider provider, string title, DateTime updated) =>
+    internal static UnifiedAnimeData Anime(int id, MisakaProvider provider, string title, DateTime updated) =>
         new() { Id = id, Provider = provider, Title = title, Episodes = 12, LastUpdate = updated, RetrievalStrategy = RetrievalStrategy.Fresh };
 
     private static UnifiedImage Image(int entryId, MisakaProvider provider, UnifiedType type, DateTime updated) =>
         new() { Id = entryId, EntryId = entryId, Provider = provider, DataType = type, ImageFound = true, LastUpdate = updated, Data = [0xFF, 0xD8, 0xFF, (byte)entryId] };
 
-    private static UnifiedAnimeMapping Mapping(int aniListId, int anidbId, string title, DateTime updated) => new()
+    internal static UnifiedAnimeMapping Mapping(int aniListId, int anidbId, string title, DateTime updated) => new()
     {
         Provider = MisakaProvider.AniList, ProviderId = aniListId, UpdateDate = updated,
         MappingDetails = [new UnifiedMappingDetail { AnidbId = anidbId, AnidbEpisodeType = "Normal", AnidbEpisodes = "1-12", ProviderEpisodes = "1-12",
@@ -417,9 +417,9 @@ public class StandInTests
             container.RegisterInstance<IExtendedDialogs>(new DialogsWithoutDatePicker());
         });
 
-    private static Task WaitForAsync(Func<bool> condition) => WaitForAsync(() => Task.FromResult(condition()));
+    internal static Task WaitForAsync(Func<bool> condition) => WaitForAsync(() => Task.FromResult(condition()));
 
-    private static async Task WaitForAsync(Func<Task<bool>> condition, int seconds = 40)
+    internal static async Task WaitForAsync(Func<Task<bool>> condition, int seconds = 40)
     {
         var watch = Stopwatch.StartNew();
         while (!await condition())

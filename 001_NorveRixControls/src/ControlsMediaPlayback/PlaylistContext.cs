@@ -142,7 +142,7 @@ public sealed class PlaylistContext : ContextBase
         {
             // Deserialize throws a JsonException on malformed payload text, which aborts the whole
             // file drop.
-            var entriesToCheck = dropData.Where(x => x.IntegerIdentifier.HasValue && x.StringIdentifier is not null)
+            var entriesToCheck = dropData.Where(x => x.IntegerIdentifier.HasValue && !string.IsNullOrEmpty(x.StringIdentifier))
                 .Select(x =>
                     (id: x.IntegerIdentifier!.Value,
                         fileAnimeDragData: JsonSerializer.Deserialize<FileAnimeDragData>(x.StringIdentifier!))).ToList();

@@ -288,10 +288,10 @@ public sealed class WatchManager : IWatchManager, IWatchMethodRelay
             .ThenBy(x => x.Root?.Status ?? RootStatus.Unknown)
             .ToList() ?? [];
         // Candidates are ordered by root type and then by root status. When isOnline is set, the
-        // first one whose root is Ok or Local wins and null is possible. Otherwise the first one
+        // first one whose root is Online or Local wins and null is possible. Otherwise the first one
         // wins regardless of availability.
         var episode = isOnline
-            ? episodes.Find(x => x.Root?.Status is RootStatus.Ok or RootStatus.Local)
+            ? episodes.Find(x => x.Root?.Status is RootStatus.Online or RootStatus.Local)
             : episodes.FirstOrDefault();
         
         return episode;
