@@ -5,6 +5,7 @@ using NorveRix.Controls;
 using AnidbUdpServer;
 using MisakaNetworkServer;
 using NorveRix.Controls.CharacterView;
+using NorveRix.Controls.ControlsFiles.ImportFlow;
 using NorveRix.Controls.ControlsMediaPlayback;
 using NorveRix.Controls.Mapping;
 using NorveRix.Controls.Queues;
@@ -18,6 +19,7 @@ using NorveRix.Models.Anime;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.DragAndDrop;
 using NorveRix.Models.Enumerations;
+using NorveRix.Models.FileProcessing;
 using NorveRix.Models.SettingPersistence;
 using NorveRix.Settings.MediaPlayback;
 using NorveRix.Repository.Interfaces;
@@ -313,6 +315,39 @@ public partial class ControlsTests
                 Environment.SetEnvironmentVariable(name, null);
             }
         }
+    }
+
+    [Fact]
+    public async Task ImportTicketsAreCountedByStepAndTheSelectedOneIsDetailed()
+    {
+        var folder = TestStart.NewFolder();
+        var container = await TestStart.StartAsync(folder);
+        var context = container.Resolve<ImportTicketViewerContext>();
+        await context.InitAsync(null!);
+        Assert.Equal(0, context.TotalItems);
+
+        var library = Path.Combine(folder, "library");
+        Directory.CreateDirectory(library);
+        foreach (var seed in new[] { 1, 2 })
+        {
+            await File.WriteAllBytesAsync(Path.Combine(library, $"Alpha - 0{seed}.mkv"), Video(seed));
+        }
+
+        var (_, flow) = await AddRootAsync(container, library);
+        // The root's scan and a ticket for each file, each counted under the status of its step.
+        await Until(() => context.TotalItems == 3 && context.CollectionView.View.Count == 3 && flow.GetStepCounts().Sum(x => x.Value) == 3);
+        await Until(() => context.FlowCompletedItems + context.RunningItems + context.WaitingItems + context.ErrorItems + context.WaitingForFeedbackItems + context.WontProcessItems == 3
+                          && context.ErrorItems == flow.GetStepCounts().GetValueOrDefault(ProcessingStepStatus.Failed));
+
+        // The details panes show the first ticket selected in the viewer.
+        var tickets = flow.ExecuteLockedQuery(x => x.Where(z => z.Operation == FileOperation.Import).OrderBy(z => z.Filename).ToList());
+        context.SetSelectedItems(tickets);
+        Assert.Equal(tickets, flow.SelectedItems);
+        context.SetSelectedItems([tickets[1]]);
+        var shown = Assert.Single(flow.SelectedItems);
+        Assert.Equal(("Alpha - 02.mkv", library, '/'), (shown.Filename, shown.Folder, shown.Root?.Drive?.DriveLetter));
+        context.SetSelectedItems([]);
+        Assert.Empty(flow.SelectedItems);
     }
 
     private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)
