@@ -20,6 +20,7 @@ using NorveRix.Models.DisplayModels;
 using NorveRix.Models.DragAndDrop;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.FileProcessing;
+using NorveRix.Models.Files;
 using NorveRix.Models.SettingPersistence;
 using NorveRix.Settings.MediaPlayback;
 using NorveRix.Repository.Interfaces;
@@ -350,6 +351,34 @@ public partial class ControlsTests
         Assert.Empty(flow.SelectedItems);
     }
 
+    [Fact]
+    public async Task DraggedAnimeAreDroppedIntoAQueueInPlaceOnce()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha"), Anime(2, "Beta"), Anime(3, "Gamma"), Anime(4, "Delta"));
+        await container.Resolve<IQueueManager>().AddNewNamedQueueAsync("Later");
+        var list = container.Resolve<QueueListContext>();
+        var view = container.Resolve<QueueContext>();
+        // The drag data the anime panes' items carry, as the drag start writes it.
+        var anime = (await container.Resolve<IGlobalCache>().RetrieveEntryItemsAsync([1, 2, 3, 4])).OrderBy(x => x.Id).Select(Drag).ToList();
+        await list.DragModule.InternalDataDropFunc!(anime[..2], 0);
+        list.SelectedItem = list.QueueManager.Queues[0];
+        await Until(() => view.Queue?.QueueEntries.Count == 2);
+
+        // Over the queue list a drop is allowed while something dragged is not in the queue; over no queue it is not.
+        Assert.False(list.DragModule.InternalDragOverFunc!(0, anime[..2]));
+        Assert.True(list.DragModule.InternalDragOverFunc!(0, [anime[0], anime[2]]));
+        Assert.True(list.QueueManager.Queues[0].IsHovered);
+        Assert.False(list.DragModule.InternalDragOverFunc!(5, [anime[2]]));
+
+        // Into the queue's view the anime go where they are dropped, and then count as in the queue; a file is no anime.
+        var file = Drag(new DomainUserFileModel { Id = 3 });
+        Assert.Equal(2, view.DragModule.InternalDropDuplicateCheckFunc!(anime[..2]));
+        await view.DragModule.InternalDataDropFunc!([anime[2], anime[3], file], 1);
+        Assert.Equal([1, 3, 4, 2], view.Queue!.QueueEntries.Select(x => x.Id));
+        Assert.Equal(2, view.DragModule.InternalDropDuplicateCheckFunc!([anime[2], anime[3]]));
+        Assert.False(view.SaveInProgress);
+    }
+
     private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)
     {
         var container = await TestStart.StartAsync(TestStart.NewFolder());
@@ -360,4 +389,6 @@ public partial class ControlsTests
     private static List<int> Ids(IEnumerable<object> items) => items.Cast<ICacheEntry>().Select(x => x.Id).ToList();
 
     private static DragData Drag(int animeId) => new() { DataType = nameof(DataTypes.Anime), IntegerIdentifier = animeId };
+
+    private static DragData Drag(IIntegerDragItem item) => new() { DataType = item.EntryType, IntegerIdentifier = item.Identifier };
 }

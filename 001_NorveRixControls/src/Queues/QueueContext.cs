@@ -236,7 +236,8 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
             var entries = await _globalCache.RetrieveEntryItemsAsync(ids).ConfigureAwait(false);
             foreach (var animeEntry in entries)
             {
-                await _queueManager.InsertAnimeInQueueAsync(animeEntry, Queue, index).ConfigureAwait(false);
+                // Each entry goes after the one dropped before it, so the dropped entries keep their order.
+                await _queueManager.InsertAnimeInQueueAsync(animeEntry, Queue, index++).ConfigureAwait(false);
                 // Each entry is released from the global cache once its insert completes.
                 _globalCache.EntryNoLongerUsed(animeEntry.Id);
             }
@@ -311,8 +312,10 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
         if (e != null && e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
         {
             // An Add of the held id within the window is a move. The id is restored and the new
-            // order is saved. Other adds leave _queueIds untouched.
-            if (e.NewItems[0] is AnimeDisplayModel anime && anime.Id == _removedId)
+            // order is saved. Other adds only join _queueIds.
+            if (e.NewItems[0] is AnimeDisplayModel added && added.Id != _removedId)
+                _queueIds.Add(added.Id);
+            else if (e.NewItems[0] is AnimeDisplayModel anime && anime.Id == _removedId)
             {
                 _queueIds.Add(anime.Id);
                 _removedId = null;
