@@ -37,6 +37,7 @@ using VaraniumSharp.Interfaces.GenericHelpers;
 using VaraniumSharp.WinUI.Dialog;
 using VaraniumSharp.WinUI.Interfaces.Dialogs;
 using Xunit;
+using static NorveRix.Tests.ManagementJobTests;
 using DataProviders = NorveRix.Models.Enumerations.DataProviders;
 using MisakaProvider = MisakaNetwork.TransferModels.Enumerations.DataProviders;
 
@@ -84,7 +85,7 @@ public partial class ControlsTests
         var folder = TestStart.NewFolder();
         var container = await TestStart.StartAsync(folder);
         var repositories = container.Resolve<IRepositoryManager>();
-        var root = await AddRootAsync(repositories, folder);
+        var root = await AddPrimaryRootAsync(repositories, folder);
         var known = await KnownFileAsync(repositories, 500, 1);
         Assert.True(await repositories.RetrieveFileRepository().BatchAddOrUpdateAsync(
             [UserFile(root.Id, known.Id, folder, "a.mkv"), UserFile(root.Id, known.Id, folder, "b.mkv"), UserFile(root.Id, known.Id, folder, "c.mkv")]));
@@ -117,8 +118,8 @@ public partial class ControlsTests
         var container = await TestStart.StartAsync(folder);
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha"), Anime(2, "Beta")]));
-        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500), Mapping(2, 600)]));
-        var root = await AddRootAsync(repositories, folder);
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([SeriesMapping(1, 500), SeriesMapping(2, 600)]));
+        var root = await AddPrimaryRootAsync(repositories, folder);
         var known = new[] { await KnownFileAsync(repositories, 500, 1), await KnownFileAsync(repositories, 500, 2), await KnownFileAsync(repositories, 600, 1) };
 
         Assert.True(await repositories.RetrieveFileRepository().BatchAddOrUpdateAsync(
@@ -167,7 +168,7 @@ public partial class ControlsTests
         var container = await TestStart.StartAsync(TestStart.NewFolder(), x => x.RegisterInstance<IComputerIdAssistant>(new FixedComputerId()));
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha"), Anime(2, "Beta")]));
-        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500), Mapping(2, 600)]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([SeriesMapping(1, 500), SeriesMapping(2, 600)]));
         var watchManager = container.Resolve<IWatchManager>();
         await watchManager.MarkEpisodeAsWatchedAsync(1, 1);
         await watchManager.MarkEpisodeAsWatchedAsync(2, 1);
@@ -201,7 +202,7 @@ public partial class ControlsTests
         var container = await StandInTests.StartAsync(misaka, x => x.RegisterInstance<IStaticMethodWrapper>(browser));
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(21, "Alpha")]));
-        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(21, 500, primary: true)]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([SeriesMapping(21, 500, primary: true)]));
         await StandInTests.SignInAsync(container);
 
         var context = container.Resolve<SourceLinkContext>();
@@ -371,7 +372,7 @@ public partial class ControlsTests
     private static void SetSelection<T>(object context, List<T> items) =>
         context.GetType().GetField("_selectedItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.SetValue(context, items);
 
-    private static async Task<DomainStorageRoot> AddRootAsync(IRepositoryManager repositories, string directory)
+    private static async Task<DomainStorageRoot> AddPrimaryRootAsync(IRepositoryManager repositories, string directory)
     {
         var drive = new DomainDrive { DriveLetter = 'D', DriveType = NorveRix.Models.Enumerations.DriveType.SolidState, BusType = DriveBus.Sata };
         await repositories.RetrieveRootRepository().AddOrUpdateDriveAsync(drive);
@@ -382,12 +383,7 @@ public partial class ControlsTests
 
     private static DomainBlacklistModel Entry(string fingerprint, string reason) => new() { Fingerprint = fingerprint, Reason = reason };
 
-    private static DomainAnime Anime(int id, string title) => new()
-    {
-        Id = id, Provider = AniList, Title = title, Season = "Spring 2024", Type = "TV", Episodes = 12, DurationInMinutes = 24, LastUpdate = DateTime.Now
-    };
-
-    private static DomainAnimeMapping Mapping(int providerId, int anidbId, bool primary = false) => new(providerId, AniList)
+    private static DomainAnimeMapping SeriesMapping(int providerId, int anidbId, bool primary = false) => new(providerId, AniList)
     {
         PrimaryMapping = primary, AnidbId = anidbId, AnidbEpisodes = "1-12", AnidbEpisodeType = "Normal", ProviderEpisodes = "1-12", ProviderEpisodeType = "TV", LastUpdate = DateTime.Now
     };
@@ -408,18 +404,6 @@ public partial class ControlsTests
     {
         RootId = rootId, KnownFileId = knownFileId, Folder = folder, Filename = filename, Ed2K = "ed2k", Size = 700, Fingerprint = filename, LastUpdate = DateTime.Now
     };
-
-    private static async Task Until(Func<bool> condition) => await Until(() => Task.FromResult(condition()));
-
-    private static async Task Until(Func<Task<bool>> condition)
-    {
-        var timeout = DateTime.Now.AddSeconds(40);
-        while (!await condition())
-        {
-            Assert.True(DateTime.Now < timeout, "Timed out waiting for the job");
-            await Task.Delay(100);
-        }
-    }
 
     /// <summary>
     ///     In place of the shell: records what would be opened in the browser.

@@ -1,6 +1,39 @@
+using System.ComponentModel;
+using System.Text.Json;
 using System.Text.Json.Serialization;
 using NorveRix.Controls;
+using AnidbUdpServer;
+using MisakaNetworkServer;
+using NorveRix.Controls.CharacterView;
+using NorveRix.Controls.ControlsFiles.ImportFlow;
+using NorveRix.Controls.ControlsMediaPlayback;
+using NorveRix.Controls.Mapping;
+using NorveRix.Controls.Queues;
+using NorveRix.Controls.SeiyuuView;
+using NorveRix.Controls.Shared.ShapingHelper;
+using NorveRix.Controls.SharedContext;
+using NorveRix.Management.Interfaces.Caches;
+using NorveRix.Management.Interfaces.Managers;
+using NorveRix.Management.Interfaces.Settings;
+using NorveRix.Models.Anime;
+using NorveRix.Models.DisplayModels;
+using NorveRix.Models.DragAndDrop;
+using NorveRix.Models.Enumerations;
+using NorveRix.Models.FileProcessing;
+using NorveRix.Models.Files;
+using NorveRix.Models.SettingPersistence;
+using NorveRix.Settings.MediaPlayback;
+using NorveRix.Repository.Interfaces;
+using VaraniumSharp.DependencyInjection;
+using VaraniumSharp.WinUI.Dialog;
+using VaraniumSharp.Interfaces.Caching;
+using VaraniumSharp.WinUI.DragAndDrop;
+using VaraniumSharp.WinUI.FilterModule;
+using VaraniumSharp.WinUI.GroupModule;
+using VaraniumSharp.WinUI.Interfaces.Dialogs;
+using VaraniumSharp.WinUI.SortModule;
 using Xunit;
+using static NorveRix.Tests.ManagementJobTests;
 
 namespace NorveRix.Tests;
 
@@ -20,4 +53,331 @@ public partial class ControlsTests
         Assert.True(contexts.Count > 15);
         Assert.All(contexts, x => Assert.IsType(x, container.Resolve(x)));
     }
+
+    [Fact]
+    public async Task QueuesAreListedRenamedFilledReorderedAndDeleted()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha"), Anime(2, "Beta"), Anime(3, "Gamma"));
+        var queues = container.Resolve<IQueueManager>();
+        await queues.AddNewNamedQueueAsync("Later");
+        await queues.AddNewNamedQueueAsync("Soon");
+        var list = container.Resolve<QueueListContext>();
+        var view = container.Resolve<QueueContext>();
+        var dialogs = (Dialogs)container.Resolve<IDialogs>();
+        Assert.Equal(["Later", "Soon"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+
+        // Renamed through the dialog's answer; an empty name is refused.
+        list.SelectedItem = list.QueueManager.Queues[1];
+        dialogs.TextInputAnswerWithoutUi = "";
+        await list.RenameSelectedQueueAsync();
+        dialogs.TextInputAnswerWithoutUi = "Asap";
+        await list.RenameSelectedQueueAsync();
+        Assert.Equal(["Asap", "Later"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+        Assert.Equal("Asap", list.SelectedItem?.DomainQueue.Name);
+
+        // Anime dropped on a queue; what isn't anime is left out.
+        await list.DragModule.InternalDataDropFunc!([Drag(1), Drag(2), Drag(3), new DragData { DataType = nameof(DataTypes.Character), IntegerIdentifier = 1 }], 0);
+        await Until(() => view.Queue?.QueueEntries.Count == 3);
+        Assert.Equal(["Alpha", "Beta", "Gamma"], view.Queue!.QueueEntries.Select(x => x.DomainAnime.Title));
+        Assert.Equal((3, 36, 36 * 24 * 60L), (view.Queue.DomainQueue.ItemsInQueue, view.Queue.DomainQueue.TotalEpisodes, view.Queue.DomainQueue.TotalDurationInSeconds));
+
+        // An entry deleted, then the order changed as the list does it: removed and put back elsewhere.
+        view.SelectedItem = view.Queue.QueueEntries[1];
+        Assert.True(view.EnableDeleteButton);
+        await view.DeleteSelectedEntryAsync();
+        var gamma = view.Queue.QueueEntries[1];
+        view.Queue.QueueEntries.RemoveAt(1);
+        view.Queue.QueueEntries.Insert(0, gamma);
+        var repository = container.Resolve<IRepositoryManager>().RetrieveQueueRepository();
+        await Until(async () => (await repository.GetByIdAsync(view.Queue.Id))?.GetAnimeIdsInQueue(DataProviders.AniList) is [3, 1]);
+        Assert.Equal(2, view.Queue.DomainQueue.ItemsInQueue);
+
+        // Deleted once the user confirms.
+        await list.DeleteSelectedQueueAsync();
+        Assert.Equal(2, list.QueueManager.Queues.Count);
+        dialogs.ConfirmationAnswerWithoutUi = true;
+        await list.DeleteSelectedQueueAsync();
+        Assert.Equal(["Later"], list.QueueManager.Queues.Select(x => x.DomainQueue.Name));
+    }
+
+    [Fact]
+    public async Task TitlesFollowTheFocusedAnime()
+    {
+        var alpha = Anime(1, "Alpha");
+        alpha.OtherTitles = new DomainAnimeTitles { English = ["Alpha EN"], Synonyms = ["Arufa", "A"] };
+        var container = await StartWithAnimeAsync(alpha, Anime(2, "Beta"));
+        var focus = container.Resolve<IFocusManager>();
+        var context = container.Resolve<AnimeDisplayModelContext>();
+        var changes = new List<string?>();
+        context.PropertyChanged += (_, e) => changes.Add(e.PropertyName);
+
+        await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.CurrentDisplayModel?.Id == 1);
+        var titles = context.CurrentDisplayModel!.DomainAnime.OtherTitles;
+        Assert.Equal(("Alpha", true, false), (context.CurrentDisplayModel.DomainAnime.Title, titles.HasEnglish, titles.HasJapanese));
+        Assert.Equal(["Alpha EN", "Arufa", "A"], titles.GetAllTitles());
+        Assert.Contains(nameof(AnimeDisplayModelContext.CurrentDisplayModel), changes);
+
+        // A focused character leaves the anime shown; an unknown anime shows none.
+        await focus.SetFocusAsync(5, DataTypes.Character, nameof(ControlsTests));
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.CurrentDisplayModel?.Id == 2);
+        Assert.False(context.CurrentDisplayModel!.DomainAnime.OtherTitles.HasEnglish);
+        await focus.SetFocusAsync(99, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.CurrentDisplayModel is null);
+    }
+
+    [Fact]
+    public async Task CharactersAndSeiyuuOfTheFocusedAnimeAreShownAndShaped()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha", cast: [(10, 100), (11, 101)]), Anime(2, "Beta", cast: (12, 100)));
+        var repositories = container.Resolve<IRepositoryManager>();
+        Assert.True(await repositories.RetrieveCharacterRepository(DataProviders.AniList).BatchAddOrUpdateAsync([Character(10, 1, 100), Character(11, 1, 101), Character(12, 2, 100)]));
+        Assert.True(await repositories.RetrieveSeiyuuRepository(DataProviders.AniList).BatchAddOrUpdateAsync([Seiyuu(100, 1, 10), Seiyuu(101, 1, 11)]));
+        var focus = container.Resolve<IFocusManager>();
+        var characters = container.Resolve<CharacterViewContext>();
+        var seiyuu = container.Resolve<SeiyuuViewContext>();
+        // No grid here: the modules shape the collection view alone.
+        await characters.InitAsync(null!);
+        await seiyuu.InitAsync(null!);
+
+        await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => characters.CharacterCount == 2 && seiyuu.SeiyuuCount == 2);
+        Assert.Equal(("Alpha", "Alpha"), (characters.DisplayInfo, seiyuu.DisplayInfo));
+        Assert.Equal([10, 11], Ids(characters.CollectionView.View));
+
+        // The models carry no shaping attributes, so the sort module offers no entry to keep a stored direction: one is
+        // put in its place.
+        characters.SortablePropertyModule.AvailableShapingEntries.Add(new SortableShapingEntry { PropertyName = "Id" });
+        ShapingHelper.InitSortOrder(characters.SortablePropertyModule, [new SortEntryStorageModel { PropertyName = "Id", SortDirection = ListSortDirection.Descending }]);
+        Assert.Equal([11, 10], Ids(characters.CollectionView.View));
+        ShapingHelper.InitGroupOrder(seiyuu.GroupingPropertyModule, [new GroupEntryStorageModel { PropertyName = "Id" }]);
+        Assert.Equal(["100", "101"], seiyuu.CollectionView.Groups.Select(x => x.Key));
+        ShapingHelper.InitFilters(characters.FilterablePropertyModule, [new FilterEntryStorageModel { PropertyName = "Id", FilterValue = "11" }]);
+        Assert.Equal([11], Ids(characters.CollectionView.View));
+        ShapingHelper.InitFilters(characters.FilterablePropertyModule, []);
+
+        // A character chosen shows its seiyuu; with anime turned off the characters stay when another anime is focused.
+        characters.AnimeAllowed = false;
+        characters.SelectedItem = characters.CollectionView.View.Cast<CharacterDisplayModel>().Single(x => x.Id == 11);
+        await Until(() => seiyuu.DisplayInfo == "Character 11");
+        Assert.Equal([101], Ids(seiyuu.CollectionView.View));
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => seiyuu.DisplayInfo == "Beta");
+        Assert.Equal(("Alpha", 2), (characters.DisplayInfo, characters.CharacterCount));
+
+        // A seiyuu chosen shows its characters; an unknown seiyuu changes nothing.
+        seiyuu.SelectedItem = seiyuu.CollectionView.View.Cast<SeiyuuDisplayModel>().Single();
+        await Until(() => characters.DisplayInfo == "Seiyuu 100");
+        Assert.Equal([10, 12], Ids(characters.CollectionView.View).Order());
+        await focus.SetFocusAsync(999, DataTypes.Seiyuu, nameof(ControlsTests));
+        await Task.Delay(200);
+        Assert.Equal("Seiyuu 100", characters.DisplayInfo);
+    }
+
+    [Fact]
+    public async Task MappingsOfTheFocusedAnimeAreAddedEditedSavedCancelledRemovedAndAutoMapped()
+    {
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData());
+        var container = await StandInTests.StartAsync(misaka);
+        await StandInTests.SignInAsync(container);
+        var repositories = container.Resolve<IRepositoryManager>();
+        var beta = Anime(2, "Beta");
+        beta.Resources.AniListMalId = 77;
+        var anidbBeta = Anime(600, "Beta", "Spring 2024");
+        (anidbBeta.Provider, anidbBeta.Resources.MalIds) = (DataProviders.Anidb, [77]);
+        Assert.True(await repositories.RetrieveAnimeRepository(DataProviders.AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha"), beta]));
+        Assert.True(await repositories.RetrieveAnimeRepository(DataProviders.Anidb).BatchAddOrUpdateAsync([anidbBeta]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500, "1-12", "1-12"), Mapping(1, 501, "13-24", "1-12")]));
+        var focus = container.Resolve<IFocusManager>();
+        var context = container.Resolve<AnimeMappingContext>();
+
+        await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.AnimeMappings.Count == 2);
+
+        // One added; cancelling asks the main window for confirmation (Windows only), so here nothing is undone.
+        context.AddNewMapping();
+        Assert.True(context.CollectionHasChanges);
+        await context.CancelChanges();
+        Assert.Equal(3, context.AnimeMappings.Count);
+
+        // Edited and saved: the Misaka Network has the three; an id that is no number chooses nothing.
+        var added = context.AnimeMappings[2];
+        added.DisplayId = "x";
+        await added.DomainAnimeMapping.SearchForAnidbTitleAsync();
+        Assert.Equal(EditState.New, added.DomainAnimeMapping.EditState);
+        added.DisplayId = "502";
+        (added.DomainAnimeMapping.AnidbEpisodes, added.DomainAnimeMapping.ProviderEpisodes) = ("1-3", "13-15");
+        await added.DomainAnimeMapping.SearchForAnidbTitleAsync();
+        context.SaveAnimeMappings();
+        await Until(() => misaka.Data.Mappings.SingleOrDefault(x => x.ProviderId == 1)?.MappingDetails.Count == 3);
+        Assert.Contains(misaka.Data.Mappings.Single().MappingDetails, x => x is { AnidbId: 502, AnidbEpisodes: "1-3" });
+
+        // One removed and the rest saved.
+        await Until(() => context.AnimeMappings.Count == 3 && context.GridEnabled);
+        context.AnimeMappings.Single(x => x.DomainAnimeMapping.AnidbId == 500).DomainAnimeMapping.Remove();
+        Assert.True(context.SaveButtonEnabled);
+        context.SaveAnimeMappings();
+        await Until(() => misaka.Data.Mappings.Single(x => x.ProviderId == 1).MappingDetails.Select(x => x.AnidbId).Order().SequenceEqual([501, 502]));
+
+        // The automatic mapping maps the second anime by its MAL id.
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.AnimeMappings.Count == 0);
+        await context.RunAutoMappingAsync();
+        await Until(() => context.AnimeMappings.Count == 1);
+        Assert.Equal((600, "1-12"), (context.AnimeMappings[0].DomainAnimeMapping.AnidbId, context.AnimeMappings[0].DomainAnimeMapping.AnidbEpisodes));
+        await Until(() => misaka.Data.Mappings.Any(x => x.ProviderId == 2));
+    }
+
+    [Fact]
+    public async Task ThePlaylistIsFilledFromDropsAndPlayedInTheConfiguredPlayer()
+    {
+        var (series, dropZone, library) = StandInTests.Folders();
+        var episodes = new[] { StandInTests.Video(series, "[Group] Alpha - 01.mkv", 1), StandInTests.Video(series, "[Group] Alpha - 02.mkv", 2) };
+        using var anidb = AnidbUdpHost.Start(new AnidbData { Files = [StandInTests.AnidbFile(episodes[0], 1), StandInTests.AnidbFile(episodes[1], 2)] });
+        var updated = new DateTime(2024, 4, 1);
+        await using var misaka = await MisakaNetworkHost.StartAsync(new MisakaNetworkData
+        {
+            Anime = [StandInTests.Anime(21, MisakaNetwork.TransferModels.Enumerations.DataProviders.AniList, "Alpha", updated)],
+            Mappings = [StandInTests.Mapping(21, 1, "Alpha", updated)]
+        });
+        var container = await StandInTests.StartImportAsync(misaka, anidb, dropZone, library);
+        Directory.Move(series, Path.Combine(dropZone, "Alpha"));
+        var files = container.Resolve<IFileCache>();
+        await Until(async () => (await files.RetrieveEntryItemAsync(21))?.Files.Count(x => x.KnownFile is not null) == 2);
+        var second = (await files.RetrieveEntryItemAsync(21))!.Files.Single(x => x.KnownFile!.EpisodeNumber == 2);
+        // The stand-in's anime carry no type; the mapping's episodes are TV. Held, the anime stays in the cache as set.
+        (await container.Resolve<IGlobalCache>().RetrieveEntryItemAsync(21))!.DomainAnime.Type = "TV";
+
+        // The player configured as the default one is the one the controls connect to.
+        var port = StandInTests.FreePort();
+        var driver = new MediaPlayerDriverSettings
+        {
+            ConfigurationGuid = Guid.NewGuid(), ConfigurationName = "MPC-HC", DriverId = new Guid("5609a49b-2de3-41a8-bfdd-3db8e3464add"),
+            ExecutablePath = Path.Combine(AppContext.BaseDirectory, "mpc-hc64"), Port = port
+        };
+        var options = new SharedPlaybackOptions { AvailableSettings = [new MediaPlayerDriverSettings(), driver], DefaultSettingId = driver.ConfigurationGuid };
+        Assert.True(await container.Resolve<ISettingManager>().SaveSettingsAsync(new DomainSettingModel(SharedPlaybackOptions.SettingName) { Value = JsonSerializer.Serialize(options) }));
+        var controls = container.Resolve<MediaPlayerControlContext>();
+        var playlist = container.Resolve<PlaylistContext>();
+        Assert.Equal(("MPC-HC", true), (controls.SelectedDriver?.ConfigurationName, controls.ConnectButtonEnabled));
+
+        // The anime dropped gives its next episode; a file dropped gives itself; anime and files together give nothing.
+        var fileDrag = new DragData
+        {
+            DataType = nameof(DataTypes.File), IntegerIdentifier = second.Id,
+            StringIdentifier = JsonSerializer.Serialize(new FileAnimeDragData { AnimeId = 21, AnimeTitle = "Alpha", AnimeType = "TV" })
+        };
+        Assert.False(playlist.DragModule.InternalDragOverFunc!(0, [Drag(21), fileDrag]));
+        await playlist.DragModule.InternalDataDropFunc!([Drag(21), fileDrag], 0);
+        Assert.Empty(playlist.MediaPlayerManager.Playlist);
+        await playlist.DragModule.InternalDataDropFunc!([Drag(21)], 0);
+        // A file dragged from the files pane while no anime is shown there carries no anime: it is left out.
+        var first = (await files.RetrieveEntryItemAsync(21))!.Files.Single(x => x.KnownFile!.EpisodeNumber == 1);
+        await playlist.DragModule.InternalDataDropFunc!([new DragData { DataType = nameof(DataTypes.File), IntegerIdentifier = first.Id, StringIdentifier = "" }, fileDrag], 1);
+        Assert.Equal([1, 2], playlist.MediaPlayerManager.Playlist.Select(x => x.AttachedFile!.KnownFile!.EpisodeNumber));
+
+        var environment = new Dictionary<string, string> { ["MPCHC_PORT"] = port.ToString(), ["MPCHC_EXIT_ON_DISCONNECT"] = "1" };
+        foreach (var (name, value) in environment)
+        {
+            Environment.SetEnvironmentVariable(name, value);
+        }
+
+        try
+        {
+            // Play connects to the player first and plays the first episode; the connect button then disconnects.
+            await controls.PlayPauseAsync();
+            Assert.True(controls.MediaPlayerManager.IsConnected);
+            var player = controls.MediaPlayerManager.MediaPlayer!;
+            await Until(() => player.IsPlaying && Path.GetFileName(player.CurrentFile) == Path.GetFileName(playlist.MediaPlayerManager.Playlist[0].AttachedFile!.FilePath));
+            await controls.PlayPauseAsync();
+            await Until(() => player.IsPaused);
+            await controls.MediaPlayerManager.StopPlaybackAsync();
+            await Until(() => player.IsStopped);
+            await controls.ConnectToMediaPlayerAsync();
+            await Until(() => !controls.MediaPlayerManager.IsConnected);
+        }
+        finally
+        {
+            controls.MediaPlayerManager.MediaPlayer?.Disconnect();
+            foreach (var name in environment.Keys)
+            {
+                Environment.SetEnvironmentVariable(name, null);
+            }
+        }
+    }
+
+    [Fact]
+    public async Task ImportTicketsAreCountedByStepAndTheSelectedOneIsDetailed()
+    {
+        var folder = TestStart.NewFolder();
+        var container = await TestStart.StartAsync(folder);
+        var context = container.Resolve<ImportTicketViewerContext>();
+        await context.InitAsync(null!);
+        Assert.Equal(0, context.TotalItems);
+
+        var library = Path.Combine(folder, "library");
+        Directory.CreateDirectory(library);
+        foreach (var seed in new[] { 1, 2 })
+        {
+            await File.WriteAllBytesAsync(Path.Combine(library, $"Alpha - 0{seed}.mkv"), Video(seed));
+        }
+
+        var (_, flow) = await AddRootAsync(container, library);
+        // The root's scan and a ticket for each file, each counted under the status of its step.
+        await Until(() => context.TotalItems == 3 && context.CollectionView.View.Count == 3 && flow.GetStepCounts().Sum(x => x.Value) == 3);
+        await Until(() => context.FlowCompletedItems + context.RunningItems + context.WaitingItems + context.ErrorItems + context.WaitingForFeedbackItems + context.WontProcessItems == 3
+                          && context.ErrorItems == flow.GetStepCounts().GetValueOrDefault(ProcessingStepStatus.Failed));
+
+        // The details panes show the first ticket selected in the viewer.
+        var tickets = flow.ExecuteLockedQuery(x => x.Where(z => z.Operation == FileOperation.Import).OrderBy(z => z.Filename).ToList());
+        context.SetSelectedItems(tickets);
+        Assert.Equal(tickets, flow.SelectedItems);
+        context.SetSelectedItems([tickets[1]]);
+        var shown = Assert.Single(flow.SelectedItems);
+        Assert.Equal(("Alpha - 02.mkv", library, '/'), (shown.Filename, shown.Folder, shown.Root?.Drive?.DriveLetter));
+        context.SetSelectedItems([]);
+        Assert.Empty(flow.SelectedItems);
+    }
+
+    [Fact]
+    public async Task DraggedAnimeAreDroppedIntoAQueueInPlaceOnce()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha"), Anime(2, "Beta"), Anime(3, "Gamma"), Anime(4, "Delta"));
+        await container.Resolve<IQueueManager>().AddNewNamedQueueAsync("Later");
+        var list = container.Resolve<QueueListContext>();
+        var view = container.Resolve<QueueContext>();
+        // The drag data the anime panes' items carry, as the drag start writes it.
+        var anime = (await container.Resolve<IGlobalCache>().RetrieveEntryItemsAsync([1, 2, 3, 4])).OrderBy(x => x.Id).Select(Drag).ToList();
+        await list.DragModule.InternalDataDropFunc!(anime[..2], 0);
+        list.SelectedItem = list.QueueManager.Queues[0];
+        await Until(() => view.Queue?.QueueEntries.Count == 2);
+
+        // Over the queue list a drop is allowed while something dragged is not in the queue; over no queue it is not.
+        Assert.False(list.DragModule.InternalDragOverFunc!(0, anime[..2]));
+        Assert.True(list.DragModule.InternalDragOverFunc!(0, [anime[0], anime[2]]));
+        Assert.True(list.QueueManager.Queues[0].IsHovered);
+        Assert.False(list.DragModule.InternalDragOverFunc!(5, [anime[2]]));
+
+        // Into the queue's view the anime go where they are dropped, and then count as in the queue; a file is no anime.
+        var file = Drag(new DomainUserFileModel { Id = 3 });
+        Assert.Equal(2, view.DragModule.InternalDropDuplicateCheckFunc!(anime[..2]));
+        await view.DragModule.InternalDataDropFunc!([anime[2], anime[3], file], 1);
+        Assert.Equal([1, 3, 4, 2], view.Queue!.QueueEntries.Select(x => x.Id));
+        Assert.Equal(2, view.DragModule.InternalDropDuplicateCheckFunc!([anime[2], anime[3]]));
+        Assert.False(view.SaveInProgress);
+    }
+
+    private static async Task<ContainerSetup> StartWithAnimeAsync(params DomainAnime[] anime)
+    {
+        var container = await TestStart.StartAsync(TestStart.NewFolder());
+        Assert.True(await container.Resolve<IRepositoryManager>().RetrieveAnimeRepository(DataProviders.AniList).BatchAddOrUpdateAsync([.. anime]));
+        return container;
+    }
+
+    private static List<int> Ids(IEnumerable<object> items) => items.Cast<ICacheEntry>().Select(x => x.Id).ToList();
+
+    private static DragData Drag(int animeId) => new() { DataType = nameof(DataTypes.Anime), IntegerIdentifier = animeId };
+
+    private static DragData Drag(IIntegerDragItem item) => new() { DataType = item.EntryType, IntegerIdentifier = item.Identifier };
 }

@@ -22,7 +22,8 @@ public sealed class GroupEntryStorageModel
 
 /// <summary>
 ///     Groups the collection view by properties marked <see cref="GroupingPropertyAttribute" /> and shows the view in
-///     the grid: its items, or its groups under their keys once grouped.
+///     the grid: its items, or its groups under their keys once grouped. Without a grid (no UI runs) only the view is
+///     grouped.
 /// </summary>
 public sealed class GroupingPropertyModule : ShapingPropertyModuleBase<GroupingPropertyAttribute>
 {
