@@ -221,6 +221,8 @@ public class ControlsTests
 
         await focus.SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
         await Until(() => context.AnimeMappings.Count == 2);
+        // Mappings are edited from the provider's side: AniList is shown, so the AniDB ids head the rows.
+        Assert.Equal((true, StaticStrings.AnidbId), (context.ButtonsEnabled, context.IdText));
 
         // One added; cancelling asks the main window for confirmation (Windows only), so here nothing is undone.
         context.AddNewMapping();

@@ -76,10 +76,10 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
 
         // The header texts are chosen once at construction and do not follow later changes of the
         // display provider.
-        IdText = providerManager.DisplayProvider == DataProviders.AniList
+        IdText = providerManager.DisplayProvider == DataProviders.Anidb
             ? StaticStrings.ProviderId
             : StaticStrings.AnidbId;
-        TitleText = providerManager.DisplayProvider == DataProviders.AniList
+        TitleText = providerManager.DisplayProvider == DataProviders.Anidb
             ? StaticStrings.ProviderTitle
             : StaticStrings.AnidbTitle;
     }
@@ -254,8 +254,8 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
             if (_autoMapEnabled == value)
                 return;
             // Same masking as ButtonsEnabled: auto-mapping can only be enabled while the displayed
-            // provider is not DataProviders.AniList.
-            _autoMapEnabled = _providerManager.DisplayProvider != DataProviders.AniList && value;
+            // provider is not DataProviders.Anidb.
+            _autoMapEnabled = _providerManager.DisplayProvider != DataProviders.Anidb && value;
             OnPropertyChanged(nameof(AutoMapEnabled));
         }
     }
@@ -270,10 +270,10 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
         {
             if (_buttonsEnabled == value)
                 return;
-            // When the displayed provider is DataProviders.AniList, the stored value is always
+            // When the displayed provider is DataProviders.Anidb, the stored value is always
             // false, so these buttons stay disabled whatever is passed in. The early return
             // compares against the incoming value, not the masked one.
-            _buttonsEnabled = _providerManager.DisplayProvider != DataProviders.AniList && value;
+            _buttonsEnabled = _providerManager.DisplayProvider != DataProviders.Anidb && value;
             OnPropertyChanged(nameof(ButtonsEnabled));
         }
     }
