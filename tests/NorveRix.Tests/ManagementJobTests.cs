@@ -47,7 +47,7 @@ public class ManagementJobTests
         var performance = new QuickEviction(container.Resolve<IPerformanceManager>());
         var providerManager = container.Resolve<IProviderManager>();
         var indexManagers = container.Resolve<IIndexManager[]>();
-        var animeCache = new AnimeCache(repositories, Log.Logger, providerManager, performance, indexManagers);
+        var animeCache = new AnimeCache(repositories, Log.Logger, providerManager, performance, indexManagers, container.Resolve<IContextMenuAssistant>());
         var characterCache = new CharacterCache(repositories, Log.Logger, providerManager, performance, indexManagers);
         var seiyuuCache = new SeiyuuCache(repositories, Log.Logger, providerManager, performance, indexManagers);
         var evicted = new ConcurrentQueue<(DataTypes, int)>();

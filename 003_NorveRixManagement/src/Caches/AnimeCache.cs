@@ -33,15 +33,13 @@ namespace NorveRix.Management.Caches;
 [AutomaticContainerRegistration(typeof(IAnimeCache), ServiceReuse.Singleton)]
 public sealed class AnimeCache : SearchableCacheBase<DomainAnime, AnimeDisplayModel>, IAnimeCache, ICacheInformation
 {
-    private readonly IContextMenuAssistant? _contextMenuAssistant;
+    private readonly IContextMenuAssistant _contextMenuAssistant;
     private IWatchManager? _watchManager;
 
-    /// <summary>
-    ///     Without a context menu assistant the anime get no poster menu.
-    /// </summary>
+    /// <inheritdoc />
     public AnimeCache(IRepositoryManager repositoryManager, ILogger logger, IProviderManager providerManager,
         IPerformanceManager performanceManager, IIndexManager[] indexManagers,
-        IContextMenuAssistant? contextMenuAssistant = null)
+        IContextMenuAssistant contextMenuAssistant)
         : base(performanceManager.CacheEvictionDuration, repositoryManager, logger.ForContext<AnimeCache>(),
             providerManager, performanceManager, indexManagers, DataTypes.Anime)
     {
@@ -191,7 +189,7 @@ public sealed class AnimeCache : SearchableCacheBase<DomainAnime, AnimeDisplayMo
     /// <inheritdoc />
     protected override AnimeDisplayModel CreateNewModel(DomainAnime entry) => new(entry)
     {
-        ContextMenu = _contextMenuAssistant is null ? null : new AnimeContextMenu(_contextMenuAssistant, entry.Id)
+        ContextMenu = new AnimeContextMenu(_contextMenuAssistant, entry.Id)
     };
 
     /// <inheritdoc />
