@@ -450,7 +450,7 @@ public class ControlsTests
         var folder = TestStart.NewFolder();
         var container = await TestStart.StartAsync(folder);
         var repositories = container.Resolve<IRepositoryManager>();
-        var root = await AddPrimaryRootAsync(repositories, folder);
+        var root = await RepositoryTests.AddRootAsync(repositories, folder);
         var known = await KnownFileAsync(repositories, 500, 1);
         Assert.True(await repositories.RetrieveFileRepository().BatchAddOrUpdateAsync(
             [UserFile(root.Id, known.Id, folder, "a.mkv"), UserFile(root.Id, known.Id, folder, "b.mkv"), UserFile(root.Id, known.Id, folder, "c.mkv")]));
@@ -483,8 +483,8 @@ public class ControlsTests
         var container = await TestStart.StartAsync(folder);
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha"), Anime(2, "Beta")]));
-        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([SeriesMapping(1, 500), SeriesMapping(2, 600)]));
-        var root = await AddPrimaryRootAsync(repositories, folder);
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500, "1-12", "1-12"), Mapping(2, 600, "1-12", "1-12")]));
+        var root = await RepositoryTests.AddRootAsync(repositories, folder);
         var known = new[] { await KnownFileAsync(repositories, 500, 1), await KnownFileAsync(repositories, 500, 2), await KnownFileAsync(repositories, 600, 1) };
 
         Assert.True(await repositories.RetrieveFileRepository().BatchAddOrUpdateAsync(
@@ -533,7 +533,7 @@ public class ControlsTests
         var container = await TestStart.StartAsync(TestStart.NewFolder(), x => x.RegisterInstance<IComputerIdAssistant>(new FixedComputerId()));
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha"), Anime(2, "Beta")]));
-        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([SeriesMapping(1, 500), SeriesMapping(2, 600)]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500, "1-12", "1-12"), Mapping(2, 600, "1-12", "1-12")]));
         var watchManager = container.Resolve<IWatchManager>();
         await watchManager.MarkEpisodeAsWatchedAsync(1, 1);
         await watchManager.MarkEpisodeAsWatchedAsync(2, 1);
@@ -567,7 +567,7 @@ public class ControlsTests
         var container = await StandInTests.StartAsync(misaka, x => x.RegisterInstance<IStaticMethodWrapper>(browser));
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(21, "Alpha")]));
-        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([SeriesMapping(21, 500, primary: true)]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(21, 500, "1-12", "1-12", primary: true)]));
         await StandInTests.SignInAsync(container);
 
         var context = container.Resolve<SourceLinkContext>();
@@ -737,21 +737,7 @@ public class ControlsTests
     private static void SetSelection<T>(object context, List<T> items) =>
         context.GetType().GetField("_selectedItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.SetValue(context, items);
 
-    private static async Task<DomainStorageRoot> AddPrimaryRootAsync(IRepositoryManager repositories, string directory)
-    {
-        var drive = new DomainDrive { DriveLetter = 'D', DriveType = NorveRix.Models.Enumerations.DriveType.SolidState, BusType = DriveBus.Sata };
-        await repositories.RetrieveRootRepository().AddOrUpdateDriveAsync(drive);
-        var root = new DomainStorageRoot { Directory = directory, DriveId = drive.Id, RootType = RootType.Primary, RootOrder = 1 };
-        Assert.True(await repositories.RetrieveRootRepository().AddOrUpdateAsync(root));
-        return root;
-    }
-
     private static DomainBlacklistModel Entry(string fingerprint, string reason) => new() { Fingerprint = fingerprint, Reason = reason };
-
-    private static DomainAnimeMapping SeriesMapping(int providerId, int anidbId, bool primary = false) => new(providerId, AniList)
-    {
-        PrimaryMapping = primary, AnidbId = anidbId, AnidbEpisodes = "1-12", AnidbEpisodeType = "Normal", ProviderEpisodes = "1-12", ProviderEpisodeType = "TV", LastUpdate = DateTime.Now
-    };
 
     private static async Task<DomainKnownFileModel> KnownFileAsync(IRepositoryManager repositories, int anidbId, int episode)
     {

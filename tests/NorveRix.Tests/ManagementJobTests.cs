@@ -331,9 +331,9 @@ public class ManagementJobTests
         Roles = [new DomainSeiyuuRole { AnimeId = animeId, CharacterId = characterId, CharacterName = $"Character {characterId}", RoleType = "Main" }]
     };
 
-    internal static DomainAnimeMapping Mapping(int providerId, int anidbId, string anidbEpisodes, string providerEpisodes) => new(providerId, AniList)
+    internal static DomainAnimeMapping Mapping(int providerId, int anidbId, string anidbEpisodes, string providerEpisodes, bool primary = false) => new(providerId, AniList)
     {
-        AnidbId = anidbId, AnidbEpisodes = anidbEpisodes, AnidbEpisodeType = "Normal", ProviderEpisodes = providerEpisodes,
+        PrimaryMapping = primary, AnidbId = anidbId, AnidbEpisodes = anidbEpisodes, AnidbEpisodeType = "Normal", ProviderEpisodes = providerEpisodes,
         ProviderEpisodeType = "TV", LastUpdate = DateTime.Now
     };
 

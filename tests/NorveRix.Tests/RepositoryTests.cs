@@ -341,7 +341,7 @@ public class RepositoryTests
         return container.Resolve<IRepositoryManager>();
     }
 
-    private static async Task<DomainStorageRoot> AddRootAsync(IRepositoryManager manager, string directory)
+    internal static async Task<DomainStorageRoot> AddRootAsync(IRepositoryManager manager, string directory)
     {
         var drive = new DomainDrive { DriveLetter = 'D', DriveType = DriveType.SolidState, BusType = DriveBus.Sata };
         await manager.RetrieveRootRepository().AddOrUpdateDriveAsync(drive);
