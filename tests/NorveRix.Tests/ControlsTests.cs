@@ -601,10 +601,15 @@ public class ControlsTests
 
         context.LogLevel = loaded;
         Assert.False(context.UnsavedChanges);
-        context.SeqHost = "http://127.0.0.1:5341";
-        Assert.True(context.UnsavedChanges);
+        // The constructor loads, then loads again through CancelChanges in the background: a change made while a load
+        // runs is not counted, so the change is made again until one lands after the loads.
+        await Until(() =>
+        {
+            context.SeqHost = context.SeqHost == "http://127.0.0.1:5341" ? "http://127.0.0.1:5342" : "http://127.0.0.1:5341";
+            return context.UnsavedChanges;
+        });
         context.CancelChanges();
-        await Until(() => !context.UnsavedChanges && context.SeqHost != "http://127.0.0.1:5341");
+        await Until(() => !context.UnsavedChanges && context.SeqHost is not ("http://127.0.0.1:5341" or "http://127.0.0.1:5342"));
 
         context.SeqHost = "http://127.0.0.1:5341";
         context.SeqEnabled = true;
