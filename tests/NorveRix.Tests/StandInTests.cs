@@ -210,8 +210,6 @@ public class StandInTests
             Anime = [Anime(21, MisakaProvider.AniList, "Alpha", updated)], Mappings = [Mapping(21, 1, "Alpha", updated)]
         });
         var container = await StartImportAsync(misaka, anidb, dropZone, library);
-        // AniDB's requests five seconds apart, as AniDB asks: the upload after the move outlasts the watcher's one-second wait.
-        container.Resolve<IAnidbUdpAssistant>().RequestWaitTimeInMilliseconds = 5000;
         Directory.Move(series, Path.Combine(dropZone, "Alpha"));
 
         var flow = container.Resolve<IImportFlowManager>();

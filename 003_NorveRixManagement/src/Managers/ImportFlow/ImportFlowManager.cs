@@ -23,7 +23,13 @@ namespace NorveRix.Management.Managers.ImportFlow;
 [AutomaticContainerRegistration(typeof(IImportFlowManager), ServiceReuse.Singleton)]
 public sealed class ImportFlowManager : IImportFlowManager
 {
+    /// <summary>
+    /// The root watchers report a file the flow moved only once it can be opened, polling each second.
+    /// </summary>
+    private static readonly TimeSpan WatcherReportDelay = TimeSpan.FromSeconds(10);
+
     private readonly DispatcherQueueHelper _dispatcherQueueHelper;
+    private readonly ConcurrentDictionary<Guid, DateTime> _completedAt = new();
     private readonly ILogger _logger;
     private readonly IProcessingTicketFactory _processingTicketFactory;
     private readonly Dictionary<FileProcessingStep, ITicketProcessor> _processors;
@@ -194,6 +200,11 @@ public sealed class ImportFlowManager : IImportFlowManager
         }
         finally
         {
+            if (ticket.Steps.CurrentStepStatus is not (ProcessingStepStatus.Failed or ProcessingStepStatus.Feedback))
+            {
+                _completedAt[ticket.Id] = DateTime.UtcNow;
+            }
+
             ReturnTokens(ticket);
         }
     }
@@ -282,13 +293,15 @@ public sealed class ImportFlowManager : IImportFlowManager
     }
 
     /// <summary>
-    /// A ticket is live until it has no step left to run or stopped at a Failed or Feedback step.
+    /// A ticket is live until it has no step left to run or stopped at a Failed or Feedback step; one
+    /// that completed stays live for the watchers' report delay, as they report its move after it.
     /// </summary>
-    private static bool IsLive(ProcessingTicket ticket)
+    private bool IsLive(ProcessingTicket ticket)
     {
         return ticket.Steps.CurrentStepStatus is not (ProcessingStepStatus.Failed or ProcessingStepStatus.Feedback) &&
                Enum.GetValues<FileProcessingStep>().Any(x =>
-                   ticket.Steps.GetStatus(x) is ProcessingStepStatus.Waiting or ProcessingStepStatus.InProgress);
+                   ticket.Steps.GetStatus(x) is ProcessingStepStatus.Waiting or ProcessingStepStatus.InProgress) ||
+               _completedAt.TryGetValue(ticket.Id, out var completedAt) && DateTime.UtcNow - completedAt < WatcherReportDelay;
     }
 
     private static bool IsWorkedOn(ProcessingTicket ticket, string filePath)
