@@ -66,7 +66,7 @@ public sealed class DomainAnimeMapping : IProviderEntity
 
     /// <summary>
     ///     The episodes of <see cref="AnidbEpisodes" /> paired with those of <see cref="ProviderEpisodes" />, as
-    ///     <see cref="ExpandEpisodesIntoEpisodeMappings" /> last built them. A side whose count is unknown adds none.
+    ///     <see cref="BuildEpisodeMappings" /> last built them. A side whose count is unknown adds none.
     /// </summary>
     [JsonIgnore]
     public List<EpisodeMapping> EpisodeMappings { get; private set; } = [];
@@ -131,12 +131,24 @@ public sealed class DomainAnimeMapping : IProviderEntity
     public event EventHandler? ValueHasChanged;
 
     /// <summary>
+    ///     The row's tick in the mapping pane: rebuilds <see cref="EpisodeMappings" />, marks the mapping changed and
+    ///     asks the list being edited to check whether it can be saved.
+    /// </summary>
+    public void ExpandEpisodesIntoEpisodeMappings()
+    {
+        BuildEpisodeMappings();
+        EditState = EditState.Changed;
+        ValueHasChanged?.Invoke(this, EventArgs.Empty);
+        RequestSave?.Invoke(this, EventArgs.Empty);
+    }
+
+    /// <summary>
     ///     Rebuilds <see cref="EpisodeMappings" /> from the two episode strings. Each string is one episode ("5"), a
     ///     range ("1-12") or an open range whose end is not known yet, marked by a closing '&amp;' ("1-&amp;", "1&amp;").
     ///     The n-th episode of one side pairs with the n-th of the other, so "13-24" and "1-12" map AniDB 13 onto
     ///     provider 1, up to the shorter side's end. An open range lists no episodes: its count is not known.
     /// </summary>
-    public void ExpandEpisodesIntoEpisodeMappings()
+    internal void BuildEpisodeMappings()
     {
         var anidbRange = ParseEpisodeRange(AnidbEpisodes);
         var providerRange = ParseEpisodeRange(ProviderEpisodes);
@@ -225,7 +237,7 @@ public sealed class DomainAnimeMapping : IProviderEntity
         ProviderEpisodeType = other.ProviderEpisodeType;
         ProviderId = other.ProviderId;
         ProviderTitle = other.ProviderTitle;
-        ExpandEpisodesIntoEpisodeMappings();
+        BuildEpisodeMappings();
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public sealed class AnimeMappingDisplayModel : ICacheEntry, INotifyPropertyChang
     {
         DomainAnimeMapping = domainAnimeMapping;
         DisplayTitle = domainAnimeMapping.AnidbTitle;
-        domainAnimeMapping.ExpandEpisodesIntoEpisodeMappings();
+        domainAnimeMapping.BuildEpisodeMappings();
     }
 
     /// <summary>

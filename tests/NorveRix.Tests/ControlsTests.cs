@@ -230,17 +230,32 @@ public class ControlsTests
         await context.CancelChanges();
         Assert.Equal(3, context.AnimeMappings.Count);
 
-        // Edited and saved: the Misaka Network has the three; an id that is no number chooses nothing.
+        // Edited and saved: an id that is no number chooses nothing; Save comes on with the row's tick, and the
+        // Misaka Network has the three. The saved row keeps the AniDB title it was saved with.
         var added = context.AnimeMappings[2];
         added.DisplayId = "x";
         await added.DomainAnimeMapping.SearchForAnidbTitleAsync();
         Assert.Equal(EditState.New, added.DomainAnimeMapping.EditState);
         added.DisplayId = "502";
-        (added.DomainAnimeMapping.AnidbEpisodes, added.DomainAnimeMapping.ProviderEpisodes) = ("1-3", "13-15");
         await added.DomainAnimeMapping.SearchForAnidbTitleAsync();
+        (added.DomainAnimeMapping.AnidbEpisodes, added.DomainAnimeMapping.ProviderEpisodes) = ("1-3", "13-15");
+        Assert.False(context.SaveButtonEnabled);
+        added.DomainAnimeMapping.ExpandEpisodesIntoEpisodeMappings();
+        Assert.True(context.SaveButtonEnabled);
+        var title = added.DisplayTitle;
         context.SaveAnimeMappings();
         await Until(() => misaka.Data.Mappings.SingleOrDefault(x => x.ProviderId == 1)?.MappingDetails.Count == 3);
         Assert.Contains(misaka.Data.Mappings.Single().MappingDetails, x => x is { AnidbId: 502, AnidbEpisodes: "1-3" });
+        await Until(() => context.AnimeMappings.Count == 3 && context.GridEnabled);
+        Assert.Equal(title, context.AnimeMappings.Single(x => x.DomainAnimeMapping.AnidbId == 502).DisplayTitle);
+
+        // A stored row edited: its tick turns Save and Cancel on, and the edit is saved the same way.
+        var stored = context.AnimeMappings.Single(x => x.DomainAnimeMapping.AnidbId == 501).DomainAnimeMapping;
+        stored.ProviderEpisodes = "1-11";
+        stored.ExpandEpisodesIntoEpisodeMappings();
+        Assert.True(context.SaveButtonEnabled && context.CollectionHasChanges);
+        context.SaveAnimeMappings();
+        await Until(() => misaka.Data.Mappings.Single().MappingDetails.Any(x => x is { AnidbId: 501, ProviderEpisodes: "1-11" }));
 
         // One removed and the rest saved.
         await Until(() => context.AnimeMappings.Count == 3 && context.GridEnabled);
@@ -256,6 +271,25 @@ public class ControlsTests
         await Until(() => context.AnimeMappings.Count == 1);
         Assert.Equal((600, "1-12"), (context.AnimeMappings[0].DomainAnimeMapping.AnidbId, context.AnimeMappings[0].DomainAnimeMapping.AnidbEpisodes));
         await Until(() => misaka.Data.Mappings.Any(x => x.ProviderId == 2));
+    }
+
+    [Fact]
+    public async Task AnAnimeFocusedOutsideTheShownQueueStaysFocused()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha"), Anime(2, "Beta"));
+        await container.Resolve<IQueueManager>().AddNewNamedQueueAsync("Later");
+        var list = container.Resolve<QueueListContext>();
+        var view = container.Resolve<QueueContext>();
+        list.SelectedItem = list.QueueManager.Queues[0];
+        await list.DragModule.InternalDataDropFunc!([Drag(1)], 0);
+        await Until(() => view.Queue?.QueueEntries.Count == 1);
+        view.SelectedItem = view.Queue!.QueueEntries[0];
+
+        // Another pane focuses an anime the queue doesn't hold: the queue's selection is cleared, the focus kept.
+        var focus = container.Resolve<IFocusManager>();
+        await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
+        Assert.Null(view.SelectedItem);
+        Assert.Equal(2, focus.GetCurrentlyFocusedEntry(DataTypes.Anime)?.Id);
     }
 
     [Fact]

@@ -342,14 +342,20 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
 
     private void SetFocusedAnime(int animeId)
     {
-        if (animeId == 0)
+        // The result is null when no queue is set or the anime is not in it.
+        var entry = animeId == 0 ? null : Queue?.QueueEntries.FirstOrDefault(x => x.Id == animeId);
+        if (entry is null)
         {
-            SelectedItem = null;
+            // The selection follows the focus set elsewhere: clearing it sends no focus of its own.
+            if (_selectedItem is null)
+                return;
+            _selectedItem = null;
+            OnPropertyChanged(nameof(SelectedItem));
+            SetButtonState(false);
             return;
         }
 
-        // The result is null when no queue is set or the anime is not in it.
-        SelectedItem = Queue?.QueueEntries.FirstOrDefault(x => x.Id == animeId);
+        SelectedItem = entry;
     }
 
     private async Task SetFocusedQueueAsync(int queueId)

@@ -445,8 +445,8 @@ public sealed class MappingAssistant : IMappingAssistant
                 MappingGuid = mapping.DomainAnimeMapping.MappingGuid
             };
             
+            newDomainAnimeMapping.Update(mapping.DomainAnimeMapping);
             var newMapping = new AnimeMappingDisplayModel(newDomainAnimeMapping);
-            newMapping.DomainAnimeMapping.Update(mapping.DomainAnimeMapping);
             
             newMapping.DomainAnimeMapping.Creator = TorlaVanUserHelper.Username;
             newMapping.DomainAnimeMapping.Client = "NORVERIX";
