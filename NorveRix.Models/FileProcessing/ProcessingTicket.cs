@@ -20,6 +20,11 @@ public sealed class ProcessingTicket : INotifyPropertyChanged, ICacheEntry
     /// </summary>
     private readonly int _entityId = Interlocked.Increment(ref _lastEntityId);
 
+    /// <summary>
+    ///     The paths under which the root watchers are still to report the ticket's own renames and moves, once each.
+    /// </summary>
+    private readonly List<string> _expectedReports = [];
+
     public ProcessingTicket(string filePath, FileOperation operation, DomainStorageRoot? root, object payload)
     {
         FilePath = filePath;
@@ -76,6 +81,35 @@ public sealed class ProcessingTicket : INotifyPropertyChanged, ICacheEntry
     public ProcessingSteps Steps { get; } = new();
 
     public event PropertyChangedEventHandler? PropertyChanged;
+
+    /// <summary>
+    ///     Called before the ticket renames or moves a file: a root that is online is watched, so its watcher will
+    ///     report the change under <paramref name="path" />, however late.
+    /// </summary>
+    public void ExpectWatcherReport(string path, DomainStorageRoot? root)
+    {
+        if (root?.Status != RootStatus.Online)
+        {
+            return;
+        }
+
+        lock (_expectedReports)
+        {
+            _expectedReports.Add(path);
+        }
+    }
+
+    /// <summary>
+    ///     Takes a watcher's report of <paramref name="path" /> as the ticket's own; also releases a report that a
+    ///     rename or move that failed will not bring.
+    /// </summary>
+    public bool TakeWatcherReport(string path)
+    {
+        lock (_expectedReports)
+        {
+            return _expectedReports.Remove(path);
+        }
+    }
 
     public void HighlightTicket(bool highlight)
     {

@@ -23,13 +23,7 @@ namespace NorveRix.Management.Managers.ImportFlow;
 [AutomaticContainerRegistration(typeof(IImportFlowManager), ServiceReuse.Singleton)]
 public sealed class ImportFlowManager : IImportFlowManager
 {
-    /// <summary>
-    /// The root watchers report a file the flow moved only once it can be opened, polling each second.
-    /// </summary>
-    private static readonly TimeSpan WatcherReportDelay = TimeSpan.FromSeconds(10);
-
     private readonly DispatcherQueueHelper _dispatcherQueueHelper;
-    private readonly ConcurrentDictionary<Guid, DateTime> _completedAt = new();
     private readonly ILogger _logger;
     private readonly IProcessingTicketFactory _processingTicketFactory;
     private readonly Dictionary<FileProcessingStep, ITicketProcessor> _processors;
@@ -59,14 +53,14 @@ public sealed class ImportFlowManager : IImportFlowManager
 
     /// <summary>
     /// The result tells whether the ticket was accepted into the queue, not how it was processed. A
-    /// path a live ticket works on (its source, renamed source or target) is refused, as the root
-    /// watchers report the flow's own renames and moves.
+    /// path a live ticket works on (its source, renamed source or target) is refused, and so is the
+    /// root watchers' report of a rename or move a ticket made, whenever it comes.
     /// </summary>
     public Task<bool> AddFileForProcessingAsync(string filePath, FileOperation fileOperation)
     {
         try
         {
-            if (ExecuteLockedQuery(x => x.Any(z => IsLive(z) && IsWorkedOn(z, filePath))))
+            if (ExecuteLockedQuery(x => x.Any(z => z.TakeWatcherReport(filePath) || IsLive(z) && IsWorkedOn(z, filePath))))
             {
                 _logger.Debug("{FilePath} is worked on by a ticket - {FileOperation} is not queued", filePath, fileOperation);
                 return Task.FromResult(false);
@@ -200,11 +194,6 @@ public sealed class ImportFlowManager : IImportFlowManager
         }
         finally
         {
-            if (ticket.Steps.CurrentStepStatus is not (ProcessingStepStatus.Failed or ProcessingStepStatus.Feedback))
-            {
-                _completedAt[ticket.Id] = DateTime.UtcNow;
-            }
-
             ReturnTokens(ticket);
         }
     }
@@ -293,15 +282,13 @@ public sealed class ImportFlowManager : IImportFlowManager
     }
 
     /// <summary>
-    /// A ticket is live until it has no step left to run or stopped at a Failed or Feedback step; one
-    /// that completed stays live for the watchers' report delay, as they report its move after it.
+    /// A ticket is live until it has no step left to run or stopped at a Failed or Feedback step.
     /// </summary>
-    private bool IsLive(ProcessingTicket ticket)
+    private static bool IsLive(ProcessingTicket ticket)
     {
         return ticket.Steps.CurrentStepStatus is not (ProcessingStepStatus.Failed or ProcessingStepStatus.Feedback) &&
                Enum.GetValues<FileProcessingStep>().Any(x =>
-                   ticket.Steps.GetStatus(x) is ProcessingStepStatus.Waiting or ProcessingStepStatus.InProgress) ||
-               _completedAt.TryGetValue(ticket.Id, out var completedAt) && DateTime.UtcNow - completedAt < WatcherReportDelay;
+                   ticket.Steps.GetStatus(x) is ProcessingStepStatus.Waiting or ProcessingStepStatus.InProgress);
     }
 
     private static bool IsWorkedOn(ProcessingTicket ticket, string filePath)

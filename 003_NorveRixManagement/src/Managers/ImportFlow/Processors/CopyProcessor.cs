@@ -151,6 +151,15 @@ public sealed class CopyProcessor : ITicketProcessor
     private async Task<bool> HandleFileCopyAsync(ProcessingTicket ticket, Models.Interfaces.IFileAddPayload payload, Models.FileProcessing.Payloads.Components.TargetDetails targetDetails)
     {
         TransferResult result;
+        // The watchers report the file new at the target and, when it leaves another root, gone from
+        // the source: both are the flow's own. A move within one root is reported once, as a rename.
+        var targetRoot = _getRootForPathFunc?.Invoke(targetDetails.GetTargetPath());
+        ticket.ExpectWatcherReport(targetDetails.GetTargetPath(), targetRoot);
+        if (targetRoot?.Id != ticket.Root?.Id)
+        {
+            ticket.ExpectWatcherReport(payload.SourceFilePath, ticket.Root);
+        }
+
         // A move is only attempted when source and target share a path root. Across roots the file
         // is copied, and the source is then sent to _mimetoDeleted instead of being deleted outright.
         if (Path.GetPathRoot(payload.SourceFilePath) == Path.GetPathRoot(targetDetails.GetTargetPath()))
@@ -176,6 +185,7 @@ public sealed class CopyProcessor : ITicketProcessor
                 ticket.Log.AddEntry(OperationState.InProgress, ProcessorStep, "Copied file to target folder");
                 if(!move)
                 {
+                    ticket.TakeWatcherReport(payload.SourceFilePath);
                     ticket.Log.AddEntry(OperationState.Warning, ProcessorStep, "File could not be moved to the _mimetoDeleted folder");
                 }
             }
@@ -184,6 +194,8 @@ public sealed class CopyProcessor : ITicketProcessor
         // Check result
         if (result != TransferResult.Success)
         {
+            ticket.TakeWatcherReport(targetDetails.GetTargetPath());
+            ticket.TakeWatcherReport(payload.SourceFilePath);
             // Only two values are passed for three placeholders, so FileOperation receives the
             // source path, SourcePath receives the target path, and the third placeholder stays
             // empty.

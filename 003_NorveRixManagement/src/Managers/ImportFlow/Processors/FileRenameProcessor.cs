@@ -135,11 +135,13 @@ public sealed class FileRenameProcessor : ITicketProcessor
         try
         {
             _logger.Verbose("Renaming {SourceFile} to {TargetFile}", sourcePath, targetPath);
+            ticket.ExpectWatcherReport(targetPath, ticket.Root);
             _fileWrapper.RenameFile(sourcePath, targetPath);
             return true;
         }
         catch (Exception e)
         {
+            ticket.TakeWatcherReport(targetPath);
             ticket.Log.AddEntry(OperationState.Failed, ProcessorStep,
                 "An unknown error occured while renaming the file. See log for details");
             _logger.Error(e, "An error occurred while trying to rename {SourceFile} to {TargetFile}",
