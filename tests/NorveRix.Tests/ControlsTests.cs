@@ -266,7 +266,7 @@ public class ControlsTests
 
         // The automatic mapping maps the second anime by its MAL id.
         await focus.SetFocusAsync(2, DataTypes.Anime, nameof(ControlsTests));
-        await Until(() => context.AnimeMappings.Count == 0);
+        await Until(() => context.AnimeMappings.Count == 0 && context.AutoMapEnabled);
         await context.RunAutoMappingAsync();
         await Until(() => context.AnimeMappings.Count == 1);
         Assert.Equal((600, "1-12"), (context.AnimeMappings[0].DomainAnimeMapping.AnidbId, context.AnimeMappings[0].DomainAnimeMapping.AnidbEpisodes));
