@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Text.Json.Serialization;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
@@ -7,7 +8,7 @@ namespace NorveRix.Models.AnimeMapping;
 /// <summary>
 ///     Maps episodes of an AniDB anime onto episodes of an anime of another provider.
 /// </summary>
-public sealed class DomainAnimeMapping : IProviderEntity
+public sealed class DomainAnimeMapping : IProviderEntity, INotifyPropertyChanged
 {
     private Func<int, Task<string>>? _titleLookup;
 
@@ -114,6 +115,8 @@ public sealed class DomainAnimeMapping : IProviderEntity
 
     [JsonIgnore]
     public bool SaveButtonEnabled => EpisodeInputsEnabled;
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     Raised when the user removes the mapping from the list being edited.

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using NorveRix.Models.Anime;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
@@ -8,7 +9,7 @@ namespace NorveRix.Models.Character;
 /// <summary>
 ///     Character as read from one data provider.
 /// </summary>
-public sealed class DomainCharacter : IProviderEntity, ICharacterStorageEntity
+public sealed class DomainCharacter : IProviderEntity, ICharacterStorageEntity, INotifyPropertyChanged
 {
     public DomainCharacter()
     {
@@ -89,6 +90,8 @@ public sealed class DomainCharacter : IProviderEntity, ICharacterStorageEntity
     ///     Raised with the new value when IsFavorite changes.
     /// </summary>
     public event EventHandler<bool>? FavoriteValueChanged;
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     Shows the character for the anime (0 for none) with the user's watch status of it.

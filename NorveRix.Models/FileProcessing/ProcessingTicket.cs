@@ -31,6 +31,7 @@ public sealed class ProcessingTicket : INotifyPropertyChanged, ICacheEntry
         Operation = operation;
         Root = root;
         Payload = payload;
+        Steps.PropertyChanged += (_, _) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(NextStep)));
     }
 
     /// <summary>

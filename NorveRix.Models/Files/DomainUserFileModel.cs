@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Microsoft.UI.Xaml.Controls;
 using NorveRix.Models.ContextMenu;
 using NorveRix.Models.DragAndDrop;
@@ -12,7 +13,7 @@ namespace NorveRix.Models.Files;
 /// <summary>
 ///     A file of the user's collection, in a folder under a storage root.
 /// </summary>
-public sealed class DomainUserFileModel : IProviderEntity, ICacheEntry, IIntegerDragItem
+public sealed class DomainUserFileModel : IProviderEntity, ICacheEntry, IIntegerDragItem, INotifyPropertyChanged
 {
     private Func<CollectionFileContextMenu>? _contextMenuFactory;
 
@@ -102,6 +103,8 @@ public sealed class DomainUserFileModel : IProviderEntity, ICacheEntry, IInteger
     public string UpdateMethod { get; set; } = string.Empty;
 
     public string XxHash { get; set; } = string.Empty;
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     The context menu for the files selected when it opens; null until a view set how menus are made.

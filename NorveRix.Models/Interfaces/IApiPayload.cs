@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using MisakaNetwork.TransferModels.Enumerations;
 
 namespace NorveRix.Models.Interfaces;
@@ -5,7 +6,7 @@ namespace NorveRix.Models.Interfaces;
 /// <summary>
 ///     The data of an API request, run through the request method it was created with.
 /// </summary>
-public interface IApiPayload
+public interface IApiPayload : INotifyPropertyChanged
 {
     string ErrorDetails { get; set; }
 

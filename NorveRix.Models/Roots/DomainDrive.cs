@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using NorveRix.Models.Enumerations;
 
 namespace NorveRix.Models.Roots;
@@ -5,7 +6,7 @@ namespace NorveRix.Models.Roots;
 /// <summary>
 ///     A drive that holds storage roots.
 /// </summary>
-public sealed class DomainDrive
+public sealed class DomainDrive : INotifyPropertyChanged
 {
     public DriveBus BusType { get; set; }
 
@@ -27,4 +28,6 @@ public sealed class DomainDrive
     public int Id { get; set; }
 
     public bool IsHighPerformance { get; set; }
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 }

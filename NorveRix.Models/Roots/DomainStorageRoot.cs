@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using NorveRix.Models.Enumerations;
@@ -8,7 +9,7 @@ namespace NorveRix.Models.Roots;
 /// <summary>
 ///     A folder on a drive that the collection is kept in.
 /// </summary>
-public sealed class DomainStorageRoot : IDatabaseEntity
+public sealed class DomainStorageRoot : IDatabaseEntity, INotifyPropertyChanged
 {
     /// <summary>
     ///     Cancelled when the root is disabled; work on the root stops when it is.
@@ -45,6 +46,8 @@ public sealed class DomainStorageRoot : IDatabaseEntity
     ///     Whether the root can be reached now.
     /// </summary>
     public RootStatus Status { get; set; }
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     Raised when the user asks to remove the root; its owner removes it.

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -6,7 +7,7 @@ namespace NorveRix.Models.Seiyuu;
 /// <summary>
 ///     Voice actor as read from one data provider.
 /// </summary>
-public sealed class DomainSeiyuu : IProviderEntity, ISeiyuuStorageEntity
+public sealed class DomainSeiyuu : IProviderEntity, ISeiyuuStorageEntity, INotifyPropertyChanged
 {
     public DomainSeiyuu()
     {
@@ -74,6 +75,8 @@ public sealed class DomainSeiyuu : IProviderEntity, ISeiyuuStorageEntity
     ///     Raised with the new value when IsFavorite changes.
     /// </summary>
     public event EventHandler<bool>? FavoriteValueChanged;
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     Takes the provider data of a newer read of the same voice actor. IsFavorite is the user's and is kept.

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.Interfaces;
 
@@ -6,7 +7,7 @@ namespace NorveRix.Models.User;
 /// <summary>
 ///     A named watch queue with its totals.
 /// </summary>
-public sealed class DomainQueueModel : IProviderEntity
+public sealed class DomainQueueModel : IProviderEntity, INotifyPropertyChanged
 {
     public int Id { get; set; }
 
@@ -44,6 +45,8 @@ public sealed class DomainQueueModel : IProviderEntity
     public long WatchDurationInSeconds { get; set; }
 
     public int WatchedEpisodes { get; set; }
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     Works the totals out again from the entries, with the provider's episode counts and durations.

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using VaraniumSharp.Interfaces.Caching;
 using NorveRix.Models.Anime;
 using NorveRix.Models.Enumerations;
@@ -10,7 +11,7 @@ namespace NorveRix.Models.User;
 /// <summary>
 ///     The user's own data for one anime of one provider: watch status, progress and score.
 /// </summary>
-public sealed class UserData : IProviderEntity, ICacheEntry
+public sealed class UserData : IProviderEntity, ICacheEntry, INotifyPropertyChanged
 {
     public UserData()
     {
@@ -109,6 +110,8 @@ public sealed class UserData : IProviderEntity, ICacheEntry
 
     public double UserScore { get; set; }
 
+    public event PropertyChangedEventHandler? PropertyChanged;
+
     /// <summary>
     ///     Counts a file of the episode on the root.
     /// </summary>
@@ -123,6 +126,7 @@ public sealed class UserData : IProviderEntity, ICacheEntry
 
         rootFiles.FileDetails.Add(new EpisodeHelper(episodeNumber, source, episodeType));
         LastUpdate = DateTime.Now;
+        RaiseCollectionFilesChanged();
     }
 
     /// <summary>
@@ -144,6 +148,7 @@ public sealed class UserData : IProviderEntity, ICacheEntry
         }
 
         LastUpdate = DateTime.Now;
+        RaiseCollectionFilesChanged();
     }
 
     /// <summary>
@@ -161,5 +166,16 @@ public sealed class UserData : IProviderEntity, ICacheEntry
         AiringStatus = anime.Status;
         LastUpdate = DateTime.Now;
         return true;
+    }
+
+    /// <summary>
+    ///     The values worked out from the collection's files change with them.
+    /// </summary>
+    private void RaiseCollectionFilesChanged()
+    {
+        foreach (var propertyName in new[] { nameof(EpisodesInCollection), nameof(EpisodeDetails), nameof(FileState), nameof(Source) })
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 }

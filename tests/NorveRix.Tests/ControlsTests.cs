@@ -274,6 +274,28 @@ public class ControlsTests
     }
 
     [Fact]
+    public async Task ANewMappingRowTellsThePaneWhenItsIdIsTypedAndItsTickPressed()
+    {
+        var container = await StartWithAnimeAsync(Anime(1, "Alpha"));
+        var context = container.Resolve<AnimeMappingContext>();
+        await container.Resolve<IFocusManager>().SetFocusAsync(1, DataTypes.Anime, nameof(ControlsTests));
+        await Until(() => context.ButtonsEnabled);
+        context.AddNewMapping();
+        var row = context.AnimeMappings.Single();
+        var changes = new List<string?>();
+        row.DomainAnimeMapping.PropertyChanged += (_, e) => changes.Add(e.PropertyName);
+
+        // The episode boxes and the tick bind these OneWay: typing the AniDB id enables them.
+        row.DisplayId = "500";
+        Assert.Contains(nameof(DomainAnimeMapping.EpisodeInputsEnabled), changes);
+        Assert.Contains(nameof(DomainAnimeMapping.SaveButtonEnabled), changes);
+        Assert.DoesNotContain(nameof(DomainAnimeMapping.EditState), changes);
+        // The row's border follows its edit state.
+        row.DomainAnimeMapping.ExpandEpisodesIntoEpisodeMappings();
+        Assert.Contains(nameof(DomainAnimeMapping.EditState), changes);
+    }
+
+    [Fact]
     public async Task AnAnimeFocusedOutsideTheShownQueueStaysFocused()
     {
         var container = await StartWithAnimeAsync(Anime(1, "Alpha"), Anime(2, "Beta"));

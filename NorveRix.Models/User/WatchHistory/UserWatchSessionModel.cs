@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using NorveRix.Models.Enumerations;
 using NorveRix.Models.ExtensionMethods;
 using NorveRix.Models.Interfaces;
@@ -7,7 +8,7 @@ namespace NorveRix.Models.User.WatchHistory;
 /// <summary>
 ///     One run of watching an anime, from a start episode to an end episode.
 /// </summary>
-public sealed class UserWatchSessionModel : IProviderEntity
+public sealed class UserWatchSessionModel : IProviderEntity, INotifyPropertyChanged
 {
     public int? CurrentEpisode { get; set; }
 
@@ -57,6 +58,8 @@ public sealed class UserWatchSessionModel : IProviderEntity
     public string WatchDates => $"{StartDate.ToMimetoStandardDate()} - {EndDate.ToMimetoStandardDate()}";
 
     public WatchStatus WatchStatus { get; set; }
+
+    public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
     ///     Raised when the user asks to rename the session.
