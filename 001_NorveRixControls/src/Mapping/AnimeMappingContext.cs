@@ -106,12 +106,7 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
         {
             IsNew = true, InitialSetup = true, MappingType = MappingTypes.UserCreated, ProviderTitle = _focusedAnime.DomainAnime.Title
         });
-        AnimeMappings.Add(mapping);
-        mapping.DomainAnimeMapping.RemoveFromCollectionEvent += DomainModelOnRemoveFromCollectionEvent;
-        mapping.DomainAnimeMapping.RequestSave += DomainModelOnRequestSave;
-        mapping.DomainAnimeMapping.ValueHasChanged += DomainModelOnValueHasChanged;
-        mapping.DomainAnimeMapping.SetTitleLookup(async anidbId =>
-            mapping.DisplayTitle = await _repositoryManager.RetrieveAnidbTitleForIdAsync(anidbId).ConfigureAwait(true));
+        AddMapping(mapping);
         CollectionHasChanges = true;
         SaveButtonEnabled = false;
         AutoMapEnabled = false;
@@ -390,6 +385,20 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
     #region Private Methods
 
     /// <summary>
+    ///     Lists the mapping, hooked so its edits reach this context and its AniDB title can be looked up
+    /// </summary>
+    /// <param name="mapping">The mapping to list</param>
+    private void AddMapping(AnimeMappingDisplayModel mapping)
+    {
+        AnimeMappings.Add(mapping);
+        mapping.DomainAnimeMapping.RemoveFromCollectionEvent += DomainModelOnRemoveFromCollectionEvent;
+        mapping.DomainAnimeMapping.RequestSave += DomainModelOnRequestSave;
+        mapping.DomainAnimeMapping.ValueHasChanged += DomainModelOnValueHasChanged;
+        mapping.DomainAnimeMapping.SetTitleLookup(async anidbId =>
+            mapping.DisplayTitle = await _repositoryManager.RetrieveAnidbTitleForIdAsync(anidbId).ConfigureAwait(true));
+    }
+
+    /// <summary>
     ///     Called from initialization and when new anime is selected, will attempt to retrieve anime and setup anime mappings
     /// </summary>
     /// <param name="focusedId">The id of the anime to receive</param>
@@ -447,15 +456,7 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
         {
             AnimeMappings.Clear(UnhookAction);
             // The anime's mappings are display models already; each is hooked so its edits reach this context.
-            anime.Mappings.ForEach(mapping =>
-            {
-                AnimeMappings.Add(mapping);
-                mapping.DomainAnimeMapping.RemoveFromCollectionEvent += DomainModelOnRemoveFromCollectionEvent;
-                mapping.DomainAnimeMapping.RequestSave += DomainModelOnRequestSave;
-                mapping.DomainAnimeMapping.ValueHasChanged += DomainModelOnValueHasChanged;
-                mapping.DomainAnimeMapping.SetTitleLookup(async anidbId =>
-                    mapping.DisplayTitle = await _repositoryManager.RetrieveAnidbTitleForIdAsync(anidbId).ConfigureAwait(true));
-            });
+            anime.Mappings.ForEach(AddMapping);
             // Auto-mapping is allowed only when no mapping is UserCreated. An empty list counts
             // as allowed because All is true on no items.
             AutoMapEnabled =
