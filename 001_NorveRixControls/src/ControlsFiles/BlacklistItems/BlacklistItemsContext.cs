@@ -100,8 +100,9 @@ public sealed partial class BlacklistItemsContext : FullShapingContextBase
             // fingerprints were requested.
             var by = blacklistEntries.First(x => x.Fingerprint == file.Fingerprint);
             file.BlacklistReason = by.Reason;
-            // Entries are only added, so an updated model that is already listed is added a second
-            // time.
+            // An updated model that is already listed replaces the earlier copy.
+            foreach (var existing in _collection.Where(x => x.Fingerprint == file.Fingerprint).ToList())
+                _collection.Remove(existing);
             _collection.Add(file);
         }
         SetBlacklistDetails();
@@ -140,7 +141,7 @@ public sealed partial class BlacklistItemsContext : FullShapingContextBase
             DeleteTooltip = $"Blacklist File Delete In Progress.\r\nFile {index} of {totalFiles}";
             // Only files the import pipeline accepts leave the list; rejected ones stay for a
             // retry.
-            if (await _importFlowManager.AddFileForProcessingAsync(file.FilePath, FileOperation.Delete).ConfigureAwait(false))
+            if (await _importFlowManager.AddFileForProcessingAsync(file.FilePath, FileOperation.Delete).ConfigureAwait(true))
                 _collection.Remove(file);
         }
         // Counts and size are not recomputed here; SetBlacklistDetails runs only on blacklist
