@@ -257,7 +257,7 @@ public sealed partial class AvDumpHandler : DisplayComponentBase, IAsyncDisposab
 
         if (focusEntry is not null)
         {
-            anime = await _animeCache.RetrieveEntryItemAsync(focusEntry.Id).ConfigureAwait(false);
+            anime = await _animeCache.RetrieveEntryItemAsync(focusEntry.Id).ConfigureAwait(true);
             if (anime is not null)
             {
                 // Ids are made distinct before nulls are dropped, so several mappings to the same
