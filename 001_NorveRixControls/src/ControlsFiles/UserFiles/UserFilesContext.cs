@@ -159,6 +159,7 @@ public sealed class UserFilesContext : FullShapingContextBase
             ((IReferenceCountingCache<AnimeDisplayModel>)_globalCache).EntryNoLongerUsed(_anime.Id);
         }
 
+        _focusManager.FocusItemChanged -= FocusManagerOnFocusItemChanged;
         _collection.CollectionChanged -= CollectionOnCollectionChanged;
         SelectedItems.CollectionChanged -= SelectedItemsOnCollectionChanged;
         CollectionView.Clear();
@@ -280,6 +281,7 @@ public sealed class UserFilesContext : FullShapingContextBase
             {
                 ((IReferenceCountingCache<AnimeDisplayModel>)_globalCache).EntryNoLongerUsed(_anime.Id);
                 _anime.FileCollection.Files.CollectionChanged -= FilesOnCollectionChanged;
+                _anime = null;
             }
 
             if (focusEntry is null)
