@@ -61,6 +61,7 @@ public sealed class WatchSessionContext : INotifyPropertyChanged, IDisposableCon
 
     public ValueTask DisposeAsync()
     {
+        _focusManager.FocusItemChanged -= FocusManagerOnFocusItemChanged;
         if (DisplayModel is not null)
         {
             _watchSessionCache.EntryNoLongerUsed(DisplayModel.Id);
