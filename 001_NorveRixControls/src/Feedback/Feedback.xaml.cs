@@ -118,22 +118,24 @@ public sealed partial class Feedback : DisplayComponentBase, IFeedback, IDisplay
 
     private void FeedbackManagerOnEntryRemoved(object? sender, FeedbackBase e)
     {
-        // The lookup runs on the thread that raised the event, while controls are created later on
-        // the dispatcher queue, so only controls whose creation has already run can be found here.
-        var control = _feedbackControls.Find(x => x.FeedbackBase == e);
-        if (control is null)
+        // The lookup runs on the dispatcher queue after any control creation queued before it.
+        _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() =>
         {
-            _logger.Debug("Attempted to remove a feedback control that does not exist. Requested feedback entry header was {Header}", e.Header);
-            return;
-        }
+            var control = _feedbackControls.Find(x => x.FeedbackBase == e);
+            if (control is null)
+            {
+                _logger.Debug("Attempted to remove a feedback control that does not exist. Requested feedback entry header was {Header}", e.Header);
+                return;
+            }
 
-        if (control is not UserControl userControl)
-        {
-            _logger.Debug("Control for {Header} could not be cast to a UserControl", e.Header);
-            return;
-        }
+            if (control is not UserControl userControl)
+            {
+                _logger.Debug("Control for {Header} could not be cast to a UserControl", e.Header);
+                return;
+            }
 
-        _dispatcherQueueHelper.DispatchQueue?.TryEnqueue(() => FeedbackPanel.Children.Remove(userControl));
+            FeedbackPanel.Children.Remove(userControl);
+        });
     }
 
     private static string? GetIconForEnumeration(FeedbackIcons icon) => icon switch
