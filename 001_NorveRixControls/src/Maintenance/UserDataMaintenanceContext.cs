@@ -62,17 +62,22 @@ public sealed class UserDataMaintenanceContext : INotifyPropertyChanged
             ButtonEnabled = false;
             RebuildInProgress = true;
             var feedback = _feedbackManager.CreateIndeterminateProgressFeedbackEntry("Rebuilding User Data", "User data rebuild in progress", Shared.ResourcePathBuilder.ResourceNames.Maintenance);
-            await GlobalCache.RebuildUserDataAsync().ConfigureAwait(false);
-            _feedbackManager.RemoveEntry(feedback);
+            try
+            {
+                await GlobalCache.RebuildUserDataAsync().ConfigureAwait(false);
+            }
+            finally
+            {
+                _feedbackManager.RemoveEntry(feedback);
+            }
         }
-        catch (Exception)
+        finally
         {
-            
+            // Placed in the finally block so the button and animation are reset whether the rebuild
+            // completes or throws.
+            RebuildInProgress = false;
+            ButtonEnabled = true;
         }
-        // Placed after the try/catch so the button and animation are reset whether the rebuild
-        // completes or throws.
-        RebuildInProgress = false;
-        ButtonEnabled = true;
     }
 
     private void RaisePropertyChanged(string propertyName)
