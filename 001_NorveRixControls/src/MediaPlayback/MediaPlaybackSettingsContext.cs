@@ -221,7 +221,7 @@ public sealed class MediaPlaybackSettingsContext : INotifyPropertyChanged
         }
         DriverConfigurations.Remove(setting);
         SelectedDriverConfiguration = DriverConfigurations.FirstOrDefault();
-        if (DriverConfigurations.Count > 0)
+        if (setting.IsDefault && DriverConfigurations.Count > 0)
         {
             SelectedDriverConfiguration = DriverConfigurations[0];
             SelectedDriverConfiguration.IsDefault = true;
