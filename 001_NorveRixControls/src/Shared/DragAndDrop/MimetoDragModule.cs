@@ -580,12 +580,14 @@ public sealed class MimetoDragModule
             if (dragData != null)
             {
                 await InternalDataDropFunc(dragData.Collection, index)
-                    .ConfigureAwait(false);
+                    .ConfigureAwait(true);
+
+                return;
             }
         }
 
-        // Text is handed to the text handler whenever both callbacks are set, even if it was
-        // already treated as a drag payload above.
+        // Text that was not treated as a drag payload above is handed to the text handler when
+        // both callbacks are set.
         if (TextParsingFunc != null && TextDropHandler != null)
         {
             await TextDropHandler(text, index)
