@@ -95,6 +95,7 @@ public sealed class SourceLinkContext : INotifyPropertyChanged, IDisposableConte
         }
 
         _apiManager.TicketProcessingCompleted -= ApiManagerOnTicketProcessingCompleted;
+        _focusManager.FocusItemChanged -= FocusManagerOnFocusItemChanged;
 
         return ValueTask.CompletedTask;
     }
