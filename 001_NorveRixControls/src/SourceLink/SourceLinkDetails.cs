@@ -8,6 +8,7 @@ using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Management.Interfaces.Wrappers;
 using NorveRix.Models.Enumerations;
+using Serilog;
 
 namespace NorveRix.Controls.SourceLink;
 
@@ -129,17 +130,26 @@ public sealed class SourceLinkDetails(
             // Runs on the thread pool so the high-priority request does not block the UI thread.
             _ = Task.Run(async () =>
             {
-                await _apiManager.RetrieveAnimeFromMisakaNetwork(
-                        Provider,
-                        id,
-                        TicketPriority.High,
-                        $"{EntryId} - {Title}",
-                        true)
-                   .ConfigureAwait(false);
-
-                // Re-enabled once the call returns. The context may also re-enable it when the
-                // matching ticket completes.
-                CanRefresh = true;
+                try
+                {
+                    await _apiManager.RetrieveAnimeFromMisakaNetwork(
+                            Provider,
+                            id,
+                            TicketPriority.High,
+                            $"{EntryId} - {Title}",
+                            true)
+                       .ConfigureAwait(false);
+                }
+                catch (Exception ex)
+                {
+                    Log.Logger.Error(ex, "Could not retrieve {EntryId} from the Misaka Network", EntryId);
+                }
+                finally
+                {
+                    // Re-enabled once the call returns or fails. The context may also re-enable it
+                    // when the matching ticket completes.
+                    CanRefresh = true;
+                }
             });
         }
     }
