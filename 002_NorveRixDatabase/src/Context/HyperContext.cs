@@ -24,7 +24,7 @@ public sealed class HyperContext : DbContext
     /// This is the default local database, used when neither the options nor a constructor argument
     /// supply a connection.
     /// </summary>
-    private const string HardcodedConnectionString = @"Data Source=(LocalDB)\\mssqllocaldb;Integrated Security=True;Initial Catalog=NorveRixDatabase;AttachDbFileName=d:\\NORVERIXDevData\\Database\\NorveRixDatabase.mdf";
+    private const string HardcodedConnectionString = @"Data Source=(LocalDB)\mssqllocaldb;Integrated Security=True;Initial Catalog=NorveRixDatabase;AttachDbFileName=d:\NORVERIXDevData\Database\NorveRixDatabase.mdf";
     
     private readonly string _connectionString;
 
