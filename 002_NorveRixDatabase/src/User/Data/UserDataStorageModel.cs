@@ -61,12 +61,12 @@ public class UserDataStorageModel : StorageBase, IProviderStorageModel<UserData>
 
     public void Update(UserData data)
     {
-        // The check differs from the other models: a domain Id of 0 is accepted, and line 133 then
-        // resets this record's Id to 0.
+        // The check differs from the other models: a domain Id of 0 is accepted, and this record's
+        // Id is then kept.
         if (data.Id != 0 && data.Id != Id)
             throw new InvalidOperationException($"Cannot update UserData model with Id {Id} from a domain model with Id {data.Id}");
 
-        Id = data.Id;
+        Id = data.Id != 0 ? data.Id : Id;
         CurrentWatchStatus = data.CurrentWatchStatus;
         EpisodesInCollection = data.EpisodesInCollection;
         EpisodesWatched = data.EpisodesWatched;
