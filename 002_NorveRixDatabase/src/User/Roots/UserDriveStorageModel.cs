@@ -45,13 +45,16 @@ public sealed class UserDriveStorageModel
 
     public void Update(DomainDrive drive)
     {
-        // A nonzero drive Id must match this row; 0 is accepted as a new drive.
-        if (drive.Id != 0 && drive.Id != Id)
+        // A nonzero drive Id must match this row unless the row is new; 0 keeps the row's Id.
+        if (drive.Id != 0 && Id != 0 && drive.Id != Id)
         {
             throw new InvalidOperationException($"Cannot update drive with Id {Id} from DomainDrive with Id {drive.Id}");
         }
 
-        Id = drive.Id;
+        if (drive.Id != 0)
+        {
+            Id = drive.Id;
+        }
         DriveLetter = drive.DriveLetter;
         DriveTokens = drive.DriveTokens;
         DriveType = drive.DriveType;
