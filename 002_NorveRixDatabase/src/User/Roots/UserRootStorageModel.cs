@@ -56,12 +56,12 @@ public sealed class UserRootStorageModel : IStorageModel<DomainStorageRoot>
     public void Update(DomainStorageRoot root)
     {
         // Rule for Ids: 0 on the domain model means new and is allowed for any row.
-        if (root.Id != 0 && root.Id != Id)
+        if (Id != 0 && root.Id != 0 && root.Id != Id)
         {
             throw new InvalidOperationException($"Cannot update Root with Id {Id} from DomainRoot with Id {root.Id}");
         }
 
-        Id = root.Id;
+        Id = root.Id != 0 ? root.Id : Id;
         Directory = root.Directory;
         DriveId = root.DriveId;
         Locked = root.IsLocked;
