@@ -50,12 +50,15 @@ public sealed class UserWeeklyWatchHistoryStorageModel : IProviderStorageModel<U
 
     public void Update(UserWeeklyWatchHistoryModel data)
     {
-        if (data.Id != 0 && data.Id != Id)
+        if (Id != 0 && data.Id != 0 && data.Id != Id)
         {
             throw new InvalidOperationException($"Cannot update weekly watch history model with Id {Id} from a domain model with Id {data.Id}");
         }
 
-        Id = data.Id;
+        if (data.Id != 0)
+        {
+            Id = data.Id;
+        }
         Week = data.Week;
         Year = data.Year;
         IsPlaceholder = data.IsPlaceholder;
