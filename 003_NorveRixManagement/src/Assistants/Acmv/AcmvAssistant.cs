@@ -102,14 +102,21 @@ public sealed class AcmvAssistant : IAcmvAssistant
 
             foreach (string file in files)
             {
-                string jsonData = await _fileWrapper.ReadAllTextAsync(file).ConfigureAwait(false);
-
-                // Empty files are skipped rather than passed to the deserializer.
-                if (!string.IsNullOrEmpty(jsonData))
+                try
                 {
-                    AcmvFile? acmvFile =
-                        JsonSerializer.Deserialize(jsonData, AcmvFileJsonContext.Default.AcmvFile);
-                    AddAcmvFile(acmvFile);
+                    string jsonData = await _fileWrapper.ReadAllTextAsync(file).ConfigureAwait(false);
+
+                    // Empty files are skipped rather than passed to the deserializer.
+                    if (!string.IsNullOrEmpty(jsonData))
+                    {
+                        AcmvFile? acmvFile =
+                            JsonSerializer.Deserialize(jsonData, AcmvFileJsonContext.Default.AcmvFile);
+                        AddAcmvFile(acmvFile);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    _logger.Error(ex, "Failed to load ACMV file {File}", file);
                 }
             }
         }
