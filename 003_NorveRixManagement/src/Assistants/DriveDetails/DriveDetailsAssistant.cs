@@ -101,27 +101,29 @@ public class DriveDetailsAssistant : IDriveDetailsAssistant
         var type2 = diskCollection[0]["BusType"];
         if (type2 is not null)
         {
-            // BusType numbers 0 to 17 map in order. Any unlisted value gives Unknown.
+            // BusType numbers 0 to 18 map to the matching bus; iSCSI (9) has no bus value here.
+            // Any unlisted value gives Unknown.
             busType = Convert.ToInt16(type2) switch
             {
                 0 => Models.Enumerations.DriveBus.Unknown,
                 1 => Models.Enumerations.DriveBus.SCSI,
                 2 => Models.Enumerations.DriveBus.Ata,
                 3 => Models.Enumerations.DriveBus.Ata1,
-                4 => Models.Enumerations.DriveBus.Ssa,
-                5 => Models.Enumerations.DriveBus.FibreChannel,
-                6 => Models.Enumerations.DriveBus.Usb,
-                7 => Models.Enumerations.DriveBus.RaidController,
-                8 => Models.Enumerations.DriveBus.Sas,
-                9 => Models.Enumerations.DriveBus.Sata,
-                10 => Models.Enumerations.DriveBus.Sd,
-                11 => Models.Enumerations.DriveBus.Mmc,
-                12 => Models.Enumerations.DriveBus.VirtualHardwareAcceleration,
-                13 => Models.Enumerations.DriveBus.FileBackedVirtualDrive,
-                14 => Models.Enumerations.DriveBus.Spaces,
-                15 => Models.Enumerations.DriveBus.StorageSpacesDirect,
-                16 => Models.Enumerations.DriveBus.Nvme,
-                17 => Models.Enumerations.DriveBus.Scm,
+                4 => Models.Enumerations.DriveBus.Ieee1394,
+                5 => Models.Enumerations.DriveBus.Ssa,
+                6 => Models.Enumerations.DriveBus.FibreChannel,
+                7 => Models.Enumerations.DriveBus.Usb,
+                8 => Models.Enumerations.DriveBus.RaidController,
+                9 => Models.Enumerations.DriveBus.Unknown,
+                10 => Models.Enumerations.DriveBus.Sas,
+                11 => Models.Enumerations.DriveBus.Sata,
+                12 => Models.Enumerations.DriveBus.Sd,
+                13 => Models.Enumerations.DriveBus.Mmc,
+                14 => Models.Enumerations.DriveBus.VirtualHardwareAcceleration,
+                15 => Models.Enumerations.DriveBus.FileBackedVirtualDrive,
+                16 => Models.Enumerations.DriveBus.Spaces,
+                17 => Models.Enumerations.DriveBus.Nvme,
+                18 => Models.Enumerations.DriveBus.Scm,
                 _ => Models.Enumerations.DriveBus.Unknown
             };
         }
