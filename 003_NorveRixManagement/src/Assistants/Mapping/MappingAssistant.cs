@@ -109,7 +109,15 @@ public sealed class MappingAssistant : IMappingAssistant
         {
             // All matching provider entries are tried, and the result is true if at least one
             // mapping succeeds.
-            if (await AttemptToAutoMapAnimeAsync(providerAnime.Id, provider).ConfigureAwait(false)) success = true;
+            try
+            {
+                if (await AttemptToAutoMapAnimeAsync(providerAnime.Id, provider).ConfigureAwait(false)) success = true;
+            }
+            catch (InvalidOperationException ex)
+            {
+                _logger.Warning(ex, "Provider anime {ProviderId} for {Provider} could not be auto-mapped.",
+                    providerAnime.Id, provider);
+            }
         }
 
         return success;
@@ -390,6 +398,14 @@ public sealed class MappingAssistant : IMappingAssistant
             foreach (var mapping in provider)
             {
                 var episodeCount = mapping.Episodes ?? 0;
+                if (episodeCount == 0 && !mapping.Status.IsOngoing())
+                {
+                    mappings.Add(CreateDomainAnimeMapping(aniDbAnime, mapping, StaticStrings.DefaultEpisodes,
+                        StaticStrings.DefaultEpisodes, GetAnidbEpisodeType(mapping.Type, aniDbAnime.Type, normalEpisodesHandled),
+                        mapping.Type, MappingTypes.MultiType));
+                    normalEpisodesHandled = true;
+                    continue;
+                }
                 currentEpisodeNumber = episodeCount + currentEpisodeNumber;
                 // The start is derived from the running total after adding this entry, so an entry
                 // with a null or zero count gets a start one past the previous end.
