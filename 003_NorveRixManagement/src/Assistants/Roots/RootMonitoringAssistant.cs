@@ -223,11 +223,13 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
             {
                 using (_creationLock.EnterScope())
                 {
-                    // Files found in a newly created folder are not checked against _createdFiles,
-                    // so the watcher's own Created event for the same file returns early through
+                    // Files found in a newly created folder are checked against _createdFiles,
+                    // and the watcher's own Created event for the same file returns early through
                     // its Contains check.
                     if (action == FileSystemAction.Create)
                     {
+                        if (_createdFiles.Contains(file)) continue;
+
                         _createdFiles.Add(file);
 
                         MonitorForCompletion(file);
@@ -279,7 +281,22 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
         tmpTimer.Elapsed += delegate
         {
-            if (!IsFileClosed(file)) return;
+            if (!IsFileClosed(file))
+            {
+                if (File.Exists(file)) return;
+
+                using (myLock.EnterScope())
+                {
+                    if (fired) return;
+
+                    fired = true;
+
+                    tmpTimer?.Dispose();
+                    tmpTimer = null;
+                }
+
+                return;
+            }
 
             using (myLock.EnterScope())
             {
