@@ -636,7 +636,9 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
         if (await EntryCache.ContainsKeyAsync(collectionKey).ConfigureAwait(false))
         {
             var collection = await RetrieveEntryItemAsync(providerId).ConfigureAwait(false);
-            return collection?.Files.FirstOrDefault(x => x.FilePath == filePath);
+            var cachedFile = collection?.Files.FirstOrDefault(x => x.FilePath == filePath);
+            EntryNoLongerUsed(providerId);
+            return cachedFile;
         }
 
         return null;
