@@ -93,7 +93,7 @@ public sealed class WatchSessionCache : ReferenceCountingCacheBase<WatchSessionD
                                    .ConfigureAwait(false);
 
     /// <inheritdoc />
-    public async Task<(WatchSessionDisplayModel? watchSession, int? animeId)> GetWatchSessionByWatchEntryIdAsync(int watchEntryId)
+    public async Task<(WatchSessionDisplayModel? watchSession, int? watchSessionId)> GetWatchSessionByWatchEntryIdAsync(int watchEntryId)
     {
         var (watchSessionId, animeId) = await _repositoryManager.RetrieveWatchSessionRepository()
                                                                 .GetWatchSessionForWatchEntryAsync(watchEntryId)
@@ -105,7 +105,7 @@ public sealed class WatchSessionCache : ReferenceCountingCacheBase<WatchSessionD
             return (null, null);
         }
 
-        return (await RetrieveEntryItemAsync(watchSessionId.Value).ConfigureAwait(false), animeId);
+        return (await RetrieveEntryItemAsync(animeId.Value).ConfigureAwait(false), watchSessionId);
     }
 
     ///<inheritdoc />

@@ -17,5 +17,5 @@ public interface IWatchSessionCache : IReferenceCountingCache<WatchSessionDispla
     /// <summary>
     /// Both parts of the tuple are null when no session matches the watch entry.
     /// </summary>
-    Task<(WatchSessionDisplayModel? watchSession, int? animeId)> GetWatchSessionByWatchEntryIdAsync(int watchEntryId);
+    Task<(WatchSessionDisplayModel? watchSession, int? watchSessionId)> GetWatchSessionByWatchEntryIdAsync(int watchEntryId);
 }
