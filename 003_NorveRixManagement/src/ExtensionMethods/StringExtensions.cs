@@ -30,8 +30,8 @@ public static class StringExtensions
             return null;
         }
 
-        var digitsMatch = Regex.Match(stringToResolve, pattern: "/[0-9]+[/]{0,1}", RegexOptions.None, TimeSpan.FromMinutes(value: 1)).Value;
-        digitsMatch = digitsMatch.Replace(oldValue: "/", newValue: "");
+        var digitsMatch = Regex.Match(stringToResolve, pattern: "[/=][0-9]+[/]{0,1}", RegexOptions.None, TimeSpan.FromMinutes(value: 1)).Value;
+        digitsMatch = digitsMatch.Replace(oldValue: "/", newValue: "").Replace(oldValue: "=", newValue: "");
         // A bare number has no slash, so the whole string is taken as the id instead.
         if (string.IsNullOrEmpty(digitsMatch) &&
             Regex.IsMatch(stringToResolve, pattern: "^[0-9]{1,10}$", RegexOptions.None, TimeSpan.FromMinutes(value: 1)))

@@ -88,7 +88,7 @@ public static class UrlPathBuilder
     {
         return provider switch
         {
-            DataProviders.Anidb => $"{SecureDomain}://{AnidbDomain}/{Anime}/{NumberRegex}",
+            DataProviders.Anidb => $"{SecureDomain}://{AnidbDomain}/({Anime}/|{AnidbPerlBin}\\?show={Anime}&aid=){NumberRegex}",
             DataProviders.AniList => $"{SecureDomain}://{AniListDomain}/{Anime}/{NumberRegex}{AnimeTitleRegex}",
             DataProviders.Mal => $"{SecureDomain}://{MalDomain}/{Anime}/{NumberRegex}{AnimeTitleRegex}",
             _ => throw new ArgumentOutOfRangeException(nameof(provider), provider, null)
