@@ -194,7 +194,10 @@ public abstract class BatchRetrieverBase<T> where T: class
                                 processingResult = await StoreBatchEntriesAsync(entriesToProcess).ConfigureAwait(false);
                             }
 
-                            finalResult = processingResult;
+                            if (!processingResult)
+                            {
+                                finalResult = false;
+                            }
                         }));
                     }
                     else
