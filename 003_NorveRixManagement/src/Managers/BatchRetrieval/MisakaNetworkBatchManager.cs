@@ -72,9 +72,16 @@ public sealed class MisakaNetworkBatchManager
                 // all retrieval has finished.
                 _ = Task.Run(async () =>
                 {
-                    await DoBatchRetrievalAsync().ConfigureAwait(false);
+                    try
+                    {
+                        await DoBatchRetrievalAsync().ConfigureAwait(false);
 
-                    await DoBatchPushAsync().ConfigureAwait(false);
+                        await DoBatchPushAsync().ConfigureAwait(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Error(ex, "An error occurred while doing batch retrieval or push");
+                    }
                 });
             }
         }
@@ -112,7 +119,16 @@ public sealed class MisakaNetworkBatchManager
             }
 
         // Then do remaining providers
-        foreach (var entry in remainingProviders) await entry.DoBatchPushAsync().ConfigureAwait(false);
+        foreach (var entry in remainingProviders)
+            try
+            {
+                await entry.DoBatchPushAsync().ConfigureAwait(false);
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e, "An error occurred while doing batch send for {DataType} from {Provider}",
+                    entry.DataType, entry.Provider);
+            }
     }
 
     /// <summary>
@@ -150,7 +166,16 @@ public sealed class MisakaNetworkBatchManager
             }
 
         // Then do remaining providers
-        foreach (var entry in remainingProviders) await entry.DoBatchRetrievalAsync().ConfigureAwait(false);
+        foreach (var entry in remainingProviders)
+            try
+            {
+                await entry.DoBatchRetrievalAsync().ConfigureAwait(false);
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e, "An error occurred while doing batch retrieval for {DataType} from {Provider}",
+                    entry.DataType, entry.Provider);
+            }
 
         // Then do large
         if (_performanceManager.PerformanceLevel is PerformanceLevels.High or PerformanceLevels.Extreme)
@@ -161,8 +186,8 @@ public sealed class MisakaNetworkBatchManager
                                                     && x.ContentType == ContentType.Large)
                 .OrderBy(x => x.DataType);
 
-            // Exceptions in this loop and in the loop for the remaining providers are not caught,
-            // so they end the background task.
+            // Exceptions in this loop are not caught here, so they end the background task, where
+            // they are logged.
             foreach (var entry in toRun) await entry.DoBatchRetrievalAsync().ConfigureAwait(false);
         }
     }
