@@ -194,7 +194,7 @@ public class StandInTests
         // The dump is read once AVDump has exited and its step succeeded.
         await WaitForAsync(() => ticket.Steps.GetStatus(FileProcessingStep.Udp) == ProcessingStepStatus.Failed &&
                                  ticket.Steps.GetStatus(FileProcessingStep.AvDump) == ProcessingStepStatus.Success);
-        var dump = Path.Combine(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown.txt");
+        var dump = Assert.Single(Directory.GetFiles(container.Resolve<DataPathHelper>().AvDumpStoragePath, "Unknown_*.txt"));
         Assert.Equal($"ed2k://|file|Unknown.mkv|{unknown.Content.Length}|{Ed2K(unknown.Content)}|/", File.ReadAllText(dump).Trim());
     }
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using NorveRix.Management.Interfaces.Assistants;
@@ -64,9 +66,10 @@ public class AvDumpProcessor : ITicketProcessor
             return ProcessingStepStatus.Skip;
         }
 
-        // The dump file is named after the source file without its extension, so two files with
-        // the same base name in different folders share one dump file.
-        var fileName = Path.GetFileNameWithoutExtension(typedPayload.SourceFilePath);
+        // The dump file is named after the source file without its extension plus a hash of its
+        // full path, so two files with the same base name do not share one dump file.
+        var fileName = Path.GetFileNameWithoutExtension(typedPayload.SourceFilePath) + "_" +
+                       GetPathHash(typedPayload.SourceFilePath);
 
         var dumpsFolder = _dataPathHelper.AvDumpStoragePath;
         // The dumps folder is created before any check, so both the existence check and the tool's
@@ -75,7 +78,7 @@ public class AvDumpProcessor : ITicketProcessor
         var dumpFile = Path.Combine(dumpsFolder, fileName + ".txt");
         bool dumpSuccess;
 
-        // An existing dump file is reused, so the tool runs only once for each file name.
+        // An existing dump file is reused, so the tool runs only once for each source file path.
         if (_fileWrapper.FileExists(dumpFile))
         {
             dumpSuccess = await ReadAvDumpValueAsync(dumpFile, ticket, typedPayload).ConfigureAwait(false);
@@ -163,4 +166,7 @@ public class AvDumpProcessor : ITicketProcessor
         escaped = Regex.Replace(escaped, @"(\\+)$", "$1$1");
         return "\"" + escaped + "\"";
     }
+
+    private static string GetPathHash(string path) =>
+        Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(path)), 0, 8);
 }
