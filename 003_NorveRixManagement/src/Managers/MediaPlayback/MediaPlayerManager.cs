@@ -390,17 +390,23 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
         if (file == null)
         {
             _logger.Warning("Could not find file {FileId} for {AnimeId}", fileId, providerId);
+            _doNotReorder = false;
+            _playlistUpdateLock = false;
             return false;
         }
 
         if (Playlist.Any(x => x.AttachedFile == file))
         {
+            _doNotReorder = false;
+            _playlistUpdateLock = false;
             return false;
         }
 
         if (file.KnownFile == null)
         {
             _logger.Warning("File {FileId} does not have a known file entry", fileId);
+            _doNotReorder = false;
+            _playlistUpdateLock = false;
             return false;
         }
 
@@ -573,8 +579,7 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
                                                      .Where(x => x.AttachedFile != null)
                                                      .Select(x => x.AttachedFile!.FilePath).ToList()).ConfigureAwait(false);
         }
-
-        if (MediaPlayer is {IsConnected: true} && disconnectIfConnected)
+        else if (MediaPlayer is {IsConnected: true} && disconnectIfConnected)
             MediaPlayer.Disconnect();
     }
 
@@ -1268,11 +1273,14 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
         {
             e.NewItems?.Cast<InternalPlaylistItem>().ToList().ForEach(x =>
             {
+                x.RequestPlayback -= PlaylistEntryOnPlaybackRequest;
+                x.RequestDelete -= PlaylistEntryOnRemovalRequest;
                 x.RequestPlayback += PlaylistEntryOnPlaybackRequest;
                 x.RequestDelete += PlaylistEntryOnRemovalRequest;
             });
 
-            if (_doNotReorder == false && CleanupPlaylistOrder(Playlist.ToList()))
+            if (_doNotReorder == false && Playlist.GroupBy(x => new {x.ProviderId, x.FileType})
+                                                  .Any(g => !g.OrderBy(x => x.EpisodeNumber).SequenceEqual(g)))
             {
                 EnablePlaylist = false;
                 EnableClear = false;
