@@ -563,6 +563,7 @@ namespace NorveRix.Management.Managers.MediaPlayback.TcpDriver
             if (file == null)
             {
                 _logger.Warning("Couldn't find requested file {FilePath} for removal", filePath);
+                _playlistChangeLock.Release();
                 return;
             }
 
@@ -602,6 +603,13 @@ namespace NorveRix.Management.Managers.MediaPlayback.TcpDriver
                 try
                 {
                     var jsonString = await _server.StreamReader.ReadLineAsync().ConfigureAwait(false);
+                    if (jsonString == null)
+                    {
+                        _logger.Verbose("MPC-HC closed the socket connection");
+                        CloseConnection();
+                        break;
+                    }
+
                     if (!string.IsNullOrEmpty(jsonString))
                     {
                         var command = JsonSerializer.Deserialize<MpcReceiveCommand>(jsonString);
