@@ -296,7 +296,9 @@ public sealed class QueueManager : IQueueManager
         {
             // Waits for the dispatcher so the new queue is in the collection before the log line
             // is written.
-            _dispatcherQueueHelper.ExecuteOnDispatcherQueueWithWait(() => Queues.InsertSorted(new QueueDisplayModel(newQueue, _providerManager.DisplayProvider), (model, displayModel) => string.Compare(model.DomainQueue.Name, displayModel.DomainQueue.Name, StringComparison.Ordinal)));
+            var queueDisplayModel = new QueueDisplayModel(newQueue, _providerManager.DisplayProvider);
+            queueDisplayModel.PropertyChanged += QueueDisplayModelOnPropertyChanged;
+            _dispatcherQueueHelper.ExecuteOnDispatcherQueueWithWait(() => Queues.InsertSorted(queueDisplayModel, (model, displayModel) => string.Compare(model.DomainQueue.Name, displayModel.DomainQueue.Name, StringComparison.Ordinal)));
             
             _logger.Information("{QueueName} was added to the queue collection", queueName);
         }
