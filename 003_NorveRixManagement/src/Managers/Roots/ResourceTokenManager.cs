@@ -21,7 +21,7 @@ public sealed class ResourceTokenManager : IResourceTokenManager
     private readonly SemaphoreSlim _tokenGenerationSemaphore = new(1);
 
     private const int MaximumGenericTokens = 10;
-    private readonly Dictionary<char, BlockingCollection<ResourceProcessingToken>> _driveTokens;
+    private readonly ConcurrentDictionary<char, BlockingCollection<ResourceProcessingToken>> _driveTokens;
     private readonly BlockingCollection<ResourceProcessingToken> _genericTokens;
 
     private readonly ILogger _logger;
@@ -31,7 +31,7 @@ public sealed class ResourceTokenManager : IResourceTokenManager
         _logger = logger.ForContext<ResourceTokenManager>();
 
         Tokens = [];
-        _driveTokens = new Dictionary<char, BlockingCollection<ResourceProcessingToken>>();
+        _driveTokens = new ConcurrentDictionary<char, BlockingCollection<ResourceProcessingToken>>();
         _genericTokens = new BlockingCollection<ResourceProcessingToken>();
 
         GenerateGenericTokens();
@@ -73,7 +73,7 @@ public sealed class ResourceTokenManager : IResourceTokenManager
             }
 
             //We don't want to override how many tokens are present on drive
-            var tokensToGenerate = tokenCount - tokens.Count;
+            var tokensToGenerate = tokenCount - Tokens.Count(x => x.Type == TokenType.Drive && x.DriveLetter == driveLetter);
             tokensToGenerate = tokensToGenerate < 0 ? 0 : tokensToGenerate;
 
             //If nothing is in the collection, we can start at 1, if not, the maximum token number of the last token + 1 wil do it.
@@ -196,9 +196,9 @@ public sealed class ResourceTokenManager : IResourceTokenManager
             return;
         }
 
-        // tokens.Count counts only idle tokens, so borrowed ones are not subtracted; e.g. 5 idle
-        // and tokenCount 2 takes 3.
-        var tokensToTake = tokens.Count - tokenCount;
+        // Borrowed tokens are counted as well, so the drive ends with tokenCount tokens; e.g. 5
+        // tokens and tokenCount 2 takes 3.
+        var tokensToTake = Tokens.Count(x => x.Type == TokenType.Drive && x.DriveLetter == driveLetter) - tokenCount;
 
         // Takes from the front of the queue, so the oldest idle tokens go first; if fewer than
         // tokensToTake are idle, Take blocks until borrowed tokens come back. A tokenCount at or
