@@ -205,7 +205,7 @@ public sealed class SeasonManager : ISeasonManager
     {
         try
         {
-            await _seasonSemaphore.WaitAsync().ConfigureAwait(false);
+            await _seasonSemaphore.WaitAsync();
             const bool enabled = false;
             IsEnabled = enabled;
             SetNextAndPreviousSeason(enabled);
