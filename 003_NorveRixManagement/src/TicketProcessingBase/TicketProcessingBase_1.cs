@@ -233,7 +233,7 @@ public abstract class TicketProcessingBase<T> : IAsyncDisposable where T : Ticke
             return;
 
         var failedCount = _trimFailedTickets
-            ? TicketCollection.Count(x => x.TicketStatus is TicketState.Completed or TicketState.Failed)
+            ? TicketCollection.Count(x => x.TicketStatus is not (TicketState.Completed or TicketState.Failed))
             : TicketCollection.Count(x => x.TicketStatus != TicketState.Completed);
 
         // Example: 120 tickets, 5 counted above, maximum 100: 120 - 5 - 100 + 1 = 16 tickets to
