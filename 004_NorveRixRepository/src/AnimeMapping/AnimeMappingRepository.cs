@@ -39,10 +39,9 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
     public override async Task<bool> BatchAddOrUpdateAsync(IList<DomainAnimeMapping> models)
     {
         HyperContext? context = null;
+        var semaphoreAcquired = false;
         try
         {
-            // Clear anything left from an earlier batch before new placeholders are recorded.
-            _addedPlaceholders.Clear();
 
             // An empty list throws here. The catch block then logs the error and returns false.
             var provider = models[0].Provider;
@@ -56,6 +55,9 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
             //Wait for the semaphore to be 0 again before getting the semaphore
             //This prevents a deadlock when multiple calls are being done
             await AddOrUpdateSemaphore.WaitAsync().ConfigureAwait(false);
+            semaphoreAcquired = true;
+            // Clear anything left from an earlier batch before new placeholders are recorded.
+            _addedPlaceholders.Clear();
             // The context is created only after the semaphore is held, so only one batch at a time
             // builds and saves changes.
             context = HyperContextFactory.CreateHyperContext();
@@ -69,7 +71,8 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
 
             //The existing entities will be retrieved using them
             var allEntities = await GetMainTableUpdateQueryable(context)
-                .Where(x => modelIds.Contains(x.AniListId) && (int)x.Provider == (int)provider)
+                .GetEntriesForAppropriateProviderIds(modelIds.ToList(), provider)
+                .Where(x => (int)x.Provider == (int)provider)
                 .ToListAsync().ConfigureAwait(false);
 
             //The changes will be calculated and updated using the entity type used by the repository and the performance manager
@@ -113,7 +116,10 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
         {
             // Clear the list so that no placeholder from this batch is taken to exist in the next
             // one.
-            _addedPlaceholders.Clear();
+            if (semaphoreAcquired)
+            {
+                _addedPlaceholders.Clear();
+            }
             if (context is not null)
             {
                 await context.DisposeAsync();
@@ -121,7 +127,10 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
 
             // The semaphore is released in finally so that a failed batch does not block later
             // calls.
-            AddOrUpdateSemaphore.Release();
+            if (semaphoreAcquired)
+            {
+                AddOrUpdateSemaphore.Release();
+            }
         }
     }
 
