@@ -65,7 +65,7 @@ public class MappingChanges(HyperContext context, IPerformanceManager performanc
                     // but in the DomainAnimeMapping those db ids will keep pointing to the deleted series
                     itemsToRemove.Add(dbModel);
 
-                    await PopulateTitlesAsync(context, dbModel).ConfigureAwait(false);
+                    await PopulateTitlesAsync(context, mapping).ConfigureAwait(false);
 
                     dbItem.Update(mapping);
                     UpdatedEntries.Add(dbItem);
