@@ -323,6 +323,16 @@ public static class HyperContextExtensionMethods
                             characters[0].Id, anime.Id, anime.LastUpdate)
                         { IsPlaceholder = isPlaceholder, Provider = provider };
 
+                    domainModel.Roles.AddRange(characters.Skip(1).Select(x =>
+                        new DomainSeiyuuRole
+                        {
+                            AnimeId = anime.Id,
+                            AnimeTitle = anime.Title,
+                            CharacterId = x.Id,
+                            CharacterName = x.CharacterName,
+                            RoleType = x.CharacterType
+                        }));
+
                     // Add to rest of ograph
                     var otherAnimeToConsider = animeForSeiyuu
                         .Except(new List<DomainAnime> { anime });
@@ -477,6 +487,7 @@ public static class HyperContextExtensionMethods
         where T : class, IStorageModel<TX>
         where TX : class, ISeiyuuStorageEntity
     {
+        var hasChanges = false;
         foreach (var anime in animeForSeiyuu)
         {
             var characters = anime.Characters
@@ -511,18 +522,20 @@ public static class HyperContextExtensionMethods
                         RoleType = x.CharacterType
                     }));
 
-                // Find and update the corresponding storage model
-                var storageModel = existingStorageModels
-                    .First(x => x.Id == seiyuuModel.Id);
-
-                storageModel.Update(seiyuuModel);
-                // Returning here stops at the first anime that had missing roles. Roles the seiyuu
-                // lacks in later anime of the list are not added in this call, and the storage
-                // model is updated with what was added so far.
-                return storageModel;
+                hasChanges = true;
             }
         }
 
-        return null;
+        if (!hasChanges)
+        {
+            return null;
+        }
+
+        // Find and update the corresponding storage model
+        var storageModel = existingStorageModels
+            .First(x => x.Id == seiyuuModel.Id);
+
+        storageModel.Update(seiyuuModel);
+        return storageModel;
     }
 }
