@@ -63,6 +63,7 @@ public class RootRepository : RepositoryBase<UserRootStorageModel, DomainStorage
             Logger.Verbose("Updating Drive with letter {DriveLetter} of type {DriveType}", drive.DriveLetter,
                 drive.DriveType);
             drive.Update(model);
+            model.Id = drive.Id;
         }
 
         await context.SaveChangesAsync().ConfigureAwait(false);
