@@ -86,12 +86,12 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
 
         var data = await GetMainStorageTable(context)
                         .AsNoTracking()
-                        .Where(x => providerIds.Contains(x.ProviderId))
+                        .Where(x => providerIds.Contains(x.ProviderId) && x.Provider == provider)
                         .ToListAsync()
                         .ConfigureAwait(false);
 
-        // Entries are matched on ProviderId only, so a row with the same id under another provider
-        // counts as present.
+        // Entries are matched on ProviderId and Provider, so a row with the same id under another provider
+        // does not count as present.
         var missingEntries = providerIds.Except(data.Select(x => x.ProviderId)).ToList();
 
         var newEntries = new List<UserData>();
@@ -112,7 +112,7 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
             // BatchAddOrUpdateAsync or by a concurrent caller.
             var reFetchData = await GetMainStorageTable(context)
                                    .AsNoTracking()
-                                   .Where(x => ids.Contains(x.ProviderId))
+                                   .Where(x => ids.Contains(x.ProviderId) && x.Provider == provider)
                                    .ToListAsync()
                                    .ConfigureAwait(false);
 
@@ -132,7 +132,7 @@ public sealed class UserDataRepository : RepositoryBatchWithoutPlaceholderBase<U
 
         await using var _ = context.ConfigureAwait(false);
 
-        // Unlike the list overload, lookup matches both ProviderId and Provider.
+        // Like the list overload, lookup matches both ProviderId and Provider.
         var data = await RetrieveStorageModelAsync(providerId, provider, context)
                           .ConfigureAwait(false);
 
