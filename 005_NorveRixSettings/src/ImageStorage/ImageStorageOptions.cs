@@ -427,8 +427,14 @@ public sealed class ImageStorageOptions : INotifyPropertyChanged
             _ = Task.Run(async () =>
                          {
                              EnableContainerCleanup = false;
-                             await _cleanupFunc(Provider);
-                             EnableContainerCleanup = true;
+                             try
+                             {
+                                 await _cleanupFunc(Provider);
+                             }
+                             finally
+                             {
+                                 EnableContainerCleanup = true;
+                             }
                          });
         }
     }
