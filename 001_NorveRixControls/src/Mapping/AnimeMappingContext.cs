@@ -145,6 +145,7 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
     /// <returns>Completed value task</returns>
     public ValueTask DisposeAsync()
     {
+        _focusManager.FocusItemChanged -= FocusManagerOnFocusItemChanged;
         if (_focusedAnime is not null)
             _globalCache.EntryNoLongerUsed(_focusedAnime.Id);
         // UnhookAction detaches this context's handlers from each domain mapping in the list.
