@@ -1,8 +1,10 @@
 using System.Collections.Concurrent;
 using System.ComponentModel;
+using NorveRix.Controls.Shared.Dialog;
 using NorveRix.Management.Caches;
 using NorveRix.Management.Interfaces.Assistants;
 using NorveRix.Management.Interfaces.Caches;
+using NorveRix.Management.Interfaces.Dialog;
 using NorveRix.Management.Interfaces.Managers;
 using NorveRix.Models.Anime;
 using NorveRix.Models.AnimeMapping;
@@ -153,7 +155,12 @@ public class ManagementJobTests
     public async Task WatchingRecordsEntriesSessionsWeeklyHistoryAndTarget()
     {
         // Watching reads the AniDB options, a computer-specific setting keyed by the id WMI gives on Windows alone.
-        var container = await TestStart.StartAsync(TestStart.NewFolder(), x => x.RegisterInstance<IComputerIdAssistant>(new FixedComputerId()));
+        var dialogs = new ExtendedDialogs();
+        var container = await TestStart.StartAsync(TestStart.NewFolder(), x =>
+        {
+            x.RegisterInstance<IComputerIdAssistant>(new FixedComputerId());
+            x.RegisterInstance<IExtendedDialogs>(dialogs);
+        });
         var repositories = container.Resolve<IRepositoryManager>();
         Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(1, "Alpha")]));
         Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(1, 500, "1-12", "1-12")]));
@@ -187,6 +194,17 @@ public class ManagementJobTests
         Assert.Equal(2, weekly.EpisodeTarget[today]);
         Assert.Equal(3600, weekly.DurationTarget[today]);
         Assert.Equal(2, (await history.GetFullHistoryAsync()).WatchHistoryEpisodes.Values.Sum(x => x.Sum()));
+
+        // Deleting the entry of a second anime's latest episode takes that anime's session back one episode.
+        Assert.True(await repositories.RetrieveAnimeRepository(AniList).BatchAddOrUpdateAsync([Anime(3, "Gamma")]));
+        Assert.True(await repositories.RetrieveAnimeMappingRepository().BatchAddOrUpdateAsync([Mapping(3, 503, "1-12", "1-12")]));
+        await watchManager.MarkEpisodeAsWatchedAsync(3, 1);
+        await watchManager.MarkEpisodeAsWatchedAsync(3, 2);
+        var gamma = (await container.Resolve<IWatchSessionCache>().RetrieveEntryItemAsync(3))!.GetCurrentSession()!;
+        var latest = (await container.Resolve<IWatchEntryCache>().GetWatchEntriesForCurrentWeekAsync()).Single(x => x.WatchEntry!.AnidbId == 503 && x.WatchEntry.Episode == 2);
+        dialogs.ConfirmationAnswerWithoutUi = true;
+        await watchManager.DeleteWatchEntryAsync(latest.Id);
+        Assert.Equal(1, gamma.CurrentEpisode);
     }
 
     [Fact]

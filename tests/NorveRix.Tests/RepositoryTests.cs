@@ -181,6 +181,10 @@ public class RepositoryTests
         Assert.True(await roots.BatchUpdateRootsAsync([first, second]));
         Assert.Equal(["/backup", "/anime"], (await roots.GetAllRootsAsync()).OrderBy(x => x.RootOrder).Select(x => x.Directory));
         Assert.Equal(('D', DriveType.SolidState), (await roots.GetAllDomainDrivesAsync()).Select(x => (x.DriveLetter, x.DriveType)).Single());
+        // A drive reported again under its letter updates the stored one and takes its id.
+        var again = new DomainDrive { DriveLetter = 'D', DriveType = DriveType.Nvme };
+        await roots.AddOrUpdateDriveAsync(again);
+        Assert.Equal((first.DriveId, DriveType.Nvme), (again.Id, (await roots.GetAllDomainDrivesAsync()).Single().DriveType));
 
         Assert.True(await roots.DeleteRootAsync(second.Id));
         Assert.Equal("/anime", (await roots.GetAllRootsAsync()).Single().Directory);
@@ -258,6 +262,10 @@ public class RepositoryTests
         Assert.Equal([1], await userData.GetProviderIdsForAnimeWithMissingEpisodesAsync());
         Assert.Equal(2, await userData.GetProviderIdForUserDataAsync(created.Single(x => x.ProviderId == 2).Id));
         Assert.Equal(first.Id, (await userData.GetUserDataForAnimeAsync(1, DataProviders.AniList)).Id);
+        // The same id under another provider is another anime, with user data of its own.
+        var anidb = Assert.Single(await userData.GetUserDataForAnimeAsync([1], DataProviders.Anidb));
+        Assert.Equal(DataProviders.Anidb, anidb.Provider);
+        Assert.NotEqual(first.Id, anidb.Id);
     }
 
     [Fact]
