@@ -286,6 +286,9 @@ public class StandInTests
             }
 
             Assert.True(playback.CurrentFile?.Watched);
+            // Asking to remove a file the player's playlist doesn't hold leaves the playlist open for the next change.
+            await player.RemoveFileFromPlaylistAsync("missing.mkv");
+            await player.RemoveFileFromPlaylistAsync("missing.mkv").WaitAsync(TimeSpan.FromSeconds(10));
         }
         finally
         {
