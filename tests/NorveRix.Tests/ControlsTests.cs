@@ -65,7 +65,7 @@ using MisakaProvider = MisakaNetwork.TransferModels.Enumerations.DataProviders;
 namespace NorveRix.Tests;
 
 /// <summary>
-///     001's jobs through the contexts its panes bind to, as the start's container builds them.
+///     The Controls' jobs through the contexts its panes bind to, as the start's container builds them.
 /// </summary>
 public class ControlsTests
 {

@@ -20,7 +20,7 @@ using Xunit;
 namespace NorveRix.Tests;
 
 /// <summary>
-///     The Management (003) jobs through the classes as the start's container builds them, on the SQLite stand-in.
+///     The Management jobs through the classes as the start's container builds them, on the SQLite stand-in.
 /// </summary>
 public class ManagementTests
 {

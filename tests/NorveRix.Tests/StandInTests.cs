@@ -518,7 +518,7 @@ public class StandInTests
     }
 
     /// <summary>
-    ///     In place of the desktop app's dialogs (001, WinUI): the date picker is cancelled.
+    ///     In place of the desktop app's dialogs (Controls, WinUI): the date picker is cancelled.
     /// </summary>
     private sealed class DialogsWithoutDatePicker : Dialogs, IExtendedDialogs
     {

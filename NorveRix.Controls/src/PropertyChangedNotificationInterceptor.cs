@@ -5,7 +5,7 @@ using Serilog;
 namespace NorveRix.Controls;
 
 /// <summary>
-/// Raises the change notifications Fody weaves into 001's classes on the UI thread.
+/// Raises the change notifications Fody weaves into the Controls' classes on the UI thread.
 /// </summary>
 [ExcludeFromCodeCoverage]
 public static class PropertyChangedNotificationInterceptor
