@@ -21,11 +21,11 @@ public class DriveDetailsAssistant : IDriveDetailsAssistant
         var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive");
         var managementCollectionObjects = searcher.Get();
 
-        foreach (ManagementBaseObject variable in managementCollectionObjects)
+        foreach (ManagementBaseObject diskDrive in managementCollectionObjects)
         {
-            var devicePropertyValue = variable.Properties["DeviceID"].Value;
+            var devicePropertyValue = diskDrive.Properties["DeviceID"].Value;
             // Index is the disk number that the storage namespace queries match on.
-            var driveIndex = (uint)variable.GetPropertyValue("Index");
+            var driveIndex = (uint)diskDrive.GetPropertyValue("Index");
 
             // Get partitions for the specified index
             var queryPartitions = "ASSOCIATORS OF {Win32_DiskDrive.DeviceID='" + devicePropertyValue +
@@ -75,12 +75,12 @@ public class DriveDetailsAssistant : IDriveDetailsAssistant
         var busType = Models.Enumerations.DriveBus.Unknown;
 
         var scopeApp = new ManagementScope(@"\\.\root\microsoft\windows\storage");
-        var managementCOntext
+        var query
             = $"SELECT * FROM MSFT_Disk where Number = {driveIndex}"; // containing the tag that are interested in
 
         // create a ManagementObjectSearcher object, and pass it the scope and the 
         // query object.
-        using var searcher = new ManagementObjectSearcher(managementCOntext);
+        using var searcher = new ManagementObjectSearcher(query);
         
                 // connect the scope to the path that contains the WMI class	
                 scopeApp.Connect();
@@ -98,12 +98,12 @@ public class DriveDetailsAssistant : IDriveDetailsAssistant
                 queryCollection.CopyTo(diskCollection, 0);
 
         // This takes the first match and throws if the query returned nothing.
-        var type2 = diskCollection[0]["BusType"];
-        if (type2 is not null)
+        var busTypeValue = diskCollection[0]["BusType"];
+        if (busTypeValue is not null)
         {
             // BusType numbers 0 to 18 map to the matching bus; iSCSI (9) has no bus value here.
             // Any unlisted value gives Unknown.
-            busType = Convert.ToInt16(type2) switch
+            busType = Convert.ToInt16(busTypeValue) switch
             {
                 0 => Models.Enumerations.DriveBus.Unknown,
                 1 => Models.Enumerations.DriveBus.SCSI,
@@ -143,12 +143,12 @@ public class DriveDetailsAssistant : IDriveDetailsAssistant
             return Models.Enumerations.DriveType.RemappableMemory;
 
         var scopeApp = new ManagementScope(@"\\.\root\microsoft\windows\storage");
-        var managementCOntext
+        var query
             = $"SELECT * FROM MSFT_PhysicalDisk where DeviceId = {driveIndex}"; // containing the tag that are interested in
         
                 // create a ManagementObjectSearcher object, and pass it the scope and the 
                 // query object.
-                using var searcher = new ManagementObjectSearcher(managementCOntext);
+                using var searcher = new ManagementObjectSearcher(query);
                 
                 // connect the scope to the path that contains the WMI class	
                 scopeApp.Connect();
