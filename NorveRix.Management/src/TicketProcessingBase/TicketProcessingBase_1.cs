@@ -232,13 +232,13 @@ public abstract class TicketProcessingBase<T> : IAsyncDisposable where T : Ticke
         if (TicketCount < _maximumTickets)
             return;
 
-        var failedCount = _trimFailedTickets
+        var untrimmableCount = _trimFailedTickets
             ? TicketCollection.Count(x => x.TicketStatus is not (TicketState.Completed or TicketState.Failed))
             : TicketCollection.Count(x => x.TicketStatus != TicketState.Completed);
 
         // Example: 120 tickets, 5 counted above, maximum 100: 120 - 5 - 100 + 1 = 16 tickets to
         // remove. A result of zero or less means nothing is removed.
-        var ticketsToTrim = TicketCount - failedCount - _maximumTickets + 1;
+        var ticketsToTrim = TicketCount - untrimmableCount - _maximumTickets + 1;
         if (ticketsToTrim <= 0)
             return;
 
