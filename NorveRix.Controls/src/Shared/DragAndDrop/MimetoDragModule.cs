@@ -270,13 +270,12 @@ public sealed class MimetoDragModule
         try
         {
             var handled = false;
-            // The name reads inverted: this is true when extensions ARE configured. The checks
-            // below run in a fixed order of files, then folders, then web links, then text, and
-            // stop at the first one that accepts.
-            var extensionsEmpty = ExtensionsToHandle.Count != 0;
+            // The checks below run in a fixed order of files, then folders, then web links, then
+            // text, and stop at the first one that accepts.
+            var hasExtensionsToHandle = ExtensionsToHandle.Count != 0;
             var hasStorageItems = e.DataView.Contains(StandardDataFormats.StorageItems);
 
-            if (extensionsEmpty && hasStorageItems)
+            if (hasExtensionsToHandle && hasStorageItems)
             {
                 handled = await CheckStorageItemsAsync(e)
                                 .ConfigureAwait(true);
@@ -298,10 +297,10 @@ public sealed class MimetoDragModule
                 return;
             }
 
-            var emptyWeb = !string.IsNullOrEmpty(WebLinkRegex);
+            var hasWebLinkRegex = !string.IsNullOrEmpty(WebLinkRegex);
             var hasWeb = e.DataView.Contains(StandardDataFormats.WebLink);
 
-            if (emptyWeb && hasWeb)
+            if (hasWebLinkRegex && hasWeb)
             {
                 handled = await CheckWebLinkAsync(e)
                                 .ConfigureAwait(true);
