@@ -55,7 +55,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
         // the collection through the anime cache rather than the global cache.
         var ticket = new StorageTicket(0, $"Store batch with {batchToStore.Count}",
             DataTypes.Titles, DataProviders.Anidb, new DomainBatchStorageModel(mappedBatch.Select(x => (IEntity)x).ToList()),
-            (_animeCache as IAnimeCache)!.SaveAnidbTitleBatchCollectionAsync);
+            _animeCache.SaveAnidbTitleBatchCollectionAsync);
 
         bool result = await AddTicketAsync(ticket).ConfigureAwait(false);
 
@@ -83,7 +83,7 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
     public async Task<(bool Success, StorageTicket Ticket)> StoreUnifiedAnimeAsync(UnifiedAnimeData animeToStore)
     {
         var mappedAnime = BatMap.Mapper.Map<UnifiedAnimeData, DomainAnime>(animeToStore);
-        int animeId = mappedAnime.Id; ;
+        int animeId = mappedAnime.Id;
         string ticketId = $"{mappedAnime.Id} - {mappedAnime.Title}";
         DataTypes dataType = DataTypes.Anime;
         DataProviders dataProvider = mappedAnime.Provider;
@@ -177,15 +177,13 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
     public async Task<(bool Success, StorageTicket Ticket)> StoreUnifiedCharacterAsync(UnifiedCharacterData characterData)
     {
         var mappedCharacter = BatMap.Mapper.Map<UnifiedCharacterData, DomainCharacter>(characterData);
-        // The entity's own id fills the ticket's id slot, even though the variable is named
-        // animeId.
-        int animeId = mappedCharacter.Id;
+        int characterId = mappedCharacter.Id;
         string ticketId = $"{mappedCharacter.Id} - {mappedCharacter.Name}";
         DataTypes dataType = DataTypes.Character;
         DataProviders dataProvider = mappedCharacter.Provider;
         IEntity entityObj = mappedCharacter;
         var entityHandlerMethod = _globalCache.SaveCharacterAsync;
-        var ticket = new StorageTicket(animeId, ticketId, dataType, dataProvider, entityObj, entityHandlerMethod);
+        var ticket = new StorageTicket(characterId, ticketId, dataType, dataProvider, entityObj, entityHandlerMethod);
 
         bool result = await AddTicketAsync(ticket).ConfigureAwait(false);
 
@@ -235,16 +233,14 @@ public sealed class StorageManager : TicketProcessingBase<StorageTicket>, IStora
     public async Task<(bool Success, StorageTicket Ticket)> StoreUnifiedSeiyuuAsync(UnifiedSeiyuuData seiyuuData)
     {
         var mappedSeiyuu = BatMap.Mapper.Map<UnifiedSeiyuuData, DomainSeiyuu>(seiyuuData);
-        // The voice actor's id fills the ticket's id slot, even though the variable is named
-        // animeId.
-        int animeId = mappedSeiyuu.Id;
+        int seiyuuId = mappedSeiyuu.Id;
         string ticketId = $"{mappedSeiyuu.Id} - {mappedSeiyuu.Name}";
         DataTypes dataType = DataTypes.Seiyuu;
         DataProviders dataProvider = mappedSeiyuu.Provider;
         IEntity entityObj = mappedSeiyuu;
         var entityHandlerMethod = _globalCache.SaveSeiyuuAsync;
 
-        var ticket = new StorageTicket(animeId, ticketId, dataType, dataProvider, entityObj, entityHandlerMethod);
+        var ticket = new StorageTicket(seiyuuId, ticketId, dataType, dataProvider, entityObj, entityHandlerMethod);
 
         bool result = await AddTicketAsync(ticket).ConfigureAwait(false);
 
