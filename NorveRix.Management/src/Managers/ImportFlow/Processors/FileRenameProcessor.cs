@@ -107,18 +107,18 @@ public sealed class FileRenameProcessor : ITicketProcessor
             !sourcePath.Contains('…'))
             return true;
 
-        // Here "source" means the new name in the source folder; a clash there or in the target
-        // folder stops the rename so no file is overwritten.
-        var sourceExists = _fileWrapper.FileExists(targetPath);
+        // A clash with the new name in the source folder or in the target folder stops the rename
+        // so no file is overwritten.
+        var renamedFileExists = _fileWrapper.FileExists(targetPath);
         var targetExists = _fileWrapper.FileExists(destinationPath);
 
-        if (sourceExists || targetExists)
+        if (renamedFileExists || targetExists)
         {
             ticket.Log.AddEntry(OperationState.Failed, ProcessorStep,
                 "Cannot rename the file as the target already exists");
             _logger.Warning(
                 "Cannot rename {SourceFile} to {TargetFile} as the target already exists",
-                sourcePath, sourceExists ? targetPath : destinationPath);
+                sourcePath, renamedFileExists ? targetPath : destinationPath);
             return false;
         }
 
@@ -158,26 +158,25 @@ public sealed class FileRenameProcessor : ITicketProcessor
         targetDetails.TargetFilename = anidbFileDetails.AnidbEpisode.GenerateLimitedFilename(
             anidbFileDetails.FileId, targetDetails.TargetFolder);
 
-        // Despite its name, this holds the source folder; the file is renamed in place and is not
-        // moved here.
-        var fileName = Path.GetDirectoryName(payload.SourceFilePath);
-        if (fileName == null)
+        // The file is renamed in place in its source folder and is not moved here.
+        var sourceFolder = Path.GetDirectoryName(payload.SourceFilePath);
+        if (sourceFolder == null)
         {
             ticket.Log.AddEntry(OperationState.Failed, ProcessorStep,
                 "Could not locate source folder");
             return ProcessingStepStatus.Failed;
         }
 
-        var sourcePath = Path.Combine(fileName, targetDetails.TargetFilename);
+        var renamedPath = Path.Combine(sourceFolder, targetDetails.TargetFilename);
         var destinationPath = Path.Combine(targetDetails.TargetFolder, targetDetails.TargetFilename);
 
-        var success = HandleFileRenaming(ticket, payload.SourceFilePath, sourcePath, destinationPath);
+        var success = HandleFileRenaming(ticket, payload.SourceFilePath, renamedPath, destinationPath);
         if (!success)
             return ProcessingStepStatus.Failed;
 
         // The payload only points at the new name after a successful rename, so later steps find
         // the file.
-        payload.SourceFilePath = Path.Combine(fileName, targetDetails.TargetFilename);
+        payload.SourceFilePath = renamedPath;
         targetDetails.WasRenamed = true;
 
         ticket.Log.AddEntry(OperationState.Ok, ProcessorStep,
