@@ -139,7 +139,7 @@ public class AniListSeiyuuRepository : RepositoryFavoriteBase<AniListSeiyuuStora
 
         var characterTable = context.AniListCharacterStorage.AsSplitQuery();
 
-        await context.GenerateSimplyCharacterPlaceholder<AniListCharacterStorageModel, DomainCharacter>(models, characterTable, PerformanceManager, (role, lastUpdate) => new AniListCharacterStorageModel(role, lastUpdate)).ConfigureAwait(false);
+        await context.GenerateSimpleCharacterPlaceholder<AniListCharacterStorageModel, DomainCharacter>(models, characterTable, PerformanceManager, (role, lastUpdate) => new AniListCharacterStorageModel(role, lastUpdate)).ConfigureAwait(false);
     }
 
     /// <inheritdoc />

@@ -133,7 +133,7 @@ public static class HyperContextExtensionMethods
             performanceManager.GetParallelOptionsForMaxThreads(CancellationToken.None),
             id =>
             {
-                var animeForSeiyuu = models.Where(x =>
+                var animeForCharacter = models.Where(x =>
                         x.Characters.Exists(z => z.Id == id))
                     .ToList();
 
@@ -144,7 +144,7 @@ public static class HyperContextExtensionMethods
                 if (characterModel != null)
                 {
                     // update to the storage model
-                    var animeIdsToAdd = animeForSeiyuu.Select(x => x.Id);
+                    var animeIdsToAdd = animeForCharacter.Select(x => x.Id);
 
                     var missingIds = animeIdsToAdd
                         .Except(characterModel.Animeography.Select(x => x.Id))
@@ -154,7 +154,7 @@ public static class HyperContextExtensionMethods
                     // nor inserted, so repeated runs over the same anime do not rewrite rows.
                     if (missingIds.Count != 0)
                     {
-                        var missingDomainModels = animeForSeiyuu
+                        var missingDomainModels = animeForCharacter
                             .Where(x => missingIds.Contains(x.Id));
 
                         characterModel.Animeography.AddRange(
@@ -185,8 +185,8 @@ public static class HyperContextExtensionMethods
                 {
                     // Use the first one will suffice, since we are trying to generate
                     // new models.
-                    var anime = animeForSeiyuu[0];
-                    // animeForSeiyuu came from anime that list this id among their characters, so
+                    var anime = animeForCharacter[0];
+                    // animeForCharacter came from anime that list this id among their characters, so
                     // it has at least one entry and First finds the character in it.
                     var charModel = anime.Characters.First(x => x.Id == id);
 
@@ -199,7 +199,7 @@ public static class HyperContextExtensionMethods
                     // The animeography covers every anime in the batch that lists the character,
                     // the first anime included, so a new placeholder starts with all links this
                     // batch knows of.
-                    domainModel.Animeography.AddRange(animeForSeiyuu.Select(x =>
+                    domainModel.Animeography.AddRange(animeForCharacter.Select(x =>
                         new DomainOgraphyEntry
                         {
                             Id = x.Id, Name = x.Title,
@@ -420,7 +420,7 @@ public static class HyperContextExtensionMethods
         }
     }
 
-    public static async Task GenerateSimplyCharacterPlaceholder<T, TX>(
+    public static async Task GenerateSimpleCharacterPlaceholder<T, TX>(
         this HyperContext context,
         IList<DomainSeiyuu> seiyuu,
         IQueryable<T> characterQuery,
