@@ -242,8 +242,8 @@ public sealed class WatchEntryCache : ReferenceCountingCacheBase<WatchEntryDispl
         var entryList = entriesFromRepo.ToList();
 
         //Retrieve the list of mappings that are attached to the entries
-        var animeMapingIds = entryList.Select(x => x.AnidbId).Distinct().ToList();
-        var localMapping = await _animeMappingCache.GetMappingsForMultipleAnimeAsync(animeMapingIds, DataProviders.Anidb)
+        var anidbIds = entryList.Select(x => x.AnidbId).Distinct().ToList();
+        var mappingsByAnidbId = await _animeMappingCache.GetMappingsForMultipleAnimeAsync(anidbIds, DataProviders.Anidb)
             .ConfigureAwait(false);
 
         //Iterate through the entries and add their display models in a dictionary
@@ -253,7 +253,7 @@ public sealed class WatchEntryCache : ReferenceCountingCacheBase<WatchEntryDispl
         {
             var episodeType = AnidbEpisodeType.AniDbApiEpisodeTypeToMimetoAnidbType[entry.AnidbEpisodeType];
 
-            var mappings = localMapping.FirstOrDefault(x => x.Key == entry.AnidbId).Value ?? [];
+            var mappings = mappingsByAnidbId.FirstOrDefault(x => x.Key == entry.AnidbId).Value ?? [];
 
             var mapping = mappings.Find(x =>
                 x.DomainAnimeMapping.AnidbEpisodeType == episodeType &&

@@ -47,20 +47,20 @@ public static class PlaceholderBuilder<T, TX>
         }
 
         // check for new additions and retrieve those entities as well
-        var existingEntityIds2 = dbEntities.Select(x => x.Id);
+        var foundEntityIds = dbEntities.Select(x => x.Id);
         // Recomputed after the tracker lookup so only ids still absent anywhere get a placeholder.
-        var idsToAdd2          = entityIds.Except(existingEntityIds2);
+        var idsStillMissing          = entityIds.Except(foundEntityIds);
 
-        foreach(var id in idsToAdd2)
+        foreach(var id in idsStillMissing)
         {
             // Placeholders are only added to the context, not saved; the caller must save the
             // context for them to be persisted.
-            var newChar = createStorageModelFunc(id);
+            var placeholder = createStorageModelFunc(id);
 
-            await context.AddAsync(newChar)
+            await context.AddAsync(placeholder)
                          .ConfigureAwait(false);
 
-            dbEntities.Add(newChar);
+            dbEntities.Add(placeholder);
         }
 
         // Order is database results, then tracked finds, then placeholders, not the order of
@@ -93,15 +93,15 @@ public static class PlaceholderBuilder<T, TX>
 
         foreach (var id in idsToAdd)
         {
-            var newChar = createStorageModelFunc(id);
+            var placeholder = createStorageModelFunc(id);
 
-            await context.AddAsync(newChar)
+            await context.AddAsync(placeholder)
                          .ConfigureAwait(false);
 
             // Adding to the shared preloaded list lets later calls with the same list reuse this
             // placeholder instead of creating another for the same id.
-            preloadedList.Add(newChar);
-            dbEntities.Add(newChar);
+            preloadedList.Add(placeholder);
+            dbEntities.Add(placeholder);
         }
 
         return dbEntities;
