@@ -94,14 +94,14 @@ public sealed class FileAssistant : IFileAssistant
     {
         // Splits on the platform separator, so each folder and the file name are tested on their
         // own.
-        var seperator = Path.DirectorySeparatorChar;
+        var separator = Path.DirectorySeparatorChar;
 
         // If the root path is empty, validate the entire source path rather than relative to its origin
-        var path2 = string.IsNullOrEmpty(rootPath)
+        var relativePath = string.IsNullOrEmpty(rootPath)
             ? path
             : path.Replace(rootPath, "");
 
-        var splitString = path2.Split(seperator);
+        var splitString = relativePath.Split(separator);
 
         // Each exclusion entry is a regex, tested unanchored against every path segment. With the
         // default "RECYCLE", a segment "$RECYCLE.BIN" is excluded.

@@ -45,7 +45,7 @@ public sealed class QueueManager : IQueueManager
                         IDialogs dialogs,
                         IRepositoryManager repositoryManager,
                         IProviderManager providerManager,
-                        IPerformanceManager performanceManage,
+                        IPerformanceManager performanceManager,
                         XamlRootHelper xamlRootHelper,
                         DispatcherQueueHelper dispatcherQueueHelper)
     {
@@ -63,7 +63,7 @@ public sealed class QueueManager : IQueueManager
 
         // The interval comes from the performance settings. The timer runs for the lifetime of
         // this singleton and is never stopped.
-        var timer = new Timer(performanceManage.CacheEvictionDuration);
+        var timer = new Timer(performanceManager.CacheEvictionDuration);
         timer.Elapsed += TimerOnElapsed;
         timer.Start();
     }
