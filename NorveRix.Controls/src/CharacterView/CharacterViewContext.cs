@@ -91,7 +91,7 @@ public sealed class CharacterViewContext : FullShapingContextBase, ICustomShapin
         await base.DisposeAsync().ConfigureAwait(false);
     }
 
-    public void InitCustomFilers(List<CustomEntryStorageModel> filterEntries)
+    public void InitCustomFilters(List<CustomEntryStorageModel> filterEntries)
     {
         foreach (var entry in filterEntries.Where(x => x.CustomData?.CustomDataJson is not null))
         {

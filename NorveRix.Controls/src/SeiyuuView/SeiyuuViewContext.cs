@@ -93,7 +93,7 @@ public sealed class SeiyuuViewContext : FullShapingContextBase, ICustomShapingCo
         await base.DisposeAsync().ConfigureAwait(false);
     }
 
-    public void InitCustomFilers(List<CustomEntryStorageModel> filterEntries)
+    public void InitCustomFilters(List<CustomEntryStorageModel> filterEntries)
     {
         var json = filterEntries.Find(x => x.PropertyName == CustomDataName)?.CustomData?.CustomDataJson;
         if (json is null)

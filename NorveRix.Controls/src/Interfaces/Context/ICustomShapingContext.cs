@@ -19,7 +19,7 @@ public interface ICustomShapingContext : IShapingContext
     /// Initializes custom filter controls read from settings
     /// </summary>
     /// <param name="filterEntries">The entries to use</param>
-    void InitCustomFilers(List<CustomEntryStorageModel> filterEntries);
+    void InitCustomFilters(List<CustomEntryStorageModel> filterEntries);
 
     /// <summary>
     /// Provides an update function to the context to allow for

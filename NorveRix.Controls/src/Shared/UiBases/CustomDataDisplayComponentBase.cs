@@ -34,7 +34,7 @@ public abstract class CustomDataDisplayComponentBase : FullShapingDisplayCompone
     /// </summary>
     public void InitFilterOrder(List<CustomEntryStorageModel> filterEntries)
     {
-        ((ICustomShapingContext)this.ShapingContext).InitCustomFilers(filterEntries);
+        ((ICustomShapingContext)this.ShapingContext).InitCustomFilters(filterEntries);
         foreach (CustomEntryStorageModel filterEntry in filterEntries)
         {
             this.EntriesShapedBy.Add(new CustomShapingEntry("CustomEntry")
