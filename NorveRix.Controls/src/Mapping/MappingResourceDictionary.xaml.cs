@@ -19,7 +19,7 @@ public partial class MappingResourceDictionary
     private void TextBoxOnFocus(object sender, RoutedEventArgs e)
     {
         // Ignores senders that are not TextBox; empty text selects nothing.
-        if (sender is TextBox tacc)
-            tacc.Select(0, tacc.Text.Length);
+        if (sender is TextBox textBox)
+            textBox.Select(0, textBox.Text.Length);
     }
 }

@@ -791,7 +791,7 @@ public sealed class FileCache : ReferenceCountingCacheBase<FileCollection>, IFil
                     AnimeId = z.DomainAnimeMapping.AnidbId ?? 0,
                     UnknownEpCount = z.DomainAnimeMapping.ProviderEpisodes.EndsWith('&'),
                     episodeType = z.DomainAnimeMapping.AnidbEpisodeType ?? "Normal",
-                    episodes = z.DomainAnimeMapping.EpisodeMappings.Select(zza => zza.AniDbEpisode)
+                    episodes = z.DomainAnimeMapping.EpisodeMappings.Select(episodeMapping => episodeMapping.AniDbEpisode)
                 }).GroupBy(q => new
                 {
                     q.AnimeId,
