@@ -17,11 +17,11 @@ namespace NorveRix.Management.Managers.BatchRetrieval.Workers;
 /// <summary>
 /// Sends unsynchronised local AniList mappings to the service in the general data batch size.
 /// </summary>
-public class AniListMappingMappingBatchSender : MappingBatchSenderBase, IBatchSender
+public class AniListMappingBatchSender : MappingBatchSenderBase, IBatchSender
 {
     private readonly IAnimeMappingCache _mappingCache;
 
-    public AniListMappingMappingBatchSender(IApiManager apiManager, ILogger logger, IPerformanceManager performanceManager, IGlobalCache globalCache, IAnimeMappingCache mappingCache) 
+    public AniListMappingBatchSender(IApiManager apiManager, ILogger logger, IPerformanceManager performanceManager, IGlobalCache globalCache, IAnimeMappingCache mappingCache) 
         : base(apiManager, logger, performanceManager, globalCache)
     {
         _mappingCache = mappingCache;
