@@ -72,7 +72,7 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
             //The existing entities will be retrieved using them
             var allEntities = await GetMainTableUpdateQueryable(context)
                 .GetEntriesForAppropriateProviderIds(modelIds.ToList(), provider)
-                .Where(x => (int)x.Provider == (int)provider)
+                .Where(x => x.Provider == provider)
                 .ToListAsync().ConfigureAwait(false);
 
             //The changes will be calculated and updated using the entity type used by the repository and the performance manager
@@ -252,7 +252,7 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
             // id should be returned only once.
             return await GetMainStorageTable(context)
                 .AsNoTracking()
-                .Where(x => !x.MappingsSynchronized && (int)x.Provider == (int)provider)
+                .Where(x => !x.MappingsSynchronized && x.Provider == provider)
                 .SelectCorrectProviderId(provider)
                 .Distinct()
                 .ToListAsync().ConfigureAwait(false);
@@ -279,7 +279,7 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
 
             return await GetMainStorageTable(context)
                 .AsNoTracking()
-                .Where(x => x.LastUpdate > dateToCheck && (int)x.Provider == (int)provider)
+                .Where(x => x.LastUpdate > dateToCheck && x.Provider == provider)
                 .SelectCorrectProviderId(provider)
                 .Distinct()
                 .ToListAsync().ConfigureAwait(false);
@@ -334,7 +334,7 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
 
             var entries = await GetMainStorageTable(context)
                 .AsNoTracking()
-                .Where(x => x.AniDbId == anidbId && x.AnidbEpisodeType == anidbEpisodeType && (int)x.Provider == (int)provider)
+                .Where(x => x.AniDbId == anidbId && x.AnidbEpisodeType == anidbEpisodeType && x.Provider == provider)
                 .ToListAsync().ConfigureAwait(false);
 
             return entries
