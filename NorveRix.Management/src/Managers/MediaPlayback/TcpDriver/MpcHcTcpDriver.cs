@@ -29,7 +29,7 @@ using PlayerState = NorveRix.Management.Enumerations.PlayerStateEnums;
 
 namespace NorveRix.Management.Managers.MediaPlayback.TcpDriver
 {
-    [MediaPlayerDriver("5609a49b-2de3-41a8-bfdd-3db8e3464add", "MPC-HC TCP", true, true, true, true, true)]
+    [MediaPlayerDriver(DriverIdString, InternalDriverName, true, true, true, true, true)]
     public sealed class MpcHcTcpDriver : IMediaPlayerDriver, INotifyPropertyChanged, IDisposable
     {
         #region Constants
