@@ -75,7 +75,7 @@ public class AvDumpProcessor : ITicketProcessor
         // The dumps folder is created before any check, so both the existence check and the tool's
         // export have a folder to use.
         _directoryWrapper.CreateDirectory(dumpsFolder);
-        var dumpFile = Path.Combine(dumpsFolder, fileName + ".txt");
+        var dumpFile = Path.Combine(dumpsFolder, fileName + StaticStrings.TextExtension);
         bool dumpSuccess;
 
         // An existing dump file is reused, so the tool runs only once for each source file path.
