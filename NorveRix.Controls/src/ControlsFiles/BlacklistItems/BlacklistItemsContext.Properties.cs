@@ -18,7 +18,7 @@ public sealed partial class BlacklistItemsContext
     /// <summary>
     /// Shared by every instance so a delete in progress is visible to contexts created later.
     /// </summary>
-    private static bool _deleteInProgress;
+    private static bool _anyDeleteInProgress;
     private readonly IBlacklistManager _blacklistManager;
     private readonly ObservableCollection<DomainUserFileModel> _collection;
     private readonly IFileCache _fileCache;

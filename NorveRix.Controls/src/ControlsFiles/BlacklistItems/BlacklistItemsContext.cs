@@ -36,7 +36,7 @@ public sealed partial class BlacklistItemsContext : FullShapingContextBase
         DeleteTooltip = string.Empty;
         // The static flag outlives any one instance, so a context built while another instance is
         // still deleting starts with its buttons disabled.
-        if (_deleteInProgress)
+        if (_anyDeleteInProgress)
         {
             DeleteInProgress = true;
             SetButtonState(false);
@@ -187,6 +187,6 @@ public sealed partial class BlacklistItemsContext : FullShapingContextBase
 
     private static void SetDeleteInProgress(bool newValue)
     {
-        _deleteInProgress = newValue;
+        _anyDeleteInProgress = newValue;
     }
 }
