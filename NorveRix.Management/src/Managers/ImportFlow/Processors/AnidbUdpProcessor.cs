@@ -57,19 +57,19 @@ public class AnidbUdpProcessor : ITicketProcessor
             return ProcessingStepStatus.Failed;
         }
 
-        // The not-found record is keyed by fingerprint and size; lastcheck is non-null only when
+        // The not-found record is keyed by fingerprint and size; lastCheck is non-null only when
         // an earlier lookup for this file was recorded.
-        var (response, failedAttempts, lastcheck) =
+        var (wasFound, failedAttempts, lastCheck) =
             await _fileCache.AnidbFileNotFoundCheckAttemptsAsync(filePayload.Fingerprint, filePayload.FileSize)
                 .ConfigureAwait(false);
         // After more than five recorded misses the file is skipped without another network call,
         // unless retrieval is forced. The sixth miss is the first that counts.
-        if (!response && failedAttempts > 5 && !filePayload.ForceUdpRetrieval)
+        if (!wasFound && failedAttempts > 5 && !filePayload.ForceUdpRetrieval)
         {
             ticket.Log.AddEntry(OperationState.Error, ProcessorStep, "File is known to not exist on AniDB");
             _logger.Information(
                 "Skipping AniDB retrieval for {FilePath} as it is known not to exist on AniDB. Last check was on {LastCheckDate}",
-                filePayload.SourceFilePath, lastcheck);
+                filePayload.SourceFilePath, lastCheck);
             return ProcessingStepStatus.Skip;
         }
 
@@ -78,13 +78,13 @@ public class AnidbUdpProcessor : ITicketProcessor
         if (filePayload.ForceUdpRetrieval)
         {
             ticket.Log.AddEntry(OperationState.Information, ProcessorStep, "UDP retrieval was forced");
-            return await RetrieveFileDetailsFromAnidbAsync(ticket, filePayload, lastcheck != null).ConfigureAwait(false);
+            return await RetrieveFileDetailsFromAnidbAsync(ticket, filePayload, lastCheck != null).ConfigureAwait(false);
         }
 
         // The local store is tried first so the network is used only for files it cannot resolve.
         if (!await RetrieveFileDetailsFromDatabaseAsync(ticket, filePayload).ConfigureAwait(false))
         {
-            return await RetrieveFileDetailsFromAnidbAsync(ticket, filePayload, lastcheck != null).ConfigureAwait(false);
+            return await RetrieveFileDetailsFromAnidbAsync(ticket, filePayload, lastCheck != null).ConfigureAwait(false);
         }
 
         return ProcessingStepStatus.Success;
