@@ -141,17 +141,17 @@ public class AvDumpProcessor : ITicketProcessor
     private async Task<bool> RunAvDumpAsync(string fileToDump, string dumpPath, string authPair)
     {
         // The path is passed as the program to start, which keeps a path with spaces whole.
-        var process = _dataPathHelper.AvDumpPath;
+        var avDumpPath = _dataPathHelper.AvDumpPath;
         var arguments = $"--Exp=\"{dumpPath}\" --Auth={QuoteArgument(authPair)} \"{fileToDump}\"";
-        var processInformation = _processWrapper.Start(process, arguments, false);
-        if (processInformation == null)
+        var avDumpProcess = _processWrapper.Start(avDumpPath, arguments, false);
+        if (avDumpProcess == null)
         {
             return false;
         }
 
         // Only start failure is checked; the exit code is not inspected, and success is judged by
         // whether the dump file can be read.
-        await processInformation.WaitForExitAsync().ConfigureAwait(false);
+        await avDumpProcess.WaitForExitAsync().ConfigureAwait(false);
         return true;
     }
 
