@@ -534,7 +534,7 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
 
         foreach (var group in finalList.GroupBy(x => new {x.ProviderId, x.FileType}))
         {
-            List<int> plocations = group.Select(x => x.PlaylistLocation).ToList();
+            List<int> playlistLocations = group.Select(x => x.PlaylistLocation).ToList();
             List<InternalPlaylistItem> entries = group.ToList();
             List<InternalPlaylistItem> orderedEntries = entries.OrderBy(x => x.EpisodeNumber).ToList();
             int counter = 0;
@@ -544,9 +544,9 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
 
             foreach (var entry in orderedEntries)
             {
-                if (entry.PlaylistLocation != plocations[counter])
+                if (entry.PlaylistLocation != playlistLocations[counter])
                 {
-                    entry.PlaylistLocation = plocations[counter];
+                    entry.PlaylistLocation = playlistLocations[counter];
                     updateRequired = true;
                 }
 
@@ -652,13 +652,13 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
                 if (curFile != null)
                     curFile.CurrentFile = false;
 
-                InternalPlaylistItem? inplaylist =
+                InternalPlaylistItem? playlistEntry =
                     Playlist.FirstOrDefault(x => x.AttachedFile?.FilePath == file) ??
                     Playlist.FirstOrDefault(x => x.AttachedFile?.FilePath.RemoveIllegalCharacterForFileName() ==
                                                  file.RemoveIllegalCharacterForFileName());
 
                 // If requested from external source
-                if (inplaylist == null)
+                if (playlistEntry == null)
                 {
                     if (string.IsNullOrEmpty(folder))
                         return;
@@ -688,8 +688,8 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
                 }
                 else
                 {
-                    inplaylist.CurrentFile = true;
-                    inplaylist.PlaybackStatus = WatchStatus.InProgress;
+                    playlistEntry.CurrentFile = true;
+                    playlistEntry.PlaybackStatus = WatchStatus.InProgress;
                 }
 
                 _logger.Information("Switched file to {FilePath}", file);
