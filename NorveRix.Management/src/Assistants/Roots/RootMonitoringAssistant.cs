@@ -36,7 +36,7 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
     private readonly ILogger _logger;
 
     private string _rootPath;
-    private FileSystemWatcher? _theWatcher;
+    private FileSystemWatcher? _watcher;
 
     public RootMonitoringAssistant(ILogger logger, IFileWrapper fileWrapper, IFileAssistant fileAssistant,
         IFileCache fileCache, IDirectoryWrapper directoryWrapper)
@@ -58,7 +58,7 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
     public ValueTask DisposeAsync()
     {
-        _theWatcher?.Dispose();
+        _watcher?.Dispose();
 
         return ValueTask.CompletedTask;
     }
@@ -84,14 +84,14 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
         // Subfolders are watched so whole series folders dropped into the root are seen. 65536
         // bytes is the largest buffer FileSystemWatcher accepts, which lowers the chance of
         // overflow during bulk copies.
-        _theWatcher = new FileSystemWatcher(rootPath)
+        _watcher = new FileSystemWatcher(rootPath)
         {
             IncludeSubdirectories = true, InternalBufferSize = 65536
         };
 
-        _theWatcher.Created += TheWatcherOnCreated;
-        _theWatcher.Deleted += TheWatcherOnDeleted;
-        _theWatcher.Renamed += TheWatcherOnRenamed;
+        _watcher.Created += TheWatcherOnCreated;
+        _watcher.Deleted += TheWatcherOnDeleted;
+        _watcher.Renamed += TheWatcherOnRenamed;
 
         // Only set after the watcher exists, so a missing root leaves the assistant uninitialized
         // and Init can be retried.
@@ -124,7 +124,7 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
     public void SetWatcherState(bool enabled)
     {
-        if (_theWatcher is null)
+        if (_watcher is null)
         {
             WatcherEnabled = false;
             
@@ -137,7 +137,7 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
         
         // Setting the flag on the watcher is what actually starts or stops event delivery;
         // WatcherEnabled only mirrors it.
-        _theWatcher.EnableRaisingEvents = enabled;
+        _watcher.EnableRaisingEvents = enabled;
         WatcherEnabled = enabled;
     }
 
@@ -148,8 +148,8 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
     private void EnumerateAllDirectories(string directory, List<string> files)
     {
         // Don't include folders in Root starting with '_' in file monitoring...
-        var tmpSplit = directory.Split(Path.DirectorySeparatorChar);
-        if (tmpSplit.Any(x => x.StartsWith('_'))) return;
+        var pathSegments = directory.Split(Path.DirectorySeparatorChar);
+        if (pathSegments.Any(x => x.StartsWith('_'))) return;
 
         foreach (var d in Directory.EnumerateDirectories(directory)) EnumerateAllDirectories(d, files);
 
@@ -274,12 +274,12 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
     /// </summary>
     private void MonitorForCompletion(string file)
     {
-        var tmpTimer = new Timer(1000);
+        var completionTimer = new Timer(1000);
         var fired = false;
 
         var myLock = new Lock();
 
-        tmpTimer.Elapsed += delegate
+        completionTimer.Elapsed += delegate
         {
             if (!IsFileClosed(file))
             {
@@ -291,8 +291,8 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
                     fired = true;
 
-                    tmpTimer?.Dispose();
-                    tmpTimer = null;
+                    completionTimer?.Dispose();
+                    completionTimer = null;
                 }
 
                 return;
@@ -306,14 +306,14 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
                 fired = true;
 
-                tmpTimer.Stop();
-                tmpTimer = null;
+                completionTimer.Stop();
+                completionTimer = null;
 
                 FileCreated?.Invoke(this, file);
             }
         };
 
-        tmpTimer.Start();
+        completionTimer.Start();
     }
 
     private void TheWatcherOnCreated(object sender, FileSystemEventArgs fileSystemEventArgs)
