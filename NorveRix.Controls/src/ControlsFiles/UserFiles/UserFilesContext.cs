@@ -204,11 +204,11 @@ public sealed class UserFilesContext : FullShapingContextBase
     {
         // Only the difference is applied, so items kept selected raise no change events; the
         // statistics handler still runs once per added or removed item.
-        var list1 = selectedTickets.Except(SelectedItems).ToList();
-        var list2 = SelectedItems.Except(selectedTickets).ToList();
-        foreach (var newItem in list1)
+        var newlySelected = selectedTickets.Except(SelectedItems).ToList();
+        var deselected = SelectedItems.Except(selectedTickets).ToList();
+        foreach (var newItem in newlySelected)
             SelectedItems.Add(newItem);
-        foreach (var oldItem in list2)
+        foreach (var oldItem in deselected)
             SelectedItems.Remove(oldItem);
     }
 
