@@ -319,13 +319,13 @@ public sealed class HyperContext : DbContext
     
     private static void HandleEpisodeToAnimeBridgeCreating(ModelBuilder modelBuilder)
     {
-        var modelBuilding = modelBuilder.Entity<EpisodeToAnimeBridge>();
+        var episodeToAnimeBridgeModel = modelBuilder.Entity<EpisodeToAnimeBridge>();
         // The composite key means the same anime and screening pair can only be stored once.
-        modelBuilding.HasKey(x => new { x.AniListAnimeId, x.EpisodeScreeningId });
-        modelBuilding.HasOne(x => x.AniListAnimeStorageModel)
+        episodeToAnimeBridgeModel.HasKey(x => new { x.AniListAnimeId, x.EpisodeScreeningId });
+        episodeToAnimeBridgeModel.HasOne(x => x.AniListAnimeStorageModel)
             .WithMany(x => x.EpisodeBridge)
             .HasForeignKey(x => x.AniListAnimeId);
-        modelBuilding.HasOne(x => x.EpisodeScreeningDate)
+        episodeToAnimeBridgeModel.HasOne(x => x.EpisodeScreeningDate)
             .WithOne(x => x.EpisodeToAnime)
             .HasForeignKey<EpisodeToAnimeBridge>(x => x.EpisodeScreeningId);
     }
