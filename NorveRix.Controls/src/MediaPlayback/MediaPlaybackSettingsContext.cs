@@ -362,13 +362,13 @@ public sealed class MediaPlaybackSettingsContext : INotifyPropertyChanged
     {
         var propertyChanged = this.PropertyChanged;
         if (propertyChanged != null)
-            propertyChanged((object) this, new PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
     }
 
     private void OnPropertyChanged(string propertyName)
     {
-        Action raisePropertyChanged = (Action) (() => this.RaisePropertyChanged(propertyName));
+        Action raisePropertyChanged = () => this.RaisePropertyChanged(propertyName);
         // The interceptor receives the raise action and the property name.
-        PropertyChangedNotificationInterceptor.Intercept((object) this, raisePropertyChanged, propertyName);
+        PropertyChangedNotificationInterceptor.Intercept(this, raisePropertyChanged, propertyName);
     }
 }

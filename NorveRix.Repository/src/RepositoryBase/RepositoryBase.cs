@@ -155,7 +155,7 @@ public abstract class RepositoryBase<T, TX>
              x.Id == id)
             .ConfigureAwait(false);
         // Null when no record matches; otherwise the stored entity is turned into its read model.
-        return ((IStorageModel<TX>?)storageEntity)?.GetReadmodel();
+        return storageEntity?.GetReadmodel();
     }
 
     protected virtual async Task<T?> FindByIdAsync(HyperContext context, TX model)

@@ -1354,7 +1354,7 @@ public sealed class MediaPlayerManager : IMediaPlayerManager, INotifyPropertyCha
         PropertyChangedEventHandler? propertyChanged = this.PropertyChanged;
         if (propertyChanged == null)
             return;
-        propertyChanged((object) this, new PropertyChangedEventArgs(propertyName));
+        propertyChanged(this, new PropertyChangedEventArgs(propertyName));
     }
 
     private void OnPropertyChanged(string propertyName)
