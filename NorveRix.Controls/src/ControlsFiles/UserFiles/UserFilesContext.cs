@@ -23,7 +23,6 @@ using NorveRix.Models.Interfaces;
 using Microsoft.UI.Xaml.Controls;
 using Serilog;
 using VaraniumSharp.Attributes;
-using VaraniumSharp.Interfaces.Caching;
 using VaraniumSharp.WinUI.DragAndDrop;
 
 namespace NorveRix.Controls.ControlsFiles.UserFiles;
@@ -156,7 +155,7 @@ public sealed class UserFilesContext : FullShapingContextBase
         {
             if (_anime.FileCollection is not null)
                 _anime.FileCollection.Files.CollectionChanged -= FilesOnCollectionChanged;
-            ((IReferenceCountingCache<AnimeDisplayModel>)_globalCache).EntryNoLongerUsed(_anime.Id);
+            _globalCache.EntryNoLongerUsed(_anime.Id);
         }
 
         _focusManager.FocusItemChanged -= FocusManagerOnFocusItemChanged;
@@ -279,14 +278,14 @@ public sealed class UserFilesContext : FullShapingContextBase
             CollectionView.Clear();
             if (_anime?.FileCollection is not null)
             {
-                ((IReferenceCountingCache<AnimeDisplayModel>)_globalCache).EntryNoLongerUsed(_anime.Id);
+                _globalCache.EntryNoLongerUsed(_anime.Id);
                 _anime.FileCollection.Files.CollectionChanged -= FilesOnCollectionChanged;
                 _anime = null;
             }
 
             if (focusEntry is null)
                 return;
-            _anime = await ((ICacheBase<AnimeDisplayModel>)_globalCache).RetrieveEntryItemAsync(focusEntry.Id)
+            _anime = await _globalCache.RetrieveEntryItemAsync(focusEntry.Id)
                 .ConfigureAwait(false);
             if (_anime is null)
                 return;
