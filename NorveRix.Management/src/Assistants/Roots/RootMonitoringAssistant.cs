@@ -270,7 +270,7 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
     /// <summary>
     /// Polls once a second until the file can be opened exclusively, then raises FileCreated
-    /// exactly once.
+    /// exactly once; a file gone by then ends the polling without the event.
     /// </summary>
     private void MonitorForCompletion(string file)
     {
