@@ -105,23 +105,11 @@ public sealed class MisakaNetworkBatchManager
             .ThenBy(x => x.DataType);
 
         // First do display provider, ordered by content type
-        foreach (var entry in sendersToRunOrdered)
-            try
-            {
-                // A failing display-provider sender is logged and skipped so the remaining senders
-                // still run.
-                await entry.DoBatchPushAsync().ConfigureAwait(false);
-            }
-            catch (Exception e)
-            {
-                _logger.Error(e, "An error occurred while doing batch send for {DataType} from {Provider}",
-                    entry.DataType, entry.Provider);
-            }
-
         // Then do remaining providers
-        foreach (var entry in remainingProviders)
+        foreach (var entry in sendersToRunOrdered.Concat(remainingProviders))
             try
             {
+                // A failing sender is logged and skipped so the senders after it still run.
                 await entry.DoBatchPushAsync().ConfigureAwait(false);
             }
             catch (Exception e)
@@ -154,19 +142,8 @@ public sealed class MisakaNetworkBatchManager
             .ThenBy(x => x.DataType);
 
         // First do display provider, ordered by content type
-        foreach (var entry in retrieversToRunOrdered)
-            try
-            {
-                await entry.DoBatchRetrievalAsync().ConfigureAwait(false);
-            }
-            catch (Exception e)
-            {
-                _logger.Error(e, "An error occurred while doing batch retrieval for {DataType} from {Provider}",
-                    entry.DataType, entry.Provider);
-            }
-
         // Then do remaining providers
-        foreach (var entry in remainingProviders)
+        foreach (var entry in retrieversToRunOrdered.Concat(remainingProviders))
             try
             {
                 await entry.DoBatchRetrievalAsync().ConfigureAwait(false);
