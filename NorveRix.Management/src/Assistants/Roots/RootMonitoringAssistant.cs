@@ -281,22 +281,10 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
 
         completionTimer.Elapsed += delegate
         {
-            if (!IsFileClosed(file))
-            {
-                if (File.Exists(file)) return;
-
-                using (myLock.EnterScope())
-                {
-                    if (fired) return;
-
-                    fired = true;
-
-                    completionTimer?.Dispose();
-                    completionTimer = null;
-                }
-
-                return;
-            }
+            // A file still being written waits for the next tick; one gone by then ends the polling
+            // without the event.
+            var closed = IsFileClosed(file);
+            if (!closed && File.Exists(file)) return;
 
             using (myLock.EnterScope())
             {
@@ -309,7 +297,7 @@ public sealed class RootMonitoringAssistant : IRootMonitoringAssistant
                 completionTimer.Stop();
                 completionTimer = null;
 
-                FileCreated?.Invoke(this, file);
+                if (closed) FileCreated?.Invoke(this, file);
             }
         };
 
