@@ -66,7 +66,6 @@ public class UserDataStorageModel : StorageBase, IProviderStorageModel<UserData>
         if (data.Id != 0 && data.Id != Id)
             throw new InvalidOperationException($"Cannot update UserData model with Id {Id} from a domain model with Id {data.Id}");
 
-        Id = data.Id != 0 ? data.Id : Id;
         CurrentWatchStatus = data.CurrentWatchStatus;
         EpisodesInCollection = data.EpisodesInCollection;
         EpisodesWatched = data.EpisodesWatched;
