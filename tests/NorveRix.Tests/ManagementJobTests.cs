@@ -97,6 +97,11 @@ public class ManagementJobTests
         search.SearchQuery = "bebop";
         await search.SearchForTextAsync();
         Assert.Equal("Cowboy Bebop", Assert.Single(search.Collection).DomainAnime.Title);
+
+        // A title that is one word of an indexed title is indexed too; an empty batch saves nothing.
+        Assert.True((await animeCache.SaveReadmodelsAsync([Anime(3, "Bebop")])).Values.All(x => x));
+        Assert.Equal([1, 3], (await index.SearchForItemsByTitleAsync("bebop")).Order());
+        Assert.Empty(await animeCache.SaveReadmodelsAsync([]));
     }
 
     [Fact]

@@ -81,8 +81,13 @@ public abstract class CacheBase<T, TX> : ReferenceCountingCacheBase<TX>
             throw new InvalidOperationException("Some entries are not IProviderEntity entries and cannot be processed");
         }
 
+        if (nonNullEntries.Count == 0)
+        {
+            return new Dictionary<int, bool>();
+        }
+
         // The first entry picks the repository and, below, the cache check, so all entries are
-        // assumed to share its provider; an empty list throws here.
+        // assumed to share its provider.
         var repo = GetRepository(nonNullEntries[0].Provider);
         // Always one more batch than the whole quotient, so a partial tail is covered: 250 entries
         // with a batch size of 100 give 3 batches (100, 100, 50).

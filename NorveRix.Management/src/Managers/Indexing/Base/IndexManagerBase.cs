@@ -394,28 +394,34 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
 
         var itemCounter = 0;
 
-        foreach (var itemToIndex in items)
+        try
         {
-            int totalResultsAdded = 0;
-            ++itemCounter;
-            totalResultsAdded += AddItemToIndexDocument(ref indexer, itemToIndex.Title, itemToIndex.Id.ToString(),
-                TitleText); // Show Name
-            totalResultsAdded += itemToIndex.AlternativeTitles.Sum(title =>
-                AddItemToIndexDocument(ref indexer, title, itemToIndex.Id.ToString(), TitleText)); // Alternative Titles
-            totalResultsAdded += itemToIndex.Genres.Sum(genre =>
-                AddItemToIndexDocument(ref indexer, genre, itemToIndex.Id.ToString(), GenreSearchType)); // Genre Tags
+            foreach (var itemToIndex in items)
+            {
+                int totalResultsAdded = 0;
+                ++itemCounter;
+                totalResultsAdded += AddItemToIndexDocument(ref indexer, itemToIndex.Title, itemToIndex.Id.ToString(),
+                    TitleText); // Show Name
+                totalResultsAdded += itemToIndex.AlternativeTitles.Sum(title =>
+                    AddItemToIndexDocument(ref indexer, title, itemToIndex.Id.ToString(), TitleText)); // Alternative Titles
+                totalResultsAdded += itemToIndex.Genres.Sum(genre =>
+                    AddItemToIndexDocument(ref indexer, genre, itemToIndex.Id.ToString(), GenreSearchType)); // Genre Tags
 
-            // The counter grows by documents written, not by items.
-            ItemsAddedSinceLastOptimization += totalResultsAdded;
-            LastAddedEntry = itemToIndex.Title;
-            LastItemAddedDate = DateTime.Now;
-            feedbackControl?.UpdateProcessedItems(itemCounter);
+                // The counter grows by documents written, not by items.
+                ItemsAddedSinceLastOptimization += totalResultsAdded;
+                LastAddedEntry = itemToIndex.Title;
+                LastItemAddedDate = DateTime.Now;
+                feedbackControl?.UpdateProcessedItems(itemCounter);
+            }
+
+            // One commit covers the whole list. Its documents become visible to new readers,
+            // including ItemExistsInIndex, only after this.
+            indexer.Commit();
         }
-
-        // One commit covers the whole list. Its documents become visible to new readers, including
-        // ItemExistsInIndex, only after this.
-        indexer.Commit();
-        indexer.Dispose();
+        finally
+        {
+            indexer.Dispose();
+        }
     }
 
     private async Task AddItemsToIndexWithExceptionHandlingAsync(List<IndexItem> items, ProgressFeedback feedbackControl,
@@ -479,15 +485,21 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
         // item.
         var indexer = new IndexWriter(luceneDir, indexConfig);
 
-        itemsAdded +=
-            AddItemToIndexDocument(ref indexer, itemToIndex.Title, itemToIndex.Id.ToString(), TitleText); // Show Name
-        itemsAdded += itemToIndex.AlternativeTitles.Sum(title =>
-            AddItemToIndexDocument(ref indexer, title, itemToIndex.Id.ToString(), TitleText)); // Alternative Titles
-        itemsAdded += itemToIndex.Genres.Sum(genre =>
-            AddItemToIndexDocument(ref indexer, genre, itemToIndex.Id.ToString(), GenreSearchType)); // Genre Tags
+        try
+        {
+            itemsAdded +=
+                AddItemToIndexDocument(ref indexer, itemToIndex.Title, itemToIndex.Id.ToString(), TitleText); // Show Name
+            itemsAdded += itemToIndex.AlternativeTitles.Sum(title =>
+                AddItemToIndexDocument(ref indexer, title, itemToIndex.Id.ToString(), TitleText)); // Alternative Titles
+            itemsAdded += itemToIndex.Genres.Sum(genre =>
+                AddItemToIndexDocument(ref indexer, genre, itemToIndex.Id.ToString(), GenreSearchType)); // Genre Tags
 
-        indexer.Commit();
-        indexer.Dispose();
+            indexer.Commit();
+        }
+        finally
+        {
+            indexer.Dispose();
+        }
 
         ItemsAddedSinceLastOptimization += itemsAdded;
         LastAddedEntry = itemToIndex.Title;
@@ -531,7 +543,7 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
             {
                 new TextField(FieldNameForId, animeId, Field.Store.YES),
                 new TextField(type, token!.ToString(), Field.Store.YES),
-                new TextField(FieldNameForFullTitle, fullTitle, Field.Store.YES)
+                new StringField(FieldNameForFullTitle, fullTitle, Field.Store.YES)
             };
 
             indexer.AddDocument(document);
@@ -718,9 +730,9 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
 
             using var luceneDir = FSDirectory.Open(_indexDirectory);
             using var reader = DirectoryReader.Open(luceneDir);
-            // StandardAnalyzer lowercases indexed FullTitle terms, so the lookup lowercases the
-            // title as well.
-            var term = new Term(FieldNameForFullTitle, fullTitle.ToLowerInvariant());
+            // FullTitle is indexed whole, so only the same full title matches, not a word of a
+            // longer one.
+            var term = new Term(FieldNameForFullTitle, fullTitle);
             return reader.DocFreq(term) > 0;
         }
         catch (IndexNotFoundException)
@@ -830,6 +842,10 @@ public abstract class IndexManagerBase : INotifyPropertyChanged, IAsyncDisposabl
                 _addQueue.Add(item);
                 _logger.Warning(ex,
                     "Could not obtain Lock to write to the Index. Item was added back to the queue for retry");
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "Failed to add {ItemToIndex} to Index", item);
             }
             finally
             {
