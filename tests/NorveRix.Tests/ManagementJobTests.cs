@@ -118,6 +118,13 @@ public class ManagementJobTests
         Assert.Equal(["Fall 2023", "Spring 2024"], seasons.SeasonData.Select(x => x.Season).Order());
         Assert.Equal([2], await first.Resolve<IGlobalCache>().RetrieveAnimeForSeasonAsync("Fall 2023").ContinueWith(x => x.Result.Select(z => z.Id)));
 
+        // An anime saved again while its model is cached passes its episode count to its user data.
+        var cached = (await first.Resolve<IGlobalCache>().RetrieveEntryItemAsync(2))!;
+        var beta = Anime(2, "Beta", "Fall 2023");
+        beta.Episodes = 24;
+        Assert.True(await first.Resolve<IGlobalCache>().SaveReadmodelAsync(beta));
+        Assert.Equal(24, cached.UserData.ExpectedEpisodes);
+
         // A selected season lists its anime, and so does the next one selected.
         seasons.SelectedSeason = seasons.SeasonData.Single(x => x.Season == "Spring 2024");
         await Until(() => seasons.AnimeForSelectedSeason.Count == 2);

@@ -1065,13 +1065,14 @@ public sealed class GlobalCache : ReferenceCountingCacheBase<AnimeDisplayModel>,
                 var animeEntry = anime.First(x => x.Id == entry.ProviderId);
                 var providerKey = entry.ProviderId.ToString(CultureInfo.InvariantCulture);
 
-                // For an anime whose display model is cached, the model's own UserData is saved
-                // and UpdateFromAnime is not applied to it. Uncached entries are saved only when
-                // UpdateFromAnime reports a change.
+                // For an anime whose display model is cached, the model's own UserData takes the
+                // update and is saved. Uncached entries are saved only when UpdateFromAnime
+                // reports a change.
                 if (await EntryCache.ContainsKeyAsync(providerKey).ConfigureAwait(false))
                 {
                     var animeModel = await EntryCache.GetAsync(providerKey).ConfigureAwait(false);
                     updateEntry = animeModel.UserData;
+                    updateEntry.UpdateFromAnime(animeEntry);
                     updatedUserdata.Add(updateEntry);
                 }
                 else if (updateEntry.UpdateFromAnime(animeEntry))
