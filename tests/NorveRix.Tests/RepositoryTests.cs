@@ -39,9 +39,9 @@ public class RepositoryTests
         var anime = (IAnidbAnimeRepository)manager.RetrieveAnimeRepository(DataProviders.Anidb);
 
         Assert.True(await anime.BatchAddOrUpdateAsync([Anime(1, DataProviders.Anidb, "Alpha", (10, 100)),
-            Anime(2, DataProviders.Anidb, "Beta", (10, 100), (11, 101))]));
+            Anime(2, DataProviders.Anidb, "Beta", (10, 100), (11, 101)), Anime(3, DataProviders.Anidb, "Gamma", (14, 104), (15, 104))]));
         Assert.Equal("Beta", (await anime.GetByIdAsync(2)).Title);
-        Assert.Equal([1, 2], (await anime.GetAnimeIdsForSeasonAsync("Spring 2024")).Order());
+        Assert.Equal([1, 2, 3], (await anime.GetAnimeIdsForSeasonAsync("Spring 2024")).Order());
 
         Assert.True(await anime.BatchAddOrUpdateTitlesAsync([Titles(1, "Alpha", "Arufa"), Titles(2, "Beta")]));
         Assert.Equal(["Alpha", "Arufa"], (await anime.GetTitlesByIdAsync(1)).Titles.Select(x => x.Title).Order());
@@ -60,6 +60,8 @@ public class RepositoryTests
         var seiyuu = manager.RetrieveSeiyuuRepository(DataProviders.Anidb);
         Assert.Equal([100], await seiyuu.GetSeiyuuIdsForCharacterAsync(10));
         Assert.Equal([11], await seiyuu.GetCharacterIdsForSeiyuuAsync(101));
+        // A seiyuu voicing two characters of one anime is joined to both.
+        Assert.Equal([14, 15], (await seiyuu.GetCharacterIdsForSeiyuuAsync(104)).Order());
 
         // The full character takes the place of the placeholder the anime left.
         Assert.Null(await characters.GetByIdAsync(11));
@@ -83,7 +85,8 @@ public class RepositoryTests
         first.Resources.AniListMalId = 500;
         first.ScreeningDates = [new DomainAiringSchedule { EpisodeNumber = 1, TimeStamp = DateTime.Today }];
 
-        Assert.True(await anime.BatchAddOrUpdateAsync([first, Anime(2, DataProviders.AniList, "Beta", (10, 100), (11, 101))]));
+        Assert.True(await anime.BatchAddOrUpdateAsync([first, Anime(2, DataProviders.AniList, "Beta", (10, 100), (11, 101)),
+            Anime(3, DataProviders.AniList, "Gamma", (14, 104), (15, 104))]));
         Assert.Equal("Alpha", await anime.GetAniListTitleByIdAsync(1));
         Assert.Equal([1], await anime.GetProviderIdsByMalIdsAsync([500]));
         Assert.Equal([2], await anime.GetShowsByTitleMatchAsync("beta"));
@@ -96,8 +99,9 @@ public class RepositoryTests
         Assert.Equal([10, 12], (await characters.GetCharacterIdsForMultipleAnimeAsync([1]))[1].Order());
 
         var seiyuu = manager.RetrieveSeiyuuRepository(DataProviders.AniList);
-        var seiyuuPerCharacter = await seiyuu.GetSeiyuuIdsForMultipleCharactersAsync([10, 11, 12]);
+        var seiyuuPerCharacter = await seiyuu.GetSeiyuuIdsForMultipleCharactersAsync([10, 11, 12, 15]);
         Assert.Equal([100], seiyuuPerCharacter[10]);
+        Assert.Equal([104], seiyuuPerCharacter[15]);
         Assert.Equal([101], seiyuuPerCharacter[11]);
         Assert.Equal([100], seiyuuPerCharacter[12]);
         Assert.True(await seiyuu.BatchAddOrUpdateAsync([Seiyuu(100, DataProviders.AniList, 1, 10), Seiyuu(103, DataProviders.AniList, 2, 13)]));
@@ -120,6 +124,8 @@ public class RepositoryTests
         Assert.NotEqual(0, first.Id);
         Assert.NotEqual(first.Id, second.Id);
         Assert.Equal([1], await mappings.GetMappingsThatHaveNotBeenSynchronizedAsync(DataProviders.AniList));
+        // Rows AniList recorded are not AniDB's, though they hold the AniDB id.
+        Assert.Empty(await mappings.BatchRetrieveMappingIdsAsync([5], DataProviders.Anidb));
 
         // The next batch changes the first mapping, drops the second and brings a third.
         first.AnidbEpisodes = "1-13";

@@ -407,10 +407,11 @@ public class AniListAnimeRepository : AnimeRepositoryBase<AniListAnimeStorageMod
                     }))
                 .ConfigureAwait(false);
 
-        // Seiyuu already joined to this show are skipped entirely, so their roles are not updated
-        // again here.
+        // Seiyuu already joined to both this show and this character are skipped entirely, so
+        // their roles are not updated again here.
         foreach (DomainShortSeiyuuInformation seiyuu in character.Seiyuu.Where(seiyuu =>
-                     databaseEntity.SeiyuuJoins?.Any(x => x.AniListSeiyuuId == seiyuu.Id) is not true))
+                     databaseEntity.SeiyuuJoins?.Any(x => x.AniListSeiyuuId == seiyuu.Id) is not true
+                     || databaseCharacter.SeiyuuJoins?.Any(x => x.AniListSeiyuuId == seiyuu.Id) is not true))
         {
             AniListSeiyuuStorageModel seiyuuDatabaseModel = dbSeiyuu.First(x => x.Id == seiyuu.Id);
             seiyuuDatabaseModel.UpdateRoles(anime, character);

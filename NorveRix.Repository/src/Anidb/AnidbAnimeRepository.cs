@@ -376,10 +376,11 @@ public sealed class AnidbAnimeRepository : AnimeRepositoryBase<AnidbAnimeStorage
             ContextSemaphore.Release();
         }
 
-        // Seiyuu this anime is already joined to are skipped completely, so their roles are not
-        // updated again for this character. Only seiyuu that are new to the anime get UpdateRoles
-        // and join building.
-        foreach (var seiyuu in character.Seiyuu.Where(seiyuu => databaseEntity.SeiyuuJoins?.Any(x => x.AnidbSeiyuuId == seiyuu.Id) != true)) {
+        // Seiyuu this anime and this character are both already joined to are skipped completely,
+        // so their roles are not updated again for this character. Only seiyuu that are new to the
+        // anime or to the character get UpdateRoles and join building.
+        foreach (var seiyuu in character.Seiyuu.Where(seiyuu => databaseEntity.SeiyuuJoins?.Any(x => x.AnidbSeiyuuId == seiyuu.Id) != true
+                                                                || databaseCharacter.SeiyuuJoins?.Any(x => x.AnidbSeiyuuId == seiyuu.Id) != true)) {
             var databaseSeiyuu = dbSeiyuu.First(x => x.Id == seiyuu.Id);
             databaseSeiyuu.UpdateRoles(anime, character);
 

@@ -27,14 +27,14 @@ public static class AnimeMappingStorageModelExtensions
         };
 
     /// <summary>
-    /// The AniDb branch filters on the id list alone, while the AniList branch also requires the
-    /// Provider value to match. An empty id list matches nothing.
+    /// Like GetEntriesForAppropriateProvider for a list of ids: the Provider value must match too.
+    /// An empty id list matches nothing.
     /// </summary>
     public static IQueryable<AnimeMappingStorageModel> GetEntriesForAppropriateProviderIds(
         this IQueryable<AnimeMappingStorageModel> dbQuery, List<int> providerIds, DataProviders provider) =>
         provider switch
         {
-            DataProviders.Anidb => dbQuery.Where(x => providerIds.Contains(x.AniDbId)),
+            DataProviders.Anidb => dbQuery.Where(x => providerIds.Contains(x.AniDbId) && x.Provider == provider),
             DataProviders.AniList => dbQuery.Where(x => providerIds.Contains(x.AniListId) && x.Provider == provider),
             _ => throw new InvalidOperationException($"{provider} is not supported for mappings")
         };
