@@ -105,7 +105,8 @@ public class ControlsTests
         // Anime dropped on a queue; what isn't anime is left out.
         await list.DragModule.InternalDataDropFunc!([Drag(1), Drag(2), Drag(3), new DragData { DataType = nameof(DataTypes.Character), IntegerIdentifier = 1 }], 0);
         await Until(() => view.Queue?.QueueEntries.Count == 3);
-        Assert.Equal(["Alpha", "Beta", "Gamma"], view.Queue!.QueueEntries.Select(x => x.DomainAnime.Title));
+        Assert.True(view.Queue!.QueueBeingViewed);
+        Assert.Equal(["Alpha", "Beta", "Gamma"], view.Queue.QueueEntries.Select(x => x.DomainAnime.Title));
         Assert.Equal((3, 36, 36 * 24 * 60L), (view.Queue.DomainQueue.ItemsInQueue, view.Queue.DomainQueue.TotalEpisodes, view.Queue.DomainQueue.TotalDurationInSeconds));
 
         // An entry deleted, then the order changed as the list does it: removed and put back elsewhere.
@@ -484,6 +485,11 @@ public class ControlsTests
         await context.ImportBlacklistFromFileAsync(text);
         Assert.Equal(["a", "b", "c"], Prints(context));
         Assert.Equal(3, context.BlacklistEntries);
+
+        // A malformed JSON file fails the import and leaves the buttons enabled.
+        await File.WriteAllTextAsync(Path.Combine(folder, "bad.json"), "{");
+        await context.ImportBlacklistFromFileAsync(Path.Combine(folder, "bad.json"));
+        Assert.True(context.ImportEnabled);
 
         await context.ExportBlacklistToFileAsync(Path.Combine(folder, "out.json"));
         await context.ExportBlacklistToFileAsync(Path.Combine(folder, "out.txt"));

@@ -219,14 +219,15 @@ public sealed class AnimeMappingContext : INotifyPropertyChanged, IAsyncDisposab
             var result = await _mappingAssistant.SaveMappingsAsync(animeToHandle, mappingsToHandle)
                 .ConfigureAwait(false);
             // Focus may have moved to another anime while the save was awaited. Only reload and
-            // re-enable the grid if the same anime is still focused.
+            // re-enable the buttons if the same anime is still focused; the grid is enabled again
+            // either way.
             if (entryBeingSaved == _focusedAnime?.Id)
             {
                 if (result)
                     await GetFocusedAnimeAsync(animeToHandle.Id).ConfigureAwait(false);
                 ButtonsEnabled = true;
-                GridEnabled = true;
             }
+            GridEnabled = true;
         });
     }
 

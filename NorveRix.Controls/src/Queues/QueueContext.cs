@@ -190,11 +190,15 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
     /// <inheritdoc />
     public ValueTask DisposeAsync()
     {
-        // The queue is marked as no longer viewed, so the manager sees it released.
+        // The queue is marked as no longer viewed, so the manager sees it released, and its
+        // changes no longer reach this context.
         _focusManager.FocusItemChanged -= FocusManagerOnFocusItemChanged;
 
         if (Queue != null)
+        {
             Queue.QueueBeingViewed = false;
+            Queue.QueueEntries.CollectionChanged -= QueueEntriesOnCollectionChanged;
+        }
 
         return ValueTask.CompletedTask;
     }
@@ -385,6 +389,7 @@ public sealed class QueueContext : INotifyPropertyChanged, IAsyncDisposable
             await _queueManager.LoadQueueAnimeAsync(queue).ConfigureAwait(false);
 
         Queue = queue;
+        Queue.QueueBeingViewed = true;
         // This snapshot of entry ids feeds the duplicate check for drops.
         _queueIds.AddRange(Queue.QueueEntries.Select(x => x.Id));
         Queue.QueueEntries.CollectionChanged += QueueEntriesOnCollectionChanged;

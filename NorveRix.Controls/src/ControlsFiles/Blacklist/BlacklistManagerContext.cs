@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,6 +17,7 @@ using NorveRix.Models.Blacklist;
 using NorveRix.Models.DisplayModels;
 using NorveRix.Models.Enumerations;
 using NorveRix.Settings.Interfaces.Performance;
+using Serilog;
 using CommunityToolkit.WinUI;
 using Microsoft.UI.Xaml.Controls;
 using VaraniumSharp.Attributes;
@@ -291,20 +293,27 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
             _feedbackManager.CreateIndeterminateProgressFeedbackEntry("Importing Blacklist entries",
                 "Importing Blacklist entries", Shared.ResourcePathBuilder.StaticIconPaths.BlacklistImportIcon);
 
-        // If the path matches neither extension, success stays false and the failure dialog is
-        // shown.
-        if (filePath.ToLowerInvariant()
-            .EndsWith(StaticStrings.TextExtension))
+        // If the path matches neither extension, or the file can't be read or parsed, success
+        // stays false and the failure dialog is shown.
+        try
         {
-            success = await HandleNextGenBlacklistImportAsync(filePath)
-                .ConfigureAwait(false);
-        }
+            if (filePath.ToLowerInvariant()
+                .EndsWith(StaticStrings.TextExtension))
+            {
+                success = await HandleNextGenBlacklistImportAsync(filePath)
+                    .ConfigureAwait(false);
+            }
 
-        if (filePath.ToLowerInvariant()
-            .EndsWith(StaticStrings.JsonExtension))
+            if (filePath.ToLowerInvariant()
+                .EndsWith(StaticStrings.JsonExtension))
+            {
+                success = await HandleBlacklistImportAsync(filePath)
+                    .ConfigureAwait(false);
+            }
+        }
+        catch (Exception ex)
         {
-            success = await HandleBlacklistImportAsync(filePath)
-                .ConfigureAwait(false);
+            Log.Logger.Error(ex, "An error occurred while importing blacklist entries from {FilePath}", filePath);
         }
 
         // The dialog is queued on the UI dispatcher because the awaits above use
@@ -321,8 +330,7 @@ public sealed class BlacklistManagerContext : FullShapingContextBase
                 });
         }
 
-        // The progress entry is removed and the buttons are enabled again only on this path; an
-        // exception thrown earlier skips both steps.
+        // The progress entry is removed and the buttons are enabled again.
         _feedbackManager.RemoveEntry(feedbackControl);
         SetButtonState(true);
     }
