@@ -72,7 +72,6 @@ public sealed class AnimeMappingRepository : RepositoryBatchWithoutPlaceholderBa
             //The existing entities will be retrieved using them
             var allEntities = await GetMainTableUpdateQueryable(context)
                 .GetEntriesForAppropriateProviderIds(modelIds.ToList(), provider)
-                .Where(x => x.Provider == provider)
                 .ToListAsync().ConfigureAwait(false);
 
             //The changes will be calculated and updated using the entity type used by the repository and the performance manager
